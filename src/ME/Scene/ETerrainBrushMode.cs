@@ -1,0 +1,14 @@
+namespace ME.Scene
+{
+    /// <summary>
+    /// 刷子模式
+    /// </summary>
+    public enum ETerrainBrushMode
+    {
+        /// <summary>
+        /// Up and Down pick the stroke direction of the brush.
+        /// </summary>
+        Up,
+        Down,
+    }
+}

@@ -1,0 +1,83 @@
+using System.IO;
+using UnityEngine;
+
+namespace ME.Scene
+{
+    /// <summary>
+    /// Version 3 adds a per-tile water height float ahead of the water bytes.
+    /// </summary>
+    [SceneFormat(version = 3)]
+    public class PlanetSceneReader03 : IPlanetSceneReader
+    {
+        public bool isCompressed { get { return false; } }
+
+        public void LoadSession(PlanetScene scene, BinaryReader reader)
+        {
+        }
+
+        /// <summary>
+        /// Otherwise the same layout as version 2.
+        /// </summary>
+        public void LoadScene(PlanetScene scene, BinaryReader reader)
+        {
+            PlanetGrid entries = scene.grid;
+            TileSetManager tsm = scene.represent.tileSetManager;
+            int tileWidth = entries.tileWidth;
+            int tileHeight = entries.tileHeight;
+            int width = entries.width;
+            int height = entries.height;
+            // Header int skipped to reach the height data.
+            reader.ReadInt32();
+            int num = entries.heightMapWidth;
+            int num2 = entries.heightMapHeight;
+            for (int i = 0; i < num; i++)
+            {
+                for (int j = 0; j < num2; j++)
+                {
+                    entries.WriteHeight(i, j, reader.ReadSingle());
+                }
+            }
+            for (int k = 0; k < tileWidth; k++)
+            {
+                for (int l = 0; l < tileHeight; l++)
+                {
+                    PlanetTile planetTileWrapped = entries.GetPlanetTileWrapped(k, l);
+                    for (int m = 0; m < 4; m++)
+                    {
+                        // Four index pairs per tile.
+                        planetTileWrapped.SetTileIndex(m, reader.ReadInt32(), reader.ReadInt32(), tsm);
+                    }
+                    // The stored value is shifted by -23.9, so a stored 0 gives a water height of
+                    // -23.9.
+                    planetTileWrapped.waterHeight = reader.ReadSingle() + -23.9f;
+
+                    planetTileWrapped.SetWater(reader.ReadByte(), reader.ReadByte(), reader.ReadByte(), reader.ReadByte());
+                }
+            }
+            for (int n = 0; n < width; n++)
+            {
+                for (int num8 = 0; num8 < height; num8++)
+                {
+                    PlanetCell planetCellWrapped = entries.GetPlanetCellWrapped(n, num8);
+                    for (int num9 = 0; num9 < 4; num9++)
+                    {
+                        // Only the last of the four values read remains in layerId.
+                        planetCellWrapped.layerId = reader.ReadInt32();
+                    }
+                }
+            }
+
+            // Atmosphere block matches version 2: five colours, then light colour and direction.
+            PlanetAtmosphere atmosphere = scene.atmosphere;
+            atmosphere.fogColor = reader.ReadColor32();
+            atmosphere.backgroundColor = reader.ReadColor32();
+            atmosphere.cloudColor = reader.ReadColor32();
+            atmosphere.entityColor = reader.ReadColor32();
+            atmosphere.terrainColor = reader.ReadColor32();
+            atmosphere.lightColor = reader.ReadColor32();
+            atmosphere.lightVector = reader.ReadVector3();
+        }
+
+
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using ME.Entity;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace ME.UI
+{
+    /// <summary>
+    /// Entry in the furnace recipe list; ComposeUI subscribes to selectHandle for each drawing.
+    /// </summary>
+    public class ComposeDrawing : MonoBehaviour
+    {
+        public EventHandler selectHandle;
+
+        public Image frame;
+        public Text drawingName;
+        public Toggle toggle;
+
+        public void SetDrawingInfo(int index)
+        {
+            var furnace = PlayerManager.mainPlayer.FindSoldierByKind(ESoldierKind.Furnace);
+            // Without a furnace building there is nothing to show for this drawing.
+            if (furnace == null)
+            {
+                return;
+            }
+        }
+
+        public void OnToggleValueChange(Toggle toggle)
+        {
+            // Only the toggle turning on counts; turning off is ignored.
+            if (!toggle.isOn)
+            {
+                return;
+            }
+        }
+    }
+}
