@@ -1,0 +1,180 @@
+// Stand-in for Unity's UnityEngine.RectTransform: anchors, pivot and size over a Transform, with the rect they make.
+using System;
+
+namespace UnityEngine
+{
+    public class RectTransform : Transform
+    {
+        public enum Edge
+        {
+            Left = 0,
+            Right = 1,
+            Top = 2,
+            Bottom = 3
+        }
+
+        public enum Axis
+        {
+            Horizontal = 0,
+            Vertical = 1
+        }
+
+        [SerializeField] private Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
+        [SerializeField] private Vector2 _anchorMax = new Vector2(0.5f, 0.5f);
+        [SerializeField] private Vector2 _sizeDelta = new Vector2(100f, 100f);
+        [SerializeField] private Vector2 _pivot = new Vector2(0.5f, 0.5f);
+
+        public RectTransform() { }
+
+        private Rect ParentRect
+        {
+            get
+            {
+                var p = _parent as RectTransform;
+                return p == null ? new Rect(0f, 0f, 0f, 0f) : p.rect;
+            }
+        }
+
+        // The point in the parent that anchoredPosition is measured from.
+        private Vector2 AnchorReference
+        {
+            get
+            {
+                Rect pr = ParentRect;
+                float ax = _anchorMin.x + (_anchorMax.x - _anchorMin.x) * _pivot.x;
+                float ay = _anchorMin.y + (_anchorMax.y - _anchorMin.y) * _pivot.y;
+                return new Vector2(pr.x + pr.width * ax, pr.y + pr.height * ay);
+            }
+        }
+
+        public Vector2 anchoredPosition
+        {
+            get
+            {
+                Vector2 r = AnchorReference;
+                return new Vector2(_localPosition.x - r.x, _localPosition.y - r.y);
+            }
+            set
+            {
+                Vector2 r = AnchorReference;
+                localPosition = new Vector3(value.x + r.x, value.y + r.y, _localPosition.z);
+            }
+        }
+
+        public Vector3 anchoredPosition3D
+        {
+            get
+            {
+                Vector2 a = anchoredPosition;
+                return new Vector3(a.x, a.y, _localPosition.z);
+            }
+            set
+            {
+                anchoredPosition = new Vector2(value.x, value.y);
+                _localPosition.z = value.z;
+            }
+        }
+
+        public Vector2 anchorMin
+        {
+            get { return _anchorMin; }
+            set { Vector2 a = anchoredPosition; _anchorMin = value; anchoredPosition = a; }
+        }
+
+        public Vector2 anchorMax
+        {
+            get { return _anchorMax; }
+            set { Vector2 a = anchoredPosition; _anchorMax = value; anchoredPosition = a; }
+        }
+
+        public Vector2 pivot
+        {
+            get { return _pivot; }
+            set { Vector2 a = anchoredPosition; _pivot = value; anchoredPosition = a; }
+        }
+
+        public Vector2 sizeDelta
+        {
+            get { return _sizeDelta; }
+            set { _sizeDelta = value; }
+        }
+
+        public Vector2 offsetMin
+        {
+            get { return anchoredPosition - Vector2.Scale(_sizeDelta, _pivot); }
+            set
+            {
+                Vector2 change = value - offsetMin;
+                _sizeDelta -= change;
+                anchoredPosition += Vector2.Scale(change, Vector2.one - _pivot);
+            }
+        }
+
+        public Vector2 offsetMax
+        {
+            get { return anchoredPosition + Vector2.Scale(_sizeDelta, Vector2.one - _pivot); }
+            set
+            {
+                Vector2 change = value - offsetMax;
+                _sizeDelta += change;
+                anchoredPosition += Vector2.Scale(change, _pivot);
+            }
+        }
+
+        public Rect rect
+        {
+            get
+            {
+                Rect pr = ParentRect;
+                float w = pr.width * (_anchorMax.x - _anchorMin.x) + _sizeDelta.x;
+                float h = pr.height * (_anchorMax.y - _anchorMin.y) + _sizeDelta.y;
+                return new Rect(-_pivot.x * w, -_pivot.y * h, w, h);
+            }
+        }
+
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            int i = (int)axis;
+            Rect pr = ParentRect;
+            float parentSize = i == 0 ? pr.width : pr.height;
+            Vector2 sd = _sizeDelta;
+            sd[i] = size - parentSize * (_anchorMax[i] - _anchorMin[i]);
+            _sizeDelta = sd;
+        }
+
+        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
+        {
+            int axis = (edge == Edge.Top || edge == Edge.Bottom) ? 1 : 0;
+            bool end = edge == Edge.Top || edge == Edge.Right;
+            float anchor = end ? 1f : 0f;
+            Vector2 a = anchoredPosition;
+            Vector2 min = _anchorMin, max = _anchorMax, sd = _sizeDelta;
+            min[axis] = anchor;
+            max[axis] = anchor;
+            sd[axis] = size;
+            _anchorMin = min;
+            _anchorMax = max;
+            _sizeDelta = sd;
+            a[axis] = end ? -inset - size * (1f - _pivot[axis]) : inset + size * _pivot[axis];
+            anchoredPosition = a;
+        }
+
+        public void GetLocalCorners(Vector3[] fourCornersArray)
+        {
+            Rect r = rect;
+            fourCornersArray[0] = new Vector3(r.xMin, r.yMin, 0f);
+            fourCornersArray[1] = new Vector3(r.xMin, r.yMax, 0f);
+            fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0f);
+            fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0f);
+        }
+
+        public void GetWorldCorners(Vector3[] fourCornersArray)
+        {
+            GetLocalCorners(fourCornersArray);
+            Matrix4x4 m = localToWorldMatrix;
+            for (int i = 0; i < 4; i++) fourCornersArray[i] = m.MultiplyPoint3x4(fourCornersArray[i]);
+        }
+
+        public void ForceUpdateRectTransforms() { }
+    }
+}

@@ -1,0 +1,147 @@
+// Stand-in for Unity's Resources: assets under a resources/ folder (env UNITY_RESOURCES, else the first resources/
+// found walking up from the current directory and from the assembly's). Text files load as TextAsset, *.prefab
+// files as GameObject prefabs (see PrefabLoader); art (Sprite, Texture2D, AudioClip, Material...) is a blank placeholder.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        private static readonly Dictionary<string, Object> _cache = new Dictionary<string, Object>();
+        private static string _root;
+
+        // The resources folder, found once; tests may set it.
+        public static string RootPath
+        {
+            get
+            {
+                if (_root != null) return _root;
+                string env = Environment.GetEnvironmentVariable("UNITY_RESOURCES");
+                if (!string.IsNullOrEmpty(env)) return _root = env;
+                foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+                {
+                    for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                    {
+                        string candidate = Path.Combine(dir.FullName, "resources");
+                        if (Directory.Exists(candidate)) return _root = candidate;
+                    }
+                }
+                return _root = Path.Combine(Directory.GetCurrentDirectory(), "resources");
+            }
+            set
+            {
+                _root = value;
+                _cache.Clear();
+            }
+        }
+
+        // The file for a resource path given without extension (the path itself when it has one).
+        internal static string FindFile(string path)
+        {
+            string full = Path.Combine(RootPath, path);
+            string dir = Path.GetDirectoryName(full);
+            if (!Directory.Exists(dir)) return null;
+            string name = Path.GetFileName(full);
+            string exact = null;
+            foreach (string f in Directory.GetFiles(dir))
+            {
+                string fn = Path.GetFileName(f);
+                if (fn.EndsWith(".meta", StringComparison.Ordinal)) continue;
+                if (Path.GetFileNameWithoutExtension(fn) == name) return f;
+                if (fn == name) exact = f;
+            }
+            return exact;
+        }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (path == null) return null;
+            string key = path + "|" + systemTypeInstance.FullName;
+            Object cached;
+            if (_cache.TryGetValue(key, out cached) && cached != null) return cached;
+            Object asset = LoadUncached(path, systemTypeInstance);
+            if (asset != null) _cache[key] = asset;
+            return asset;
+        }
+
+        private static Object LoadUncached(string path, Type type)
+        {
+            string file = FindFile(path);
+            if (file == null) return null;
+            string assetName = Path.GetFileNameWithoutExtension(file);
+            Object asset;
+            if (file.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase) && type.IsAssignableFrom(typeof(GameObject)))
+                asset = PrefabLoader.Load(file);
+            else if (type == typeof(Object) || type == typeof(TextAsset))
+                asset = new TextAsset(File.ReadAllBytes(file));
+            else
+                asset = Placeholder(type);
+            if (asset == null) return null;
+            asset.name = assetName;
+            return asset;
+        }
+
+        // A blank stand-in for art the game only hands around.
+        internal static Object Placeholder(Type type)
+        {
+            if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(4, 4);
+            if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(4, 4), new Rect(0f, 0f, 4f, 4f), new Vector2(0.5f, 0.5f));
+            if (type == typeof(Material)) return new Material((Shader)null);
+            if (type == typeof(Shader)) return new Shader();
+            if (type == typeof(GameObject)) return null;
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type)) return null;
+            return (Object)Activator.CreateInstance(type, true);
+        }
+
+        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
+
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            Object[] all = LoadAll(path, typeof(T));
+            var result = new T[all.Length];
+            for (int i = 0; i < all.Length; i++) result[i] = (T)all[i];
+            return result;
+        }
+
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            var result = new List<Object>();
+            string dir = Path.Combine(RootPath, path);
+            if (Directory.Exists(dir))
+            {
+                foreach (string f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
+                {
+                    if (f.EndsWith(".meta", StringComparison.Ordinal)) continue;
+                    string rel = Path.GetRelativePath(RootPath, f);
+                    rel = Path.Combine(Path.GetDirectoryName(rel), Path.GetFileNameWithoutExtension(rel)).Replace('\\', '/');
+                    Object o = Load(rel, systemTypeInstance);
+                    if (o != null && systemTypeInstance.IsInstanceOfType(o)) result.Add(o);
+                }
+            }
+            else
+            {
+                Object o = Load(path, systemTypeInstance);
+                if (o != null) result.Add(o);
+            }
+            return result.ToArray();
+        }
+
+        public static ResourceRequest LoadAsync(string path) { return new ResourceRequest(Load(path)); }
+        public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest(Load(path, type)); }
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest(Load(path, typeof(T))); }
+
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            foreach (KeyValuePair<string, Object> pair in new List<KeyValuePair<string, Object>>(_cache))
+                if (ReferenceEquals(pair.Value, assetToUnload)) _cache.Remove(pair.Key);
+        }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(true); }
+    }
+}
