@@ -1,10 +1,34 @@
-// Stand-in for Unity's prefabs: reads a *.prefab JSON file into an inactive-in-limbo GameObject tree.
+// Stand-in for Unity's prefabs: a *.prefab file is JSON naming the root's components and children:
+//   { "name": "Root", "active": true, "layer": 0, "tag": "Untagged", "rect": false,
+//     "position": [0,0,0], "rotation": [0,0,0], "scale": [1,1,1],
+//     "anchorMin": [0.5,0.5], "anchorMax": [0.5,0.5], "pivot": [0.5,0.5], "sizeDelta": [100,100], "anchoredPosition": [0,0],
+//     "components": [ { "type": "ME.UI.BagUI", "enabled": true, "fields": { "count": 3, "title": "Panel/Title" } } ],
+//     "children": [ { "name": "Panel", ... } ] }
+// Field values: numbers, strings, enums by name, vectors/colours as arrays, references to objects of the prefab
+// as paths from its root ("" is the root), assets by resource path, arrays as arrays, serializable classes as objects.
+// Any other serialized Component or GameObject field gets a blank placeholder child (named after the field).
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Text.Json;
 
 namespace UnityEngine
 {
     internal static class PrefabLoader
     {
+        private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        private static readonly Dictionary<string, Type> _types = new Dictionary<string, Type>();
+
+        private class PendingRef
+        {
+            public object Target;
+            public FieldInfo Field;
+            public string Path;
+            public int Index = -1;
+        }
+
         public static GameObject Load(string file)
         {
             return Parse(System.IO.File.ReadAllText(file), file);
@@ -12,7 +36,304 @@ namespace UnityEngine
 
         public static GameObject Parse(string json, string source)
         {
+            JsonDocument doc;
+            try
+            {
+                doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true });
+            }
+            catch (JsonException e)
+            {
+                Debug.LogError("Prefab " + source + ": " + e.Message);
+                return null;
+            }
+            using (doc)
+            {
+                var refs = new List<PendingRef>();
+                var made = new List<Component>();
+                GameObject root = Build(doc.RootElement, null, refs, made);
+                foreach (PendingRef r in refs) Resolve(root, r);
+                foreach (Component c in made) FillPlaceholders(c, 0);
+                return root;
+            }
+        }
+
+        private static GameObject Build(JsonElement e, Transform parent, List<PendingRef> refs, List<Component> made)
+        {
+            bool rect = Bool(e, "rect", false) || Has(e, "anchorMin") || Has(e, "sizeDelta") || Has(e, "anchoredPosition");
+            var t = (Transform)Activator.CreateInstance(rect ? typeof(RectTransform) : typeof(Transform), true);
+            var go = new GameObject(Str(e, "name", "GameObject"), t, false);
+            go._activeSelf = Bool(e, "active", true);
+            go.layer = (int)Num(e, "layer", 0);
+            go.tag = Str(e, "tag", "Untagged");
+            if (parent != null)
+            {
+                t._parent = parent;
+                parent._children.Add(t);
+            }
+            JsonElement v;
+            if (e.TryGetProperty("position", out v)) t._localPosition = (Vector3)ToValue(v, typeof(Vector3), null, null, refs);
+            if (e.TryGetProperty("rotation", out v)) t._localRotation = Quaternion.Euler((Vector3)ToValue(v, typeof(Vector3), null, null, refs));
+            if (e.TryGetProperty("scale", out v)) t._localScale = (Vector3)ToValue(v, typeof(Vector3), null, null, refs);
+            var rt = t as RectTransform;
+            if (rt != null)
+            {
+                if (e.TryGetProperty("anchorMin", out v)) rt.anchorMin = (Vector2)ToValue(v, typeof(Vector2), null, null, refs);
+                if (e.TryGetProperty("anchorMax", out v)) rt.anchorMax = (Vector2)ToValue(v, typeof(Vector2), null, null, refs);
+                if (e.TryGetProperty("pivot", out v)) rt.pivot = (Vector2)ToValue(v, typeof(Vector2), null, null, refs);
+                if (e.TryGetProperty("sizeDelta", out v)) rt.sizeDelta = (Vector2)ToValue(v, typeof(Vector2), null, null, refs);
+                if (e.TryGetProperty("anchoredPosition", out v)) rt.anchoredPosition = (Vector2)ToValue(v, typeof(Vector2), null, null, refs);
+            }
+            if (e.TryGetProperty("components", out v))
+            {
+                foreach (JsonElement ce in v.EnumerateArray())
+                {
+                    string typeName = ce.ValueKind == JsonValueKind.String ? ce.GetString() : Str(ce, "type", null);
+                    Type type = FindType(typeName);
+                    if (type == null || !typeof(Component).IsAssignableFrom(type))
+                    {
+                        Debug.LogError("Prefab: no component type " + typeName);
+                        continue;
+                    }
+                    Component c = AddComponent(go, type, made);
+                    if (ce.ValueKind != JsonValueKind.Object) continue;
+                    var b = c as Behaviour;
+                    if (b != null && ce.TryGetProperty("enabled", out JsonElement en)) b.enabled = en.GetBoolean();
+                    if (ce.TryGetProperty("fields", out JsonElement fields))
+                        ApplyFields(c, fields, refs);
+                }
+            }
+            if (e.TryGetProperty("children", out v))
+                foreach (JsonElement ch in v.EnumerateArray()) Build(ch, t, refs, made);
+            return go;
+        }
+
+        // Adds without waking: a prefab is an asset, its scripts run in its instances.
+        private static Component AddComponent(GameObject go, Type type, List<Component> made)
+        {
+            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                    if (r != null && go.GetComponent(r) == null && !typeof(Transform).IsAssignableFrom(r)) AddComponent(go, r, made);
+            Component existing = typeof(Transform).IsAssignableFrom(type) ? go.transform : null;
+            if (existing != null) return existing;
+            var c = (Component)Activator.CreateInstance(type, true);
+            go.AttachComponent(c);
+            made.Add(c);
+            return c;
+        }
+
+        internal static Type FindType(string name)
+        {
+            if (string.IsNullOrEmpty(name)) return null;
+            lock (_types)
+            {
+                Type found;
+                if (_types.TryGetValue(name, out found)) return found;
+                foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    found = asm.GetType(name);
+                    if (found != null) break;
+                }
+                if (found == null)
+                {
+                    foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+                    {
+                        Type[] types;
+                        try { types = asm.GetTypes(); }
+                        catch (ReflectionTypeLoadException ex) { types = ex.Types; }
+                        foreach (Type t in types)
+                            if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t)) { found = t; break; }
+                        if (found != null) break;
+                    }
+                }
+                _types[name] = found;
+                return found;
+            }
+        }
+
+        private static FieldInfo FindField(Type type, string name)
+        {
+            for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, Flags);
+                if (f != null) return f;
+            }
             return null;
+        }
+
+        private static void ApplyFields(object target, JsonElement fields, List<PendingRef> refs)
+        {
+            foreach (JsonProperty p in fields.EnumerateObject())
+            {
+                FieldInfo f = FindField(target.GetType(), p.Name);
+                if (f != null)
+                {
+                    f.SetValue(target, ToValue(p.Value, f.FieldType, target, f, refs));
+                    continue;
+                }
+                PropertyInfo prop = target.GetType().GetProperty(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (prop != null && prop.CanWrite)
+                    prop.SetValue(target, ToValue(p.Value, prop.PropertyType, null, null, refs));
+                else
+                    Debug.LogError("Prefab: " + target.GetType().Name + " has no field " + p.Name);
+            }
+        }
+
+        private static bool Has(JsonElement e, string name) { return e.TryGetProperty(name, out _); }
+
+        private static bool Bool(JsonElement e, string name, bool fallback)
+        {
+            JsonElement v;
+            return e.TryGetProperty(name, out v) && (v.ValueKind == JsonValueKind.True || v.ValueKind == JsonValueKind.False) ? v.GetBoolean() : fallback;
+        }
+
+        private static double Num(JsonElement e, string name, double fallback)
+        {
+            JsonElement v;
+            return e.TryGetProperty(name, out v) && v.ValueKind == JsonValueKind.Number ? v.GetDouble() : fallback;
+        }
+
+        private static string Str(JsonElement e, string name, string fallback)
+        {
+            JsonElement v;
+            return e.TryGetProperty(name, out v) && v.ValueKind == JsonValueKind.String ? v.GetString() : fallback;
+        }
+
+        private static float F(JsonElement a, int i) { return i < a.GetArrayLength() ? a[i].GetSingle() : 0f; }
+
+        private static object ToValue(JsonElement v, Type type, object owner, FieldInfo field, List<PendingRef> refs)
+        {
+            if (v.ValueKind == JsonValueKind.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
+            if (type == typeof(string)) return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
+            if (type == typeof(bool)) return v.GetBoolean();
+            if (type.IsEnum)
+                return v.ValueKind == JsonValueKind.String ? Enum.Parse(type, v.GetString(), true) : Enum.ToObject(type, v.GetInt64());
+            if (type.IsPrimitive || type == typeof(decimal))
+                return Convert.ChangeType(v.ValueKind == JsonValueKind.String ? (object)v.GetString() : v.GetDouble(), type, CultureInfo.InvariantCulture);
+            if (type == typeof(Vector2)) return new Vector2(F(v, 0), F(v, 1));
+            if (type == typeof(Vector3)) return new Vector3(F(v, 0), F(v, 1), F(v, 2));
+            if (type == typeof(Vector4)) return new Vector4(F(v, 0), F(v, 1), F(v, 2), F(v, 3));
+            if (type == typeof(Quaternion)) return v.GetArrayLength() == 4 ? new Quaternion(F(v, 0), F(v, 1), F(v, 2), F(v, 3)) : Quaternion.Euler(F(v, 0), F(v, 1), F(v, 2));
+            if (type == typeof(Color)) return new Color(F(v, 0), F(v, 1), F(v, 2), v.GetArrayLength() > 3 ? F(v, 3) : 1f);
+            if (type == typeof(Color32)) return new Color32((byte)F(v, 0), (byte)F(v, 1), (byte)F(v, 2), v.GetArrayLength() > 3 ? (byte)F(v, 3) : (byte)255);
+            if (type == typeof(Rect)) return new Rect(F(v, 0), F(v, 1), F(v, 2), F(v, 3));
+            if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
+            {
+                if (owner != null) refs.Add(new PendingRef { Target = owner, Field = field, Path = v.GetString() });
+                return null;
+            }
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                string path = v.GetString();
+                Object asset = Resources.Load(path, type);
+                if (asset == null)
+                {
+                    asset = Resources.Placeholder(type);
+                    if (asset != null) asset.name = System.IO.Path.GetFileName(path);
+                }
+                return asset;
+            }
+            if (type.IsArray)
+            {
+                Type et = type.GetElementType();
+                Array arr = Array.CreateInstance(et, v.GetArrayLength());
+                for (int i = 0; i < arr.Length; i++)
+                {
+                    if (typeof(Component).IsAssignableFrom(et) || et == typeof(GameObject))
+                    {
+                        refs.Add(new PendingRef { Target = arr, Path = v[i].GetString(), Index = i });
+                        continue;
+                    }
+                    arr.SetValue(ToValue(v[i], et, null, null, refs), i);
+                }
+                return arr;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                Type et = type.GetGenericArguments()[0];
+                var list = (IList)Activator.CreateInstance(type);
+                int i = 0;
+                foreach (JsonElement item in v.EnumerateArray())
+                {
+                    if (typeof(Component).IsAssignableFrom(et) || et == typeof(GameObject))
+                    {
+                        list.Add(null);
+                        refs.Add(new PendingRef { Target = list, Path = item.GetString(), Index = i++ });
+                        continue;
+                    }
+                    list.Add(ToValue(item, et, null, null, refs));
+                    i++;
+                }
+                return list;
+            }
+            object obj = Activator.CreateInstance(type, true);
+            ApplyFields(obj, v, refs);
+            return obj;
+        }
+
+        private static void Resolve(GameObject root, PendingRef r)
+        {
+            Transform t = string.IsNullOrEmpty(r.Path) || r.Path == "." ? root.transform : root.transform.Find(r.Path);
+            Type type = r.Field != null ? r.Field.FieldType
+                : r.Target is Array ? r.Target.GetType().GetElementType() : r.Target.GetType().GetGenericArguments()[0];
+            if (t == null)
+            {
+                Debug.LogError("Prefab " + root.name + ": no object at " + r.Path);
+                return;
+            }
+            object value = type == typeof(GameObject) ? (object)t.gameObject : t.gameObject.GetComponent(type);
+            if (value == null)
+            {
+                Debug.LogError("Prefab " + root.name + ": no " + type.Name + " at " + r.Path);
+                return;
+            }
+            if (r.Field != null) r.Field.SetValue(r.Target, value);
+            else if (r.Target is Array) ((Array)r.Target).SetValue(value, r.Index);
+            else ((IList)r.Target)[r.Index] = value;
+        }
+
+        private static bool IsSerialized(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;
+            return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+        }
+
+        // As Unity leaves them after loading: no serialized string, array, list or serializable class is null,
+        // and each missing Component or GameObject reference gets a blank placeholder child.
+        private static void FillPlaceholders(Component c, int depth)
+        {
+            if (c.GetType().Assembly == typeof(Object).Assembly) return;
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(Flags))
+                {
+                    if (!IsSerialized(f) || f.GetValue(c) != null) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(c, "");
+                    else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                    else if ((ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) && depth < 3)
+                    {
+                        if (ft.IsAbstract || ft.IsInterface) continue;
+                        var child = new GameObject(f.Name, (Transform)Activator.CreateInstance(typeof(RectTransform).IsAssignableFrom(ft) || c.transform is RectTransform ? typeof(RectTransform) : typeof(Transform), true), false);
+                        child.transform._parent = c.transform;
+                        c.transform._children.Add(child.transform);
+                        if (ft == typeof(GameObject))
+                        {
+                            f.SetValue(c, child);
+                            continue;
+                        }
+                        var made = new List<Component>();
+                        Component placeholder = typeof(Transform).IsAssignableFrom(ft) ? child.transform : AddComponent(child, ft, made);
+                        f.SetValue(c, placeholder);
+                        foreach (Component m in made) FillPlaceholders(m, depth + 1);
+                    }
+                    else if (!ft.IsAbstract && !ft.IsInterface && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft))
+                    {
+                        try { f.SetValue(c, Activator.CreateInstance(ft, true)); }
+                        catch (MissingMethodException) { }
+                    }
+                }
+            }
         }
     }
 }

@@ -73,7 +73,14 @@ namespace UnityEngine
         private static Object LoadUncached(string path, Type type)
         {
             string file = FindFile(path);
-            if (file == null) return null;
+            if (file == null)
+            {
+                // Missing art is a blank placeholder with the asset's name.
+                if (!IsArt(type)) return null;
+                Object art = Placeholder(type);
+                if (art != null) art.name = Path.GetFileName(path);
+                return art;
+            }
             string assetName = Path.GetFileNameWithoutExtension(file);
             Object asset;
             if (file.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase) && type.IsAssignableFrom(typeof(GameObject)))
@@ -85,6 +92,12 @@ namespace UnityEngine
             if (asset == null) return null;
             asset.name = assetName;
             return asset;
+        }
+
+        private static bool IsArt(Type type)
+        {
+            return typeof(Object).IsAssignableFrom(type) && type != typeof(Object) && type != typeof(GameObject) && type != typeof(TextAsset)
+                && !typeof(Component).IsAssignableFrom(type) && !typeof(ScriptableObject).IsAssignableFrom(type);
         }
 
         // A blank stand-in for art the game only hands around.
