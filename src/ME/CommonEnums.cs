@@ -111,11 +111,12 @@ namespace ME
     }
 
     /// <summary>
-    /// Only 0 and 99 are named; any number in between has no member.
+    /// Huge lies between Optional (0) and Critical (99); other numbers in between have no member.
     /// </summary>
     public enum EMemoryDrainType
     {
         Optional = 0,
+        Huge = 50,
         Critical = 99,
     }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using UnityEngine;
 using UnityEngine.Analytics;
-using Debug = ME.DebugX;
+using Debug = ME.Utils.DebugEx;
 
 using Object = UnityEngine.Object;
 

@@ -9,5 +9,7 @@ namespace ME.Utils
         NotMatch,
         Match,
         MatchOnce,
+        FindAndFinish = MatchOnce,
+        NotFound = NotMatch,
     }
 }

@@ -5,23 +5,23 @@ namespace ME.Utils
     [LuaBind]
     public static class TransformEx
     {
-        public static GameObject Normalize(GameObject go)
+        public static GameObject Normalize(this GameObject go)
         {
             return (go != null) ? Normalize(go.transform, null).gameObject : null;
         }
-        public static GameObject Normalize(GameObject go, Transform p)
+        public static GameObject Normalize(this GameObject go, Transform p)
         {
             return (go != null) ? Normalize(go.transform, p).gameObject : null;
         }
-        public static GameObject Normalize(GameObject go, GameObject p)
+        public static GameObject Normalize(this GameObject go, GameObject p)
         {
             return (go != null) ? Normalize(go.transform, (p && p != null) ? p.transform : null).gameObject : null;
         }
-        public static Transform Normalize(Transform t)
+        public static Transform Normalize(this Transform t)
         {
             return Normalize(t, null);
         }
-        public static Transform Normalize(Transform t, Transform p)
+        public static Transform Normalize(this Transform t, Transform p)
         {
             if (t != null)
             {
@@ -34,7 +34,7 @@ namespace ME.Utils
             }
             return t;
         }
-        public static void RandomScale(Transform t)
+        public static void RandomScale(this Transform t)
         {
             const float HalfFloat = 0.000005f;
             // Each axis moves by at most 0.000005 either way, applied to every descendant. t must
@@ -49,7 +49,7 @@ namespace ME.Utils
                 TransformEx.RandomScale(t.GetChild(i));
             }
         }
-        public static Transform CreateChild(Transform transform, string name)
+        public static Transform CreateChild(this Transform transform, string name)
         {
             GameObject go = string.IsNullOrEmpty(name) ? GameObjectEx.Create() : GameObjectEx.Create(name);
             Transform t = go.transform;
@@ -61,18 +61,18 @@ namespace ME.Utils
             t.localScale = Vector3.one;
             return t;
         }
-        public static Transform CreateChild(Transform transform)
+        public static Transform CreateChild(this Transform transform)
         {
             return TransformEx.CreateChild(transform, null);
         }
-        public static void Destroy(Transform transform)
+        public static void Destroy(this Transform transform)
         {
             if (transform != null)
             {
                 Object.DestroyImmediate(transform.gameObject);
             }
         }
-        public static void DestroyChildren(Transform transform)
+        public static void DestroyChildren(this Transform transform)
         {
             if (transform != null)
             {
@@ -84,7 +84,7 @@ namespace ME.Utils
                 }
             }
         }
-        public static Transform DeepFind(Transform transform, string name)
+        public static Transform DeepFind(this Transform transform, string name)
         {
             if (string.IsNullOrEmpty(name) || transform == null)
             {
@@ -115,7 +115,7 @@ namespace ME.Utils
         /// <summary>
         /// Depth-first: a match deep under an earlier child wins over a later direct child.
         /// </summary>
-        public static Transform Find(Transform transform, string name)
+        public static Transform Find(this Transform transform, string name)
         {
             if (string.IsNullOrEmpty(name) || transform == null || transform.name == name)
             {
@@ -139,7 +139,7 @@ namespace ME.Utils
             }
             return null;
         }
-        public static Transform FindAny(Transform transform, string nodesString)
+        public static Transform FindAny(this Transform transform, string nodesString)
         {
             if (transform == null || string.IsNullOrEmpty(nodesString) || transform.name == nodesString)
             {
@@ -168,7 +168,7 @@ namespace ME.Utils
         /// startIndex is the next name to match. Names must match in order down one branch, with
         /// any unmatched nodes allowed in between. For {"A","B"} from 0, root/X/A/Y/B returns B.
         /// </summary>
-        public static Transform FindPath(Transform transform, int startIndex, params string[] name)
+        public static Transform FindPath(this Transform transform, int startIndex, params string[] name)
         {
             if (name.Length == 0 || transform == null)
             {
@@ -215,12 +215,12 @@ namespace ME.Utils
             fwd.y = 0;
             return Quaternion.LookRotation(fwd);
         }
-        public static void LookAtXZ(Transform self, Vector3 at)
+        public static void LookAtXZ(this Transform self, Vector3 at)
         {
             Vector3 selfPos = self.position;
             self.rotation = Quaternion.LookRotation(new Vector3(at.x - selfPos.x, 0, at.z - selfPos.z));
         }
-        public static void LookAtXZ(Transform self, Vector3 at, Quaternion offset)
+        public static void LookAtXZ(this Transform self, Vector3 at, Quaternion offset)
         {
             Vector3 selfPos = self.position;
             // offset is applied after the flattened facing, so it rotates relative to it.

@@ -46,7 +46,7 @@ namespace ME.AI.QT
 			}
 		}
 		
-		public void FindInSphere(AABB sphere, List<T> results, int layer, Func<T, bool> filter)
+		public void FindInSphere(AABB sphere, List<T> results, int layer = 0, Func<T, bool> filter = null)
 		{
 			// A query past the low X edge needs a copy shifted +size.x (Right), and one past the
 			// high edge a copy shifted -size.x (Left). Top and Bottom do the same on Z. The
