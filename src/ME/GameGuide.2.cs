@@ -237,37 +237,37 @@ namespace ME
 
         #region Public Functions
 
-        public static void Register(string eventName, Action func, bool isOneShot)
+        public static void Register(string eventName, Action func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
 
-        public static void Register(string eventName, Action<object> func, bool isOneShot)
+        public static void Register(string eventName, Action<object> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
 
-        public static void Register(string eventName, Action<object, object> func, bool isOneShot)
+        public static void Register(string eventName, Action<object, object> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
 
-        public static void RegisterFunc(string eventName, Func<bool> func, bool isOneShot)
+        public static void RegisterFunc(string eventName, Func<bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
 
-        public static void RegisterFunc(string eventName, Func<object, bool> func, bool isOneShot)
+        public static void RegisterFunc(string eventName, Func<object, bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
 
-        public static void RegisterFunc(string eventName, Func<object, object, bool> func, bool isOneShot)
+        public static void RegisterFunc(string eventName, Func<object, object, bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);

@@ -528,37 +528,37 @@ namespace ME
         #endregion
 
         #region Event Dispatcher
-        public static void RegisterEvt(string eventName, Action func, bool isOneShot)
+        public static void RegisterEvt(string eventName, Action func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
         
-        public static void RegisterEvt(string eventName, Action<object> func, bool isOneShot)
+        public static void RegisterEvt(string eventName, Action<object> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
             
-        public static void RegisterEvt(string eventName, Action<object, object> func, bool isOneShot)
+        public static void RegisterEvt(string eventName, Action<object, object> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
 
-        public static void RegisterEvtFunc(string eventName, Func<bool> func, bool isOneShot)
+        public static void RegisterEvtFunc(string eventName, Func<bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
         
-        public static void RegisterEvtFunc(string eventName, Func<object, bool> func, bool isOneShot)
+        public static void RegisterEvtFunc(string eventName, Func<object, bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
         
-        public static void RegisterEvtFunc(string eventName, Func<object, object, bool> func, bool isOneShot)
+        public static void RegisterEvtFunc(string eventName, Func<object, object, bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);

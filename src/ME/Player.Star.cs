@@ -623,7 +623,7 @@ namespace ME
             }
 
             public void
-                Register0(string eventName, System.Action func, bool isOneShot)
+                Register0(string eventName, System.Action func, bool isOneShot = false)
             {
                 if (_dispatcher != null)
                 {
@@ -632,7 +632,7 @@ namespace ME
             }
 
             public void
-                Register1(string eventName, System.Action<object> func, bool isOneShot)
+                Register1(string eventName, System.Action<object> func, bool isOneShot = false)
             {
                 if (_dispatcher != null)
                 {

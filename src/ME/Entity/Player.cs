@@ -52,37 +52,37 @@ namespace ME.Entity
 		/// With isOneShot set, the dispatcher is asked to drop the handler after its first call;
 		/// the same flag is passed to all six Register methods.
 		/// </summary>
-		public void Register0(string eventName, Action func, bool isOneShot)
+		public void Register0(string eventName, Action func, bool isOneShot = false)
 		{
 			if (_dispatcher != null)
 				_dispatcher.Add(eventName, func, isOneShot);
 		}
 
-		public void Register1(string eventName, Action<object> func, bool isOneShot)
+		public void Register1(string eventName, Action<object> func, bool isOneShot = false)
 		{
 			if (_dispatcher != null)
 				_dispatcher.Add(eventName, func, isOneShot);
 		}
 
-		public void Register2(string eventName, Action<object, object> func, bool isOneShot)
+		public void Register2(string eventName, Action<object, object> func, bool isOneShot = false)
 		{
 			if (_dispatcher != null)
 				_dispatcher.Add(eventName, func, isOneShot);
 		}
 
-		public void RegisterFunc0(string eventName, Func<bool> func, bool isOneShot)
+		public void RegisterFunc0(string eventName, Func<bool> func, bool isOneShot = false)
 		{
 			if (_dispatcher != null)
 				_dispatcher.Add(eventName, func, isOneShot);
 		}
 
-		public void RegisterFunc1(string eventName, Func<object, bool> func, bool isOneShot)
+		public void RegisterFunc1(string eventName, Func<object, bool> func, bool isOneShot = false)
 		{
 			if (_dispatcher != null)
 				_dispatcher.Add(eventName, func, isOneShot);
 		} 
 
-		public void RegisterFunc2(string eventName, Func<object, object, bool> func, bool isOneShot)
+		public void RegisterFunc2(string eventName, Func<object, object, bool> func, bool isOneShot = false)
 		{
 			if (_dispatcher != null)
 				_dispatcher.Add(eventName, func, isOneShot);

@@ -146,7 +146,7 @@ namespace ME.Entity
         /// <param name="eventName">事件名称</param>
         /// <param name="func">事件处理回调的具体函数</param>
         /// <param name="isOneShot">此事件处理是否是一次性的，执行过一次之后会被注销</param>
-        public void Register0(string eventName, Action func, bool isOneShot)
+        public void Register0(string eventName, Action func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);

@@ -145,37 +145,37 @@ namespace ME.Entity
             return _dispatcher.Dispatch(eventName, arg0, arg1);
         }
 
-        public void Register0(string eventName, System.Action func, bool isOneShot)
+        public void Register0(string eventName, System.Action func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
 
-        public void Register1(string eventName, System.Action<object> func, bool isOneShot)
+        public void Register1(string eventName, System.Action<object> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
 
-        public void Register2(string eventName, System.Action<object, object> func, bool isOneShot)
+        public void Register2(string eventName, System.Action<object, object> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
 
-        public void RegisterFunc0(string eventName, System.Func<bool> func, bool isOneShot)
+        public void RegisterFunc0(string eventName, System.Func<bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
 
-        public void RegisterFunc1(string eventName, System.Func<object, bool> func, bool isOneShot)
+        public void RegisterFunc1(string eventName, System.Func<object, bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);
         }
 
-        public void RegisterFunc2(string eventName, System.Func<object, object, bool> func, bool isOneShot)
+        public void RegisterFunc2(string eventName, System.Func<object, object, bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(eventName, func, isOneShot);

@@ -311,7 +311,7 @@ namespace ME.Entity
             return this._dispatcher.Dispatch(eventName, arg0, arg1);
         }
 
-        public void Register0(string eventName, Action func, bool isOneShot)
+        public void Register0(string eventName, Action func, bool isOneShot = false)
         {
             if (this._dispatcher != null)
             {
@@ -319,7 +319,7 @@ namespace ME.Entity
             }
         }
 
-        public void Register1(string eventName, Action<object> func, bool isOneShot)
+        public void Register1(string eventName, Action<object> func, bool isOneShot = false)
         {
             if (this._dispatcher != null)
             {
@@ -327,7 +327,7 @@ namespace ME.Entity
             }
         }
 
-        public void Register2(string eventName, Action<object, object> func, bool isOneShot)
+        public void Register2(string eventName, Action<object, object> func, bool isOneShot = false)
         {
             if (this._dispatcher != null)
             {
@@ -335,7 +335,7 @@ namespace ME.Entity
             }
         }
 
-        public void RegisterFunc0(string eventName, Func<bool> func, bool isOneShot)
+        public void RegisterFunc0(string eventName, Func<bool> func, bool isOneShot = false)
         {
             if (this._dispatcher != null)
             {
@@ -343,7 +343,7 @@ namespace ME.Entity
             }
         }
 
-        public void RegisterFunc1(string eventName, Func<object, bool> func, bool isOneShot)
+        public void RegisterFunc1(string eventName, Func<object, bool> func, bool isOneShot = false)
         {
             if (this._dispatcher != null)
             {
@@ -351,7 +351,7 @@ namespace ME.Entity
             }
         }
 
-        public void RegisterFunc2(string eventName, Func<object, object, bool> func, bool isOneShot)
+        public void RegisterFunc2(string eventName, Func<object, object, bool> func, bool isOneShot = false)
         {
             if (this._dispatcher != null)
             {

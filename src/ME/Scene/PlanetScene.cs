@@ -294,7 +294,7 @@ namespace ME.Scene
             }
         }
 
-        public void RegisterEvt(string eventName, Action func, bool isOneShot)
+        public void RegisterEvt(string eventName, Action func, bool isOneShot = false)
         {
             if (_dispatcher != null && eventName != null)
             {
@@ -302,7 +302,7 @@ namespace ME.Scene
             }
         }
 
-        public void RegisterEvt(string eventName, Action<object> func, bool isOneShot)
+        public void RegisterEvt(string eventName, Action<object> func, bool isOneShot = false)
         {
             if (_dispatcher != null && eventName != null)
             {
@@ -310,7 +310,7 @@ namespace ME.Scene
             }
         }
 
-        public void RegisterEvt(string eventName, Action<object, object> func, bool isOneShot)
+        public void RegisterEvt(string eventName, Action<object, object> func, bool isOneShot = false)
         {
             if (_dispatcher != null && eventName != null)
             {
@@ -318,7 +318,7 @@ namespace ME.Scene
             }
         }
 
-        public void RegisterEvtFunc(string eventName, Func<bool> func, bool isOneShot)
+        public void RegisterEvtFunc(string eventName, Func<bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null && eventName != null)
             {
@@ -326,7 +326,7 @@ namespace ME.Scene
             }
         }
 
-        public void RegisterEvtFunc(string eventName, Func<object, bool> func, bool isOneShot)
+        public void RegisterEvtFunc(string eventName, Func<object, bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null && eventName != null)
             {
@@ -334,7 +334,7 @@ namespace ME.Scene
             }
         }
 
-        public void RegisterEvtFunc(string eventName, Func<object, object, bool> func, bool isOneShot)
+        public void RegisterEvtFunc(string eventName, Func<object, object, bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null && eventName != null)
             {

@@ -517,32 +517,32 @@ namespace ME.UI
 		#endregion
 
 		#region Dispatch's Events
-		public static void RegisterEvt(string eventName, System.Action func, bool isOneShot)
+		public static void RegisterEvt(string eventName, System.Action func, bool isOneShot = false)
 		{
 			if (_dispatcher != null) { _dispatcher.Add(eventName, func, isOneShot); }
 		}
 
-		public static void RegisterEvt(string eventName, System.Action<object> func, bool isOneShot)
+		public static void RegisterEvt(string eventName, System.Action<object> func, bool isOneShot = false)
 		{
 			if (_dispatcher != null) { _dispatcher.Add(eventName, func, isOneShot); }
 		}
 
-		public static void RegisterEvt(string eventName, System.Action<object, object> func, bool isOneShot)
+		public static void RegisterEvt(string eventName, System.Action<object, object> func, bool isOneShot = false)
 		{
 			if (_dispatcher != null) { _dispatcher.Add(eventName, func, isOneShot); }
 		}
 
-		public static void RegisterEvtFunc(string eventName, System.Func<bool> func, bool isOneShot)
+		public static void RegisterEvtFunc(string eventName, System.Func<bool> func, bool isOneShot = false)
 		{
 			if (_dispatcher != null) { _dispatcher.Add(eventName, func, isOneShot); }
 		}
 
-		public static void RegisterEvtFunc(string eventName, System.Func<object, bool> func, bool isOneShot)
+		public static void RegisterEvtFunc(string eventName, System.Func<object, bool> func, bool isOneShot = false)
 		{
 			if (_dispatcher != null) { _dispatcher.Add(eventName, func, isOneShot); }
 		}
 
-		public static void RegisterEvtFunc(string eventName, System.Func<object, object, bool> func, bool isOneShot)
+		public static void RegisterEvtFunc(string eventName, System.Func<object, object, bool> func, bool isOneShot = false)
 		{
 			if (_dispatcher != null) { _dispatcher.Add(eventName, func, isOneShot); }
 		}

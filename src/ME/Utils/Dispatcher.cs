@@ -46,7 +46,7 @@ namespace ME.Utils
                     pair.Value.Remove<T>();
         }
 
-        public void Add(string eventName, Action func, bool isOneShot)
+        public void Add(string eventName, Action func, bool isOneShot = false)
         {
             // One-shot listeners go to the front, so they run before persistent listeners on the
             // same event.
@@ -61,7 +61,7 @@ namespace ME.Utils
             GetGroup(eventName).Remove(el => el.Compare(func) ? EFindResult.FindAndFinish : EFindResult.NotFound);
         }
 
-        public void Add(string eventName, Action<object> func, bool isOneShot)
+        public void Add(string eventName, Action<object> func, bool isOneShot = false)
         {
             if (isOneShot) AddFirst(eventName, new ActionWrapper1(func, isOneShot));
             else AddLast(eventName, new ActionWrapper1(func, isOneShot));
@@ -72,7 +72,7 @@ namespace ME.Utils
             GetGroup(eventName).Remove(el => el.Compare(func) ? EFindResult.FindAndFinish : EFindResult.NotFound);
         }
 
-        public void Add(string eventName, Action<object, object> func, bool isOneShot)
+        public void Add(string eventName, Action<object, object> func, bool isOneShot = false)
         {
             if (isOneShot) AddFirst(eventName, new ActionWrapper2(func, isOneShot));
             else AddLast(eventName, new ActionWrapper2(func, isOneShot));
@@ -83,7 +83,7 @@ namespace ME.Utils
             GetGroup(eventName).Remove(el => el.Compare(func) ? EFindResult.FindAndFinish : EFindResult.NotFound);
         }
 
-        public void Add(string eventName, Func<bool> func, bool isOneShot)
+        public void Add(string eventName, Func<bool> func, bool isOneShot = false)
         {
             if (isOneShot) AddFirst(eventName, new FuncWrapper0(func, isOneShot));
             else AddLast(eventName, new FuncWrapper0(func, isOneShot));
@@ -94,7 +94,7 @@ namespace ME.Utils
             GetGroup(eventName).Remove(el => el.Compare(func) ? EFindResult.FindAndFinish : EFindResult.NotFound);
         }
 
-        public void Add(string eventName, Func<object, bool> func, bool isOneShot)
+        public void Add(string eventName, Func<object, bool> func, bool isOneShot = false)
         {
             if (isOneShot) AddFirst(eventName, new FuncWrapper1(func, isOneShot));
             else AddLast(eventName, new FuncWrapper1(func, isOneShot));
@@ -105,7 +105,7 @@ namespace ME.Utils
             GetGroup(eventName).Remove(el => el.Compare(func) ? EFindResult.FindAndFinish : EFindResult.NotFound);
         }
 
-        public void Add(string eventName, Func<object, object, bool> func, bool isOneShot)
+        public void Add(string eventName, Func<object, object, bool> func, bool isOneShot = false)
         {
             if (isOneShot) AddFirst(eventName, new FuncWrapper2(func, isOneShot));
             else AddLast(eventName, new FuncWrapper2(func, isOneShot));
