@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using ME.Entity;
-using ME.Ex;
 using ME.Utils;
-using ME.Xml;
-using ME.Serialization;
 using pelvavio;
 using UnityEngine;
 

@@ -3,8 +3,6 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using ME.Utils;
 using ME.Localization;
-using ME.Effect.Entity;
-using ME.Extension;
 
 namespace ME.Data
 {

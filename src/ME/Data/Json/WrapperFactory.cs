@@ -1,3 +1,4 @@
+using LitJson;
 namespace ME.Data.Json
 {
     /// <summary>
