@@ -454,7 +454,7 @@ namespace ME
 
         }
         ///////////////////////////////////////////////////////////////////////////////////////////////////
-        public static void RegisterWithSessionID<T>(int sessionID, System.Action<object> func, bool isOneShot)
+        public static void RegisterWithSessionID<T>(int sessionID, System.Action<object> func, bool isOneShot = true)
         {
             // Only one-shot listeners with a real session ID are tracked. A failed Send returns
             // -1, and such listeners are still registered, just not tracked per session.
@@ -473,7 +473,7 @@ namespace ME
         }
 
         
-        public static void Register<T>(System.Action func, bool isOneShot)
+        public static void Register<T>(System.Action func, bool isOneShot = false)
         {
             // All Register and Unregister overloads do nothing when no dispatcher exists, before
             // Awake or after OnDestroy.
@@ -481,67 +481,67 @@ namespace ME
                 _dispatcher.Add(typeof(T).FullName, func, isOneShot);
         }
 
-        public static void Register<T>(System.Action<object> func, bool isOneShot)
+        public static void Register<T>(System.Action<object> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(typeof(T).FullName, func, isOneShot);
         }
 
-        public static void Register<T>(System.Action<object, object> func, bool isOneShot)
+        public static void Register<T>(System.Action<object, object> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(typeof(T).FullName, func, isOneShot);
         }
 
-        public static void RegisterFunc<T>(System.Func<bool> func, bool isOneShot)
+        public static void RegisterFunc<T>(System.Func<bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(typeof(T).FullName, func, isOneShot);
         }
 
-        public static void RegisterFunc<T>(System.Func<object, bool> func, bool isOneShot)
+        public static void RegisterFunc<T>(System.Func<object, bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(typeof(T).FullName, func, isOneShot);
         }
 
-        public static void RegisterFunc<T>(System.Func<object, object, bool> func, bool isOneShot)
+        public static void RegisterFunc<T>(System.Func<object, object, bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(typeof(T).FullName, func, isOneShot);
         }
 
-        public static void Register(System.Type type, System.Action func, bool isOneShot)
+        public static void Register(System.Type type, System.Action func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(type.FullName, func, isOneShot);
         }
 
-        public static void Register(System.Type type, System.Action<object> func, bool isOneShot)
+        public static void Register(System.Type type, System.Action<object> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(type.FullName, func, isOneShot);
         }
 
-        public static void Register(System.Type type, System.Action<object, object> func, bool isOneShot)
+        public static void Register(System.Type type, System.Action<object, object> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(type.FullName, func, isOneShot);
         }
 
-        public static void RegisterFunc(System.Type type, System.Func<bool> func, bool isOneShot)
+        public static void RegisterFunc(System.Type type, System.Func<bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(type.FullName, func, isOneShot);
         }
 
-        public static void RegisterFunc(System.Type type, System.Func<object, bool> func, bool isOneShot)
+        public static void RegisterFunc(System.Type type, System.Func<object, bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(type.FullName, func, isOneShot);
         }
 
-        public static void RegisterFunc(System.Type type, System.Func<object, object, bool> func, bool isOneShot)
+        public static void RegisterFunc(System.Type type, System.Func<object, object, bool> func, bool isOneShot = false)
         {
             if (_dispatcher != null)
                 _dispatcher.Add(type.FullName, func, isOneShot);

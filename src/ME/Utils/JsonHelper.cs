@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using ME.Data.Json;
+using LitJson;
 
 namespace ME.Utils
 {

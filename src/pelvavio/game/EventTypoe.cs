@@ -164,9 +164,9 @@ namespace pelvavio.game
         /// it back. Changing one side without the other breaks message routing.
         /// </summary>
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.kMail.kMessageMail_SendToRecv_S)]
+        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.game.kMail.kMessageMail_SendToRecv_S)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
@@ -181,7 +181,7 @@ namespace pelvavio.game
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_SendToRecv_S;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_SendToRecv_S;
         [SerializeField]
         private pelvavio.game.MailInfo _mail = default(pelvavio.game.MailInfo);
         private ProtoBuf.IExtension extensionObject;
@@ -201,9 +201,9 @@ namespace pelvavio.game
         /// and the initializer equal.
         /// </summary>
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.kMail.kMessageMail_SendToAll_S)]
+        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.game.kMail.kMessageMail_SendToAll_S)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
@@ -218,7 +218,7 @@ namespace pelvavio.game
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_SendToAll_S;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_SendToAll_S;
         [SerializeField]
         private pelvavio.game.MailInfo _mail = default(pelvavio.game.MailInfo);
         private ProtoBuf.IExtension extensionObject;
@@ -235,16 +235,16 @@ namespace pelvavio.game
     {
 
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.kMail.kMessageMail_GetAllMail_C)]
+        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.game.kMail.kMessageMail_GetAllMail_C)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_GetAllMail_C;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_GetAllMail_C;
         private ProtoBuf.IExtension extensionObject;
         ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         { return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
@@ -258,9 +258,9 @@ namespace pelvavio.game
     {
 
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.kMail.kMessageMail_GetAllMail_S)]
+        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.game.kMail.kMessageMail_GetAllMail_S)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
@@ -278,7 +278,7 @@ namespace pelvavio.game
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_GetAllMail_S;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_GetAllMail_S;
         /// <summary>
         /// Created eagerly so the list is never null after construction. protobuf-net adds decoded
         /// items into the existing list, so reusing an instance for a second decode adds to the old
@@ -299,9 +299,9 @@ namespace pelvavio.game
     {
 
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.kMail.kMessageMail_ReadMail_C)]
+        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.game.kMail.kMessageMail_ReadMail_C)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
@@ -319,7 +319,7 @@ namespace pelvavio.game
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_ReadMail_C;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_ReadMail_C;
         [SerializeField]
         private uint _mail_id = (uint)default(uint);
         private ProtoBuf.IExtension extensionObject;
@@ -335,9 +335,9 @@ namespace pelvavio.game
     {
 
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.kMail.kMessageMail_ReadMail_S)]
+        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.game.kMail.kMessageMail_ReadMail_S)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
@@ -352,7 +352,7 @@ namespace pelvavio.game
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_ReadMail_S;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_ReadMail_S;
         [SerializeField]
         private pelvavio.game.MailInfo _mail = default(pelvavio.game.MailInfo);
         private ProtoBuf.IExtension extensionObject;
@@ -368,9 +368,9 @@ namespace pelvavio.game
     {
 
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.kMail.kMessageMail_DelMail_C)]
+        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.game.kMail.kMessageMail_DelMail_C)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
@@ -387,7 +387,7 @@ namespace pelvavio.game
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_DelMail_C;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_DelMail_C;
         [SerializeField]
         private uint _mail_id = (uint)default(uint);
         private ProtoBuf.IExtension extensionObject;
@@ -403,9 +403,9 @@ namespace pelvavio.game
     {
 
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValue(pelvavio.kMail.kMessageMail_GetReward_C)]
+        [global::System.ComponentModel.DefaultValue(pelvavio.game.kMail.kMessageMail_GetReward_C)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
@@ -419,7 +419,7 @@ namespace pelvavio.game
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_GetReward_C;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_GetReward_C;
         [SerializeField]
         private uint _mail_id = (uint)default(uint);
         private ProtoBuf.IExtension extensionObject;
@@ -436,16 +436,16 @@ namespace pelvavio.game
     {
 
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.kMail.kMessageMail_NewMail_S)]
+        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.game.kMail.kMessageMail_NewMail_S)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_NewMail_S;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_NewMail_S;
         private ProtoBuf.IExtension extensionObject;
         ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         { return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
@@ -459,9 +459,9 @@ namespace pelvavio.game
     {
 
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.kMail.kMessageMail_GM_AddGlobalMail_C)]
+        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.game.kMail.kMessageMail_GM_AddGlobalMail_C)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
@@ -479,7 +479,7 @@ namespace pelvavio.game
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_GM_AddGlobalMail_C;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_GM_AddGlobalMail_C;
         [SerializeField]
         private pelvavio.game.MailInfo _mail = default(pelvavio.game.MailInfo);
         private ProtoBuf.IExtension extensionObject;
@@ -495,16 +495,16 @@ namespace pelvavio.game
     {
 
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.kMail.kMessageMail_GM_AddGlobalMail_S)]
+        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.game.kMail.kMessageMail_GM_AddGlobalMail_S)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_GM_AddGlobalMail_S;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_GM_AddGlobalMail_S;
         private ProtoBuf.IExtension extensionObject;
         ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         { return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
@@ -518,9 +518,9 @@ namespace pelvavio.game
     {
 
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.kMail.kMessageMail_GM_SendMail_C)]
+        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.game.kMail.kMessageMail_GM_SendMail_C)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
@@ -537,7 +537,7 @@ namespace pelvavio.game
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_GM_SendMail_C;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_GM_SendMail_C;
         [SerializeField]
         private pelvavio.game.MailInfo _mail = default(pelvavio.game.MailInfo);
         private ProtoBuf.IExtension extensionObject;
@@ -553,16 +553,16 @@ namespace pelvavio.game
     {
 
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.kMail.kMessageMail_GM_SendMail_S)]
+        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.game.kMail.kMessageMail_GM_SendMail_S)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_GM_SendMail_S;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_GM_SendMail_S;
         private ProtoBuf.IExtension extensionObject;
         ProtoBuf.IExtension ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         { return ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
@@ -576,9 +576,9 @@ namespace pelvavio.game
     {
 
         [ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
-        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.kMail.kMessageMail_UnreadCount_S)]
+        [global::System.ComponentModel.DefaultValueAttribute(pelvavio.game.kMail.kMessageMail_UnreadCount_S)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.kMail id
+        public pelvavio.game.kMail id
         {
             get { return _id; }
             set { _id = value; }
@@ -597,7 +597,7 @@ namespace pelvavio.game
         }
 
         [SerializeField]
-        private pelvavio.kMail _id = pelvavio.kMail.kMessageMail_UnreadCount_S;
+        private pelvavio.game.kMail _id = pelvavio.game.kMail.kMessageMail_UnreadCount_S;
         [SerializeField]
         private int _count = (int)default(int);
         private ProtoBuf.IExtension extensionObject;
@@ -622,7 +622,7 @@ namespace pelvavio.record
         /// </summary>
         [ProtoBuf.ProtoMember(1, IsRequired = true, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.MsgID id
+        public pelvavio.record.MsgID id
         {
             get { return _id; }
             set { _id = value; }
@@ -636,7 +636,7 @@ namespace pelvavio.record
         }
 
         [SerializeField]
-        private pelvavio.MsgID _id = default(pelvavio.MsgID);
+        private pelvavio.record.MsgID _id = default(pelvavio.record.MsgID);
         [SerializeField]
         private uint _count = default(uint);
         private ProtoBuf.IExtension extensionObject;
@@ -653,7 +653,7 @@ namespace pelvavio.record
 
         [ProtoBuf.ProtoMember(1, IsRequired = true, Name = @"id", DataFormat = ProtoBuf.DataFormat.TwosComplement)]
         [XmlElement(@"id", Order = 1)]
-        public pelvavio.MsgID id
+        public pelvavio.record.MsgID id
         {
             get { return _id; }
             set { _id = value; }
@@ -667,7 +667,7 @@ namespace pelvavio.record
         }
 
         [SerializeField]
-        private pelvavio.MsgID _id = default(pelvavio.MsgID);
+        private pelvavio.record.MsgID _id = default(pelvavio.record.MsgID);
         [SerializeField]
         private uint _count = default(uint);
         private ProtoBuf.IExtension extensionObject;

@@ -188,7 +188,7 @@ namespace pelvavio.game
         /// the list is cleared.
         /// </summary>
         [global::UnityEngine.SerializeField()]
-        private List<global::pelvavio.game.MonsterInfo> _monsters = new List<global::pelvavio.game.MonsterInfo>();
+        private List<global::pelvavio.MonsterInfo> _monsters = new List<global::pelvavio.MonsterInfo>();
 
         /// <summary>
         /// A repeated field with no IsRequired: each MonsterInfo is written as its own tag-2 entry
@@ -196,7 +196,7 @@ namespace pelvavio.game
         /// "monsters" elements with no wrapping element.
         /// </summary>
         [ProtoMember(2, Name="monsters", DataFormat=DataFormat.Default), global::System.Xml.Serialization.XmlElement("monsters", Order=2)]
-        public List<global::pelvavio.game.MonsterInfo> monsters
+        public List<global::pelvavio.MonsterInfo> monsters
         {
             get { return _monsters; }
             set { _monsters = value; }

@@ -66,7 +66,7 @@ namespace pelvavio.game {
         /// <summary>
         /// 捕获怪物的ID与数量
         /// </summary>
-        public global::System.Collections.Generic.List<global::pelvavio.game.ClientKeyValue> defendmonster {
+        public global::System.Collections.Generic.List<global::pelvavio.ClientKeyValue> defendmonster {
             get { return _defendmonster; }
             set { _defendmonster = value; }
         }
@@ -75,7 +75,7 @@ namespace pelvavio.game {
         /// setter that assigns null would break that.
         /// </summary>
         [global::UnityEngine.SerializeField]
-        private global::System.Collections.Generic.List<global::pelvavio.game.ClientKeyValue> _defendmonster = new global::System.Collections.Generic.List<global::pelvavio.game.ClientKeyValue>();
+        private global::System.Collections.Generic.List<global::pelvavio.ClientKeyValue> _defendmonster = new global::System.Collections.Generic.List<global::pelvavio.ClientKeyValue>();
 
         /// <summary>
         /// This is created only when protobuf-net first needs to store an unknown field; until then
@@ -663,14 +663,14 @@ namespace pelvavio.game {
         /// <summary>
         ///装备分解后的碎片记录
         /// </summary>
-        public global::System.Collections.Generic.List<global::pelvavio.game.ClientKeyValue> resources {
+        public global::System.Collections.Generic.List<global::pelvavio.ClientKeyValue> resources {
             // Entries are key/value records of the fragments gained. Order and duplicates are kept
             // as sent.
             get { return _resources; }
             set { _resources = value; }
         }
         [global::UnityEngine.SerializeField]
-        private global::System.Collections.Generic.List<global::pelvavio.game.ClientKeyValue> _resources = new global::System.Collections.Generic.List<global::pelvavio.game.ClientKeyValue>();
+        private global::System.Collections.Generic.List<global::pelvavio.ClientKeyValue> _resources = new global::System.Collections.Generic.List<global::pelvavio.ClientKeyValue>();
 
         private global::ProtoBuf.IExtension extensionObject;
     }

@@ -1,4 +1,5 @@
 using System;
+using LitJson;
 
 namespace ME.Data.Json
 {

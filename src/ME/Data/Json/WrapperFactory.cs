@@ -1,3 +1,5 @@
+using LitJson;
+
 namespace ME.Data.Json
 {
     /// <summary>
