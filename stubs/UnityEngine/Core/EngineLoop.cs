@@ -107,8 +107,14 @@ namespace UnityEngine
         {
             var mb = c as MonoBehaviour;
             if (mb == null) return;
-            _behaviours.Add(mb);
+            Track(mb);
             if (c.gameObject.activeInHierarchy) Activate(mb);
+        }
+
+        private static void Track(MonoBehaviour mb)
+        {
+            mb._registered = true;
+            _behaviours.Add(mb);
         }
 
         private static void Activate(MonoBehaviour mb)
@@ -150,7 +156,7 @@ namespace UnityEngine
             {
                 var mb = c as MonoBehaviour;
                 if (mb == null || mb._destroyed) continue;
-                if (!_behaviours.Contains(mb)) continue;
+                if (!mb._registered) continue;
                 if (active)
                 {
                     if (go.activeInHierarchy) Activate(mb);
@@ -218,6 +224,7 @@ namespace UnityEngine
             CancelInvoke(mb, null);
             if (mb._awoken) Messages.Call(mb, "OnDestroy");
             _behaviours.Remove(mb);
+            mb._registered = false;
             mb._destroyed = true;
         }
 
@@ -368,7 +375,7 @@ namespace UnityEngine
             Collect(root, list);
             foreach (GameObject go in list)
                 foreach (Component c in go._components)
-                    if (c is MonoBehaviour && !_behaviours.Contains((MonoBehaviour)c)) _behaviours.Add((MonoBehaviour)c);
+                    if (c is MonoBehaviour && !((MonoBehaviour)c)._registered) Track((MonoBehaviour)c);
             if (root.activeInHierarchy) ActiveChanged(root, true);
         }
 

@@ -8,12 +8,12 @@ namespace UnityEngine
     internal static class Messages
     {
         private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        private static readonly Dictionary<string, MethodInfo> _cache = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> _cache = new Dictionary<(Type, string, int), MethodInfo>();
 
         // The most derived method of that name taking argCount parameters, or null.
         public static MethodInfo Find(Type type, string name, int argCount)
         {
-            string key = type.AssemblyQualifiedName + ":" + name + ":" + argCount;
+            var key = (type, name, argCount);
             MethodInfo found;
             lock (_cache)
             {

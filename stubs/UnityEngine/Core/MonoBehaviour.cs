@@ -10,6 +10,7 @@ namespace UnityEngine
         [NonSerialized] internal bool _awoken;
         [NonSerialized] internal bool _enableCalled;
         [NonSerialized] internal bool _started;
+        [NonSerialized] internal bool _registered;
 
         public bool useGUILayout { get; set; }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Rect, Bounds, Ray and Plane: plain geometry with real maths.
+// Stand-in for Unity's UnityEngine.Rect, Bounds, Ray, Plane and RectOffset: plain geometry with real maths.
 using System;
 using System.Globalization;
 
@@ -142,5 +142,35 @@ namespace UnityEngine
             enter = ndot / vdot;
             return enter > 0f;
         }
+    }
+}
+
+namespace UnityEngine
+{
+    [Serializable]
+    public class RectOffset
+    {
+        public int left;
+        public int right;
+        public int top;
+        public int bottom;
+
+        public RectOffset() { }
+
+        public RectOffset(int left, int right, int top, int bottom)
+        {
+            this.left = left;
+            this.right = right;
+            this.top = top;
+            this.bottom = bottom;
+        }
+
+        public int horizontal { get { return left + right; } }
+        public int vertical { get { return top + bottom; } }
+
+        public Rect Add(Rect rect) { return new Rect(rect.x - left, rect.y - top, rect.width + horizontal, rect.height + vertical); }
+        public Rect Remove(Rect rect) { return new Rect(rect.x + left, rect.y + top, rect.width - horizontal, rect.height - vertical); }
+
+        public override string ToString() { return string.Format("RectOffset (l:{0} r:{1} t:{2} b:{3})", left, right, top, bottom); }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's small leftovers: HideFlags, TextAsset, ScriptableObject, JsonUtility, Profiler, Analytics, Light.
+// Stand-in for Unity's small leftovers: HideFlags, TextAsset, ScriptableObject, JsonUtility, Light, Profiler (both homes), Analytics.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -106,6 +106,28 @@ namespace UnityEngine
         public float intensity { get; set; } = 1f;
         public float range { get; set; } = 10f;
         public int cullingMask { get; set; } = -1;
+    }
+}
+
+namespace UnityEngine
+{
+    // The older home of the profiler, as the game's older files name it.
+    public static class Profiler
+    {
+        public static bool enabled
+        {
+            get { return UnityEngine.Profiling.Profiler.enabled; }
+            set { UnityEngine.Profiling.Profiler.enabled = value; }
+        }
+
+        public static int maxNumberOfSamplesPerFrame
+        {
+            get { return UnityEngine.Profiling.Profiler.maxNumberOfSamplesPerFrame; }
+            set { UnityEngine.Profiling.Profiler.maxNumberOfSamplesPerFrame = value; }
+        }
+
+        public static void BeginSample(string name) { }
+        public static void EndSample() { }
     }
 }
 
