@@ -1,5 +1,4 @@
 using LitJson;
-
 namespace ME.Data.Json
 {
     /// <summary>
