@@ -57,7 +57,7 @@ namespace ME.Entity
 		/// <summary>
 		/// Background music is left out of the sound flags until the battle reaches the Run state.
 		/// </summary>
-		public ESoundFlags soundFlags { get { return _scene.state < EBattleState.Run ? ESoundFlags.ALL & ~ESoundFlags.BGM : ESoundFlags.ALL; } }
+		public ESoundFlags soundFlags { get { return _scene.state < EBattleState.Run ? ESoundFlags.None : ESoundFlags.Battle; } }
 
 		public bool cameraLocked
 		{
@@ -232,7 +232,7 @@ namespace ME.Entity
 				var go = ME.Utils.GameObjectEx.Create();
 				_tempCapsule = go.AddComponent<PlanetSoldier>();
 
-				var capsule_data = GameData.LoadSoldierDataByKind(Entity.Data.ESoldierKind.Capsule);
+				var capsule_data = GameData.LoadSoldierDataByKind(ESoldierKind.Capsule);
 				if (capsule_data != null)
 				{
 					_tempCapsule.OnCreated(_scene, _session);
@@ -746,7 +746,7 @@ namespace ME.Entity
 		}
 
 		[NoToLua]
-		public override void OnMemorySuppress(Object.EMemoryDrainType type)
+		public override void OnMemorySuppress(EMemoryDrainType type)
 		{
 			base.OnMemorySuppress(type);
 
@@ -871,7 +871,7 @@ namespace ME.Entity
 		protected override bool OnZoomProcess(float deltaZoomMag)
 		{
 			// Zoom only goes to the nebula switch while it is in planet view.
-			if (Controller.nebulaeSwitch != null && Controller.nebulaeSwitch.state == SwitchBase.EState.InPlanet)
+			if (Controller.nebulaeSwitch != null && Controller.nebulaeSwitch.state == SwitchBase.EState.OnPlanet)
 			{
 				Controller.nebulaeSwitch.OnZoomProcess(deltaZoomMag);
 				return true;

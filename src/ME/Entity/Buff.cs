@@ -10,7 +10,7 @@ namespace ME.Entity {
 	using LuaInterface;
 
 	[LuaBind]
-	public class Buff : ME.Scene.IStateFactor {
+	public class Buff : IStateFactor {
 		private bool _isDisposed = true;
 
 		private static int _gSize = 0;

@@ -89,7 +89,7 @@ namespace ME.Entity {
 			if (!_isDisposed) {
 				_isDisposed = true;
 				_OnRelease();
-				if (this.IsActiveAndEnabled()) DestroyImmediate(gameObject);
+				if (this.isActiveAndEnabled) DestroyImmediate(gameObject);
 			}
 		}
 

@@ -982,7 +982,7 @@ else if (UnityEngine.Input.GetKey(KeyCode.Equals))
                 for (Int32 i = 0; i < N; i++)
                 {
                     PlanetEntity e = tmp[i];
-                    if (e.IsActived())
+                    if (e.isActiveAndEnabled)
                     {
                         UnityEngine.Object.DestroyImmediate(e.gameObject);
                     }

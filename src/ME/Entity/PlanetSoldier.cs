@@ -2694,8 +2694,8 @@ namespace ME.Entity
 
 		public ERoutineType routine
 		{
-			// While Flying is set, the routine reports Fly regardless of the configured routine.
-			get { return ((_vState & EVolatileState.Flying) != 0) ? ERoutineType.Fly : _routine; }
+			// While Flying is set, the routine reports Air regardless of the configured routine.
+			get { return ((_vState & EVolatileState.Flying) != 0) ? ERoutineType.Air : _routine; }
 		}
 
 		public SoldierTemplate template

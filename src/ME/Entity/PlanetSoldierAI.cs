@@ -58,7 +58,7 @@ namespace ME.Entity
             if (_who != null && _who.isAlive && _who.isEnabled) {
                 // Any result other than the default ends the tree: it is left and unloaded, and
                 // the shapes keep updating without it.
-                if (_behaviour != null && _behaviour.Update(deltaTime) != default(ExecutionResult)) {
+                if (_behaviour != null && _behaviour.Update(deltaTime) != default(EBehaviourState)) {
                     _behaviour.Leave();
                     _UnloadBehaviour();
                 }

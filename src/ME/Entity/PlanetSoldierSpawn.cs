@@ -143,7 +143,7 @@ namespace ME.Entity
             for (var node = _slaves.First; node != null; node = node.Next)
             {
                 var val = node.Value;
-                func(!val.IsActived() ? null : val);
+                func(!val.isActived ? null : val);
             }
         }
 
@@ -157,7 +157,7 @@ namespace ME.Entity
             if (count == 1) {
                 var val = _slaves.First.Value;
                 _slaves.Clear();
-                func(!val.IsActived() ? null : val);
+                func(!val.isActived ? null : val);
             }
             else if (count > 1) {
                 var temp = new PlanetSoldier[count];
@@ -166,7 +166,7 @@ namespace ME.Entity
                 for (int i = 0; i < count; ++i)
                 {
                     var val = temp[i];
-                    func(!val.IsActived() ? null : val);
+                    func(!val.isActived ? null : val);
                 }
             }
         }

@@ -74,7 +74,7 @@ namespace ME.Entity
 
         internal static void Setup(PlanetSoldier spawn_master)
         {
-            if (spawn_master.IsActived())
+            if (spawn_master.isActived)
             {
                 var com = spawn_master.gameObject.AddComponent<PlanetSoldierWaveSpawn>();
                 com.Run(spawn_master);

@@ -645,7 +645,7 @@ namespace ME.Entity
 					}
 					// A soldier with a fixed target passes that target in; otherwise null is
 					// passed and the skill picks its own.
-					if (skill.UseWithThreat(_who.isFixed ? _who.target : null) == Skill.EUse.Able)
+					if (skill.UseWithThreat(_who.isFixed ? _who.target : null) == ESkillUseResult.Pass)
 					{
 						return skill;
 					}
@@ -666,7 +666,7 @@ namespace ME.Entity
 					{
 						continue;
 					}
-					if (skill.UseWithThreat(_who.isFixed ? _who.target : null) == Skill.EUse.Able)
+					if (skill.UseWithThreat(_who.isFixed ? _who.target : null) == ESkillUseResult.Pass)
 					{
 						return skill;
 					}

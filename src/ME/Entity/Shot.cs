@@ -352,7 +352,7 @@ namespace ME.Entity
 
             // Release can be reached from OnDestroy. This guard keeps an object that Unity is
             // already destroying from being destroyed again.
-            if (this.IsActiveAndEnabled())
+            if (this.isActiveAndEnabled)
             {
                 DestroyImmediate(gameObject);
             }

@@ -1660,7 +1660,7 @@ namespace ME.Entity
 
             var caster = dmg_ops.caster;
 
-            if (!caster.IsActived() || !rcv.IsActived())
+            if (!caster.isActived || !rcv.isActived)
             {
                 return EDamageResult.None;
             }
@@ -1690,7 +1690,7 @@ namespace ME.Entity
             }
 
             // 清除状态.
-            if (data.clearState != ESoldierState.None)
+            if (data.clearState != EVolatileState.None)
             {
                 rcv.ClearStates(data.clearState);
             }

@@ -26,7 +26,7 @@ namespace ME.Entity {
 											: skill.UseWithThreat(null, ESkillArgs.NoCosumeCheck)
 									);
 
-				if (r == ESkillUseResult.OK && skill.Start(comsume)) {
+				if (r == ESkillUseResult.Pass && skill.Start(comsume)) {
 					_back.AddLast(skill);
 					return true;
 				} else {

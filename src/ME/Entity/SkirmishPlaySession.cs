@@ -262,7 +262,7 @@ namespace ME.Entity
 		IEnumerator oo(PlanetSoldier soldier)
         {
 			yield return new WaitForSeconds(1f);
-			while (soldier.scene.state < EScenarioState.Playing) yield return null;
+			while (soldier.scene.state < ME.Scene.EBattleState.Run) yield return null;
 			soldier.Focus(false);
 		}
 

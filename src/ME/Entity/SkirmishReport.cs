@@ -141,7 +141,7 @@ namespace ME.Entity {
 				}
 				// The report counts as an attack when the digest's own side is the main player.
 				// Without digest data it also counts as an attack.
-				return _digest.self.charid == PlayerManager.mainPlayer.guid ? ESkirmishCat.Attack : ESkirmishCat.Defend;
+				return _digest.self.charid == PlayerManager.mainPlayer.guid ? ESkirmishCat.Attack : ESkirmishCat.Defense;
 			}
 		}
 

@@ -252,10 +252,10 @@ namespace ME.Scene
             def.rotation = reader.ReadQuaternion();
             def.forward = reader.ReadVector3();
             def.scale = reader.ReadSingle();
-            def.blocks = (ME.EntityDataBlock)reader.ReadInt32();
+            def.blocks = (EntityDataBlock)reader.ReadInt32();
             // The ground fields come before the shadow fields, and that order must match the
             // writer.
-            if ((def.blocks & ME.EntityDataBlock.Ground) != 0)
+            if ((def.blocks & EntityDataBlock.Ground) != 0)
             {
                 def.ground_name = reader.ReadString();
                 def.ground_color = reader.ReadUInt32();
@@ -267,7 +267,7 @@ namespace ME.Scene
                 def.ground_x = reader.ReadSingle();
                 def.ground_y = reader.ReadSingle();
             }
-            if ((def.blocks & ME.EntityDataBlock.Shadow) != 0)
+            if ((def.blocks & EntityDataBlock.Shadow) != 0)
             {
                 def.shadow_name = reader.ReadString();
                 def.shadow_color = reader.ReadUInt32();
@@ -291,12 +291,12 @@ namespace ME.Scene
         {
             var stackEntry = null as ActorStackEntry;
 
-            ME.EntityDataBlock blocks = (ME.EntityDataBlock)reader.ReadInt32();
+            EntityDataBlock blocks = (EntityDataBlock)reader.ReadInt32();
             if (entity != null && entity.actorProxy != null && entity.actorProxy.topEntry != null)
             {
                 stackEntry = entity.actorProxy.topEntry;
             }
-            if ((blocks & ME.EntityDataBlock.Ground) != 0)
+            if ((blocks & EntityDataBlock.Ground) != 0)
             {
                 string name = reader.ReadString();
                 uint color = reader.ReadUInt32();
@@ -324,7 +324,7 @@ namespace ME.Scene
                     entity.UpdateDecals();
                 }
             }
-            if ((blocks & ME.EntityDataBlock.Shadow) != 0)
+            if ((blocks & EntityDataBlock.Shadow) != 0)
             {
                 string name = reader.ReadString();
                 uint color = reader.ReadUInt32();

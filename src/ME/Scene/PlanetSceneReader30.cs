@@ -259,8 +259,8 @@ namespace ME.Scene
             def.rotation = reader.ReadQuaternion();
             def.forward = reader.ReadVector3();
             def.scale = reader.ReadSingle();
-            def.blocks = (ME.EntityDataBlock)reader.ReadInt32();
-            if ((def.blocks & ME.EntityDataBlock.Ground) != 0)
+            def.blocks = (EntityDataBlock)reader.ReadInt32();
+            if ((def.blocks & EntityDataBlock.Ground) != 0)
             {
                 def.ground_name = reader.ReadString();
                 def.ground_color = reader.ReadUInt32();
@@ -272,7 +272,7 @@ namespace ME.Scene
                 def.ground_x = reader.ReadSingle();
                 def.ground_y = reader.ReadSingle();
             }
-            if ((def.blocks & ME.EntityDataBlock.Shadow) != 0)
+            if ((def.blocks & EntityDataBlock.Shadow) != 0)
             {
                 def.shadow_name = reader.ReadString();
                 def.shadow_color = reader.ReadUInt32();
@@ -296,12 +296,12 @@ namespace ME.Scene
         {
             var stackEntry = null as ActorStackEntry;
 
-            ME.EntityDataBlock blocks = (ME.EntityDataBlock)reader.ReadInt32();
+            EntityDataBlock blocks = (EntityDataBlock)reader.ReadInt32();
             if (entity != null && entity.actorProxy != null && entity.actorProxy.topEntry != null)
             {
                 stackEntry = entity.actorProxy.topEntry;
             }
-            if ((blocks & ME.EntityDataBlock.Ground) != 0)
+            if ((blocks & EntityDataBlock.Ground) != 0)
             {
                 string name = reader.ReadString();
                 uint color = reader.ReadUInt32();
@@ -327,7 +327,7 @@ namespace ME.Scene
                     entity.UpdateDecals();
                 }
             }
-            if ((blocks & ME.EntityDataBlock.Shadow) != 0)
+            if ((blocks & EntityDataBlock.Shadow) != 0)
             {
                 string name = reader.ReadString();
                 uint color = reader.ReadUInt32();

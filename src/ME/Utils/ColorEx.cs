@@ -43,7 +43,7 @@ namespace ME.Utils
             return (uint)(((a << 24) & 0xFF000000) | ((r << 16) & 0x00FF0000) | ((g << 8) & 0x0000FF00) | (b & 0x000000FF));
         }
 
-        public static Color32 ARGB(uint argb)
+        public static Color32 ARGB(this uint argb)
         {
             byte a = (byte)((argb >> 24) & 0xFF);
             byte r = (byte)((argb >> 16) & 0xFF);

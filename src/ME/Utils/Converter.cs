@@ -748,7 +748,7 @@ namespace ME.Utils
         {
             return string.Format("{0},{1},{2}", v3.x, v3.y, v3.z);
         }
-        public static Vector3 StringToVector3(string v3)
+        public static Vector3 StringToVector3(this string v3)
         {
             if (string.IsNullOrEmpty(v3)) return Vector3.zero;
             string[] splits = v3.Split(',');

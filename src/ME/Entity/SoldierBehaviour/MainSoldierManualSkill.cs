@@ -47,7 +47,7 @@ namespace ME.Entity.SoldierBehaviour
                         _ctx.SetIntentSkill(skill, false);
                         break;
                     }
-                    else if(skill.UseWithTarget() == EUseResult.Success)
+                    else if(skill.UseWithTarget() == ESkillUseResult.Pass)
                     {
                         _ctx.SetIntentSkill(skill, false);
                         break;

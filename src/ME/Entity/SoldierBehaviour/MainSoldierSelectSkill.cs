@@ -32,7 +32,7 @@ namespace ME.Entity.SoldierBehaviour
             var skill = this._ctx.shapes.GetAttack(0);
             // Attack slot 0 is tried with no explicit threat and FromIntent. Only a success sets
             // it as the intent.
-            if (skill != null && skill.UseWithThreat(null, ESkillArgs.FromIntent) == EUseResult.Success)
+            if (skill != null && skill.UseWithThreat(null, ESkillArgs.FromIntent) == ESkillUseResult.Pass)
             {
                 _ctx.SetIntentSkill(skill, false);
             }
