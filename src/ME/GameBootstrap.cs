@@ -1,4 +1,3 @@
-using Common.Utils;
 using Ixnelix;
 using ME;
 using ME.Assets;

@@ -1,6 +1,5 @@
 using ME.AI.PF;
 using ME.AI.QT;
-using ME.Entity.UI;
 using ME.Media;
 using ME.Media.Actor;
 using ME.Media.Fx;

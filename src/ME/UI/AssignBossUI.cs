@@ -1,8 +1,6 @@
 using ME.Entity;
-using ME.Level;
 using ME.Localization;
 using ME.Scene;
-using ME.UISelf;
 using ME.Utils;
 using System;
 using System.Collections;

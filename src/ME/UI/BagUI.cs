@@ -1,13 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TNetSdk;
 using System.Collections;
 using System.Collections.Generic;
 using ME.Entity;
 
 namespace ME.UI
 {
-    using Logic = ME.Logic;
     using Localization = ME.Localization;
     /// <summary>
     /// Bag screen: lists owned items by category, shows a tip panel for the selected item and sells

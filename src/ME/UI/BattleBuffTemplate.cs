@@ -4,7 +4,6 @@ using System.Collections;
 
 namespace ME.UI
 {
-    using Logic = ME.Logic;
     using Localization = ME.Localization;
     using Entity = ME.Entity;
 

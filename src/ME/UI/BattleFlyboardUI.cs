@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace ME.UI
 {
-    using Logic = ME.Logic;
     using Localization = ME.Localization;
 
     /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 
 namespace ME.UI
 {
-    using Logic = ME.Logic;
     using Localization = ME.Localization;
     using Scene = ME.Scene;
 

@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using ME.Entity;
-using TNetSdk;
 
 namespace ME.UI
 {
-    using Logic = ME.Logic;
     using Localization = ME.Localization;
 
     /// <summary>

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using ME.Entity;
 using pelvavio;
-using PELVAVIO.Log;
 using UnityEngine;
 using UnityEngine.UI;
 

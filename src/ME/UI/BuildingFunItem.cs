@@ -36,7 +36,7 @@ namespace ME.UI
 			if (service.id == (int)ServiceType.QuickFinish)
 			{
 				money.gameObject.SetActive(true);
-				PlayerCoolingUpgradeData info = PlayerManager.mainPlayer.FindCoolingUpgrade(soldier.prototype);
+				PlayerSoldierCoolingUpgrade info = PlayerManager.mainPlayer.FindCoolingUpgrade(soldier.prototype);
 				int time = info.remain;
 
 				money.text = GameTime.TimeToGem(time).ToString();

@@ -3,11 +3,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Collections;
 using pelvavio;
-using pelvavio.core;
-using pelvavio.core.util;
 using pelvavio.game;
-using pelvavio.persist;
-using pelvavio.script;
 using ME.Entity;
 using ME.Localization;
 

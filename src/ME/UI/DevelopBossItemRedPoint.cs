@@ -1,5 +1,4 @@
 using UnityEngine;
-using ME.General;
 using ME.Entity;
 
 namespace ME.UI

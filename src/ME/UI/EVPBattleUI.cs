@@ -10,7 +10,6 @@ using pelvavio.battle;
 using ME.Utils;
 using ME.Entity;
 using ME.Scene;
-using InteractiveTutorial;
 
 namespace ME.UI
 {

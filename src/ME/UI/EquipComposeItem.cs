@@ -1,10 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using pelvavio.core;
-using pelvavio.core.util;
 using pelvavio.game;
-using pelvavio.persist;
-using pelvavio.script;
 using ME.Entity;
 using ME.Localization;
 

@@ -2,11 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using pelvavio;
-using pelvavio.core;
-using pelvavio.core.util;
 using pelvavio.game;
-using pelvavio.persist;
-using pelvavio.script;
 using ME.Entity;
 using ME.Localization;
 

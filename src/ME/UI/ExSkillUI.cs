@@ -4,7 +4,6 @@ using ME.Entity;
 using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
-using Utls;
 
 
 namespace ME.UI

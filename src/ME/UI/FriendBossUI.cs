@@ -11,7 +11,6 @@ using ME.Entity;
 using ME.Scene;
 using ME.Media.Actor;
 using ME.Media.Fx;
-using ME.Event;
 
 namespace ME.UI
 {

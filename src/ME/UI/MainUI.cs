@@ -528,7 +528,7 @@ namespace ME.UI
 
         private void GameMessage_Received(object sender, EventArgs e)
         {
-            Messages.LevelUp message = GameMessages.Get<Messages.LevelUp>();
+            ME.Messages.LevelUp message = GameMessages.Get<ME.Messages.LevelUp>();
             if (message != null)
             {
                 // The level-up screen opens one second later. OpenLevelUpUI fetches the message
@@ -541,7 +541,7 @@ namespace ME.UI
         {
             level.text = StringProvider.LoadString("ui", "@lv") + PlayerManager.mainSoldier.level;
             UIManager.LoadProxy("升级界面");
-            Messages.LevelUp message = GameMessages.Get<Messages.LevelUp>();
+            ME.Messages.LevelUp message = GameMessages.Get<ME.Messages.LevelUp>();
             if (message != null)
             {
                 message.Discard();

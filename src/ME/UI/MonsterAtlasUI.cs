@@ -10,7 +10,6 @@ using ME.Entity;
 using ME.Scene;
 using ME.Media.Actor;
 using ME.Media.Fx;
-using ME.Event;
 using pelvavio;
 
 

@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ME.Effect;
 using UnityEngine.UI;
 using pelvavio;
 using ME.Localization;
 using ME.Data;
-using ME.Effect.Entity;
 using ME.Utils;
 using ME.Entity;
-using ME.Analysis;
-using ME.Extension;
 
 namespace ME.UI
 {

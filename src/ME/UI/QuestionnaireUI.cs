@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using ME.Data;
 using ME.Entity;
-using ME.Extension;
 using ME.Utils;
 using UnityEngine;
 using UnityEngine.UI;
-using ME.Effect.Entity;
 using pelvavio;
-using ME.Analysis;
-using ME.Effect;
 using ME.Localization;
 
 namespace ME.UI

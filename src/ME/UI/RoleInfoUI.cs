@@ -266,7 +266,7 @@ namespace ME.UI
                 return;
             }
             // The tip is moved to the tipParent anchor once, when it is first created.
-            tipUI = proxy.gameObject.GetComponentInChildren<global::EquipTipsUI>();
+            tipUI = proxy.gameObject.GetComponentInChildren<EquipTipsUI>();
             tipUI.transform.position = tipParent.position;
             if (_currentSlot == null)
             {

@@ -3,7 +3,6 @@ using System.Collections;
 using ME.Entity;
 using System;
 using UnityEngine.UI;
-using Utls;
 using ME.Messages;
 using ME.Localization;
 

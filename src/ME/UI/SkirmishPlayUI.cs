@@ -5,7 +5,6 @@ using System;
 using ME.Entity;
 using ME.Scene;
 using ME.Utils;
-using ME.Level;
 using ME.Localization;
 
 namespace ME.UI

@@ -1,4 +1,3 @@
-using Logic = ME.Logic;
 using UnityEngine;
 using System.Collections;
 using ME.Entity;

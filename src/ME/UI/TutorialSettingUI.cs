@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using ME.Controls;
 using ME.Localization;
-using ME.Variables;
 using pelvavio.account;
 
 namespace ME.UI {

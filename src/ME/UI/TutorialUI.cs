@@ -4,19 +4,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using ME.Entity;
 using ME.Scene;
-using ME.Business;
 using ME.Guide;
-using _Class = ME.Cfg.Structure;
-using _Table = ME.Table;
 using _Entity = ME.Entity;
-using _Business = ME.Business;
 using _Scene = ME.Scene;
 using _Guide = ME.Guide;
 using _Media = ME.Media;
 using _Media_Actor = ME.Media.Actor;
 using _Utils = ME.Utils;
-using _Part = ME.Part;
-using _Logic = ME.Logic;
 
 namespace ME.UI {
 

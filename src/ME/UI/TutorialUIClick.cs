@@ -3,12 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using ME.Guide;
-using _Table = ME.Table;
 using _Entity = ME.Entity;
-using _Business = ME.Business;
 using _Scene = ME.Scene;
 using _Media = ME.Media;
-using _Logic = ME.Logic;
 using _Utils = ME.Utils;
 
 namespace ME.UI {
