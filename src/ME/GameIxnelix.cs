@@ -160,13 +160,13 @@ namespace ME
             Debug.LogWarningFormat("[funsdk] IxnelixPayment.IDelegate.OnPurchaseSuccess: {0}, {1}", sku, throughCargo);
             // The result text comes from the localized "ui" table, so the player sees it in the
             // current language.
-            Messages.Show(StringProvider.LoadString("ui", "充值界面", "@充值成功"));
+            UI.Messages.Show(StringProvider.LoadString("ui", "充值界面", "@充值成功"));
         }
 
         void IxnelixPayment.IDelegate.OnPurchaseError(IxnelixError error)
         {
             Debug.LogErrorFormat( "[funsdk] IxnelixPayment.IDelegate.OnPurchaseError: {0}", error.ToJsonString());
-            Messages.Show(StringProvider.LoadString("ui", "充值界面", "@充值失败"));
+            UI.Messages.Show(StringProvider.LoadString("ui", "充值界面", "@充值失败"));
         }
         #endregion
     

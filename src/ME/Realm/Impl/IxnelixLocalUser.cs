@@ -8,7 +8,7 @@ namespace ME.Realm.Impl
     /// The player signed in through Ixnelix. Authenticate answers once the SDK's login has come
     /// through OnAuthenticated, whichever of the two comes first.
     /// </summary>
-    public class IxnelixLocalUser : ILocalUser
+    public class IxnelixLocalUser : LocalUserBase
     {
         private static IxnelixLocalUser _instance;
 
@@ -27,22 +27,22 @@ namespace ME.Realm.Impl
             }
         }
 
-        public string id
+        public override string id
         {
             get { return _session != null ? _session.GetFpid() : null; }
         }
 
-        public string userName
+        public override string userName
         {
             get { return id; }
         }
 
-        public bool authenticated
+        public override bool authenticated
         {
             get { return _session != null; }
         }
 
-        public void Authenticate(Action<bool> callback)
+        public override void Authenticate(Action<bool> callback)
         {
             if (_session != null)
             {

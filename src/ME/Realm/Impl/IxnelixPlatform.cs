@@ -6,9 +6,9 @@ namespace ME.Realm.Impl
     /// The platform signed in through the Ixnelix SDK; GameIxnelix reports the login to its local
     /// user.
     /// </summary>
-    public class IxnelixPlatform : ISocialPlatform
+    public class IxnelixPlatform : PlatformBase
     {
-        public ILocalUser localUser
+        public override ILocalUser localUser
         {
             get { return IxnelixLocalUser.Instance; }
         }

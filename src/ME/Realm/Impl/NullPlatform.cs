@@ -8,7 +8,7 @@ namespace ME.Realm.Impl
     /// The platform without a social network: the local user is the machine (no arguments) or the
     /// user given by id and name, and signs in at once.
     /// </summary>
-    public class NullPlatform : ISocialPlatform
+    public class NullPlatform : PlatformBase
     {
         private readonly NullLocalUser _localUser;
 
@@ -22,12 +22,12 @@ namespace ME.Realm.Impl
             _localUser = new NullLocalUser(id, name);
         }
 
-        public ILocalUser localUser
+        public override ILocalUser localUser
         {
             get { return _localUser; }
         }
 
-        class NullLocalUser : ILocalUser
+        class NullLocalUser : LocalUserBase
         {
             private readonly string _id;
             private readonly string _userName;
@@ -39,22 +39,22 @@ namespace ME.Realm.Impl
                 _userName = userName;
             }
 
-            public string id
+            public override string id
             {
                 get { return _id; }
             }
 
-            public string userName
+            public override string userName
             {
                 get { return _userName; }
             }
 
-            public bool authenticated
+            public override bool authenticated
             {
                 get { return _authenticated; }
             }
 
-            public void Authenticate(Action<bool> callback)
+            public override void Authenticate(Action<bool> callback)
             {
                 _authenticated = true;
                 if (callback != null)
