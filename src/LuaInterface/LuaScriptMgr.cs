@@ -22,8 +22,8 @@ namespace LuaInterface
         public const int USE_INT64   = 1 << 1;
     }
 
-    public delegate int LuaCSFunction(LuaState luaState);
-    public delegate void LuaHook(LuaState L, ref Lua_Debug ar);
+    public delegate int LuaCSFunction(IntPtr luaState);
+    public delegate void LuaHook(IntPtr L, ref Lua_Debug ar);
 
     /// <summary>
     /// Zero is not a member, so a status of 0 has no named value here.
