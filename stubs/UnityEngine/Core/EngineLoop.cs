@@ -29,6 +29,7 @@ namespace UnityEngine
         private static readonly List<PendingDestroy> _destroys = new List<PendingDestroy>();
         private static bool _inEndOfFrame;
         private static bool _inFixed;
+        private static bool _quitSent;
 
         // Set by Application.Quit; the host stops stepping.
         public static bool QuitRequested { get; internal set; }
@@ -62,6 +63,13 @@ namespace UnityEngine
             RunCoroutines();
             _inEndOfFrame = false;
             RunDestroys();
+            if (QuitRequested && !_quitSent)
+            {
+                // Application.Quit: every script hears OnApplicationQuit at the end of the frame.
+                _quitSent = true;
+                foreach (MonoBehaviour mb in _behaviours.ToArray())
+                    if (!mb._destroyed && mb._awoken) Messages.Call(mb, "OnApplicationQuit");
+            }
         }
 
         // Clears the scene: every object is destroyed now, timers and clock start again.
@@ -75,6 +83,7 @@ namespace UnityEngine
             _invokes.Clear();
             _destroys.Clear();
             QuitRequested = false;
+            _quitSent = false;
             Time.Reset();
         }
 
