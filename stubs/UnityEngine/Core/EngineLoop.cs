@@ -45,9 +45,6 @@ namespace UnityEngine
             Time._time += Time._deltaTime;
             Time._frameCount++;
 
-            _inFixed = true;
-            RunCoroutines();
-            _inFixed = false;
             foreach (MonoBehaviour mb in _behaviours.ToArray())
             {
                 if (mb._started || !mb.isActiveAndEnabled || !mb._awoken) continue;
@@ -55,6 +52,9 @@ namespace UnityEngine
                 Messages.Call(mb, "Start");
             }
             CallAll("FixedUpdate");
+            _inFixed = true;
+            RunCoroutines();
+            _inFixed = false;
             CallAll("Update");
             RunCoroutines();
             RunInvokes();

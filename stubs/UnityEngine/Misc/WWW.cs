@@ -1,4 +1,5 @@
-// Stand-in for Unity's WWW and WWWForm: a request over HttpClient (file:// URLs read the file), yieldable in a coroutine.
+// Stand-in for Unity's WWW and WWWForm: a request over HttpClient (file:// URLs read the file, jar:file:// ones the
+// streaming assets folder), yieldable in a coroutine.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -100,9 +101,16 @@ namespace UnityEngine
         {
             try
             {
-                if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+                string jarFile = null;
+                if (url.StartsWith("jar:file://", StringComparison.OrdinalIgnoreCase))
                 {
-                    string path = new Uri(url).LocalPath;
+                    // An Android package's streaming assets: read from Application.streamingAssetsPath.
+                    int bang = url.IndexOf("!/assets/", StringComparison.Ordinal);
+                    jarFile = bang < 0 ? url.Substring(11) : System.IO.Path.Combine(Application.streamingAssetsPath, url.Substring(bang + 9));
+                }
+                if (jarFile != null || url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+                {
+                    string path = jarFile ?? Uri.UnescapeDataString(url.Substring(7));
                     if (File.Exists(path)) _bytes = File.ReadAllBytes(path);
                     else _error = "Couldn't open file " + path;
                     return;
