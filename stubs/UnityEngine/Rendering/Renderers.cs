@@ -79,6 +79,7 @@ namespace UnityEngine
         public Mesh sharedMesh { get; set; }
         public Transform[] bones { get; set; } = new Transform[0];
         public Transform rootBone { get; set; }
+        public bool updateWhenOffscreen { get; set; }
 
         public void BakeMesh(Mesh mesh)
         {
