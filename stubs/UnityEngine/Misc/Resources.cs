@@ -37,22 +37,36 @@ namespace UnityEngine
             }
         }
 
-        // The file for a resource path given without extension (the path itself when it has one).
+        // The file for a resource path given without extension (the path itself when it has one);
+        // names match without regard to case, as in Unity.
         internal static string FindFile(string path)
         {
-            string full = Path.Combine(RootPath, path);
-            string dir = Path.GetDirectoryName(full);
-            if (!Directory.Exists(dir)) return null;
-            string name = Path.GetFileName(full);
-            string exact = null;
-            foreach (string f in Directory.GetFiles(dir))
+            string[] parts = path.Replace('\\', '/').Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0) return null;
+            string dir = RootPath;
+            for (int i = 0; i < parts.Length - 1; i++)
             {
-                string fn = Path.GetFileName(f);
-                if (fn.EndsWith(".meta", StringComparison.Ordinal)) continue;
-                if (Path.GetFileNameWithoutExtension(fn) == name) return f;
-                if (fn == name) exact = f;
+                dir = FindEntry(Directory.Exists(dir) ? Directory.GetDirectories(dir) : new string[0], parts[i], false);
+                if (dir == null) return null;
             }
-            return exact;
+            if (!Directory.Exists(dir)) return null;
+            string name = parts[parts.Length - 1];
+            string[] files = Directory.GetFiles(dir);
+            Array.Sort(files, StringComparer.Ordinal);
+            return FindEntry(files, name, true) ?? FindEntry(files, name, false);
+        }
+
+        private static string FindEntry(string[] entries, string name, bool withoutExtension)
+        {
+            string found = null;
+            foreach (string e in entries)
+            {
+                if (e.EndsWith(".meta", StringComparison.Ordinal)) continue;
+                string n = withoutExtension ? Path.GetFileNameWithoutExtension(e) : Path.GetFileName(e);
+                if (n == name) return e;
+                if (found == null && string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) found = e;
+            }
+            return found;
         }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
