@@ -1,15 +1,11 @@
 using UnityEngine;
-using ME.Ex;
 using ME.Assets;
 using ME.Entity;
 using ME.Scene;
 using ME.Localization;
 using ME.UI;
-using ME.Reactor;
-using ME.Movie;
 using ME.Utils;
 using ME.Diagnostics;
-using ME.Xml;
 using LuaInterface;
 
 namespace ME

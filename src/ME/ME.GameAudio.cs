@@ -10,8 +10,6 @@ using Object = UnityEngine.Object;
 using ME.Media.Audio;
 using ME.Media.Actor;
 using ME.Entity;
-using ME.Media.Natives;
-using ME.Caching;
 using ME.Utils;
 using pelvavio;
 

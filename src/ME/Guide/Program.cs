@@ -6,7 +6,6 @@ using ME.Assets;
 using ME.Scripting;
 using ME.Scripting.Lua;
 using ME.UI;
-using ME.Input;
 using LuaInterface;
 using lua = LuaInterface.LuaDLL;
 
