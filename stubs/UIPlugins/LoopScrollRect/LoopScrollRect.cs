@@ -167,7 +167,7 @@ namespace UnityEngine.UI
 
             int rows = (totalCount + constraint - 1) / constraint;
             content.sizeDelta = WithDimension(content.sizeDelta, Mathf.Max(0f, rows * _rowSize - contentSpacing));
-            content.anchoredPosition = WithDimension(content.anchoredPosition, -directionSign * startRow * _rowSize);
+            content.anchoredPosition += GetVector(-directionSign * (startRow * _rowSize - ScrolledDistance()));
             UpdateCells();
         }
 
@@ -191,7 +191,7 @@ namespace UnityEngine.UI
             float viewSize = GetDimension(viewRect.rect.size);
             if (_rowSize > 0f && viewSize > 0f)
             {
-                float scrolled = -directionSign * GetDimension(content.anchoredPosition);
+                float scrolled = ScrolledDistance();
                 int firstVisible = Mathf.FloorToInt(scrolled / _rowSize);
                 int lastVisible = Mathf.CeilToInt((scrolled + viewSize) / _rowSize);
                 startRow = Mathf.Clamp(firstVisible - cacheExtendCount, 0, totalRows);
@@ -236,6 +236,20 @@ namespace UnityEngine.UI
             }
         }
 
+        /// <summary>
+        /// How far the content's start edge has moved past the view's start edge: the top edges
+        /// when it runs downward (directionSign -1), else the left edges.
+        /// </summary>
+        private float ScrolledDistance()
+        {
+            Rect view = viewRect.rect;
+            Rect rect = content.rect;
+            Vector3 position = content.localPosition;
+            if (directionSign < 0)
+                return GetDimension(position) + GetDimension(rect.max) - GetDimension(view.max);
+            return GetDimension(view.min) - (GetDimension(position) + GetDimension(rect.min));
+        }
+
         private RectTransform MakeCell(int index)
         {
             GameObject go = prefabSource.GetObject();
@@ -251,10 +265,14 @@ namespace UnityEngine.UI
         }
 
         /// <summary>
-        /// Rows run from the content's start edge, one row size apart; grid columns run across.
+        /// Rows run from the content's top left, one row size apart; grid columns run across.
         /// </summary>
         private void PlaceCell(RectTransform cell, int index)
         {
+            Vector2 topLeft = new Vector2(0f, 1f);
+            cell.anchorMin = topLeft;
+            cell.anchorMax = topLeft;
+            cell.pivot = topLeft;
             int row = index / constraint;
             int column = index % constraint;
             Vector2 position = GetVector(directionSign * row * _rowSize);

@@ -84,7 +84,7 @@ public abstract class UITweener : MonoBehaviour
     private void Update()
     {
         float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        float time = ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;
+        float time = ignoreTimeScale ? Time.unscaledTime : Time.time;
 
         if (!_started)
         {
