@@ -9,6 +9,13 @@ public static class LuaBinder
     public static void Bind(LuaState L)
     {
         L.BeginModule(null);
+        ME_Entity_PropertyAliasWrap.Register(L);
+        ME_Entity_SkillEventsWrap.Register(L);
+        ME_Scene_ENebulaePlanetTypeWrap.Register(L);
+        ME_Scene_ESceneKindWrap.Register(L);
+        ME_Scene_ETaskTypeWrap.Register(L);
+        ME_Scene_SceneEventsWrap.Register(L);
+        UnityEngine_AnimationBlendModeWrap.Register(L);
         L.EndModule();
     }
 }
