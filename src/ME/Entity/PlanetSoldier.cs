@@ -1,6 +1,5 @@
 using ME.AI.PF;
 using ME.AI.QT;
-using ME.Entity.UI;
 using ME.Media;
 using ME.Media.Actor;
 using ME.Media.Fx;
@@ -2694,8 +2693,8 @@ namespace ME.Entity
 
 		public ERoutineType routine
 		{
-			// While Flying is set, the routine reports Fly regardless of the configured routine.
-			get { return ((_vState & EVolatileState.Flying) != 0) ? ERoutineType.Fly : _routine; }
+			// While Flying is set, the routine reports Air regardless of the configured routine.
+			get { return ((_vState & EVolatileState.Flying) != 0) ? ERoutineType.Air : _routine; }
 		}
 
 		public SoldierTemplate template
