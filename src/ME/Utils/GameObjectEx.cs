@@ -63,7 +63,7 @@ namespace ME.Utils
         /// <summary>
         /// An unknown layer name yields -1 from NameToLayer, which is passed on unchanged.
         /// </summary>
-        public static void SetLayer(GameObject obj, string layer)
+        public static void SetLayer(this GameObject obj, string layer)
         {
             SetLayer(obj, LayerMask.NameToLayer(layer));
         }
@@ -71,7 +71,7 @@ namespace ME.Utils
         /// <summary>
         /// Recurses through every descendant.
         /// </summary>
-        public static void SetLayer(GameObject obj, int layer)
+        public static void SetLayer(this GameObject obj, int layer)
         {
             obj.layer = layer;
             var t = obj.transform;
@@ -85,7 +85,7 @@ namespace ME.Utils
         /// Only objects still on layer 0 are changed, and a child is not visited when its parent
         /// already had a layer.
         /// </summary>
-        public static void SetLayerNoOverride(GameObject obj, int layer)
+        public static void SetLayerNoOverride(this GameObject obj, int layer)
         {
             if (obj.layer == 0)
             {
