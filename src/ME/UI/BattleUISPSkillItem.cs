@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ME.Utils.RefProperties;
+using static ME.Utils.RefProperties;
 
 namespace ME.UI
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using ME.Entity;
-using ME.Utils.RefProperties;
+using static ME.Utils.RefProperties;
 
 namespace ME.UI
 {

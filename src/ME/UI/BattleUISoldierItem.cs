@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using ME.Entity;
 using ME.Scene;
-using ME.Utils.RefProperties;
+using static ME.Utils.RefProperties;
 
 namespace ME.UI
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using ME.Scene;
 using ME.Entity;
 using ME.Localization;
-using ME.Utils.RefProperties;
+using static ME.Utils.RefProperties;
 
 namespace ME.UI
 {
