@@ -405,7 +405,7 @@ namespace ME
 		/// <summary>
 		/// 开始重现跨服竞技(客户端重放)
 		/// </summary>
-		static public bool StartSkirmishPlay(SkirmishReport report)
+		static public bool StartSkirmishPlay(SkirmishReport report = null)
 		{
 			if (IsError()) return false;
 

@@ -1854,7 +1854,7 @@ namespace ME.Entity
 			return false;
 		}
 
-		public ESkillUseResult UseSpecial(int index)
+		public ESkillUseResult UseSpecial(int index = 0)
 		{
 			ESkillUseResult result = ESkillUseResult.Null;
 			var skill = _shapes.GetSpecial(index);

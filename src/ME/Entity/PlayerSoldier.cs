@@ -610,7 +610,7 @@ namespace ME.Entity
             _parts = null;
         }
 
-        public string GetModelPath(int variant)
+        public string GetModelPath(int variant = 0)
         {
             if (_data != null)
             {

@@ -64,7 +64,7 @@ namespace ME.UI
             }
         }
 
-        public void MoveIn(bool fromStart)
+        public void MoveIn(bool fromStart = false)
         {
             MoveIn(fromStart, false, 0);
         }
@@ -100,7 +100,7 @@ namespace ME.UI
             }
         }
 
-        public void MoveOut(bool fromStart)
+        public void MoveOut(bool fromStart = false)
         {
             MoveOut(fromStart, false, 0);
         }

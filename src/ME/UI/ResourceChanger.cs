@@ -100,11 +100,11 @@ namespace ME.UI {
     }
     #endregion
 
-    public void ResourceChange(int from,int to,bool sign){
+    public void ResourceChange(int from,int to,bool recursive){
       _changeNumber = true;
       _from = from;
       _to = to;
-      _sign = sign;
+      _sign = recursive;
       _startTime = Time.realtimeSinceStartup;
       // Small changes take 0.1 s per unit, e.g. 3 gives 0.3 s; over 5 it is capped at 0.5 s. Equal
       // values give 0, finishing on the next Update.
