@@ -1,5 +1,6 @@
 using ME.AI.PF;
 using ME.AI.QT;
+using Actor = ME.Media.Actor;
 using ME.Media;
 using ME.Media.Actor;
 using ME.Media.Fx;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ME.Framework;
 
 namespace ME.UI
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using ME.Entity;
 using pelvavio;
-using ME.Debugger;
 using ME.Data;
 using ME.Utils;
 
