@@ -4,15 +4,12 @@ using UnityEngine.EventSystems;
 using System.Collections;
 using LuaInterface;
 using ME.Media.Actor;
-using ME.Debugger;
 
 namespace ME.Entity
 {
-	using Entity.Data;
 	using Scene;
 	using Media.Fx;
 	using Media.Helper;
-	using Game;
 
 	[LuaBind]
 	public class BattleController : Controller, ISoundThread
@@ -55,9 +52,10 @@ namespace ME.Entity
 
 		public event Action reviveCountHandler;
 		/// <summary>
-		/// Background music is left out of the sound flags until the battle reaches the Run state.
+		/// The watch-the-opponent music plays until the battle reaches the Run state, the battle
+		/// music from then on.
 		/// </summary>
-		public ESoundFlags soundFlags { get { return _scene.state < EBattleState.Run ? ESoundFlags.ALL & ~ESoundFlags.BGM : ESoundFlags.ALL; } }
+		public ESoundFlags soundFlags { get { return _scene.state < EBattleState.Run ? ESoundFlags.Watch : ESoundFlags.Battle; } }
 
 		public bool cameraLocked
 		{
@@ -232,7 +230,7 @@ namespace ME.Entity
 				var go = ME.Utils.GameObjectEx.Create();
 				_tempCapsule = go.AddComponent<PlanetSoldier>();
 
-				var capsule_data = GameData.LoadSoldierDataByKind(Entity.Data.ESoldierKind.Capsule);
+				var capsule_data = GameData.LoadSoldierDataByKind(ESoldierKind.Capsule);
 				if (capsule_data != null)
 				{
 					_tempCapsule.OnCreated(_scene, _session);
@@ -499,7 +497,7 @@ namespace ME.Entity
 					return;
 
 				// A fragment within 0.1 of the tap takes priority over spells and moves.
-				var fragTarget = _scene.FindSoldier(wrap2d, 0.1f, predicate: soldier => ((soldier.data.mode & ESoldierMode.FragFlag) != ESoldierMode.NONE));
+				var fragTarget = _scene.FindSoldier(wrap2d, 0.1f, soldier => ((soldier.data.mode & ESoldierMode.FragFlag) != ESoldierMode.NONE));
 				if (fragTarget != null)
 				{
 					soldier_.threats.Clear();
@@ -746,7 +744,7 @@ namespace ME.Entity
 		}
 
 		[NoToLua]
-		public override void OnMemorySuppress(Object.EMemoryDrainType type)
+		public override void OnMemorySuppress(EMemoryDrainType type)
 		{
 			base.OnMemorySuppress(type);
 
@@ -871,7 +869,7 @@ namespace ME.Entity
 		protected override bool OnZoomProcess(float deltaZoomMag)
 		{
 			// Zoom only goes to the nebula switch while it is in planet view.
-			if (Controller.nebulaeSwitch != null && Controller.nebulaeSwitch.state == SwitchBase.EState.InPlanet)
+			if (Controller.nebulaeSwitch != null && Controller.nebulaeSwitch.state == SwitchBase.EState.OnPlanet)
 			{
 				Controller.nebulaeSwitch.OnZoomProcess(deltaZoomMag);
 				return true;

@@ -407,7 +407,7 @@ namespace ME.Entity
                     sk.Interrupt(null);
 
                     ESkillUseResult rlt = sk.UseAt(target);
-                    if (rlt == ESkillUseResult.OK)
+                    if (rlt == ESkillUseResult.Pass)
                     {
                         who.threats.Clear();
                         who.RestartBehaviour();

@@ -11,6 +11,7 @@ namespace ME.Entity
         private EquipData _data;
         private SkillData _skill;
         private List<PropertyRule> _rules = new List<PropertyRule>();
+        private IRuleActor _who;
 
         public EquipInstance(EquipData data)
         {
@@ -42,16 +43,37 @@ namespace ME.Entity
 
         public int ruleCount { get { return _rules.Count; } }
 
+        /// <summary>
+        /// The actor wearing this piece, or null while it is off.
+        /// </summary>
+        public IRuleActor who { get { return _who; } }
+
         public void AddRule(PropertyRuleData data)
         {
-            if (data != null)
+            CreatePropertyRule(data);
+        }
+
+        /// <summary>
+        /// Adds a rule to the piece; on a worn piece it takes effect at once.
+        /// </summary>
+        public PropertyRule CreatePropertyRule(PropertyRuleData data)
+        {
+            if (data == null)
             {
-                _rules.Add(new PropertyRule(data));
+                return null;
             }
+            var rule = new PropertyRule(data);
+            _rules.Add(rule);
+            if (_who != null)
+            {
+                rule.OnPropertyRuleApply(_who);
+            }
+            return rule;
         }
 
         public void Apply(IRuleActor who)
         {
+            _who = who;
             for (int i = 0; i < _rules.Count; i++)
             {
                 _rules[i].OnPropertyRuleApply(who);
@@ -64,6 +86,7 @@ namespace ME.Entity
             {
                 _rules[i].OnPropertyRuleRevert();
             }
+            _who = null;
         }
     }
 }

@@ -78,7 +78,7 @@ namespace ME.Entity
                         if (skill != null)
                         {
                             var useResult = skill.UseAt(wrap2d, range);
-                            if (useResult == ESkillUseResult.Success)
+                            if (useResult == ESkillUseResult.Pass)
                             {
                                 // Clearing threats makes the tapped target win over earlier aggro.
                                 player.threats.Clear();

@@ -12,7 +12,6 @@ using pelvavio.game;
 namespace ME.Entity
 {
     using Localization;
-    using Entity = global::ME.Entity.Entity;
 
 	[LuaInterface.LuaBind]
 	public class HomeController : Controller, ISoundThread
@@ -315,6 +314,46 @@ namespace ME.Entity
 				return GetAvailable(data, home.position2d, home.levelData.area, ref pos2d);
 			}
 
+			return false;
+		}
+
+		/// <summary>
+		/// Looks for a free spot for the building within area of center, ring by ring outward on
+		/// the even grid pickers snap to; the first spot without a barrier wins.
+		/// </summary>
+		public bool GetAvailable(SoldierData data, Vector3 center, float area, ref Vector3 pos2d)
+		{
+			if (data == null)
+			{
+				return false;
+			}
+			int cx = (int)center.x - ((int)center.x % 2);
+			int cz = (int)center.z - ((int)center.z % 2);
+			int rings = Mathf.CeilToInt(area / 2f);
+			for (int r = 0; r <= rings; ++r)
+			{
+				for (int dx = -r; dx <= r; ++dx)
+				{
+					for (int dz = -r; dz <= r; ++dz)
+					{
+						// Only the cells on ring r; the inner ones were tried before.
+						if (Mathf.Max(Mathf.Abs(dx), Mathf.Abs(dz)) != r)
+						{
+							continue;
+						}
+						var spot = new Vector3(cx + dx * 2, 0f, cz + dz * 2);
+						if (_scene.Distance(center, spot) > area)
+						{
+							continue;
+						}
+						if (!_scene.HasBarrier(data.agentType, 0, (int)spot.x, (int)spot.z, data.size, data.extend))
+						{
+							pos2d = spot;
+							return true;
+						}
+					}
+				}
+			}
 			return false;
 		}
 

@@ -1229,12 +1229,12 @@ namespace ME.Entity
 			_shapes.PushLeaveSoldierIntention(true, target, range);
 		}
 
-		public void SetIntentSoldier(PlanetSoldier target, float tolerance, bool isFollow)
+		public void SetIntentSoldier(PlanetSoldier target, float tolerance, bool isFollow = false)
 		{
 			_shapes.PushSoldierIntention(true, target, tolerance,isFollow);
 		}
 
-		public void SetIntentSkill(Skill skill, bool auto_move)
+		public void SetIntentSkill(Skill skill, bool auto_move = true)
 		{
 			_shapes.PushSkillIntention(true, skill, auto_move);
 		}
@@ -3069,7 +3069,7 @@ namespace ME.Entity
 		/// because property handlers such as the weapon speed handler touch them. Internal tags
 		/// assigned earlier decide asMain and which spell sets are added below.
 		/// </summary>
-		public void SetSoldierData(SoldierData setData, int level, SoldierTemplate template, PlayerSoldier proto)
+		public void SetSoldierData(SoldierData setData, int level = 0, SoldierTemplate template = null, PlayerSoldier proto = null)
 		{
 			OnEntityDataApplied(setData);
 			_pathTraveler = new PathTraveler(this);

@@ -645,7 +645,7 @@ namespace ME.Entity
         /// <summary>
         /// Opt 强化释放技能的时候取最近的目标
         /// </summary>
-        public ESkillUseResult UseAt(Vector3 pos2d, float range, bool getLast)
+        public ESkillUseResult UseAt(Vector3 pos2d, float range, bool getLast = false)
         {
             ESkillArgs args = ESkillArgs.None;
             if (getLast)
@@ -2548,7 +2548,7 @@ namespace ME.Entity
 
         /// <summary>默认技能施放简单AI. 在没有强制目标的情况下选择一个最优目标.</summary>
         /// <returns>不重要</returns>
-        public PlanetSoldier TryGetTarget(Vector3 pos2d, float range, PlanetSoldier f_target, ESkillArgs args)
+        public PlanetSoldier TryGetTarget(Vector3 pos2d, float range, PlanetSoldier f_target = null, ESkillArgs args = ESkillArgs.None)
         {
             // A locked target overrides all other selection. If the lock fails the select filters,
             // no target is returned.

@@ -2424,7 +2424,7 @@ namespace ME.Scene
         /// distance.
         /// </summary>
         [NoToLua]
-        public Vector3 Focus(Vector3 pos2d, bool immediate)
+        public Vector3 Focus(Vector3 pos2d, bool immediate = false)
         {
             if (_represent != null && _camera != null && _grid != null)
             {
@@ -2542,7 +2542,7 @@ namespace ME.Scene
             return _decoratorQT.Insert(who);
         }
 
-        public ResultsPool<PlanetSoldier>.Results FindInSphere(Vector3 pos, float radius, int layer)
+        public ResultsPool<PlanetSoldier>.Results FindInSphere(Vector3 pos, float radius, int layer = 0)
         {
             ResultsPool<PlanetSoldier>.Results comp = ResultsPool<PlanetSoldier>.Results.New();
 
