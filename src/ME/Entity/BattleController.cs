@@ -52,10 +52,9 @@ namespace ME.Entity
 
 		public event Action reviveCountHandler;
 		/// <summary>
-		/// The watch-the-opponent music plays until the battle reaches the Run state, the battle
-		/// music from then on.
+		/// Background music is left out of the sound flags until the battle reaches the Run state.
 		/// </summary>
-		public ESoundFlags soundFlags { get { return _scene.state < EBattleState.Run ? ESoundFlags.Watch : ESoundFlags.Battle; } }
+		public ESoundFlags soundFlags { get { return _scene.state < EBattleState.Run ? ESoundFlags.None : ESoundFlags.Battle; } }
 
 		public bool cameraLocked
 		{
