@@ -8,6 +8,7 @@ namespace ME
     [Serializable, Flags]
     public enum EGameOptions
     {
+        Null = 0,
         [Description("调试")] Debug = 0x00000001,
         [Description("禁止所有效果")] NoFx = 0x00000002,
         [Description("[A] 自由镜头")] FreeCamera = 0x00000004,
