@@ -1,5 +1,6 @@
 using ME.AI.PF;
 using ME.AI.QT;
+using Actor = ME.Media.Actor;
 using ME.Media;
 using ME.Media.Actor;
 using ME.Media.Fx;
@@ -1228,12 +1229,12 @@ namespace ME.Entity
 			_shapes.PushLeaveSoldierIntention(true, target, range);
 		}
 
-		public void SetIntentSoldier(PlanetSoldier target, float tolerance, bool isFollow)
+		public void SetIntentSoldier(PlanetSoldier target, float tolerance, bool isFollow = false)
 		{
 			_shapes.PushSoldierIntention(true, target, tolerance,isFollow);
 		}
 
-		public void SetIntentSkill(Skill skill, bool auto_move)
+		public void SetIntentSkill(Skill skill, bool auto_move = true)
 		{
 			_shapes.PushSkillIntention(true, skill, auto_move);
 		}
@@ -1854,7 +1855,7 @@ namespace ME.Entity
 			return false;
 		}
 
-		public ESkillUseResult UseSpecial(int index)
+		public ESkillUseResult UseSpecial(int index = 0)
 		{
 			ESkillUseResult result = ESkillUseResult.Null;
 			var skill = _shapes.GetSpecial(index);
@@ -3068,7 +3069,7 @@ namespace ME.Entity
 		/// because property handlers such as the weapon speed handler touch them. Internal tags
 		/// assigned earlier decide asMain and which spell sets are added below.
 		/// </summary>
-		public void SetSoldierData(SoldierData setData, int level, SoldierTemplate template, PlayerSoldier proto)
+		public void SetSoldierData(SoldierData setData, int level = 0, SoldierTemplate template = null, PlayerSoldier proto = null)
 		{
 			OnEntityDataApplied(setData);
 			_pathTraveler = new PathTraveler(this);

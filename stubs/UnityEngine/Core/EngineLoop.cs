@@ -29,6 +29,7 @@ namespace UnityEngine
         private static readonly List<PendingDestroy> _destroys = new List<PendingDestroy>();
         private static bool _inEndOfFrame;
         private static bool _inFixed;
+        private static bool _quitSent;
 
         // Set by Application.Quit; the host stops stepping.
         public static bool QuitRequested { get; internal set; }
@@ -44,9 +45,6 @@ namespace UnityEngine
             Time._time += Time._deltaTime;
             Time._frameCount++;
 
-            _inFixed = true;
-            RunCoroutines();
-            _inFixed = false;
             foreach (MonoBehaviour mb in _behaviours.ToArray())
             {
                 if (mb._started || !mb.isActiveAndEnabled || !mb._awoken) continue;
@@ -54,6 +52,9 @@ namespace UnityEngine
                 Messages.Call(mb, "Start");
             }
             CallAll("FixedUpdate");
+            _inFixed = true;
+            RunCoroutines();
+            _inFixed = false;
             CallAll("Update");
             RunCoroutines();
             RunInvokes();
@@ -62,6 +63,13 @@ namespace UnityEngine
             RunCoroutines();
             _inEndOfFrame = false;
             RunDestroys();
+            if (QuitRequested && !_quitSent)
+            {
+                // Application.Quit: every script hears OnApplicationQuit at the end of the frame.
+                _quitSent = true;
+                foreach (MonoBehaviour mb in _behaviours.ToArray())
+                    if (!mb._destroyed && mb._awoken) Messages.Call(mb, "OnApplicationQuit");
+            }
         }
 
         // Clears the scene: every object is destroyed now, timers and clock start again.
@@ -75,6 +83,7 @@ namespace UnityEngine
             _invokes.Clear();
             _destroys.Clear();
             QuitRequested = false;
+            _quitSent = false;
             Time.Reset();
         }
 
@@ -107,8 +116,14 @@ namespace UnityEngine
         {
             var mb = c as MonoBehaviour;
             if (mb == null) return;
-            _behaviours.Add(mb);
+            Track(mb);
             if (c.gameObject.activeInHierarchy) Activate(mb);
+        }
+
+        private static void Track(MonoBehaviour mb)
+        {
+            mb._registered = true;
+            _behaviours.Add(mb);
         }
 
         private static void Activate(MonoBehaviour mb)
@@ -150,7 +165,7 @@ namespace UnityEngine
             {
                 var mb = c as MonoBehaviour;
                 if (mb == null || mb._destroyed) continue;
-                if (!_behaviours.Contains(mb)) continue;
+                if (!mb._registered) continue;
                 if (active)
                 {
                     if (go.activeInHierarchy) Activate(mb);
@@ -218,6 +233,7 @@ namespace UnityEngine
             CancelInvoke(mb, null);
             if (mb._awoken) Messages.Call(mb, "OnDestroy");
             _behaviours.Remove(mb);
+            mb._registered = false;
             mb._destroyed = true;
         }
 
@@ -368,7 +384,7 @@ namespace UnityEngine
             Collect(root, list);
             foreach (GameObject go in list)
                 foreach (Component c in go._components)
-                    if (c is MonoBehaviour && !_behaviours.Contains((MonoBehaviour)c)) _behaviours.Add((MonoBehaviour)c);
+                    if (c is MonoBehaviour && !((MonoBehaviour)c)._registered) Track((MonoBehaviour)c);
             if (root.activeInHierarchy) ActiveChanged(root, true);
         }
 
