@@ -5,7 +5,7 @@ namespace ME
 {
     /// <summary>
     /// Engine values in the scene files: vectors and quaternions as their floats in order
-    /// (x, y, z, w), a Color32 as its four bytes r, g, b, a.
+    /// (x, y, z, w), a colour as the four bytes r, g, b, a of its Color32.
     /// </summary>
     public static class BinaryEx
     {
@@ -65,6 +65,11 @@ namespace ME
             writer.Write(q.y);
             writer.Write(q.z);
             writer.Write(q.w);
+        }
+
+        public static void Write(this BinaryWriter writer, Color c)
+        {
+            writer.Write((Color32)c);
         }
 
         public static void Write(this BinaryWriter writer, Color32 c)

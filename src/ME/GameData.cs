@@ -9,7 +9,6 @@ using ME.AI.BT.Generic;
 using ME.AI.PF;
 using ME.Data;
 using ME.Entity;
-using ME.Framework;
 using ME.Media.Actor;
 using ME.Media.Audio;
 using ME.Media.Fx;
@@ -17,7 +16,6 @@ using ME.Net;
 using ME.Scene;
 using ME.Utils;
 using ME.Utils.Xml;
-using ME.Utils.Time;
 using ME.Assets;
 
 #if RPC_MODE
@@ -25,7 +23,6 @@ using tos;
 #elif NET_MODE
 using tp;
 #else
-using os;
 #endif
 
 namespace ME

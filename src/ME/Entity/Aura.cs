@@ -1,6 +1,5 @@
 using UnityEngine;
 using ME.Scene;
-using ME.Action;
 
 namespace ME.Entity
 {

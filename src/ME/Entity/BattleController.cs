@@ -4,15 +4,12 @@ using UnityEngine.EventSystems;
 using System.Collections;
 using LuaInterface;
 using ME.Media.Actor;
-using ME.Debugger;
 
 namespace ME.Entity
 {
-	using Entity.Data;
 	using Scene;
 	using Media.Fx;
 	using Media.Helper;
-	using Game;
 
 	[LuaBind]
 	public class BattleController : Controller, ISoundThread

@@ -34,8 +34,15 @@ namespace ME.Entity
 		[XmlAE("spell")] public BossSpellData[] spells;
 	}
 
+	/// <summary>
+	/// A spell of the atlas and the spells it links to: those it predicts and those related.
+	/// </summary>
 	[Serializable]
 	public class BossSpellData : ME.Data.IdObject {
+		[XmlI] public int[] predict;
+		[XmlI] public int[] relative;
+		[XmlA("predict")] public string predictXml { get { return Converter.ArrayToStringDefault(predict); } set { predict = Converter.StringToIntArrayDefault(value); } }
+		[XmlA("relative")] public string relativeXml { get { return Converter.ArrayToStringDefault(relative); } set { relative = Converter.StringToIntArrayDefault(value); } }
 	}
 
 	/// <summary>
@@ -45,6 +52,8 @@ namespace ME.Entity
 	[Serializable]
 	public class EVPMissionData : ME.Data.IdObject {
 		[XmlA] public int bossID;
+		[XmlA] public string icon;
+		[XmlA] public int cooperateAmount;
 		[XmlA] public int battleTime;
 		[XmlA] public int activityType;
 		[XmlA] public int activityTime;

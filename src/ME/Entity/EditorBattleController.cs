@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using ME.Entity;
 using ME.Scene;
-using GameSchema;
 
 namespace ME.Entity
 {

@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 
-using ME.Effect.Scripting;
 using LuaInterface;
-using ME.IO;
 
 namespace ME.Entity
 {

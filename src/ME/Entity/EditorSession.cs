@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using ME.Effect.Scripting;
 using LuaInterface;
-using ME.IO;
 
 namespace ME.Entity
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ME.Scene;
 using ME.Media.Actor;
-using ME.Media.Actor.Fx;
 using System;
 using ME.Assets.Proxy;
 using ME.Utils;

@@ -17,6 +17,8 @@ namespace ME.Entity
 		public int size;
 		[System.Xml.Serialization.XmlAttribute, ProtoMember(5)]
 		public int extend;
+		[System.Xml.Serialization.XmlAttribute, ProtoMember(6)]
+		public string icon;
 
 		[System.Xml.Serialization.XmlIgnore]
 		public float halfSize { get { return size * 0.5f; } }

@@ -109,7 +109,7 @@ namespace ME.Entity
             if (_moving)
             {
                 _self.ClearPath();
-                _self.PlayAnim(_self.weaponType.Ready());
+                _self.PlayAnim(AnimationHelper.Ready(_self.weaponType));
                 _moving = false;
             }
         }

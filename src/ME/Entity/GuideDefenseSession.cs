@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using ME.Effect.Scripting;
 using LuaInterface;
-using ME.IO;
 using ME.Utils;
 
 namespace ME.Entity

@@ -2,9 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using ME.Effect.Scripting;
 using LuaInterface;
-using ME.IO;
 
 namespace ME.Entity
 {

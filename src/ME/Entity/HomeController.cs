@@ -12,7 +12,6 @@ using pelvavio.game;
 namespace ME.Entity
 {
     using Localization;
-    using Entity = global::ME.Entity.Entity;
 
 	[LuaInterface.LuaBind]
 	public class HomeController : Controller, ISoundThread

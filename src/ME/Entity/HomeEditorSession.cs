@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using ME.Effect.Scripting;
 using LuaInterface;
-using ME.IO;
 
 namespace ME.Entity
 {

@@ -1,7 +1,6 @@
 using System;
 using LuaInterface;
 using UnityEngine;
-using Pathfinding;
 using ME.AI.BT;
 using PF;
 

@@ -1,6 +1,5 @@
 using LuaInterface;
 using UnityEngine;
-using Pathfinding;
 using ME.AI.BT;
 using PF;
 

@@ -6,7 +6,6 @@ using ME.Localization;
 using ME.Scene;
 using ME.UI;
 using System.Collections.Generic;
-using ME.Mission;
 using pelvavio;
 using pelvavio.battle;
 using ME.Media.Helper;

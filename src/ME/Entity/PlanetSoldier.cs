@@ -80,7 +80,7 @@ namespace ME.Entity
 
 		private SoldierLevelData _levelData;
 
-		private Actor.ActorStackEntry _dieActor;
+		private ActorStackEntry _dieActor;
 
 		private EffectHandle _breakFx;
 
@@ -5578,12 +5578,12 @@ namespace ME.Entity
 		}
 		#endregion       
 		#region IRuleActor implementations
-		Actor.ActorStackEntry IRuleActor.PushActorStack(Actor.ActorData data)
+		ActorStackEntry IRuleActor.PushActorStack(ActorData data)
 		{
 			return PushActorStack(data);
 		}
 
-		void IRuleActor.PopActorStack(Actor.ActorStackEntry entry)
+		void IRuleActor.PopActorStack(ActorStackEntry entry)
 		{
 			PopActorStack(entry);
 		}
@@ -5609,7 +5609,7 @@ namespace ME.Entity
 			}
 		}
 
-		Actor.ActorProxy IRuleActor.actorProxy
+		ActorProxy IRuleActor.actorProxy
 		{
 			get
 			{

@@ -1,8 +1,6 @@
 using System;
 
 using UnityEngine;
-using ME.Random;
-using ME.Cryptography;
 using ME.UI;
 using LuaInterface;
 using ME.Utils;

@@ -1,5 +1,4 @@
 using pelvavio;
-using TEngine;
 
 namespace ME.Entity
 {

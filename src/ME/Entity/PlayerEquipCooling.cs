@@ -1,6 +1,5 @@
 using pelvavio;
 using pelvavio.game;
-using TEngine;
 using UnityEngine;
 
 namespace ME.Entity

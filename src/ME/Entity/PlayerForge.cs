@@ -1,7 +1,6 @@
 using pelvavio;
 using pelvavio.game;
 using System;
-using TEngine;
 using System.Collections.Generic;
 using ME.Utils;
 

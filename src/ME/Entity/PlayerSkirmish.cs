@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ME.Event;
 
 using pelvavio;
 using pelvavio.battle;

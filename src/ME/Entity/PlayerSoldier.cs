@@ -8,9 +8,6 @@ using ME.Assets.Proxy;
 using ME.Media;
 using ME.Media.Actor;
 using ME.Media.Fx;
-using ME.Media.Graphic;
-using ME.Media.ParticleSystem;
-using ME.Media.Fx.Particle;
 using ME.Media.Helper;
 
 

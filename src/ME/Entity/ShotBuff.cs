@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ME.Vfx;
 using ME.Utils;
-using ME.Vfx.UI;
-using ME.Config;
 
 namespace ME.Entity
 {

@@ -7,7 +7,6 @@ using XmlE = System.Xml.Serialization.XmlElementAttribute;
 using XmlL = System.Xml.Serialization.XmlArrayAttribute;
 using XmlI = System.Xml.Serialization.XmlIgnoreAttribute;
 using XmlAE = System.Xml.Serialization.XmlArrayItemAttribute;
-using ME.Entity.Tables;
 using ME.Utils;
 
 namespace ME.Entity

@@ -6,10 +6,7 @@ namespace ME.Entity
 	using System.Collections.Generic;
 	using System.Reflection;
 	using ME.UI;
-	using SharpLib;
-	using pelvavio.service;
 	using pelvavio.battle;
-	using pelvavio.battle.combat;
 
 	public class SkirmishPlaySession : Session
 	{

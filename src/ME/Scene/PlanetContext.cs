@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using ME.Utils;
 using ME.Scene;
-using ME.IO;
 using ME.Entity;
 using ME.Assets;
 using ME.Assets.Proxy;

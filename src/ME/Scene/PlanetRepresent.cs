@@ -4,9 +4,7 @@ using System;
 using System.IO;
 using ME.Utils;
 using ME;
-using ME.Game;
 using ME.Assets;
-using ME.Game.Asset;
 
 namespace ME.Scene
 {

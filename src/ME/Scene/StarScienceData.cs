@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using ME.Data;
 using ME.Utils;
-using ME.Sound;
 using ME.Entity;
 
 namespace ME.Scene

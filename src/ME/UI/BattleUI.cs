@@ -1053,7 +1053,7 @@ namespace ME.UI
 		        }
 		        
 		        ESkillUseResult result = _ownPlanetSoldier.UseSpecial();
-		        if (result == ESkillUseResult.Success || result == ESkillUseResult._NoPrompt)
+		        if (result == ESkillUseResult.Pass || result == ESkillUseResult._NoPrompt)
 		        {
 		        }
 		        else

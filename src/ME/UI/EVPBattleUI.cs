@@ -762,7 +762,7 @@ namespace ME.UI
                     ESkillUseResult result = _ownPlanetSoldier.UseSpecial(0);
                     switch (result)
                     {
-                        case ESkillUseResult.Success:
+                        case ESkillUseResult.Pass:
                         case ESkillUseResult._NoPrompt:
                             break;
                         default:

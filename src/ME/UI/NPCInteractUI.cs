@@ -179,7 +179,7 @@ namespace ME.UI
                 Mission mainMission = PlayerManager.curEpicTask;
                 if (mainMission != null)
                 {//创建主线任务的验收按钮
-                    TaskData mainTaskData = GameData.LoadTaskData (mainMission.ID);
+                    ME.Entity.TaskData mainTaskData = GameData.LoadTaskData (mainMission.ID);
                     int accetpNPCID = interactedNPC.id;
                     if ((mainTaskData.acceptNPC == accetpNPCID && mainMission.State == EMissionState.Init) ||
                         (mainTaskData.handinNPC == accetpNPCID && mainMission.State != EMissionState.Init))
