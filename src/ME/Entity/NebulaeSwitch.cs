@@ -12,6 +12,7 @@ using ME.Media.Helper;
 
 namespace ME.Entity
 {
+    using Messages = ME.UI.Messages;
     /// <summary>
     /// Galaxy map controller. Owns the pan and zoom camera, the area unlock flow, and every spawned
     /// planet: pve, limited mission, evp, pvp and reward. Star slots are indexed as area*5 + star,

@@ -330,7 +330,7 @@ namespace ME.Entity
       SetScale(scale);
     }
 
-    public void Focus(bool immediate)
+    public void Focus(bool immediate = false)
     {
       if (_scene != null)
       {
@@ -451,7 +451,7 @@ namespace ME.Entity
     /// <param name="scene">实体所在的场景</param>
     /// <param name="session">会话</param>
     /// <param name="localId">实体编号</param>
-    public void OnCreated(PlanetScene scene, Session session, int localId)
+    public void OnCreated(PlanetScene scene, Session session, int localId = 0)
     {
       _localId = localId;
       this.gameObject.name = _localId.ToString();

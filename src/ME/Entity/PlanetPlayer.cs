@@ -362,7 +362,7 @@ namespace ME.Entity
             _sendMainSoldier = true;
             return _mainSoldier = _scene.CreateMainSoldier(localId, this, id, level, behaviour, script);
         }
-        public PlanetSoldier CreateMainSoldierByTemplate(int localId, string behaviour, string script)
+        public PlanetSoldier CreateMainSoldierByTemplate(int localId, string behaviour, string script = "")
         {
             if (_scene == null)
             {

@@ -893,7 +893,7 @@ namespace ME.Entity
 
 		#region BackgroundSpells
 
-		public bool LaunchBackgroundSpell(int spellId, int level, bool cosume)
+		public bool LaunchBackgroundSpell(int spellId, int level = 0, bool cosume = false)
 		{
 			if (_isDisposed || spellId == 0)
 			{
@@ -1228,12 +1228,12 @@ namespace ME.Entity
 			_shapes.PushLeaveSoldierIntention(true, target, range);
 		}
 
-		public void SetIntentSoldier(PlanetSoldier target, float tolerance, bool isFollow)
+		public void SetIntentSoldier(PlanetSoldier target, float tolerance, bool isFollow = false)
 		{
 			_shapes.PushSoldierIntention(true, target, tolerance,isFollow);
 		}
 
-		public void SetIntentSkill(Skill skill, bool auto_move)
+		public void SetIntentSkill(Skill skill, bool auto_move = false)
 		{
 			_shapes.PushSkillIntention(true, skill, auto_move);
 		}
@@ -1582,7 +1582,7 @@ namespace ME.Entity
 			return false;
 		}
 
-		public void Offset(Vector3 pos2d, int expand_cell)
+		public void Offset(Vector3 pos2d, int expand_cell = 40)
 		{
 			_grid.ValidatePoint(this, ref pos2d, expand_cell);
 			SetPosition2d(pos2d);
@@ -1636,7 +1636,7 @@ namespace ME.Entity
 		/// position, and the result is the nearest of its four edges. For example, _sizeRT 4 gives
 		/// edges from x-2 to x+2 and z-2 to z+2.
 		/// </summary>
-		public float DistanceToPoint(Vector3 wrap2d, float tolerance)
+		public float DistanceToPoint(Vector3 wrap2d, float tolerance = 0f)
 		{
 			if (_data.type == ESoldierType.Building)
 			{
@@ -1683,7 +1683,7 @@ namespace ME.Entity
 		/// footprint. The other side always contributes its radius, even when that side is also a
 		/// building.
 		/// </summary>
-		public float DistanceToSoldier(PlanetSoldier who, float tolerance)
+		public float DistanceToSoldier(PlanetSoldier who, float tolerance = 0f)
 		{
 			ESoldierType self_type = _type;
 			ESoldierType who_type = who._type;
@@ -3068,7 +3068,7 @@ namespace ME.Entity
 		/// because property handlers such as the weapon speed handler touch them. Internal tags
 		/// assigned earlier decide asMain and which spell sets are added below.
 		/// </summary>
-		public void SetSoldierData(SoldierData setData, int level, SoldierTemplate template, PlayerSoldier proto)
+		public void SetSoldierData(SoldierData setData, int level = 0, SoldierTemplate template = null, PlayerSoldier proto = null)
 		{
 			OnEntityDataApplied(setData);
 			_pathTraveler = new PathTraveler(this);
@@ -3296,7 +3296,7 @@ namespace ME.Entity
 			{
 				_weaponType = equipInst.weaponType;
 			}
-			else if (_actorProxy != null && ((_actorProxy.mode & Actor.EActorMode.TwoHands) != 0))
+			else if (_actorProxy != null && ((_actorProxy.mode & EActorMode.TwoHands) != 0))
 			{
 				_weaponType = EWeaponType.Hand;
 			}
@@ -4488,7 +4488,7 @@ namespace ME.Entity
 			enabled = false;
 		}
 		[LuaInterface.NoToLua]
-		public void LookAtPosition(Vector3 pos2d, bool immediately)
+		public void LookAtPosition(Vector3 pos2d, bool immediately = false)
 		{
 			if (((_data.mode & ESoldierMode.Fixed) != 0) && _shoot_handle == null)
 			{
@@ -4516,7 +4516,7 @@ namespace ME.Entity
 			}
 		}
 
-		public void DieDelayed(float time)
+		public void DieDelayed(float time = 0f)
 		{
 			_DieDelayed(time, false);
 		}

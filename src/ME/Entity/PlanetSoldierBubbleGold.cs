@@ -6,6 +6,7 @@ using UnityEngine;
 
 namespace ME.Entity
 {
+    using Messages = ME.UI.Messages;
 
 
     public class PlanetSoldierBubbleGold : PlanetSoldierBubble

@@ -219,7 +219,7 @@ namespace ME.Entity
             var scene = session.GetScene() as PlanetScene;
 
             // 场景还存活
-            if(scene.state <= Scene.State.Run){
+            if(scene.state <= ME.Scene.EBattleState.Run){
                 // 召唤者还存活
                 if (_master != null && _master.isAlive)
                 {
@@ -289,7 +289,7 @@ namespace ME.Entity
                 var scene = session.GetScene() as PlanetScene;
 
                 //场景还存活
-                if(scene.state <= Scene.State.Run){
+                if(scene.state <= ME.Scene.EBattleState.Run){
                     // 召唤者还存活
                     if (_master != null && _master.isAlive)
                     {

@@ -163,7 +163,7 @@ namespace ME.Entity
                     var scene = _master.scene;
 
                     // 场景还存活
-                    if (scene.state <= Scene.State.Run)
+                    if (scene.state <= ME.Scene.EBattleState.Run)
                     {
                         // 召唤者还存活
                         if (_master != null && _master.isAlive)

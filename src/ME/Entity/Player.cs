@@ -17,6 +17,7 @@ using pelvavio.battle;
 
 namespace ME.Entity
 {
+	using Messages = ME.UI.Messages;
 	/// <summary>
 	/// Holds one player's bag, equipment, runes, cards, planets, regions, resources, soldiers and
 	/// cooldowns, sends the matching requests and applies the server's replies. Lua code reaches it

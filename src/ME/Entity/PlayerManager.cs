@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using pelvavio;
 using pelvavio.battle;
 using pelvavio.game;
+using game = pelvavio.game;
 using pelvavio.chat;
 using ProtoBuf;
 using ME.UI;

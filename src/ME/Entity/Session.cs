@@ -349,7 +349,7 @@ namespace ME.Entity
         /// 载入星图里的星球
         /// </summary>
         /// <param name="player"></param>
-        protected void LoadResourcePlanetHome(PlanetPlayer player, int type, Action<PlanetSoldier> initializer)
+        protected void LoadResourcePlanetHome(PlanetPlayer player, int type, Action<PlanetSoldier> initializer = null)
         {
             // find the slot    
             StarSceneData sceneData = GameData.LoadStarSceneData(_scene.id);
@@ -569,7 +569,7 @@ namespace ME.Entity
         /// Creates one soldier at a random point named "Shard"; nothing is created if the scene has
         /// no such point.
         /// </summary>
-        protected void LoadFragSoldier(PlanetPlayer player, Action<PlanetSoldier> initializer)
+        protected void LoadFragSoldier(PlanetPlayer player, Action<PlanetSoldier> initializer = null)
         {
             //find shard SlotPoint    
             List<ME.Scene.PlanetPoint> _points = new List<ME.Scene.PlanetPoint>();

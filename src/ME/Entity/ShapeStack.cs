@@ -120,7 +120,7 @@ namespace ME.Entity
 			return _shapes.Last != null ? _shapes.Last.Value.IsSpell(skill) : false;
 		}
 
-		public Skill GetAttack(int index)
+		public Skill GetAttack(int index = 0)
 		{
 			return _shapes.Last != null ? _shapes.Last.Value.GetAttack(index) : null;
 		}

@@ -899,7 +899,7 @@ namespace ME.Entity
             }
         }
 
-        protected bool _TrySetPosition2d(Vector3 position2d, Vector3 offset3d)
+        protected bool _TrySetPosition2d(Vector3 position2d, Vector3 offset3d = default(Vector3))
         {
             if (!_GetAvailable(position2d))
             {

@@ -46,7 +46,7 @@ namespace ME.Scene
             }
         }
 
-        public void SetPosition(Vector3 value, PlanetArea area)
+        public void SetPosition(Vector3 value, PlanetArea area = null)
         {
             if (_lastPicked != null)
             {

@@ -2424,7 +2424,7 @@ namespace ME.Scene
         /// distance.
         /// </summary>
         [NoToLua]
-        public Vector3 Focus(Vector3 pos2d, bool immediate)
+        public Vector3 Focus(Vector3 pos2d, bool immediate = false)
         {
             if (_represent != null && _camera != null && _grid != null)
             {

@@ -8,6 +8,7 @@ using ME.Media.Actor;
 using ME.UI;
 
 namespace ME.Scene {
+	using Messages = ME.UI.Messages;
 
 	/// <summary>
 	/// Scene object that is locked until its configured condition is recorded in local save data,

@@ -4,6 +4,7 @@ using ICSharpCode.SharpZipLib.Zip;
 using System.IO;
 using ME.Entity;
 using ME.Sheet;
+using ME.Media.Actor;
 
 
 namespace ME.Scene
