@@ -1,15 +1,11 @@
 using UnityEngine;
-using ME.Ex;
 using ME.Assets;
 using ME.Entity;
 using ME.Scene;
 using ME.Localization;
 using ME.UI;
-using ME.Reactor;
-using ME.Movie;
 using ME.Utils;
 using ME.Diagnostics;
-using ME.Xml;
 using LuaInterface;
 
 namespace ME
@@ -405,7 +401,7 @@ namespace ME
 		/// <summary>
 		/// 开始重现跨服竞技(客户端重放)
 		/// </summary>
-		static public bool StartSkirmishPlay(SkirmishReport report)
+		static public bool StartSkirmishPlay(SkirmishReport report = null)
 		{
 			if (IsError()) return false;
 

@@ -1,5 +1,6 @@
 using ME.AI.PF;
 using ME.AI.QT;
+using Actor = ME.Media.Actor;
 using ME.Media;
 using ME.Media.Actor;
 using ME.Media.Fx;
@@ -1233,7 +1234,7 @@ namespace ME.Entity
 			_shapes.PushSoldierIntention(true, target, tolerance,isFollow);
 		}
 
-		public void SetIntentSkill(Skill skill, bool auto_move = false)
+		public void SetIntentSkill(Skill skill, bool auto_move = true)
 		{
 			_shapes.PushSkillIntention(true, skill, auto_move);
 		}
@@ -1854,7 +1855,7 @@ namespace ME.Entity
 			return false;
 		}
 
-		public ESkillUseResult UseSpecial(int index)
+		public ESkillUseResult UseSpecial(int index = 0)
 		{
 			ESkillUseResult result = ESkillUseResult.Null;
 			var skill = _shapes.GetSpecial(index);

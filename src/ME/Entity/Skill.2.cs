@@ -645,7 +645,7 @@ namespace ME.Entity
         /// <summary>
         /// Opt 强化释放技能的时候取最近的目标
         /// </summary>
-        public ESkillUseResult UseAt(Vector3 pos2d, float range, bool getLast)
+        public ESkillUseResult UseAt(Vector3 pos2d, float range, bool getLast = false)
         {
             ESkillArgs args = ESkillArgs.None;
             if (getLast)

@@ -2542,7 +2542,7 @@ namespace ME.Scene
             return _decoratorQT.Insert(who);
         }
 
-        public ResultsPool<PlanetSoldier>.Results FindInSphere(Vector3 pos, float radius, int layer)
+        public ResultsPool<PlanetSoldier>.Results FindInSphere(Vector3 pos, float radius, int layer = 0)
         {
             ResultsPool<PlanetSoldier>.Results comp = ResultsPool<PlanetSoldier>.Results.New();
 
