@@ -496,7 +496,7 @@ namespace ME.Entity
 					return;
 
 				// A fragment within 0.1 of the tap takes priority over spells and moves.
-				var fragTarget = _scene.FindSoldier(wrap2d, 0.1f, predicate: soldier => ((soldier.data.mode & ESoldierMode.FragFlag) != ESoldierMode.NONE));
+				var fragTarget = _scene.FindSoldier(wrap2d, 0.1f, soldier => ((soldier.data.mode & ESoldierMode.FragFlag) != ESoldierMode.NONE));
 				if (fragTarget != null)
 				{
 					soldier_.threats.Clear();
