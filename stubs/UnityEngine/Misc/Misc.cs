@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
@@ -71,9 +72,21 @@ namespace UnityEngine
 
     public static class JsonUtility
     {
-        // Public fields, as Unity writes them.
-        private static readonly JsonSerializerOptions _options = new JsonSerializerOptions { IncludeFields = true };
-        private static readonly JsonSerializerOptions _pretty = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+        // Public fields only, as Unity writes them (no properties).
+        private static readonly JsonSerializerOptions _options = Options(false);
+        private static readonly JsonSerializerOptions _pretty = Options(true);
+
+        private static JsonSerializerOptions Options(bool indented)
+        {
+            var resolver = new DefaultJsonTypeInfoResolver();
+            resolver.Modifiers.Add(info =>
+            {
+                if (info.Kind != JsonTypeInfoKind.Object) return;
+                for (int i = info.Properties.Count - 1; i >= 0; i--)
+                    if (info.Properties[i].AttributeProvider is System.Reflection.PropertyInfo) info.Properties.RemoveAt(i);
+            });
+            return new JsonSerializerOptions { IncludeFields = true, WriteIndented = indented, TypeInfoResolver = resolver };
+        }
 
         public static string ToJson(object obj) { return ToJson(obj, false); }
 
