@@ -93,9 +93,26 @@ namespace UnityEngine
             set { Vector2 a = anchoredPosition; _pivot = value; anchoredPosition = a; }
         }
 
+        // A screen-space canvas at the root is as big as the screen (in canvas units).
+        private Canvas ScreenCanvas
+        {
+            get
+            {
+                if (_parent is RectTransform || _gameObject == null) return null;
+                var c = _gameObject.GetComponent<Canvas>();
+                return c != null && c.renderMode != RenderMode.WorldSpace ? c : null;
+            }
+        }
+
         public Vector2 sizeDelta
         {
-            get { return _sizeDelta; }
+            get
+            {
+                Canvas c = ScreenCanvas;
+                if (c == null) return _sizeDelta;
+                float scale = c.scaleFactor > 0f ? c.scaleFactor : 1f;
+                return new Vector2(Screen.width / scale, Screen.height / scale);
+            }
             set { _sizeDelta = value; }
         }
 
@@ -126,8 +143,9 @@ namespace UnityEngine
             get
             {
                 Rect pr = ParentRect;
-                float w = pr.width * (_anchorMax.x - _anchorMin.x) + _sizeDelta.x;
-                float h = pr.height * (_anchorMax.y - _anchorMin.y) + _sizeDelta.y;
+                Vector2 sd = sizeDelta;
+                float w = pr.width * (_anchorMax.x - _anchorMin.x) + sd.x;
+                float h = pr.height * (_anchorMax.y - _anchorMin.y) + sd.y;
                 return new Rect(-_pivot.x * w, -_pivot.y * h, w, h);
             }
         }
