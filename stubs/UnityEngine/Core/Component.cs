@@ -64,22 +64,22 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [SerializeField] private bool m_Enabled = true;
+        [SerializeField] private bool _enabled = true;
 
         public bool enabled
         {
-            get { return m_Enabled; }
+            get { return _enabled; }
             set
             {
-                if (m_Enabled == value) return;
-                m_Enabled = value;
+                if (_enabled == value) return;
+                _enabled = value;
                 EngineLoop.EnabledChanged(this);
             }
         }
 
         public bool isActiveAndEnabled
         {
-            get { return m_Enabled && _gameObject != null && !_destroyed && _gameObject.activeInHierarchy; }
+            get { return _enabled && _gameObject != null && !_destroyed && _gameObject.activeInHierarchy; }
         }
     }
 }
