@@ -36,6 +36,17 @@ public static class NGUITools
     }
 
     /// <summary>
+    /// The component T on go, added if it has none.
+    /// </summary>
+    public static T AddMissingComponent<T>(this GameObject go) where T : Component
+    {
+        T comp = go.GetComponent<T>();
+        if (comp == null)
+            comp = go.AddComponent<T>();
+        return comp;
+    }
+
+    /// <summary>
     /// Premultiplies the colour by its alpha.
     /// </summary>
     public static Color ApplyPMA(Color c)

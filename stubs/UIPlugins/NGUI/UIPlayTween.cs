@@ -23,7 +23,7 @@ public class UIPlayTween : MonoBehaviour
             tweenTarget = gameObject;
     }
 
-    public void Play(bool forward)
+    public void Play(bool forward = true)
     {
         _active = 0;
         GameObject go = (tweenTarget == null) ? gameObject : tweenTarget;
