@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using ME.Assets.Proxy;
 using ME.UI;
+using ME.Utils;
 using LuaInterface;
 
 namespace ME.UI
