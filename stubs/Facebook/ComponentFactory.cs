@@ -5,7 +5,7 @@ namespace Facebook.Unity
 {
     public static class ComponentFactory
     {
-        public const string GameObjectName = "UnityFacebookSDKPlugin";
+        private const string GameObjectName = "UnityFacebookSDKPlugin";
 
         private static GameObject _facebookGameObject;
 

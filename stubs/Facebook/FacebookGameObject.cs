@@ -26,7 +26,7 @@ namespace Facebook.Unity
 
         public void Start()
         {
-            var go = this.FBGameObject;
+            var facebookGameObject = this.FBGameObject;
             Object.Destroy(this);
         }
     }

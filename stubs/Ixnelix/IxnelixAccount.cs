@@ -35,11 +35,6 @@ namespace Ixnelix
             _fpid = fpid;
         }
 
-        public IxnelixSession session
-        {
-            get { return _session; }
-        }
-
         public IxnelixAccount SetDelegate(IDelegate d)
         {
             _delegate = d;

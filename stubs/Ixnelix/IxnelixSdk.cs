@@ -33,11 +33,6 @@ namespace Ixnelix
             get; private set;
         }
 
-        public bool isInstalled
-        {
-            get; private set;
-        }
-
         void Awake()
         {
             Instance = this;
@@ -69,7 +64,6 @@ namespace Ixnelix
             GameId = gameId;
             GameKey = gameKey;
             Environment = environment;
-            isInstalled = true;
             if (IxnelixAccount.Instance == null)
             {
                 IxnelixAccount.Instance = new IxnelixAccount(LocalAccount);
