@@ -280,7 +280,7 @@ namespace ME
             if(_reconnectTime > 0)
             {
                 string msg = string.Format(Strings.Error("TRY_AGAIN"), _reconnectTime);
-                Messages.Show(msg);
+                UI.Messages.Show(msg);
                 yield return new WaitForSeconds(_reconnectTime);
             }
 
@@ -426,7 +426,7 @@ namespace ME
                 else
                 {
                     string msgStr = Strings.Error("重新连接");
-                    Messages.Show(msgStr);
+                    UI.Messages.Show(msgStr);
                 }
 
                 // The phase becomes Signed only after the player, the soldier and the time sync

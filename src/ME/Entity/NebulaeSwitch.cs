@@ -413,7 +413,7 @@ namespace ME.Entity
                         var openLevel = this._pvePlanet.GetPvePlanetOpenLevel();
                         if (PlayerManager.mainPlayer.level < openLevel)
                         {
-                            Messages.Show(string.Format(StringProvider.LoadString("ui", "@需要英雄多少级"), openLevel));
+                            UI.Messages.Show(string.Format(StringProvider.LoadString("ui", "@需要英雄多少级"), openLevel));
                             GameAudio.PlayByName("负面反馈");
                             return;
                         }
@@ -525,7 +525,7 @@ namespace ME.Entity
                         }
                         else
                         {
-                            Messages.Show("星球未解锁！（测试用，未加多语言）");
+                            UI.Messages.Show("星球未解锁！（测试用，未加多语言）");
                             GameAudio.PlayByName("负面反馈");
                             return;
                         }
@@ -1061,7 +1061,7 @@ namespace ME.Entity
 
             if (!PlayerManager.mainPlayer.HaveStar())
             {
-                Messages.Show(StringProvider.LoadString("ui", "大星云界面", "@请开启副星"));
+                UI.Messages.Show(StringProvider.LoadString("ui", "大星云界面", "@请开启副星"));
                 GameAudio.PlayByName("负面反馈");
                 return;
             }
@@ -1072,7 +1072,7 @@ namespace ME.Entity
 
             if (!PlayerManager.mainPlayer.CheckAraeOpen(data.condition))
             {
-                Messages.Show(StringProvider.LoadString("ui", "大星云界面", "@区域不符合开放条件"));
+                UI.Messages.Show(StringProvider.LoadString("ui", "大星云界面", "@区域不符合开放条件"));
                 GameAudio.PlayByName("负面反馈");
                 return;
             }
@@ -1082,7 +1082,7 @@ namespace ME.Entity
 
             if (PlayerManager.mainPlayer.level < data.level)
             {
-                Messages.Show(String.Format(StringProvider.LoadString("ui", "@需要英雄多少级"), data.level));
+                UI.Messages.Show(String.Format(StringProvider.LoadString("ui", "@需要英雄多少级"), data.level));
                 GameAudio.PlayByName("负面反馈");
                 return;
             }
@@ -1109,7 +1109,7 @@ namespace ME.Entity
 
             if (isCapOverflow)
             {
-                Messages.Show(StringProvider.LoadString("ui", "@秒资源容量超限"));
+                UI.Messages.Show(StringProvider.LoadString("ui", "@秒资源容量超限"));
                 GameAudio.PlayByName("负面反馈");
                 return;
             }

@@ -35,7 +35,7 @@ namespace ME.Entity
             // Under 1 unit counts as empty, since the stored amount is truncated to int below.
             if (_who.prototype.GetFloat("原质存储当前") < 1.0f)
             {
-                Messages.Show(StringProvider.LoadString("ui", "家园", "@资源为空"));
+                UI.Messages.Show(StringProvider.LoadString("ui", "家园", "@资源为空"));
                 return true;
             }
 
@@ -48,7 +48,7 @@ namespace ME.Entity
             }
             if (playerTotal >= maxAllow)
             {
-                Messages.Show(StringProvider.LoadString("ui", "家园", "@仓库已满"));
+                UI.Messages.Show(StringProvider.LoadString("ui", "家园", "@仓库已满"));
                 return true;
             }
             // Collects no more than the free capacity. With 50 free and 80 stored, 50 is added and

@@ -35,7 +35,7 @@ namespace ME.Entity
 
             if (_who.prototype.GetFloat("金币存储当前") < 1.0f)
             {
-                Messages.Show(StringProvider.LoadString("ui", "家园", "@资源为空"));
+                UI.Messages.Show(StringProvider.LoadString("ui", "家园", "@资源为空"));
                 return true;
             }
 
@@ -50,7 +50,7 @@ namespace ME.Entity
             // always reports full.
             if (playerTotal >= maxAllow)
             {
-                Messages.Show(StringProvider.LoadString("ui", "家园", "@仓库已满"));                
+                UI.Messages.Show(StringProvider.LoadString("ui", "家园", "@仓库已满"));                
                 return true;
             }
             // Collects the lesser of stored and free space. With 30 free and 100 stored, 30 is

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using ME.Entity;
+using ME.Localization;
 using pelvavio;
 using UnityEngine;
 using UnityEngine.UI;

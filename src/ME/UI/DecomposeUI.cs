@@ -62,13 +62,13 @@ namespace ME.UI
 		{
 			// The "AddItem" listener lives only while enabled; the grid is rebuilt on enable
 			// anyway, so changes made while hidden still show up.
-			PlayerManager.mainPlayer.Register1<object>("AddItem", UpdateAllEquip, false);
+			PlayerManager.mainPlayer.Register1("AddItem", UpdateAllEquip, false);
 			InitEquipItem();
 		}
 
 		private void OnDisable()
 		{
-			PlayerManager.mainPlayer.Unregister1<object>("AddItem", UpdateAllEquip);
+			PlayerManager.mainPlayer.Unregister1("AddItem", UpdateAllEquip);
 		}
 
 		private void OnDestroy()

@@ -226,7 +226,7 @@ namespace ME.UI
 
 		public void AfterOpenOrCloseSkillStateGo()
 		{
-			if (SkillState == SkillState.toOpen)
+			if (SkillState == SkillState.normal)
 			{
 				SetSkillNormal();
 			}

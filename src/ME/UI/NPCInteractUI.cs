@@ -179,10 +179,10 @@ namespace ME.UI
                 Mission mainMission = PlayerManager.curEpicTask;
                 if (mainMission != null)
                 {//创建主线任务的验收按钮
-                    TaskData mainTaskData = GameData.LoadTaskData (mainMission.ID);
+                    Entity.TaskData mainTaskData = GameData.LoadTaskData (mainMission.ID);
                     int accetpNPCID = interactedNPC.id;
-                    if ((mainTaskData.acceptNPC == accetpNPCID && mainMission.State == EMissionState.Init) ||
-                        (mainTaskData.handinNPC == accetpNPCID && mainMission.State != EMissionState.Init))
+                    if ((mainTaskData.acceptNPC == accetpNPCID && mainMission.State == PlayerManager.TaskState.UnAccepted) ||
+                        (mainTaskData.handinNPC == accetpNPCID && mainMission.State != PlayerManager.TaskState.UnAccepted))
                     {
                         GameObject goTaskBtn = taskBtnTemplate.gameObject;
                         goTaskBtn.transform.SetParent (interactBtnRoot.transform, false);

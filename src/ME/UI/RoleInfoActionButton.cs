@@ -19,7 +19,7 @@ namespace ME.UI
             string key = string.Empty;
             switch (actionType)
             {
-                case RoleInfoUI.ActionType.Fires:
+                case RoleInfoUI.ActionType.DelFriend:
                     key = "@删除好友";
                     break;
             }
