@@ -12,6 +12,7 @@ using ME.Media.Helper;
 
 namespace ME.Entity
 {
+    using Messages = ME.UI.Messages;
     /// <summary>
     /// Galaxy map controller. Owns the pan and zoom camera, the area unlock flow, and every spawned
     /// planet: pve, limited mission, evp, pvp and reward. Star slots are indexed as area*5 + star,
@@ -422,7 +423,7 @@ namespace ME.Entity
                     else
                     {
                         string pveStr = this._currentPlanet.name.Substring("pve".Length);
-                        int pveIndex = pveStr.Parse(-1);
+                        int pveIndex = Converter.Parse(pveStr, -1);
                         if (pveIndex != -1)
                         {
                             this._pvePlanets[pveIndex].OnClickPlanet();
