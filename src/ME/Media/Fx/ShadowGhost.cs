@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ME.Entity;
-using ME.Snap;
 
 namespace ME.Media.Fx {
 

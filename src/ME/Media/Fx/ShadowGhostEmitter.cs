@@ -1,7 +1,5 @@
 using UnityEngine;
-using CSGame;
 using ME.Entity;
-using ME.Snap;
 
 namespace ME.Media.Fx {
     /// <summary>
