@@ -1,5 +1,6 @@
 using ME.AI.PF;
 using ME.AI.QT;
+using Actor = ME.Media.Actor;
 using ME.Media;
 using ME.Media.Actor;
 using ME.Media.Fx;
@@ -1854,7 +1855,7 @@ namespace ME.Entity
 			return false;
 		}
 
-		public ESkillUseResult UseSpecial(int index)
+		public ESkillUseResult UseSpecial(int index = 0)
 		{
 			ESkillUseResult result = ESkillUseResult.Null;
 			var skill = _shapes.GetSpecial(index);
