@@ -1637,7 +1637,7 @@ namespace ME.Entity
 		/// position, and the result is the nearest of its four edges. For example, _sizeRT 4 gives
 		/// edges from x-2 to x+2 and z-2 to z+2.
 		/// </summary>
-		public float DistanceToPoint(Vector3 wrap2d, float tolerance)
+		public float DistanceToPoint(Vector3 wrap2d, float tolerance = 0f)
 		{
 			if (_data.type == ESoldierType.Building)
 			{
@@ -1684,7 +1684,7 @@ namespace ME.Entity
 		/// footprint. The other side always contributes its radius, even when that side is also a
 		/// building.
 		/// </summary>
-		public float DistanceToSoldier(PlanetSoldier who, float tolerance)
+		public float DistanceToSoldier(PlanetSoldier who, float tolerance = 0f)
 		{
 			ESoldierType self_type = _type;
 			ESoldierType who_type = who._type;

@@ -349,7 +349,7 @@ namespace ME.Entity
         /// 载入星图里的星球
         /// </summary>
         /// <param name="player"></param>
-        protected void LoadResourcePlanetHome(PlanetPlayer player, int type, Action<PlanetSoldier> initializer)
+        protected void LoadResourcePlanetHome(PlanetPlayer player, int type, Action<PlanetSoldier> initializer = null)
         {
             // find the slot    
             StarSceneData sceneData = GameData.LoadStarSceneData(_scene.id);
@@ -415,7 +415,7 @@ namespace ME.Entity
         /// A null groups list loads every slot; otherwise only slots whose group is in the list are
         /// loaded.
         /// </summary>
-        public void LoadResourcePlanetSoldier(PlanetPlayer player, List<int> groups, Action<PlanetSoldier> initializer)
+        public void LoadResourcePlanetSoldier(PlanetPlayer player, List<int> groups, Action<PlanetSoldier> initializer = null)
         {
             // find the slot    
             StarSceneData sceneData = GameData.LoadStarSceneData(_scene.id);
@@ -569,7 +569,7 @@ namespace ME.Entity
         /// Creates one soldier at a random point named "Shard"; nothing is created if the scene has
         /// no such point.
         /// </summary>
-        protected void LoadFragSoldier(PlanetPlayer player, Action<PlanetSoldier> initializer)
+        protected void LoadFragSoldier(PlanetPlayer player, Action<PlanetSoldier> initializer = null)
         {
             //find shard SlotPoint    
             List<ME.Scene.PlanetPoint> _points = new List<ME.Scene.PlanetPoint>();

@@ -41,7 +41,7 @@ namespace ME.Entity
 					if (p.Length == 1)
 					{
 						Type t = p[0].ParameterType;
-						Object[] a = t.GetCustomAttributes(typeof(EventIdAttribute), false);
+						object[] a = t.GetCustomAttributes(typeof(EventIdAttribute), false);
 						if (a.Length == 1)
 						{
 							EventIdAttribute id = a[0] as EventIdAttribute;

@@ -128,6 +128,22 @@ namespace ME.Media.Actor
         public BindPointDef[] bindPoints;
 
         /// <summary>
+        /// The decal under the actor's feet, or null when the data has none.
+        /// </summary>
+        public ActorDataDecal GetGroundDecal()
+        {
+            return ground;
+        }
+
+        /// <summary>
+        /// The projected shadow decal, or null when the data has none.
+        /// </summary>
+        public ActorDataDecal GetShadowDecal()
+        {
+            return shadow;
+        }
+
+        /// <summary>
         /// A null bindPoints array calls the callback zero times.
         /// </summary>
         public void ForEachBindPoint(Action<BindPointDef> cb)
