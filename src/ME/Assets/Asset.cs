@@ -95,7 +95,7 @@ namespace ME.Assets
 			return _cached;
 		}
 		
-		public static int PriorityValue(bool bSync)
+		public static int PriorityValue(bool bSync = false)
 		{
 			return bSync ? int.MaxValue : DefaultPriority;
 		}

@@ -4489,7 +4489,7 @@ namespace ME.Entity
 			enabled = false;
 		}
 		[LuaInterface.NoToLua]
-		public void LookAtPosition(Vector3 pos2d, bool immediately)
+		public void LookAtPosition(Vector3 pos2d, bool immediately = false)
 		{
 			if (((_data.mode & ESoldierMode.Fixed) != 0) && _shoot_handle == null)
 			{
@@ -4517,7 +4517,7 @@ namespace ME.Entity
 			}
 		}
 
-		public void DieDelayed(float time)
+		public void DieDelayed(float time = 0f)
 		{
 			_DieDelayed(time, false);
 		}

@@ -1231,6 +1231,21 @@ namespace ME.Scene
         {
             return ValidatePoint(agent, ref pos2d_target, MaxBoundFix);
         }
+
+        /// <summary>
+        /// Keeps a reachable point as it is; otherwise moves it onto the nearest reachable cell
+        /// within expand_cell cells. False when there is none, and the point is left unchanged.
+        /// </summary>
+        public bool ValidatePoint(IAgent agent, ref Vector3 pos2d_target, int expand_cell)
+        {
+            if (!IsUnreachable(agent, pos2d_target.x, pos2d_target.z))
+                return true;
+            Vector3 nearest = GetNearest(pos2d_target, agent, 0, expand_cell);
+            if (IsUnreachable(agent, nearest.x, nearest.z))
+                return false;
+            pos2d_target = nearest;
+            return true;
+        }
         #endregion
 
         #region 寻路
