@@ -415,7 +415,7 @@ namespace ME.Entity
         /// A null groups list loads every slot; otherwise only slots whose group is in the list are
         /// loaded.
         /// </summary>
-        public void LoadResourcePlanetSoldier(PlanetPlayer player, List<int> groups, Action<PlanetSoldier> initializer)
+        public void LoadResourcePlanetSoldier(PlanetPlayer player, List<int> groups, Action<PlanetSoldier> initializer = null)
         {
             // find the slot    
             StarSceneData sceneData = GameData.LoadStarSceneData(_scene.id);
