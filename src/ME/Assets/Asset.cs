@@ -160,10 +160,10 @@ namespace ME.Assets
 
 		public void Load()
 		{
-			// Runs at most once. Loading only starts from None, and a true return means the
+			// Runs at most once. Loading only starts from Created, and a true return means the
 			// request finishes it later.
 			while(_cached == null) {
-				if(_state != EAssetState.None) {
+				if(_state != EAssetState.Created) {
 					Debug.LogWarning("Load: state conflict");
 					return;
 				}
