@@ -1,0 +1,60 @@
+// The host's part of the game: what the main scene holds, laid out with the game's own classes, and the frame loop.
+using System;
+using DORRELIO;
+using ME;
+using ME.Assets;
+using UnityEngine;
+
+namespace Start
+{
+    public static class Host
+    {
+        // The main scene: cameras, the UI roots, and the game object carrying the bootstrap and what it talks to.
+        public static GameBootstrap Build(ESocialType socialType, string userId, int serverId, EGameOptions options)
+        {
+            var mainCamera = new GameObject("Main Camera", typeof(Camera), typeof(AudioListener));
+            mainCamera.tag = "MainCamera";
+
+            var ui = new GameObject("UI");
+            var uiCamera = new GameObject("Camera", typeof(Camera));
+            uiCamera.tag = "UguiCamera";
+            uiCamera.transform.SetParent(ui.transform, false);
+            var canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
+            canvas.transform.SetParent(ui.transform, false);
+            new GameObject("Normal", typeof(RectTransform)).transform.SetParent(canvas.transform, false);
+            new GameObject("OnTop", typeof(RectTransform)).transform.SetParent(canvas.transform, false);
+            new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem)).transform.SetParent(ui.transform, false);
+
+            // Built inactive so the serialized fields are set before any Awake; activating wakes the
+            // components in the order they were added (each looks up the ones before it).
+            var game = new GameObject("Game");
+            game.SetActive(false);
+            game.AddComponent<GameLog>();
+            game.AddComponent<GameMonitor>();
+            game.AddComponent<GameAudio>();
+            game.AddComponent<GameConnection>();
+            game.AddComponent<RequestActivity>().requestMode = ERequestMode.Null;
+            game.AddComponent<GameLoad>();
+            game.AddComponent<GameInstance>();
+            var bootstrap = game.AddComponent<GameBootstrap>();
+            bootstrap.socialType = socialType;
+            bootstrap.userId = userId;
+            bootstrap.serverId = serverId;
+            bootstrap.options = options;
+            game.SetActive(true);
+            return bootstrap;
+        }
+
+        // Steps frames of dt seconds until the game quits, until is true, or maxFrames pass; the frames run.
+        public static int Run(int maxFrames, float dt, Func<bool> until)
+        {
+            int frame = 0;
+            while (frame < maxFrames && !EngineLoop.QuitRequested && (until == null || !until()))
+            {
+                EngineLoop.Step(dt);
+                frame++;
+            }
+            return frame;
+        }
+    }
+}

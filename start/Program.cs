@@ -1,0 +1,46 @@
+// Starts the game under the stand-in engine: optionally the game server stand-in in-process, then the main scene and the frame loop.
+using System;
+using ME;
+
+namespace Start
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int serverPort = -1, serverId = 1, frames = 3000;
+            string userId = null;
+            EGameOptions options = EGameOptions.Null;
+            for (int i = 0; i < args.Length; i++)
+            {
+                string value = i + 1 < args.Length ? args[i + 1] : null;
+                switch (args[i])
+                {
+                    case "--server": serverPort = int.Parse(value); i++; break;
+                    case "--server-id": serverId = int.Parse(value); i++; break;
+                    case "--user": userId = value; i++; break;
+                    case "--options": options = (EGameOptions)Enum.Parse(typeof(EGameOptions), value); i++; break;
+                    case "--frames": frames = int.Parse(value); i++; break;
+                    default:
+                        Console.Error.WriteLine("usage: Start [--server PORT] [--server-id N (0: offline)] [--user ID] [--options Debug,UseGuide,...] [--frames N]");
+                        return 2;
+                }
+            }
+
+            GameServer.Server server = null;
+            if (serverPort >= 0)
+            {
+                server = new GameServer.Server();
+                server.Start(serverPort);
+                Console.WriteLine("GameServer listening on 127.0.0.1:{0}", server.Port);
+            }
+
+            Host.Build(userId != null ? ESocialType.Specified : ESocialType.Null, userId, serverId, options);
+            int ran = Host.Run(frames, 1f / 30f, null);
+            Console.WriteLine("stopped after {0} frames", ran);
+
+            if (server != null) server.Stop();
+            return 0;
+        }
+    }
+}
