@@ -12,6 +12,9 @@ namespace Start
         // The main scene: cameras, the UI roots, and the game object carrying the bootstrap and what it talks to.
         public static GameBootstrap Build(ESocialType socialType, string userId, int serverId, EGameOptions options)
         {
+            // The device the game runs on: its strings are the cn bundles.
+            Application.systemLanguage = SystemLanguage.ChineseSimplified;
+
             var mainCamera = new GameObject("Main Camera", typeof(Camera), typeof(AudioListener));
             mainCamera.tag = "MainCamera";
 

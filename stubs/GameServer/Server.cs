@@ -11,6 +11,7 @@ using System.Threading;
 using ProtoBuf;
 using pelvavio;
 using pelvavio.account;
+using pelvavio.game;
 
 namespace GameServer
 {
@@ -36,6 +37,8 @@ namespace GameServer
     public class Server
     {
         public const string Address = "127.0.0.1";
+        // The home scene every character starts in (a row of resources/data/config/scene).
+        public const int HomeScene = 1;
         private const int HeadSize = 12;
 
         private static Dictionary<int, Type> _id2Type;
@@ -169,7 +172,8 @@ namespace GameServer
                     if (replies == null)
                     {
                         Console.WriteLine("GameServer: no answer for {0}", type.Name);
-                        continue;
+                        if (sessionId <= 0) continue;
+                        replies = new List<IExtensible>();
                     }
                     if (sessionId > 0 && !(replies.Count > 0 && replies[replies.Count - 1] is MessageResponse))
                         replies.Add(new MessageResponse { req_msg_id = protocolId });
@@ -234,6 +238,14 @@ namespace GameServer
                 };
                 return new List<IExtensible> { noti };
             }
+
+            // The start-up requests the client waits on before the home scene: its scene, its copies, its nebulae areas.
+            if (request is MessageGetHomeInfoReq)
+                return new List<IExtensible> { new MessageBuildBaseInfoNoti { curscene = HomeScene } };
+            if (request is MessageGetCopyInfoReq)
+                return new List<IExtensible> { new MessageCopyInfoNoti() };
+            if (request is MessageGetNebulaeAreaListReq)
+                return new List<IExtensible> { new MessageSendNebulaeAreaListNoti() };
             return null;
         }
 
