@@ -1,0 +1,36 @@
+using ME;
+using ME.Entity;
+using pelvavio;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class StartTests
+    {
+        // The whole start: tables and scripts load, the account server sends the client to the gateway,
+        // the login makes the player, and the home scene starts with the main screen as its root.
+        [Fact]
+        public void StartReachesHomeAgainstServerStandIn()
+        {
+            var server = new GameServer.Server();
+            server.Start(7000); // row 1 of resources/data/config/server
+            try
+            {
+                server.AddCharacter("tester", "tester", Sex.enmSex_Male, Profession.enmProfession_Warrior);
+                Start.Host.Build(ESocialType.Specified, "tester", 1, EGameOptions.Null);
+                Start.Host.Run(3000, 1f / 30f, () => GameStory.GetSession<HomeSession>() != null && ME.UI.UIManager.Find("主界面") != null);
+
+                Assert.True(GameInstance.isReady);
+                Assert.Equal("tester", PlayerManager.mainPlayer.name);
+                Assert.NotNull(GameStory.GetSession<HomeSession>());
+                Assert.NotNull(ME.UI.UIManager.Find("主界面"));
+            }
+            finally
+            {
+                server.Stop();
+                EngineLoop.Reset();
+            }
+        }
+    }
+}
