@@ -27,6 +27,8 @@ namespace Start
             new GameObject("Normal", typeof(RectTransform)).transform.SetParent(canvas.transform, false);
             new GameObject("OnTop", typeof(RectTransform)).transform.SetParent(canvas.transform, false);
             new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem)).transform.SetParent(ui.transform, false);
+            // The root the scene hangs its soldiers' 3D HUDs on.
+            new GameObject("GUI3D");
 
             // Built inactive so the serialized fields are set before any Awake; activating wakes the
             // components in the order they were added (each looks up the ones before it).
