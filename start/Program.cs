@@ -1,5 +1,6 @@
 // Starts the game under the stand-in engine: optionally the game server stand-in in-process, then the main scene and the frame loop.
 using System;
+using System.IO;
 using ME;
 
 namespace Start
@@ -10,6 +11,7 @@ namespace Start
         {
             int serverPort = -1, serverId = 1, frames = 3000;
             string userId = null;
+            bool writeScene = false;
             EGameOptions options = EGameOptions.Null;
             for (int i = 0; i < args.Length; i++)
             {
@@ -21,8 +23,9 @@ namespace Start
                     case "--user": userId = value; i++; break;
                     case "--options": options = (EGameOptions)Enum.Parse(typeof(EGameOptions), value); i++; break;
                     case "--frames": frames = int.Parse(value); i++; break;
+                    case "--write-scene": writeScene = true; break;
                     default:
-                        Console.Error.WriteLine("usage: Start [--server PORT] [--server-id N (0: offline)] [--user ID] [--options Debug,UseGuide,...] [--frames N]");
+                        Console.Error.WriteLine("usage: Start [--server PORT] [--server-id N (0: offline)] [--user ID] [--options Debug,UseGuide,...] [--frames N] [--write-scene]");
                         return 2;
                 }
             }
@@ -42,9 +45,27 @@ namespace Start
             Host.Build(userId != null ? ESocialType.Specified : ESocialType.Null, userId, serverId, options);
             int ran = Host.Run(frames, 1f / 30f, null);
             Console.WriteLine("stopped after {0} frames", ran);
+            if (writeScene)
+                WriteScene();
 
             if (server != null) server.Stop();
             return 0;
+        }
+
+        // Saves the scene the run ended in with the game's own writer, as resources/data/scenes/data_NNNN.
+        static void WriteScene()
+        {
+            var scene = UnityEngine.Object.FindObjectOfType<ME.Scene.PlanetScene>();
+            if (scene == null)
+            {
+                Console.Error.WriteLine("no scene to write");
+                return;
+            }
+            string dir = Path.Combine(UnityEngine.Resources.RootPath, "data", "scenes");
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, string.Format("data_{0:0000}.bytes", scene.id));
+            File.WriteAllBytes(file, new ME.Scene.PlanetSceneWriter(scene).Write());
+            Console.WriteLine("wrote {0}", file);
         }
     }
 }
