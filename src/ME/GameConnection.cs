@@ -180,7 +180,7 @@ namespace ME
             _charid = charid;
         }
 
-        public static int Send(ProtoBuf.IExtensible obj)
+        public static int Send<T>(T obj) where T : ProtoBuf.IExtensible
         {
             if (_tcp != null)
             {

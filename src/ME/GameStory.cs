@@ -144,7 +144,7 @@ namespace ME
 		/// <summary>
 		/// 获取场景运行Session中的玩家的MainSoldier
 		/// </summary>
-		static public PlanetSoldier GetMainSoldier(int playerId)
+		static public PlanetSoldier GetMainSoldier(int playerId = 0)
 		{
 			Session session = GetSession();
 			return (session != null) ? session.GetMainSoldier(playerId) : null;
@@ -228,7 +228,7 @@ namespace ME
 		{
 			// Reads _ctx directly rather than GetContext, so a context not yet cached counts as
 			// not loading.
-			return _ctx != null && _ctx.scene != null && _ctx.scene.state < IScene.EState.Ready;
+			return _ctx != null && _ctx.scene != null && _ctx.scene.state < EBattleState.Ready;
 		}
 
 		/// <summary>

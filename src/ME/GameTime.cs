@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using ME.Localization;
 
 namespace ME
 {

@@ -226,6 +226,12 @@ namespace pelvavio
 		[XmlEnum("enmAttrType_EquipMater")]
 		[ProtoEnum(Name = "enmAttrType_EquipMater", Value = 305)]
 		enmAttrType_EquipMater = 305,
+		[XmlEnum("enmAttrType_ResourceMetalPrism")]
+		[ProtoEnum(Name = "enmAttrType_ResourceMetalPrism", Value = 307)]
+		enmAttrType_ResourceMetalPrism = 307,
+		[XmlEnum("enmAttrType_ResourceProto")]
+		[ProtoEnum(Name = "enmAttrType_ResourceProto", Value = 308)]
+		enmAttrType_ResourceProto = 308,
 		[XmlEnum("enmAttrType_Level")]
 		[ProtoEnum(Name = "enmAttrType_Level", Value = 400)]
 		enmAttrType_Level = 400,

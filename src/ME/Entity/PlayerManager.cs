@@ -1660,7 +1660,7 @@ namespace ME.Entity
         {
             // Equipping an outfit switches outfit display on first.
             if (isEquip) SC_ChangeUsePanoply(true);
-            int session = GameConnection.Send(new pelvavio.game.MessageOperatingAvatarReq() { avatarid = id, type = isEquip ? pelvavio.game.ClientOperatingEquip.clientOperating_OnEqiup : pelvavio.game.ClientOperatingEquip.clientOperating_UnEqiup });
+            int session = GameConnection.Send(new pelvavio.game.MessageOperatingAvatarReq() { avatarid = id, type = isEquip ? pelvavio.game.ClientOperatingEquip.enmClientOperatingEquip_Wear : pelvavio.game.ClientOperatingEquip.enmClientOperatingEquip_TakeOff });
             GameConnection.RegisterWithSessionID<pelvavio.MessageResponse>(session, (object obj) =>
             {
                 if (isEquip)

@@ -921,7 +921,7 @@ namespace ME.Entity
             _OnTargetChanged();
         }
 
-        public void SetTargetPosition(Vector3 pos, float tolerance)
+        public void SetTargetPosition(Vector3 pos, float tolerance = 0f)
         {
             _target.SetPosition(pos, Vector3.Normalize(_scene.DirectionXZ(_position2d, pos)), tolerance);
             _OnTargetChanged();

@@ -14,6 +14,8 @@ namespace ME.Entity
             ToGalaxy,  //切换到宇宙
             OnPlanet,    //在星球上
             ToPlanet,   //切换到星球
+            None,
+            Closing,
         }
 
         public Transform galaxy;          //宇宙

@@ -428,7 +428,7 @@ namespace ME.Scene
 			return decal;
 		}
 
-		public PlanetDecal ShowDecal(string name, Color32 color, float size, float height, bool isAdd)
+		public PlanetDecal ShowDecal(string name, Color32 color, float size, float height, bool isAdd = false)
 		{
 			// A zero size or missing name shows nothing and leaves the active count unchanged.
 			if (string.IsNullOrEmpty(name) || size == 0)
@@ -471,7 +471,7 @@ namespace ME.Scene
 			return decal;
 		}
 
-		public PlanetDecal ShowDecal(Material mat, Color32 color, float size, float height, bool isAdd)
+		public PlanetDecal ShowDecal(Material mat, Color32 color, float size, float height, bool isAdd = false)
 		{
 			if (size == 0)
 				return null;

@@ -156,7 +156,7 @@ namespace ME.UI
 			bool showNextLv = (level != data.GetMaxLevel() && nextSoldierLevelData != null && showNextInfo);
 
 			nameGo.SetActive(true);
-			monsterName.text = string.Format("Lv{0} {1}", level + 1, Strings.GetSoldierVars(data, "text"));
+			monsterName.text = string.Format("Lv{0} {1}", level + 1, Strings.GetSoldierVars(data.id, "text"));
 			monsterType.sprite = UIUtils.GetMonsterStyleSprite(data.style);
 			if (quantityValue != null)
 				quantityValue.text = data.spawnMax.ToString();

@@ -121,7 +121,7 @@ namespace ME.Utils
         /// </summary>
         /// <param name="eventName">Event identification code</param>
         /// <returns>Whether the distribution is successful</returns>
-        public bool Dispatch(string eventName, object sender, object args = null)
+        public bool Dispatch(string eventName, object sender = null, object args = null)
         {
             EventListenerGroup group;
             // A null name or an event nobody has registered counts as a successful dispatch.
