@@ -336,7 +336,7 @@ namespace ME
 				_fps.FPSChanged -= _OnFPSChanged;
 				// Only an active and enabled counter is destroyed; an inactive one stays on the
 				// object and is reused by GetComponent on the next register.
-				if (_fps.IsActiveAndEnabled())
+				if (_fps.isActiveAndEnabled)
 				{
 					GameObject.DestroyImmediate(_fps);
 				}

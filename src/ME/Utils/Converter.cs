@@ -744,7 +744,7 @@ namespace ME.Utils
             return new Vector2(Parse(splits[0], 0.0f), Parse(splits[1], 0.0f));
         }
 
-        public static string Vector3ToString(Vector3 v3)
+        public static string Vector3ToString(this Vector3 v3)
         {
             return string.Format("{0},{1},{2}", v3.x, v3.y, v3.z);
         }
@@ -771,7 +771,7 @@ namespace ME.Utils
         /// <summary>
         /// 将"x,y,z"欧拉角转为四元数
         /// </summary>
-        public static Quaternion EulerStringToQuaternion(string q)
+        public static Quaternion EulerStringToQuaternion(this string q)
         {
             if (string.IsNullOrEmpty(q)) return Quaternion.identity;
             var splits = q.Split(',');
@@ -782,7 +782,7 @@ namespace ME.Utils
         /// <summary>
         /// 转成欧拉角
         /// </summary>
-        public static string QuaternionToEulerString(Quaternion q)
+        public static string QuaternionToEulerString(this Quaternion q)
         {
             var v = q.eulerAngles;
             return string.Format("{0},{1},{2}", v.x, v.y, v.z);

@@ -1134,7 +1134,7 @@ namespace ME.Media.Actor
 					var attachment = _attachments.First.Value;
 					_attachments.Clear();
 
-					if (attachment.IsActiveAndEnabled())
+					if (attachment.isActiveAndEnabled)
 					{
 						UnityEngine.Object.DestroyImmediate(attachment);
 					}
@@ -1148,7 +1148,7 @@ namespace ME.Media.Actor
 					for (int i = 0; i < count; ++i)
 					{
 						var attachment = attachments[i];
-						if (attachment.IsActiveAndEnabled())
+						if (attachment.isActiveAndEnabled)
 						{
 							UnityEngine.Object.DestroyImmediate(attachment);
 						}
