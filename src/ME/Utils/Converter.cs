@@ -112,7 +112,7 @@ namespace ME.Utils
         /// <summary>
         /// 将BOM剥离
         /// </summary>
-        public static string StripBOM(string text)
+        public static string StripBOM(this string text)
         {
             if (string.IsNullOrEmpty(text)) return text;
 
