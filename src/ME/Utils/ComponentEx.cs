@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace ME.Utils
 {
-    public class ComponentEx
+    public static class ComponentEx
     {
         /// <summary>
         /// Starts at the parent, so a component on the transform itself is never found; returns
@@ -22,12 +22,12 @@ namespace ME.Utils
             return FindUpward<T>(transform.parent);
         }
 
-        public static bool IsActiveAndEnabled(Behaviour behaviour)
+        public static bool IsActiveAndEnabled(this Behaviour behaviour)
         {
             return behaviour != null && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
 
-        public static bool IsActived(Behaviour behaviour)
+        public static bool IsActived(this Behaviour behaviour)
         {
             // Ignores the enabled flag, unlike IsActiveAndEnabled.
             return behaviour != null && behaviour.gameObject.activeInHierarchy;
@@ -36,7 +36,7 @@ namespace ME.Utils
         /// <summary>
         /// Hides or shows the particles through the renderer without stopping the simulation.
         /// </summary>
-        public static void SetRenderable(ParticleSystem ps, bool enabled)
+        public static void SetRenderable(this ParticleSystem ps, bool enabled)
         {
             if (ps != null)
             {
