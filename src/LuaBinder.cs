@@ -28,6 +28,7 @@ public static class LuaBinder
         ME_Scene_ESceneKindWrap.Register(L);
         ME_Scene_ETaskTypeWrap.Register(L);
         ME_Scene_SceneEventsWrap.Register(L);
+        ME_Utils_TransformExWrap.Register(L);
         UnityEngine_AnimationBlendModeWrap.Register(L);
         L.EndModule();
     }
