@@ -1,0 +1,51 @@
+using LuaInterface;
+using ME.Entity;
+using ME.Scripting.Lua;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // One Lua state serves the process, so these run one after another.
+    [Collection("Lua")]
+    public class LuaTests
+    {
+        static LuaTests()
+        {
+            ScriptEngine.Initialize(null);
+        }
+
+        [Fact]
+        public void ChunkCallsTransformExDistanceXZ()
+        {
+            Transform a = new GameObject("a").transform;
+            Transform b = new GameObject("b").transform;
+            a.position = new Vector3(3, 7, 4);
+            b.position = new Vector3(0, 1, 0);
+
+            var f = (LuaFunction)ScriptEngine.DoString("t", "return function(a, b) return TransformEx.DistanceXZ(a, b) end");
+
+            Assert.Equal(5.0, (double)f.Call(a.position, b.position), 4);
+        }
+
+        [Fact]
+        public void EnumWrapGivesGameValues()
+        {
+            int home = (int)ESoldierKind.Home;
+            var ret = (object[])ScriptEngine.DoString("t", "return ESoldierKind.Home, ESoldierKind.IntToEnum(" + home + ") == ESoldierKind.Home");
+
+            Assert.Equal(ESoldierKind.Home, ret[0]);
+            Assert.Equal(true, ret[1]);
+        }
+
+        [Fact]
+        public void LuaErrorReachesCSharpAsLuaException()
+        {
+            ScriptEngine.DoString("t", "function LuaTestsFail() TransformEx.DistanceXZ(1) end");
+
+            var e = Assert.Throws<LuaException>(() => ScriptCaching.Call("LuaTestsFail"));
+            Assert.Contains("'1' arguments", e.Message);
+            Assert.False(new ScriptThread("LuaTestsFail()").Resume());
+        }
+    }
+}
