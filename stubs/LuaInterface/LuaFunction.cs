@@ -125,8 +125,9 @@ namespace LuaInterface
             IntPtr L = luaState.L;
             luaState.Collect();
             int top = LuaDLL.lua_gettop(L);
-            Push(L);
             int count = args == null ? 0 : args.Length;
+            LuaDLL.Get(L).CheckStack(count + 1);
+            Push(L);
             for (int i = 0; i < count; i++)
                 ToLua.Push(L, args[i]);
             if (LuaDLL.lua_pcall(L, count, LuaDLL.LUA_MULTRET, 0) != 0)
