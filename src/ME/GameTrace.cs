@@ -151,7 +151,7 @@ namespace ME
 		{
 			if (GameConnection.IsOffline())
 			{
-				PlanetSoldier soldier = PlayerManager.mainSoldier;
+				PlayerSoldier soldier = PlayerManager.mainSoldier;
 				// Offline-only local setup; the main soldier must exist.
 				soldier.SC_SetLevel(9);
 			}
