@@ -9,7 +9,8 @@ namespace Start
 {
     public static class Host
     {
-        // The main scene: cameras, the UI roots, and the game object carrying the bootstrap and what it talks to.
+        // The main scene: cameras, the UI roots, the loading screen, and the game object carrying the bootstrap and
+        // what it talks to.
         public static GameBootstrap Build(ESocialType socialType, string userId, int serverId, EGameOptions options)
         {
             // The device the game runs on: its strings are the cn bundles.
@@ -27,6 +28,16 @@ namespace Start
             new GameObject("Normal", typeof(RectTransform)).transform.SetParent(canvas.transform, false);
             new GameObject("OnTop", typeof(RectTransform)).transform.SetParent(canvas.transform, false);
             new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem)).transform.SetParent(ui.transform, false);
+            // The loading screen: GameLoad moves its progress bar and hides the screen (its own object) when
+            // every load entry is done.
+            var loading = new GameObject("Loading", typeof(RectTransform));
+            loading.transform.SetParent(GameObject.Find("/UI/Canvas/OnTop").transform, false);
+            var progress = new GameObject("Progress", typeof(RectTransform));
+            progress.transform.SetParent(loading.transform, false);
+            loading.SetActive(false);
+            loading.AddComponent<GameLoad>().progressGo = progress;
+            loading.SetActive(true);
+
             // The root the scene hangs its soldiers' 3D HUDs on.
             new GameObject("GUI3D");
 
@@ -39,7 +50,6 @@ namespace Start
             game.AddComponent<GameAudio>();
             game.AddComponent<GameConnection>();
             game.AddComponent<RequestActivity>().requestMode = ERequestMode.Null;
-            game.AddComponent<GameLoad>();
             game.AddComponent<GameInstance>();
             var bootstrap = game.AddComponent<GameBootstrap>();
             bootstrap.socialType = socialType;
