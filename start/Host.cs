@@ -1,5 +1,7 @@
 // The host's part of the game: what the main scene holds, laid out with the game's own classes, and the frame loop.
 using System;
+using System.Diagnostics;
+using System.Threading;
 using DORRELIO;
 using ME;
 using ME.Assets;
@@ -60,14 +62,18 @@ namespace Start
             return bootstrap;
         }
 
-        // Steps frames of dt seconds until the game quits, until is true, or maxFrames pass; the frames run.
+        // Steps frames of dt seconds, paced to the wall clock as an engine's frames are (the game's timeouts
+        // wait on replies from real sockets), until the game quits, until is true, or maxFrames pass; the frames run.
         public static int Run(int maxFrames, float dt, Func<bool> until)
         {
+            var clock = Stopwatch.StartNew();
             int frame = 0;
             while (frame < maxFrames && !EngineLoop.QuitRequested && (until == null || !until()))
             {
                 EngineLoop.Step(dt);
                 frame++;
+                int wait = (int)(frame * dt * 1000f - clock.ElapsedMilliseconds);
+                if (wait > 0) Thread.Sleep(wait);
             }
             return frame;
         }
