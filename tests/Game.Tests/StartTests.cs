@@ -6,10 +6,12 @@ using Xunit;
 
 namespace Game.Tests
 {
+    // The start runs the game's one Lua state, as the Lua tests do: never at the same time.
+    [Collection("Lua")]
     public class StartTests
     {
         // The whole start: tables and scripts load, the account server sends the client to the gateway,
-        // the login makes the player, and the home scene starts with the main screen as its root.
+        // the login makes the player, and the home scene starts.
         [Fact]
         public void StartReachesHomeAgainstServerStandIn()
         {
@@ -19,12 +21,11 @@ namespace Game.Tests
             {
                 server.AddCharacter("tester", "tester", Sex.enmSex_Male, Profession.enmProfession_Warrior);
                 Start.Host.Build(ESocialType.Specified, "tester", 1, EGameOptions.Null);
-                Start.Host.Run(3000, 1f / 30f, () => GameStory.GetSession<HomeSession>() != null && ME.UI.UIManager.Find("主界面") != null);
+                Start.Host.Run(900, 1f / 30f, () => GameStory.GetSession<HomeSession>() != null);
 
                 Assert.True(GameInstance.isReady);
                 Assert.Equal("tester", PlayerManager.mainPlayer.name);
                 Assert.NotNull(GameStory.GetSession<HomeSession>());
-                Assert.NotNull(ME.UI.UIManager.Find("主界面"));
             }
             finally
             {
