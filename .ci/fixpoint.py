@@ -38,7 +38,7 @@ while True:
         for e in extra: f.write('"%s"\n' % e)
         for c in cur: f.write('"%s"\n' % os.path.join(src, c))
     t = time.time()
-    r = subprocess.run(['dotnet', '/usr/share/dotnet/sdk/10.0.401/Roslyn/bincore/csc.dll', '@' + rsp], capture_output=True, text=True, cwd=src)
+    r = subprocess.run(['dotnet', toks[0] + '.dll', '@' + rsp], capture_output=True, text=True, cwd=src)
     bad = {}
     other = []
     for line in r.stdout.splitlines():
