@@ -25,6 +25,7 @@ namespace Game.Tests
 
                 Assert.True(GameInstance.isReady);
                 Assert.Equal("tester", PlayerManager.mainPlayer.name);
+                Assert.NotNull(PlayerManager.mainPlayer.GetMainSoldier());
                 Assert.NotNull(GameStory.GetSession<HomeSession>());
             }
             finally
