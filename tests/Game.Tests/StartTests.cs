@@ -11,7 +11,7 @@ namespace Game.Tests
     public class StartTests
     {
         // The whole start: tables and scripts load, the account server sends the client to the gateway,
-        // the login makes the player, and the home scene starts.
+        // the login makes the player, and the home scene starts with the main screen as its root.
         [Fact]
         public void StartReachesHomeAgainstServerStandIn()
         {
@@ -21,18 +21,25 @@ namespace Game.Tests
             {
                 server.AddCharacter("tester", "tester", Sex.enmSex_Male, Profession.enmProfession_Warrior);
                 Start.Host.Build(ESocialType.Specified, "tester", 1, EGameOptions.Null);
-                Start.Host.Run(900, 1f / 30f, () => GameStory.GetSession<HomeSession>() != null);
+                Start.Host.Run(900, 1f / 30f, () => MainShown());
 
                 Assert.True(GameInstance.isReady);
                 Assert.Equal("tester", PlayerManager.mainPlayer.name);
                 Assert.NotNull(PlayerManager.mainPlayer.GetMainSoldier());
                 Assert.NotNull(GameStory.GetSession<HomeSession>());
+                Assert.True(MainShown());
             }
             finally
             {
                 server.Stop();
                 EngineLoop.Reset();
             }
+        }
+
+        static bool MainShown()
+        {
+            var main = Object.FindObjectOfType<ME.UI.MainUI>();
+            return main != null && main.isActiveAndEnabled;
         }
     }
 }
