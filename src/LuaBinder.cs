@@ -22,11 +22,14 @@ public static class LuaBinder
         ME_Entity_ESoldierKindWrap.Register(L);
         ME_Entity_ESoldierRaceWrap.Register(L);
         ME_Entity_ESoldierTypeWrap.Register(L);
+        ME_Entity_PlayerManagerWrap.Register(L);
         ME_Entity_PropertyAliasWrap.Register(L);
         ME_Entity_SkillEventsWrap.Register(L);
+        ME_GameGuideWrap.Register(L);
         ME_Scene_ENebulaePlanetTypeWrap.Register(L);
         ME_Scene_ESceneKindWrap.Register(L);
         ME_Scene_ETaskTypeWrap.Register(L);
+        ME_Scene_PlanetSceneWrap.Register(L);
         ME_Scene_SceneEventsWrap.Register(L);
         ME_Utils_TransformExWrap.Register(L);
         UnityEngine_AnimationBlendModeWrap.Register(L);
