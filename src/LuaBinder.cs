@@ -22,6 +22,7 @@ public static class LuaBinder
         ME_Entity_ESoldierKindWrap.Register(L);
         ME_Entity_ESoldierRaceWrap.Register(L);
         ME_Entity_ESoldierTypeWrap.Register(L);
+        ME_Entity_PlanetSoldierWrap.Register(L);
         ME_Entity_PlayerManagerWrap.Register(L);
         ME_Entity_PropertyAliasWrap.Register(L);
         ME_Entity_SkillEventsWrap.Register(L);
