@@ -12,13 +12,15 @@ namespace Game.Tests
     {
         // The whole start: tables and scripts load, the account server sends the client to the gateway,
         // the login makes the player, and the home scene starts with the main screen as its root.
-        [Fact(Skip = "passes alone (dotnet test --filter StartTests); in the whole suite state left by other tests keeps GameInstance from loading")]
+        [Fact]
         public void StartReachesHomeAgainstServerStandIn()
         {
             var server = new GameServer.Server();
             server.Start(7000); // row 1 of resources/data/config/server
             try
             {
+                // Earlier tests may have read string bundles before the start's language and tables were set.
+                ME.Localization.StringProvider.g.Clear();
                 server.AddCharacter("tester", "tester", Sex.enmSex_Male, Profession.enmProfession_Warrior);
                 Start.Host.Build(ESocialType.Specified, "tester", 1, EGameOptions.Null);
                 Start.Host.Run(900, 1f / 30f, () => MainShown());
