@@ -35,11 +35,7 @@ public class TweenScale : UITweener
         TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
         comp.from = comp.value;
         comp.to = scale;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
+        comp.EndIfInstant();
         return comp;
     }
 
@@ -88,11 +84,7 @@ public class TweenPosition : UITweener
         TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
         comp.from = comp.value;
         comp.to = pos;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
+        comp.EndIfInstant();
         return comp;
     }
 
@@ -144,11 +136,7 @@ public class TweenRotation : UITweener
         comp.to = rot.eulerAngles;
         // Blended as rotations, so the turn takes the short way round.
         comp.quaternionLerp = true;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
+        comp.EndIfInstant();
         return comp;
     }
 

@@ -291,6 +291,16 @@ public abstract class UITweener : MonoBehaviour
         return comp;
     }
 
+    // Called by each Begin once from and to are set: a zero duration jumps to the end at once.
+    protected void EndIfInstant()
+    {
+        if (duration <= 0f)
+        {
+            Sample(1f, true);
+            enabled = false;
+        }
+    }
+
     public virtual void SetStartToCurrentValue()
     {
     }

@@ -37,11 +37,7 @@ public class UguiTweenPosition : UITweener
         UguiTweenPosition comp = UITweener.Begin<UguiTweenPosition>(go, duration);
         comp.from = comp.value;
         comp.to = pos;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
+        comp.EndIfInstant();
         return comp;
     }
 
@@ -138,11 +134,7 @@ public class UguiTweenAlpha : UITweener
         UguiTweenAlpha comp = UITweener.Begin<UguiTweenAlpha>(go, duration);
         comp.from = comp.value;
         comp.to = alpha;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
+        comp.EndIfInstant();
         return comp;
     }
 
@@ -184,11 +176,7 @@ public class UguiTweenColor : UITweener
         UguiTweenColor comp = UITweener.Begin<UguiTweenColor>(go, duration);
         comp.from = comp.value;
         comp.to = color;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
+        comp.EndIfInstant();
         return comp;
     }
 
