@@ -38,8 +38,9 @@ namespace Start
                 Console.WriteLine("GameServer listening on 127.0.0.1:{0}", server.Port);
                 // A named user already has a character, so the start goes on to the home scene
                 // (a new account gets the class pick screen instead).
+                // The other players of the world (a friend, a rival) come with it.
                 if (userId != null)
-                    server.AddCharacter(userId, userId, pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior);
+                    server.SeedWorld(server.AddCharacter(userId, userId, pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior));
             }
 
             Host.Build(userId != null ? ESocialType.Specified : ESocialType.Null, userId, serverId, options);

@@ -1,5 +1,6 @@
 // Stand-in for the game server (account server and gateway in one): frames packets as
 // src/ME/Net/TcpConnection.cs does and answers the account flow from what it holds in memory.
+// This is its common part; each group of jobs registers its handlers in a file of its own (Server.*.cs).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -18,8 +19,9 @@ namespace GameServer
     /// <summary>
     /// A character the server holds for an account.
     /// </summary>
-    public class Character
+    public partial class Character
     {
+        public string account;
         public int charid;
         public string name;
         public Sex sex;
@@ -34,7 +36,7 @@ namespace GameServer
     /// session id of its request. Requests on a game session (id above 0) are closed by a
     /// MessageResponse after their replies.
     /// </summary>
-    public class Server
+    public partial class Server
     {
         public const string Address = "127.0.0.1";
         // The home scene every character starts in (a row of resources/data/config/scene).
@@ -46,7 +48,13 @@ namespace GameServer
 
         private TcpListener _listener;
         private Thread _acceptThread;
-        private readonly List<TcpClient> _clients = new List<TcpClient>();
+        private readonly List<Connection> _connections = new List<Connection>();
+        private readonly Dictionary<Type, Func<Connection, object, List<IExtensible>>> _handlers = new Dictionary<Type, Func<Connection, object, List<IExtensible>>>();
+        private readonly List<Action<Connection, List<IExtensible>>> _loginHooks = new List<Action<Connection, List<IExtensible>>>();
+        private readonly List<Action<Character>> _newCharacterHooks = new List<Action<Character>>();
+        private readonly List<Action<Character>> _worldHooks = new List<Action<Character>>();
+        // Requests are handled one at a time, whichever connection they come from.
+        private readonly object _gate = new object();
         private readonly Dictionary<string, List<Character>> _accounts = new Dictionary<string, List<Character>>();
         private int _nextCharId = 10001;
 
@@ -55,6 +63,96 @@ namespace GameServer
         static Server()
         {
             _LoadProtocols(typeof(MessageLogin).Assembly);
+        }
+
+        public Server()
+        {
+            _RegisterHome();
+            _RegisterBattle();
+            _RegisterEquipment();
+            _RegisterSocial();
+            _RegisterSystem();
+        }
+
+        // Each group of jobs registers its handlers and hooks in its own file.
+        partial void _RegisterHome();
+        partial void _RegisterBattle();
+        partial void _RegisterEquipment();
+        partial void _RegisterSocial();
+        partial void _RegisterSystem();
+
+        /// <summary>
+        /// The replies to a request of type T on a connection; null when the server does not answer it.
+        /// </summary>
+        public void On<T>(Func<Connection, T, List<IExtensible>> handler)
+        {
+            _handlers[typeof(T)] = (conn, request) => handler(conn, (T)request);
+        }
+
+        /// <summary>
+        /// What the login sends after MessageLoginNoti, for the character now on the connection.
+        /// </summary>
+        public void OnLogin(Action<Connection, List<IExtensible>> hook)
+        {
+            _loginHooks.Add(hook);
+        }
+
+        /// <summary>
+        /// Sets up a new character's state.
+        /// </summary>
+        public void OnNewCharacter(Action<Character> hook)
+        {
+            _newCharacterHooks.Add(hook);
+        }
+
+        /// <summary>
+        /// Makes the other players of the world around a user (SeedWorld).
+        /// </summary>
+        public void OnSeedWorld(Action<Character> hook)
+        {
+            _worldHooks.Add(hook);
+        }
+
+        public void SeedWorld(Character user)
+        {
+            foreach (var hook in _worldHooks)
+                hook(user);
+        }
+
+        /// <summary>
+        /// Sends a message the server starts (session id 0) to the character's connection, if it is online.
+        /// </summary>
+        public bool Push(Character character, IExtensible message)
+        {
+            Connection conn = FindConnection(character);
+            if (conn == null)
+                return false;
+            conn.Send(message, 0);
+            return true;
+        }
+
+        /// <summary>
+        /// Closes the character's connection, as a dropped network would.
+        /// </summary>
+        public bool Drop(Character character)
+        {
+            Connection conn = FindConnection(character);
+            if (conn == null)
+                return false;
+            conn.client.Close();
+            return true;
+        }
+
+        public Connection FindConnection(Character character)
+        {
+            lock (_connections)
+                return _connections.Find(c => c.character == character);
+        }
+
+        public List<Connection> GetConnections()
+        {
+            lock (_connections)
+                return _connections.FindAll(c => c.character != null);
         }
 
         /// <summary>
@@ -75,11 +173,11 @@ namespace GameServer
                 return;
             _listener.Stop();
             _listener = null;
-            lock (_clients)
+            lock (_connections)
             {
-                foreach (var c in _clients)
-                    c.Close();
-                _clients.Clear();
+                foreach (var c in _connections)
+                    c.client.Close();
+                _connections.Clear();
             }
         }
 
@@ -90,8 +188,10 @@ namespace GameServer
                 List<Character> list;
                 if (!_accounts.TryGetValue(account, out list))
                     _accounts[account] = list = new List<Character>();
-                var c = new Character { charid = _nextCharId++, name = name, sex = sex, profession = profession, creattime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
+                var c = new Character { account = account, charid = _nextCharId++, name = name, sex = sex, profession = profession, creattime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
                 list.Add(c);
+                foreach (var hook in _newCharacterHooks)
+                    hook(c);
                 return c;
             }
         }
@@ -105,7 +205,16 @@ namespace GameServer
             }
         }
 
-        private Character _FindCharacter(int charid)
+        public List<Character> GetAllCharacters()
+        {
+            var all = new List<Character>();
+            lock (_accounts)
+                foreach (var list in _accounts.Values)
+                    all.AddRange(list);
+            return all;
+        }
+
+        public Character FindCharacter(int charid)
         {
             lock (_accounts)
             {
@@ -124,9 +233,10 @@ namespace GameServer
                 while (true)
                 {
                     TcpClient client = _listener.AcceptTcpClient();
-                    lock (_clients)
-                        _clients.Add(client);
-                    new Thread(() => _Serve(client)) { IsBackground = true, Name = "GameServer.Client" }.Start();
+                    var conn = new Connection(client);
+                    lock (_connections)
+                        _connections.Add(conn);
+                    new Thread(() => _Serve(conn)) { IsBackground = true, Name = "GameServer.Client" }.Start();
                 }
             }
             catch (Exception) when (_listener == null)
@@ -141,8 +251,9 @@ namespace GameServer
             }
         }
 
-        private void _Serve(TcpClient client)
+        private void _Serve(Connection conn)
         {
+            TcpClient client = conn.client;
             try
             {
                 NetworkStream stream = client.GetStream();
@@ -168,7 +279,9 @@ namespace GameServer
                     using (var ms = new MemoryStream(body))
                         request = Serializer.NonGeneric.Deserialize(type, ms);
 
-                    List<IExtensible> replies = Handle(request);
+                    List<IExtensible> replies;
+                    lock (_gate)
+                        replies = Handle(conn, request);
                     if (replies == null)
                     {
                         Console.WriteLine("GameServer: no answer for {0}", type.Name);
@@ -178,10 +291,7 @@ namespace GameServer
                     if (sessionId > 0 && !(replies.Count > 0 && replies[replies.Count - 1] is MessageResponse))
                         replies.Add(new MessageResponse { req_msg_id = protocolId });
                     foreach (var reply in replies)
-                    {
-                        byte[] frame = Frame(reply, sessionId);
-                        stream.Write(frame, 0, frame.Length);
-                    }
+                        conn.Send(reply, sessionId);
                 }
             }
             catch (IOException)
@@ -192,8 +302,8 @@ namespace GameServer
             }
             finally
             {
-                lock (_clients)
-                    _clients.Remove(client);
+                lock (_connections)
+                    _connections.Remove(conn);
                 client.Close();
             }
         }
@@ -202,7 +312,7 @@ namespace GameServer
         /// The replies to one request, in the order they are sent; null when the server does not
         /// answer that message.
         /// </summary>
-        public List<IExtensible> Handle(object request)
+        public List<IExtensible> Handle(Connection conn, object request)
         {
             var getAccount = request as MessageGetAccountInfo;
             if (getAccount != null)
@@ -227,17 +337,25 @@ namespace GameServer
             var login = request as MessageLogin;
             if (login != null)
             {
-                Character c = _FindCharacter(login.charid);
+                Character c = FindCharacter(login.charid);
                 if (c == null)
                     return new List<IExtensible> { new MessageResponse { error_code = 1, error_desc = "no such character", req_msg_id = _type2Id[typeof(MessageLogin)] } };
+                conn.character = c;
                 var noti = new MessageLoginNoti
                 {
                     server_time = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
                     pub_info = new ClientCharPubInfo { charid = c.charid, name = c.name, sex = c.sex, profession = c.profession },
                     pri_info = new ClientCharPriInfo { charid = c.charid, creattime = c.creattime },
                 };
-                return new List<IExtensible> { noti };
+                var replies = new List<IExtensible> { noti };
+                foreach (var hook in _loginHooks)
+                    hook(conn, replies);
+                return replies;
             }
+
+            Func<Connection, object, List<IExtensible>> handler;
+            if (_handlers.TryGetValue(request.GetType(), out handler))
+                return handler(conn, request);
 
             // The start-up requests the client waits on before the home scene: its scene, its copies, its nebulae areas.
             if (request is MessageGetHomeInfoReq)
@@ -247,6 +365,11 @@ namespace GameServer
             if (request is MessageGetNebulaeAreaListReq)
                 return new List<IExtensible> { new MessageSendNebulaeAreaListNoti() };
             return null;
+        }
+
+        public static int ProtocolId(Type type)
+        {
+            return _type2Id[type];
         }
 
         public static byte[] Frame(IExtensible message, int sessionId)
@@ -310,6 +433,36 @@ namespace GameServer
             data[pos + 1] = (byte)(value >> 16);
             data[pos + 2] = (byte)(value >> 8);
             data[pos + 3] = (byte)value;
+        }
+    }
+
+    /// <summary>
+    /// One client's socket, and the character logged in on it.
+    /// </summary>
+    public class Connection
+    {
+        public readonly TcpClient client;
+        public Character character;
+
+        public Connection(TcpClient client)
+        {
+            this.client = client;
+        }
+
+        public void Send(IExtensible message, int sessionId)
+        {
+            byte[] frame = Server.Frame(message, sessionId);
+            lock (this)
+            {
+                try
+                {
+                    client.GetStream().Write(frame, 0, frame.Length);
+                }
+                catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is InvalidOperationException)
+                {
+                    // The client has gone.
+                }
+            }
         }
     }
 }
