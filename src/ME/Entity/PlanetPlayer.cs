@@ -324,14 +324,28 @@ namespace ME.Entity
                 }
             }
             _AddMainSoldierTemplate(info, hero);
+            // The prototype's buildings in its current scene.
+            for (int ii = 0, tid = _proto.GetSoldierCount(); ii < tid; ii++)
+            {
+                PlayerSoldier build = _proto.GetSoldierByIndex(ii);
+                if (build.isInScene(_proto.scene))
+                { ImportAsBuilding(build); }
+            }
             return _info;
         }
         public ClientBattleBuild ImportAsBuilding(PlayerSoldier proto_build)
         {
-            return new ClientBattleBuild()
+            ClientBattleBuild build = new ClientBattleBuild()
             {
                 localid = ++_localIdGen,
+                guid = proto_build.guid,
+                build = proto_build.id,
+                level = proto_build.level,
+                x = proto_build.position2d.x,
+                z = proto_build.position2d.z,
             };
+            _AddBuildingTemplate(build);
+            return build;
         }
         private void _GenerateAllTemplates()
         {
@@ -425,6 +439,16 @@ namespace ME.Entity
                         if (callback != null)
                         { callback(_mainSoldier); }
                     }
+                }
+            }
+            for (int ii = 0, tid = _allSoldiersTemplate.Count; ii < tid; ii++)
+            {
+                SoldierTemplate template = _allSoldiersTemplate[ii];
+                if (precall == null || precall(template))
+                {
+                    PlanetSoldier soldier = _scene.CreateSoldierByTemplate(0, this, template, null, null);
+                    if (soldier != null && callback != null)
+                    { callback(soldier); }
                 }
             }
         }

@@ -1274,6 +1274,13 @@ namespace ME.Entity
 		internal void SC_Import(MessageBuildBaseInfoNoti rsp)
 		{
 			_scene = rsp.curscene;
+			for (int i = 0, size = rsp.build.Count; i < size; i++)
+			{
+				var info = rsp.build[i];
+				var ps = SC_AddSoldier(info.guid, info.build, info.level, info.xpos, info.zpos);
+				if (ps != null && ps.kind == ESoldierKind.Camp && info.monster.Count > 0)
+					ps.SC_SetGuardId((int)info.monster[0].key);
+			}
 		}
 
 		internal void SC_Import(MessageProfessionInfoNoti rsp)

@@ -1,0 +1,338 @@
+// Stand-in for the game server's home base part: each character's assets, level and exp, buildings with their
+// cooling, guards and capsule queue, stars and sciences; amounts and times come from the same table rows the client
+// reads (resources/json/data/config/soldier.json, data/config/star*.xml).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using ME.Data;
+using ME.Entity;
+using ProtoBuf;
+using pelvavio;
+using pelvavio.account;
+using pelvavio.game;
+
+namespace GameServer
+{
+    public class HomeBuilding
+    {
+        public long guid;
+        public int id;
+        public int level;
+        public float x, z;
+        // Unix seconds the running upgrade ends at; 0 when none runs.
+        public long cdEnd;
+        // Unix seconds production was last collected (collectors).
+        public long collectedAt;
+        public int guard;
+    }
+
+    public class HomeStar
+    {
+        public int id;
+        public int scene;
+        public Dictionary<int, int> sciences = new Dictionary<int, int>();
+        // science id → unix seconds its upgrade ends at
+        public Dictionary<int, long> scienceEnd = new Dictionary<int, long>();
+    }
+
+    /// <summary>
+    /// What the server holds of a character's home base.
+    /// </summary>
+    public class HomeState
+    {
+        public Dictionary<int, long> assets = new Dictionary<int, long>();
+        public int exp;
+        public List<HomeBuilding> buildings = new List<HomeBuilding>();
+        public long nextGuid = 1;
+        // monster id → level
+        public Dictionary<int, int> monsters = new Dictionary<int, int>();
+        // capsule queue: monster id → count
+        public List<ClientKeyValue> capsule = new List<ClientKeyValue>();
+        public Dictionary<int, HomeStar> stars = new Dictionary<int, HomeStar>();
+        public List<int> openedFunc = new List<int>();
+
+        public long Get(int type)
+        {
+            long v;
+            return assets.TryGetValue(type, out v) ? v : 0;
+        }
+
+        public HomeBuilding Find(long guid)
+        {
+            return buildings.Find(b => b.guid == guid);
+        }
+    }
+
+    public partial class Character
+    {
+        public HomeState home = new HomeState();
+    }
+
+    public partial class Server
+    {
+        // New ids of the home rows (soldier.json).
+        public const int HomeId = 2001, GoldCollectorId = 2002, ElixirCollectorId = 2003, GoldStorageId = 2004, CampId = 2005, CapsuleId = 2006;
+        public const int MonsterA = 2101, MonsterB = 2102;
+
+        private static IdObjectSet<SoldierData> _soldierRows;
+
+        public static long Now()
+        {
+            return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+
+        /// <summary>
+        /// A soldier row as the client reads it.
+        /// </summary>
+        public static SoldierData SoldierRow(int id)
+        {
+            if (_soldierRows == null)
+            {
+                string file = Path.Combine(UnityEngine.Resources.RootPath, "json", "data", "config", "soldier.json");
+                _soldierRows = new IdObjectSet<SoldierData>("json/data/config/soldier").OpenByJson(File.ReadAllText(file));
+            }
+            return _soldierRows.GetValue(id);
+        }
+
+        partial void _RegisterHome()
+        {
+            OnNewCharacter(c =>
+            {
+                var h = c.home;
+                h.assets[(int)AttrType.enmAttrType_GoldCoin] = 1000;
+                h.assets[(int)AttrType.enmAttrType_Elixir] = 1000;
+                h.assets[(int)AttrType.enmAttrType_Diamonds] = 50;
+                h.assets[(int)AttrType.enmAttrType_Snorch] = 5;
+                h.assets[(int)AttrType.enmAttrType_Cups] = 700;
+                h.exp = 30;
+                AddBuilding(c, HomeId, 1, 24, 24);
+                AddBuilding(c, GoldCollectorId, 1, 32, 24);
+                AddBuilding(c, GoldStorageId, 1, 24, 32);
+                AddBuilding(c, CampId, 1, 16, 24);
+                AddBuilding(c, CapsuleId, 1, 24, 16);
+                h.monsters[MonsterA] = 1;
+                h.monsters[MonsterB] = 2;
+            });
+
+            // The login's key-values: assets, level and exp (Player.SC_Import and PlayerSoldier.SC_Import read them).
+            OnLogin((conn, replies) =>
+            {
+                var noti = (MessageLoginNoti)replies[0];
+                Character c = conn.character;
+                foreach (var kv in c.home.assets)
+                    noti.pri_info.kvs.Add(new ClientKeyValue { key = kv.Key, value = kv.Value });
+                noti.pri_info.kvs.Add(new ClientKeyValue { key = (long)AttrType.enmAttrType_Level, value = c.level });
+                noti.pri_info.kvs.Add(new ClientKeyValue { key = (long)AttrType.enmAttrType_Exp, value = c.home.exp });
+                noti.pri_info.openedfunc.AddRange(c.home.openedFunc);
+            });
+
+            On<MessageGetHomeInfoReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                _Settle(c);
+                var noti = new MessageBuildBaseInfoNoti { curscene = HomeScene };
+                foreach (var b in c.home.buildings)
+                    noti.build.Add(_Info(b));
+                return new List<IExtensible> { noti, _CdQueue(c) };
+            });
+
+            // The hero's profession with an empty special slot, and the roster's monsters (fallbacks: the
+            // character and equipment, and the battle handlers answer these when they register them).
+            On<MessageGetProfessionInfoReq>((conn, req) => new List<IExtensible> { new MessageProfessionInfoNoti { info = { new ClientProfessionInfo { profession = conn.character.profession, exskillid = -1 } } } });
+            On<MessageGetMonsterInfoReq>((conn, req) =>
+            {
+                var noti = new MessageGetMonsterInfoNoti();
+                foreach (var m in conn.character.home.monsters)
+                    noti.monsters.Add(new MonsterInfo { id = m.Key, level = m.Value });
+                return new List<IExtensible> { noti };
+            });
+
+            On<MessageBuildNewBuildReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                SoldierData row = SoldierRow(req.buildid);
+                if (row == null || row.levels == null || row.levels.Length == 0)
+                    return _Refuse<MessageBuildNewBuildReq>(1, "no such building");
+                // A new building is level 0 cooling to level 1: the cost and time of level 0.
+                SoldierLevelData ld = row.levels[0];
+                if (c.home.Get((int)AttrType.enmAttrType_GoldCoin) < ld.upPrice)
+                    return _Refuse<MessageBuildNewBuildReq>(2, "not enough gold");
+                HomeBuilding b = AddBuilding(c, req.buildid, 0, req.x, req.z);
+                b.cdEnd = Now() + ld.upTime;
+                var replies = new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_GoldCoin, -ld.upPrice) };
+                replies.Add(new MessageBuildNewBuildNoti { build = _Info(b) });
+                replies.Add(_CdQueue(c));
+                return replies;
+            });
+
+            On<MessageLevelUpBuildReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                _Settle(c);
+                HomeBuilding b = c.home.Find(req.guid);
+                if (b == null)
+                    return _Refuse<MessageLevelUpBuildReq>(1, "no such building");
+                SoldierData row = SoldierRow(b.id);
+                if (b.cdEnd != 0 || !row.HasLevel(b.level + 1))
+                    return _Refuse<MessageLevelUpBuildReq>(3, "cannot upgrade");
+                SoldierLevelData ld = row.levels[b.level];
+                if (c.home.Get((int)AttrType.enmAttrType_GoldCoin) < ld.upPrice)
+                    return _Refuse<MessageLevelUpBuildReq>(2, "not enough gold");
+                b.cdEnd = Now() + ld.upTime;
+                return new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_GoldCoin, -ld.upPrice), _CdQueue(c) };
+            });
+
+            // Cancelling gives the cost of the running upgrade back.
+            On<MessageCancelBuildCDReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                _Settle(c);
+                HomeBuilding b = c.home.Find(req.buildindex);
+                if (b == null || b.cdEnd == 0)
+                    return _Refuse<MessageCancelBuildCDReq>(1, "no upgrade running");
+                b.cdEnd = 0;
+                int price = SoldierRow(b.id).levels[b.level].upPrice;
+                return new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_GoldCoin, price), _CdQueue(c) };
+            });
+
+            // Speeding up costs the gems of the time left (GameTime.TimeToGem) and ends the upgrade now.
+            On<MessageSpeedUpBuildReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                _Settle(c);
+                HomeBuilding b = c.home.Find(req.guid);
+                if (b == null || b.cdEnd == 0)
+                    return _Refuse<MessageSpeedUpBuildReq>(1, "no upgrade running");
+                int gems = ME.GameTime.TimeToGem((int)(b.cdEnd - Now()));
+                if (c.home.Get((int)AttrType.enmAttrType_Diamonds) < gems)
+                    return _Refuse<MessageSpeedUpBuildReq>(2, "not enough gems");
+                b.cdEnd = 0;
+                b.level++;
+                return new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_Diamonds, -gems) };
+            });
+
+            On<MessageMoveBuildToNewPosReq>((conn, req) =>
+            {
+                HomeBuilding b = conn.character.home.Find(req.guid);
+                if (b == null)
+                    return _Refuse<MessageMoveBuildToNewPosReq>(1, "no such building");
+                b.x = req.newx;
+                b.z = req.newz;
+                return new List<IExtensible>();
+            });
+
+            On<MessageEditorMoveBuildReq>((conn, req) =>
+            {
+                foreach (var info in req.build)
+                {
+                    HomeBuilding b = conn.character.home.Find(info.guid);
+                    if (b == null)
+                        return _Refuse<MessageEditorMoveBuildReq>(1, "no such building");
+                    b.x = info.xpos;
+                    b.z = info.zpos;
+                }
+                return new List<IExtensible>();
+            });
+
+            // Collecting adds what the collector made since the last collect, at its level's rate an hour,
+            // up to the room left in the storages.
+            On<MessageCollectBuildReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                HomeBuilding b = c.home.Find(req.guid);
+                if (b == null)
+                    return _Refuse<MessageCollectBuildReq>(1, "no such building");
+                int amount = CollectAmount(c, b, Now());
+                b.collectedAt = Now();
+                SoldierData row = SoldierRow(b.id);
+                int type = row.kind == ESoldierKind.ElixirCollector ? (int)AttrType.enmAttrType_Elixir : (int)AttrType.enmAttrType_GoldCoin;
+                return new List<IExtensible> { _ChangeAssets(c, type, amount) };
+            });
+        }
+
+        public HomeBuilding AddBuilding(Character c, int id, int level, float x, float z)
+        {
+            var b = new HomeBuilding { guid = c.home.nextGuid++, id = id, level = level, x = x, z = z, collectedAt = Now() };
+            c.home.buildings.Add(b);
+            return b;
+        }
+
+        /// <summary>
+        /// What collecting from a collector gives at the time now.
+        /// </summary>
+        public static int CollectAmount(Character c, HomeBuilding b, long now)
+        {
+            SoldierData row = SoldierRow(b.id);
+            SoldierLevelData ld = row.GetLevelData(b.level);
+            bool elixir = row.kind == ESoldierKind.ElixirCollector;
+            int speed = elixir ? ld.elixirSpeed : ld.goldSpeed;
+            int made = (int)((now - b.collectedAt) * speed / 3600);
+            int room = 0;
+            foreach (var s in c.home.buildings)
+            {
+                SoldierData srow = SoldierRow(s.id);
+                if (srow.kind == (elixir ? ESoldierKind.ElixirStorage : ESoldierKind.GoldStorage))
+                    room += elixir ? srow.GetLevelData(s.level).elixir : srow.GetLevelData(s.level).gold;
+            }
+            room -= (int)c.home.Get(elixir ? (int)AttrType.enmAttrType_Elixir : (int)AttrType.enmAttrType_GoldCoin);
+            return Math.Max(0, Math.Min(made, room));
+        }
+
+        /// <summary>
+        /// Changes the character's assets and gives the noti that tells the client; Push it to send it unasked.
+        /// </summary>
+        public MessageAssetChangeNoti ChangeAssets(Character c, params KeyValuePair<int, long>[] changes)
+        {
+            var noti = new MessageAssetChangeNoti();
+            foreach (var kv in changes)
+            {
+                long now = c.home.Get(kv.Key) + kv.Value;
+                c.home.assets[kv.Key] = now;
+                noti.kvs.Add(new ClientKeyValue { key = kv.Key, value = now });
+            }
+            return noti;
+        }
+
+        private MessageAssetChangeNoti _ChangeAssets(Character c, int type, long delta)
+        {
+            return ChangeAssets(c, new KeyValuePair<int, long>(type, delta));
+        }
+
+        // Upgrades whose time is up are done: the building is a level up.
+        private static void _Settle(Character c)
+        {
+            long now = Now();
+            foreach (var b in c.home.buildings)
+            {
+                if (b.cdEnd != 0 && b.cdEnd <= now)
+                {
+                    b.cdEnd = 0;
+                    b.level++;
+                }
+            }
+        }
+
+        private static ClientBuildBaseInfo _Info(HomeBuilding b)
+        {
+            var info = new ClientBuildBaseInfo { guid = b.guid, build = b.id, level = b.level, xpos = b.x, zpos = b.z };
+            // A camp carries its guard (0: none).
+            if (SoldierRow(b.id).kind == ESoldierKind.Camp)
+                info.monster.Add(new ClientKeyValue { key = b.guard, value = 1 });
+            return info;
+        }
+
+        private static MessageBuildCDQueueNoti _CdQueue(Character c)
+        {
+            var noti = new MessageBuildCDQueueNoti();
+            foreach (var b in c.home.buildings)
+                if (b.cdEnd != 0)
+                    noti.buildcd.Add(new ClientKeyValue { key = b.guid, value = b.cdEnd });
+            return noti;
+        }
+
+        private static List<IExtensible> _Refuse<T>(int code, string desc)
+        {
+            return new List<IExtensible> { new MessageResponse { error_code = (uint)code, error_desc = desc, req_msg_id = ProtocolId(typeof(T)) } };
+        }
+    }
+}
