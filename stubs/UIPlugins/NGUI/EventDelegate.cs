@@ -1,11 +1,15 @@
 // Stands in for NGUI's EventDelegate (UI plug-in): a callback kept in a handler list such as a
-// tween's onFinished; a one-shot entry leaves the list after it runs.
+// tween's onFinished, or a prefab's persistent call; a one-shot entry leaves the list after it runs.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
 
+[Serializable]
 public class EventDelegate
 {
     private Action _callback;
+    [SerializeField] private PersistentCall _call;
 
     public bool oneShot;
 
@@ -18,9 +22,14 @@ public class EventDelegate
         _callback = call;
     }
 
+    internal EventDelegate(PersistentCall call)
+    {
+        _call = call;
+    }
+
     public bool isValid
     {
-        get { return _callback != null; }
+        get { return _callback != null || (_call != null && _call.target != null); }
     }
 
     public void Set(Action call)
@@ -31,7 +40,12 @@ public class EventDelegate
     public bool Execute()
     {
         if (_callback == null)
-            return false;
+        {
+            if (!isValid)
+                return false;
+            _call.Invoke(Type.EmptyTypes, null);
+            return true;
+        }
         _callback();
         return true;
     }

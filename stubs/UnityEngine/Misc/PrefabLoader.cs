@@ -7,12 +7,22 @@
 // Field values: numbers, strings, enums by name, vectors/colours as arrays, references to objects of the prefab
 // as paths from its root ("" is the root), assets by resource path, arrays as arrays, serializable classes as objects.
 // Any other serialized Component or GameObject field gets a blank placeholder child (named after the field).
+// A UnityEvent field (by its property or serialized name: onClick or m_OnClick), EventTrigger's
+// "triggers": [ { "eventID": "PointerClick", "callback": [...] } ] and an NGUI List<EventDelegate> take persistent calls:
+//   "onClick": [ { "target": "Panel/Close", "type": "ME.UI.MainUI", "method": "OnClickShopButton" },
+//                { "target": "", "type": "UnityEngine.GameObject", "method": "SetActive", "bool": false } ]
+// target: a path in the prefab; type: a component's full name on it (or UnityEngine.GameObject); method: an instance
+// method or property setter (set_x) of it. Its argument: none, or one of "int", "float", "string", "bool",
+// "object": "path" (the GameObject, or its component of the parameter's type); with no argument key and no method
+// without parameters, the event's own values are passed. Unity calls them first, then the runtime listeners.
+// A screen's prefab root carries its UI name (frames register and are found by it).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using System.Text.Json;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -27,6 +37,7 @@ namespace UnityEngine
             public FieldInfo Field;
             public string Path;
             public int Index = -1;
+            public Action<GameObject> Later;
         }
 
         public static GameObject Load(string file)
@@ -112,7 +123,7 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (r != null && go.GetComponent(r) == null && !typeof(Transform).IsAssignableFrom(r)) AddComponent(go, r, made);
+                    if (r != null && !r.IsAbstract && go.GetComponent(r) == null && !typeof(Transform).IsAssignableFrom(r)) AddComponent(go, r, made);
             Component existing = typeof(Transform).IsAssignableFrom(type) ? go.transform : null;
             if (existing != null) return existing;
             var c = (Component)Activator.CreateInstance(type, true);
@@ -216,6 +227,15 @@ namespace UnityEngine
             if (type == typeof(Color)) return new Color(F(v, 0), F(v, 1), F(v, 2), v.GetArrayLength() > 3 ? F(v, 3) : 1f);
             if (type == typeof(Color32)) return new Color32((byte)F(v, 0), (byte)F(v, 1), (byte)F(v, 2), v.GetArrayLength() > 3 ? (byte)F(v, 3) : (byte)255);
             if (type == typeof(Rect)) return new Rect(F(v, 0), F(v, 1), F(v, 2), F(v, 3));
+            if (typeof(UnityEventBase).IsAssignableFrom(type) && v.ValueKind == JsonValueKind.Array)
+            {
+                var ev = (UnityEventBase)Activator.CreateInstance(type, true);
+                foreach (JsonElement c in v.EnumerateArray()) ev.m_PersistentCalls.Add(ToCall(c, ev.EventTypes(), refs));
+                return ev;
+            }
+            // A type built from one persistent call (NGUI's EventDelegate).
+            ConstructorInfo fromCall = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(PersistentCall) }, null);
+            if (fromCall != null) return fromCall.Invoke(new object[] { ToCall(v, Type.EmptyTypes, refs) });
             if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
             {
                 if (owner != null) refs.Add(new PendingRef { Target = owner, Field = field, Path = v.GetString() });
@@ -270,9 +290,62 @@ namespace UnityEngine
             return obj;
         }
 
+        private static PersistentCall ToCall(JsonElement v, Type[] eventTypes, List<PendingRef> refs)
+        {
+            var call = new PersistentCall { methodName = Str(v, "method", null) };
+            JsonElement a;
+            if (v.TryGetProperty("int", out a)) { call.mode = PersistentListenerMode.Int; call.intArgument = a.GetInt32(); }
+            else if (v.TryGetProperty("float", out a)) { call.mode = PersistentListenerMode.Float; call.floatArgument = a.GetSingle(); }
+            else if (v.TryGetProperty("string", out a)) { call.mode = PersistentListenerMode.String; call.stringArgument = a.GetString(); }
+            else if (v.TryGetProperty("bool", out a)) { call.mode = PersistentListenerMode.Bool; call.boolArgument = a.GetBoolean(); }
+            else if (v.TryGetProperty("object", out a)) call.mode = PersistentListenerMode.Object;
+            string path = Str(v, "target", ""), typeName = Str(v, "type", null), argPath = Str(v, "object", null);
+            refs.Add(new PendingRef { Later = root => BindCall(root, call, path, typeName, argPath, eventTypes) });
+            return call;
+        }
+
+        // Once the prefab's objects stand: the call's target, its object argument, and the mode its method takes.
+        private static void BindCall(GameObject root, PersistentCall call, string path, string typeName, string argPath, Type[] eventTypes)
+        {
+            Transform t = At(root, path);
+            Type type = FindType(typeName);
+            if (t != null) call.target = type == typeof(GameObject) ? t.gameObject : type != null && typeof(Component).IsAssignableFrom(type) ? t.gameObject.GetComponent(type) : null;
+            if (call.target == null)
+            {
+                Debug.LogError("Prefab " + root.name + ": no " + typeName + " at " + path);
+                return;
+            }
+            if (call.mode == PersistentListenerMode.Void && call.Find(eventTypes) == null) call.mode = PersistentListenerMode.EventDefined;
+            MethodInfo m = call.Find(eventTypes);
+            if (m == null)
+            {
+                Debug.LogError("Prefab " + root.name + ": " + typeName + " has no method " + call.methodName + " for its event");
+                return;
+            }
+            if (argPath == null) return;
+            Transform arg = At(root, argPath);
+            if (arg == null)
+            {
+                Debug.LogError("Prefab " + root.name + ": no object at " + argPath);
+                return;
+            }
+            Type pt = m.GetParameters()[0].ParameterType;
+            call.objectArgument = pt == typeof(GameObject) ? arg.gameObject : typeof(Component).IsAssignableFrom(pt) ? arg.gameObject.GetComponent(pt) : null;
+        }
+
+        private static Transform At(GameObject root, string path)
+        {
+            return string.IsNullOrEmpty(path) || path == "." ? root.transform : root.transform.Find(path);
+        }
+
         private static void Resolve(GameObject root, PendingRef r)
         {
-            Transform t = string.IsNullOrEmpty(r.Path) || r.Path == "." ? root.transform : root.transform.Find(r.Path);
+            if (r.Later != null)
+            {
+                r.Later(root);
+                return;
+            }
+            Transform t = At(root, r.Path);
             Type type = r.Field != null ? r.Field.FieldType
                 : r.Target is Array ? r.Target.GetType().GetElementType() : r.Target.GetType().GetGenericArguments()[0];
             if (t == null)
