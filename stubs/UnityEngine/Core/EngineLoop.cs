@@ -1,5 +1,6 @@
 // Stand-in for Unity's player loop: the host calls EngineLoop.Step once a frame; it runs Start, Update,
-// coroutines, Invoke, LateUpdate, end-of-frame coroutines and pending Destroys, and keeps the scene's objects.
+// coroutines, Invoke, LateUpdate, OnGUI (one repaint pass), end-of-frame coroutines and pending Destroys,
+// and keeps the scene's objects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -59,6 +60,9 @@ namespace UnityEngine
             RunCoroutines();
             RunInvokes();
             CallAll("LateUpdate");
+            GUI.BeginPass();
+            CallAll("OnGUI");
+            GUI.EndPass();
             _inEndOfFrame = true;
             RunCoroutines();
             _inEndOfFrame = false;

@@ -1,4 +1,8 @@
-// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUIContent): nothing is drawn, no button is ever pressed.
+// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUIContent): nothing is drawn; each control
+// records what it shows in GUI.drawn (the last whole OnGUI pass), and a button pressed by GUI.SimulateButton returns
+// true once in the next pass.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class GUIStyleState
@@ -79,21 +83,74 @@ namespace UnityEngine
         public static GUISkin skin { get; set; } = new GUISkin();
         public static bool changed { get; set; }
 
-        public static void Label(Rect position, string text) { }
-        public static void Label(Rect position, string text, GUIStyle style) { }
-        public static void Label(Rect position, GUIContent content) { }
-        public static void Label(Rect position, GUIContent content, GUIStyle style) { }
-        public static void Box(Rect position, string text) { }
-        public static void Box(Rect position, string text, GUIStyle style) { }
-        public static bool Button(Rect position, string text) { return false; }
-        public static bool Button(Rect position, string text, GUIStyle style) { return false; }
-        public static bool Button(Rect position, GUIContent content) { return false; }
-        public static string TextArea(Rect position, string text) { return text; }
-        public static string TextArea(Rect position, string text, GUIStyle style) { return text; }
-        public static string TextArea(Rect position, string text, int maxLength) { return text; }
-        public static string TextField(Rect position, string text) { return text; }
-        public static string TextField(Rect position, string text, GUIStyle style) { return text; }
-        public static bool Toggle(Rect position, bool value, string text) { return value; }
+        private static List<string> _drawing = new List<string>();
+        private static List<string> _drawn = new List<string>();
+        private static string _pressNext;
+        private static string _press;
+
+        // What the last whole OnGUI pass drew, a line a control: "Button: text", "Label: text", "Toggle: text=on"...
+        public static IReadOnlyList<string> drawn { get { return _drawn; } }
+
+        // The first button (or toggle) of the next pass showing this text is clicked.
+        public static void SimulateButton(string text) { _pressNext = text; }
+
+        // The engine loop's OnGUI pass.
+        internal static void BeginPass()
+        {
+            _drawing = new List<string>();
+            _press = _pressNext;
+            _pressNext = null;
+        }
+
+        internal static void EndPass()
+        {
+            _drawn = _drawing;
+            _press = null;
+        }
+
+        internal static void Record(string kind, string text) { _drawing.Add(kind + ": " + text); }
+
+        internal static bool Pressed(string text)
+        {
+            if (_press == null || _press != text || !enabled) return false;
+            _press = null;
+            return true;
+        }
+
+        internal static bool DoButton(string text)
+        {
+            Record("Button", text);
+            return Pressed(text);
+        }
+
+        internal static bool DoToggle(bool value, string text)
+        {
+            if (Pressed(text)) value = !value;
+            Record("Toggle", text + "=" + (value ? "on" : "off"));
+            return value;
+        }
+
+        internal static string DoText(string kind, string text)
+        {
+            Record(kind, text);
+            return text;
+        }
+
+        public static void Label(Rect position, string text) { Record("Label", text); }
+        public static void Label(Rect position, string text, GUIStyle style) { Record("Label", text); }
+        public static void Label(Rect position, GUIContent content) { Record("Label", content.text); }
+        public static void Label(Rect position, GUIContent content, GUIStyle style) { Record("Label", content.text); }
+        public static void Box(Rect position, string text) { Record("Box", text); }
+        public static void Box(Rect position, string text, GUIStyle style) { Record("Box", text); }
+        public static bool Button(Rect position, string text) { return DoButton(text); }
+        public static bool Button(Rect position, string text, GUIStyle style) { return DoButton(text); }
+        public static bool Button(Rect position, GUIContent content) { return DoButton(content.text); }
+        public static string TextArea(Rect position, string text) { return DoText("TextArea", text); }
+        public static string TextArea(Rect position, string text, GUIStyle style) { return DoText("TextArea", text); }
+        public static string TextArea(Rect position, string text, int maxLength) { return DoText("TextArea", text); }
+        public static string TextField(Rect position, string text) { return DoText("TextField", text); }
+        public static string TextField(Rect position, string text, GUIStyle style) { return DoText("TextField", text); }
+        public static bool Toggle(Rect position, bool value, string text) { return DoToggle(value, text); }
         public static void DrawTexture(Rect position, Texture image) { }
         public static void BeginGroup(Rect position) { }
         public static void EndGroup() { }
@@ -101,10 +158,10 @@ namespace UnityEngine
 
     public static class GUILayout
     {
-        public static void Label(string text, params GUILayoutOption[] options) { }
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
-        public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-        public static string TextField(string text, params GUILayoutOption[] options) { return text; }
+        public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("Label", text); }
+        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("Label", text); }
+        public static bool Button(string text, params GUILayoutOption[] options) { return GUI.DoButton(text); }
+        public static string TextField(string text, params GUILayoutOption[] options) { return GUI.DoText("TextField", text); }
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
         public static void EndHorizontal() { }
         public static void BeginVertical(params GUILayoutOption[] options) { }
