@@ -1,6 +1,5 @@
 using ME;
 using ME.Entity;
-using pelvavio;
 using UnityEngine;
 using Xunit;
 
@@ -15,14 +14,13 @@ namespace Game.Tests
         [Fact]
         public void StartReachesHomeAgainstServerStandIn()
         {
-            var server = new GameServer.Server();
-            server.Start(7000); // row 1 of resources/data/config/server
-            try
+            GameRun.Fresh(typeof(StartTests), nameof(ReachesHome));
+        }
+
+        static void ReachesHome()
+        {
+            using (new GameRun())
             {
-                // Earlier tests may have read string bundles before the start's language and tables were set.
-                ME.Localization.StringProvider.g.Clear();
-                server.AddCharacter("tester", "tester", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-                Start.Host.Build(ESocialType.Specified, "tester", 1, EGameOptions.Null);
                 Start.Host.Run(900, 1f / 30f, () => MainShown());
 
                 Assert.True(GameInstance.isReady);
@@ -30,11 +28,6 @@ namespace Game.Tests
                 Assert.NotNull(PlayerManager.mainPlayer.GetMainSoldier());
                 Assert.NotNull(GameStory.GetSession<HomeSession>());
                 Assert.True(MainShown());
-            }
-            finally
-            {
-                server.Stop();
-                EngineLoop.Reset();
             }
         }
 

@@ -61,7 +61,7 @@ namespace UnityEngine
 
         public static ScriptableObject CreateInstance(string className)
         {
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (var asm in PrefabLoader.Assemblies())
                 foreach (Type t in asm.GetTypes())
                     if (t.Name == className && typeof(ScriptableObject).IsAssignableFrom(t)) return CreateInstance(t);
             return null;

@@ -132,6 +132,17 @@ namespace UnityEngine
             return c;
         }
 
+        // The loaded assemblies, those of this stand-in's own load context first (a host may load the game afresh
+        // beside another copy, as the editor reloads it before each play).
+        internal static Assembly[] Assemblies()
+        {
+            var own = System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(PrefabLoader).Assembly);
+            var list = new List<Assembly>(own.Assemblies);
+            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+                if (!list.Contains(asm)) list.Add(asm);
+            return list.ToArray();
+        }
+
         internal static Type FindType(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
@@ -139,14 +150,14 @@ namespace UnityEngine
             {
                 Type found;
                 if (_types.TryGetValue(name, out found)) return found;
-                foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+                foreach (Assembly asm in Assemblies())
                 {
                     found = asm.GetType(name);
                     if (found != null) break;
                 }
                 if (found == null)
                 {
-                    foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+                    foreach (Assembly asm in Assemblies())
                     {
                         Type[] types;
                         try { types = asm.GetTypes(); }
