@@ -11,46 +11,41 @@ namespace Game.Tests
 {
     // The home base jobs from the start against the in-process server stand-in.
     [Collection("Lua")]
-    public class HomeTests : IDisposable
+    public class HomeTests
     {
-        readonly GameServer.Server _server = new GameServer.Server();
-        readonly GameServer.Character _tester;
-
-        public HomeTests()
+        // The start up to the main screen of the home scene.
+        static GameRun Home()
         {
-            _server.Start(7000);
-            ME.Localization.StringProvider.g.Clear();
-            _tester = _server.AddCharacter("tester", "tester", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-            Start.Host.Build(ESocialType.Specified, "tester", 1, EGameOptions.Null);
-            Start.Host.Run(900, 1f / 30f, () => Main() != null && Main().isActiveAndEnabled);
-        }
-
-        public void Dispose()
-        {
-            _server.Stop();
-            EngineLoop.Reset();
+            var run = new GameRun();
+            Until(() => Main() != null && Main().isActiveAndEnabled);
+            return run;
         }
 
         static MainUI Main() { return UnityEngine.Object.FindObjectOfType<MainUI>(); }
 
         static Player player { get { return PlayerManager.mainPlayer; } }
 
-        static void Until(Func<bool> done) { Start.Host.Run(300, 1f / 30f, done); }
+        static void Until(Func<bool> done) { Start.Host.Run(900, 1f / 30f, done); }
 
         // Job 1: the HUD shows the server's values after login, and an asset change from the server moves them.
         [Fact]
-        public void HudShowsServerValues()
-        {
-            MainUI main = Main();
-            Assert.Equal("tester", main.playername.text);
-            Assert.Equal(1000, player.properties.GetInteger("金币数量"));
-            Assert.Equal("50", main.gemValue.text);
-            Assert.Equal(1, PlayerManager.mainSoldier.level);
-            Assert.Equal(30f / 200f, main.expBar.value, 3);
+        public void HudShowsServerValues() { GameRun.Fresh(typeof(HomeTests), nameof(Hud)); }
 
-            _server.Push(_tester, _server.ChangeAssets(_tester, new KeyValuePair<int, long>(301, 234)));
-            Until(() => player.properties.GetInteger("金币数量") == 1234 && !main.goldChanger.isChanging);
-            Assert.Equal(1234, main.goldChanger.DisplayValue);
+        static void Hud()
+        {
+            using (GameRun run = Home())
+            {
+                MainUI main = Main();
+                Assert.Equal("tester", main.playername.text);
+                Assert.Equal(1000, player.properties.GetInteger("金币数量"));
+                Assert.Equal("50", main.gemValue.text);
+                Assert.Equal(1, PlayerManager.mainSoldier.level);
+                Assert.Equal(30f / 200f, main.expBar.value, 3);
+
+                run.server.Push(run.user, run.server.ChangeAssets(run.user, new KeyValuePair<int, long>(301, 234)));
+                Until(() => player.properties.GetInteger("金币数量") == 1234 && !main.goldChanger.isChanging);
+                Assert.Equal(1234, main.goldChanger.DisplayValue);
+            }
         }
     }
 }
