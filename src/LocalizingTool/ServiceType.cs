@@ -2,13 +2,13 @@ namespace LocalizingTool
 {
     /// <summary>
     /// Ids of the building services (ServiceData id) that BuildingFunItem runs itself instead of
-    /// opening the service's screen.
+    /// opening the service's screen; MainUI fixes 13 (place) and 20 (upgrade cooling).
     /// </summary>
     public enum ServiceType
     {
-        QuickFinish = 1,
-        Relocate = 2,
-        Job = 3,
-        GoHome = 4,
+        QuickFinish = 20,
+        Relocate = 13,
+        Job = 101,
+        GoHome = 102,
     }
 }

@@ -23,6 +23,8 @@ namespace GameServer
         public long cdEnd;
         // Unix seconds production was last collected (collectors).
         public long collectedAt;
+        // What the running upgrade cost (a cancel gives it back).
+        public int paid;
         public int guard;
     }
 
@@ -153,12 +155,13 @@ namespace GameServer
                 SoldierData row = SoldierRow(req.buildid);
                 if (row == null || row.levels == null || row.levels.Length == 0)
                     return _Refuse<MessageBuildNewBuildReq>(1, "no such building");
-                // A new building is level 0 cooling to level 1: the cost and time of level 0.
+                // A new building is level 0 cooling to level 1: the cost and time of row 0 (what the shop card shows).
                 SoldierLevelData ld = row.levels[0];
                 if (c.home.Get((int)AttrType.enmAttrType_GoldCoin) < ld.upPrice)
                     return _Refuse<MessageBuildNewBuildReq>(2, "not enough gold");
                 HomeBuilding b = AddBuilding(c, req.buildid, 0, req.x, req.z);
                 b.cdEnd = Now() + ld.upTime;
+                b.paid = ld.upPrice;
                 var replies = new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_GoldCoin, -ld.upPrice) };
                 replies.Add(new MessageBuildNewBuildNoti { build = _Info(b) });
                 replies.Add(_CdQueue(c));
@@ -175,10 +178,12 @@ namespace GameServer
                 SoldierData row = SoldierRow(b.id);
                 if (b.cdEnd != 0 || !row.HasLevel(b.level + 1))
                     return _Refuse<MessageLevelUpBuildReq>(3, "cannot upgrade");
-                SoldierLevelData ld = row.levels[b.level];
+                // The next level's row: what the upgrade screen shows.
+                SoldierLevelData ld = row.levels[b.level + 1];
                 if (c.home.Get((int)AttrType.enmAttrType_GoldCoin) < ld.upPrice)
                     return _Refuse<MessageLevelUpBuildReq>(2, "not enough gold");
                 b.cdEnd = Now() + ld.upTime;
+                b.paid = ld.upPrice;
                 return new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_GoldCoin, -ld.upPrice), _CdQueue(c) };
             });
 
@@ -191,8 +196,7 @@ namespace GameServer
                 if (b == null || b.cdEnd == 0)
                     return _Refuse<MessageCancelBuildCDReq>(1, "no upgrade running");
                 b.cdEnd = 0;
-                int price = SoldierRow(b.id).levels[b.level].upPrice;
-                return new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_GoldCoin, price), _CdQueue(c) };
+                return new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_GoldCoin, b.paid), _CdQueue(c) };
             });
 
             // Speeding up costs the gems of the time left (GameTime.TimeToGem) and ends the upgrade now.

@@ -47,5 +47,27 @@ namespace Game.Tests
                 Assert.Equal(1234, main.goldChanger.DisplayValue);
             }
         }
+        // Job 2: shop → a building card → tap a free place → it stands, the server holds it and took the gold.
+        [Fact]
+        public void ShopBuildsABuilding() { GameRun.Fresh(typeof(HomeTests), nameof(Shop)); }
+
+        static void Shop()
+        {
+            using (GameRun run = Home())
+            {
+                Main().OnClickShopButton();
+                Until(() => GameObject.Find("BuildingID2003") != null);
+                GameObject.Find("BuildingID2003").transform.Find("front/buy").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                var home = GameStory.GetController<HomeController>();
+                Until(() => home.isPicking);
+                typeof(HomeController).GetMethod("OnPlayerClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(home, new object[] { null, new Vector3(40, 0, 40), Vector3.zero });
+                Until(() => player.FindSoldierByKind(ESoldierKind.ElixirCollector) != null);
+                Start.Host.Run(30, 1f / 30f, null);
+                Assert.Equal(850, player.properties.GetInteger("金币数量"));
+                Assert.Contains(run.user.home.buildings, b => b.id == 2003 && b.x == 40 && b.z == 40);
+                Assert.NotNull(GameStory.GetScene().FindSoldierById(2003));
+            }
+        }
     }
 }

@@ -156,6 +156,13 @@ namespace ME.Entity
 
         protected override void OnPlayerClick(PointerEventData eventData, Vector3 wrap2d, Vector3 pos3d)
 		{
+            // A tap while a bought building is held places it there.
+            if (InBuyMode())
+            {
+                _scene.picker.SetPosition(wrap2d);
+                PutandAdd();
+                return;
+            }
             CleanFocus();
             
             // Taps are ignored while any switch is in a galaxy or moving between planet and
@@ -223,6 +230,11 @@ namespace ME.Entity
 
                     }
                 }
+				else if ((soldier = _scene.FindSoldier(wrap2d, 1f, (s) => { return s.type == ESoldierType.Building && s.prototype != null; })) != null)
+				{
+					// A tap on one of the player's buildings picks it, and the main screen shows its menu.
+					Pick(soldier);
+				}
 				else
                 {
                     // The second argument is true unless LeftShift is held, so Shift-click passes

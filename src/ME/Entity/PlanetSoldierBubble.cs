@@ -136,6 +136,17 @@ namespace ME.Entity
         /// </summary>
         public static PlanetSoldierBubble Setup(PlanetSoldier who)
         {
+            // The player's collectors get their resource bubbles.
+            if (who != null && who.prototype != null)
+            {
+                switch (who.kind)
+                {
+                    case ESoldierKind.GoldCollector:
+                        return Setup<global::ME.Entity.PlanetSoldierBubbleGold>(who);
+                    case ESoldierKind.ElixirCollector:
+                        return Setup<global::ME.Entity.PlanetSoldierBubbleElixir>(who);
+                }
+            }
             // Only soldiers in NPC flag mode get a bubble here. Other kinds, or null, return null.
             if (who != null && who.HasMode(ESoldierMode.NPCFlag))
             {
