@@ -97,6 +97,8 @@ namespace UnityEngine.EventSystems
         public bool useDragThreshold { get; set; }
         public bool dragging { get; set; }
         public InputButton button { get; set; }
+        public RaycastResult pointerCurrentRaycast { get; set; }
+        public RaycastResult pointerPressRaycast { get; set; }
 
         private GameObject _pointerPress;
 
@@ -120,6 +122,26 @@ namespace UnityEngine.EventSystems
         public bool IsScrolling()
         {
             return scrollDelta.sqrMagnitude > 0f;
+        }
+    }
+
+    // What a raycast found under a screen point: the object, where, and how it was ordered.
+    public struct RaycastResult
+    {
+        public GameObject gameObject { get; set; }
+        public int index;
+        public int depth;
+        public int sortingOrder;
+        public Vector2 screenPosition;
+
+        public bool isValid
+        {
+            get { return gameObject != null; }
+        }
+
+        public void Clear()
+        {
+            this = new RaycastResult();
         }
     }
 }

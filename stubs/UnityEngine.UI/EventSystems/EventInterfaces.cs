@@ -58,6 +58,11 @@ namespace UnityEngine.EventSystems
         void OnSubmit(BaseEventData eventData);
     }
 
+    public interface IUpdateSelectedHandler : IEventSystemHandler
+    {
+        void OnUpdateSelected(BaseEventData eventData);
+    }
+
     public interface ISelectHandler : IEventSystemHandler
     {
         void OnSelect(BaseEventData eventData);

@@ -186,9 +186,40 @@ namespace UnityEngine.UI
             color = c;
         }
 
+        /// <summary>
+        /// Every raycast filter up the parents must pass the point (a CanvasGroup's: blocksRaycasts),
+        /// up to a canvas that sorts itself; groups above one that ignores its parents are skipped.
+        /// </summary>
         public virtual bool Raycast(Vector2 sp, Camera eventCamera)
         {
-            return IsActive() && raycastTarget;
+            if (!IsActive() || !raycastTarget)
+                return false;
+            bool ignoreParentGroups = false;
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                bool stop = false;
+                foreach (Component c in t.GetComponents<Component>())
+                {
+                    var canvas = c as Canvas;
+                    if (canvas != null && canvas.overrideSorting)
+                        stop = true;
+                    var filter = c as ICanvasRaycastFilter;
+                    if (filter == null)
+                        continue;
+                    var group = c as CanvasGroup;
+                    if (group != null)
+                    {
+                        if (ignoreParentGroups)
+                            continue;
+                        ignoreParentGroups = group.ignoreParentGroups;
+                    }
+                    if (!filter.IsRaycastLocationValid(sp, eventCamera))
+                        return false;
+                }
+                if (stop)
+                    break;
+            }
+            return true;
         }
 
         protected override void OnEnable()

@@ -1,6 +1,7 @@
 // Stands in for UnityEngine.UI.InputField (Unity UI): holds the typed text (cut to
 // characterLimit), shows it in textComponent, raises onValueChanged on a change and onEndEdit
-// when editing ends. No keyboard reaches it.
+// when editing ends. While focused and selected it takes the frame's Input.inputString as typed
+// keys, each checked against the content type.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -8,7 +9,7 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.UI
 {
     [AddComponentMenu("UI/Input Field", 103)]
-    public class InputField : Selectable, IPointerClickHandler, ISubmitHandler
+    public class InputField : Selectable, IPointerClickHandler, ISubmitHandler, IUpdateSelectedHandler
     {
         public enum ContentType
         {
@@ -52,6 +53,7 @@ namespace UnityEngine.UI
         [SerializeField] protected string m_Text = string.Empty;
 
         private bool _focused;
+        private bool _allSelected;
 
         public Text textComponent
         {
@@ -167,6 +169,7 @@ namespace UnityEngine.UI
             if (!IsActive() || !IsInteractable() || m_ReadOnly)
                 return;
             _focused = true;
+            _allSelected = true;
         }
 
         public void DeactivateInputField()
@@ -200,6 +203,73 @@ namespace UnityEngine.UI
             if (eventData.button != PointerEventData.InputButton.Left)
                 return;
             ActivateInputField();
+        }
+
+        /// <summary>
+        /// The keys typed this frame: the first key replaces the text that focusing selected,
+        /// Backspace deletes, Return ends the edit (or starts a new line where newlines are
+        /// allowed), any other character is added if the content type takes it and the limit
+        /// leaves room.
+        /// </summary>
+        public virtual void OnUpdateSelected(BaseEventData eventData)
+        {
+            if (!_focused)
+                return;
+            foreach (char c in Input.inputString)
+            {
+                if ((c == '\n' || c == '\r') && m_LineType != LineType.MultiLineNewline)
+                {
+                    DeactivateInputField();
+                    return;
+                }
+                if (m_ReadOnly)
+                    continue;
+                string before = _allSelected ? string.Empty : m_Text;
+                if (c == '\b')
+                {
+                    _allSelected = false;
+                    text = before.Length == 0 ? before : before.Substring(0, before.Length - 1);
+                    continue;
+                }
+                char v = m_CharacterLimit > 0 && before.Length >= m_CharacterLimit ? (char)0 : Validate(before, c);
+                if (v == 0)
+                    continue;
+                _allSelected = false;
+                text = before + v;
+            }
+        }
+
+        // The character as the content type lets it be typed after text, or 0 when it may not.
+        private char Validate(string text, char c)
+        {
+            int pos = text.Length;
+            switch (m_ContentType)
+            {
+                case ContentType.IntegerNumber:
+                case ContentType.Pin:
+                    if (char.IsDigit(c) || (c == '-' && pos == 0 && m_ContentType == ContentType.IntegerNumber))
+                        return c;
+                    return (char)0;
+                case ContentType.DecimalNumber:
+                    if (char.IsDigit(c) || (c == '-' && pos == 0) || (c == '.' && !text.Contains(".")))
+                        return c;
+                    return (char)0;
+                case ContentType.Alphanumeric:
+                    return (c >= 'A' && c <= 'Z') || (c >= 'a' && c <= 'z') || (c >= '0' && c <= '9') ? c : (char)0;
+                case ContentType.Name:
+                    // Words start with a capital; one space between them.
+                    if (char.IsLetter(c))
+                        return pos == 0 || text[pos - 1] == ' ' ? char.ToUpper(c) : char.ToLower(c);
+                    return c == ' ' && pos > 0 && text[pos - 1] != ' ' ? c : (char)0;
+                case ContentType.EmailAddress:
+                    if (char.IsLetterOrDigit(c) || "!#$%&'*+-/=?^_`{|}~".IndexOf(c) >= 0)
+                        return c;
+                    if (c == '@')
+                        return text.Contains("@") ? (char)0 : c;
+                    return c == '.' && pos > 0 && text[pos - 1] != '.' ? c : (char)0;
+                default:
+                    return c;
+            }
         }
 
         public virtual void OnSubmit(BaseEventData eventData)

@@ -44,6 +44,7 @@ namespace UnityEngine
             Time._unscaledTime += deltaTime;
             Time._time += Time._deltaTime;
             Time._frameCount++;
+            Input.BeginFrame();
 
             foreach (MonoBehaviour mb in _behaviours.ToArray())
             {
@@ -85,6 +86,7 @@ namespace UnityEngine
             QuitRequested = false;
             _quitSent = false;
             Time.Reset();
+            Input.Reset();
         }
 
         internal static IEnumerable<GameObject> AllGameObjects() { return _objects.ToArray(); }

@@ -1,4 +1,10 @@
-// Stand-in for Unity's Input: nothing is ever pressed or touched.
+// Stand-in for Unity's Input: one finger (also reported as the left mouse button) that the host moves with
+// SimulatePointer or the event system's gestures; the frame's state and its edges are fixed at the frame's start.
+using System.Collections.Generic;
+
+// The event system (UnityEngine.UI) reads the routed target of a gesture's step.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("UnityEngine.UI")]
+
 namespace UnityEngine
 {
     public enum KeyCode
@@ -43,28 +49,105 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        // One frame of the simulated finger: where it is, whether it presses, the object a gesture routes its
+        // press to (null: whatever is under it) and the text typed that frame.
+        private struct Step
+        {
+            public Vector2 Position;
+            public bool Pressed;
+            public GameObject Target;
+            public string Text;
+        }
+
+        private static readonly Queue<Step> _steps = new Queue<Step>();
+        private static Step _next;
+        private static Step _now;
+        private static bool _wasPressed;
+        private static Vector2 _delta;
+
+        // The state the next frame reports; it stays until set again, as a finger held still.
+        public static void SimulatePointer(Vector2 position, bool pressed)
+        {
+            _next.Position = position;
+            _next.Pressed = pressed;
+        }
+
+        // True while a queued gesture still has frames to play.
+        public static bool simulationPending { get { return _steps.Count > 0; } }
+
+        // A gesture's steps, played one a frame after those already queued.
+        internal static void Queue(Vector2 position, bool pressed, GameObject target, string text)
+        {
+            _steps.Enqueue(new Step { Position = position, Pressed = pressed, Target = target, Text = text });
+        }
+
+        // The object the current frame's step routes the pointer to, or null.
+        internal static GameObject routedTarget { get { return _now.Target; } }
+
+        // The frame's edges, computed once at its start by the engine loop.
+        internal static void BeginFrame()
+        {
+            _wasPressed = _now.Pressed;
+            Vector2 last = _now.Position;
+            if (_steps.Count > 0)
+            {
+                Step s = _steps.Dequeue();
+                _next.Position = s.Position;
+                _next.Pressed = s.Pressed;
+                _now = s;
+            }
+            else
+                _now = new Step { Position = _next.Position, Pressed = _next.Pressed };
+            _delta = _now.Position - last;
+        }
+
+        internal static void Reset()
+        {
+            _steps.Clear();
+            _next = _now = new Step();
+            _wasPressed = false;
+            _delta = Vector2.zero;
+        }
+
+        private static bool down { get { return _now.Pressed && !_wasPressed; } }
+        private static bool up { get { return !_now.Pressed && _wasPressed; } }
+
+        public static Vector3 mousePosition { get { return _now.Position; } }
         public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
-        public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
+        public static int touchCount { get { return _now.Pressed || up ? 1 : 0; } }
+        public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; } }
         public static bool touchSupported { get { return false; } }
         public static bool multiTouchEnabled { get; set; }
         public static bool mousePresent { get { return true; } }
-        public static bool anyKey { get { return false; } }
-        public static bool anyKeyDown { get { return false; } }
-        public static string inputString { get { return ""; } }
+        public static bool anyKey { get { return _now.Pressed; } }
+        public static bool anyKeyDown { get { return down; } }
+        public static string inputString { get { return _now.Text ?? ""; } }
         public static Vector3 acceleration { get { return Vector3.zero; } }
 
-        public static Touch GetTouch(int index) { throw new System.ArgumentException("Index out of bounds."); }
-        public static bool GetKey(KeyCode key) { return false; }
+        public static Touch GetTouch(int index)
+        {
+            if (index != 0 || touchCount == 0) throw new System.ArgumentException("Index out of bounds.");
+            TouchPhase phase = down ? TouchPhase.Began : up ? TouchPhase.Ended : _delta != Vector2.zero ? TouchPhase.Moved : TouchPhase.Stationary;
+            return new Touch
+            {
+                fingerId = 0,
+                position = _now.Position,
+                deltaPosition = down ? Vector2.zero : _delta,
+                deltaTime = Time.deltaTime,
+                tapCount = 1,
+                phase = phase
+            };
+        }
+
+        public static bool GetKey(KeyCode key) { return key == KeyCode.Mouse0 && _now.Pressed; }
         public static bool GetKey(string name) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Mouse0 && down; }
         public static bool GetKeyDown(string name) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetKeyUp(KeyCode key) { return key == KeyCode.Mouse0 && up; }
         public static bool GetKeyUp(string name) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetMouseButton(int button) { return button == 0 && _now.Pressed; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
         public static bool GetButton(string buttonName) { return false; }
         public static bool GetButtonDown(string buttonName) { return false; }
         public static bool GetButtonUp(string buttonName) { return false; }
