@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using ME;
 using ME.Entity;
 using ME.UI;
@@ -67,7 +68,96 @@ namespace Game.Tests
                 Assert.Equal(850, player.properties.GetInteger("金币数量"));
                 Assert.Contains(run.user.home.buildings, b => b.id == 2003 && b.x == 40 && b.z == 40);
                 Assert.NotNull(GameStory.GetScene().FindSoldierById(2003));
+
+                // tap it → its menu → speed up with gems → level 1
+                Tap(new Vector3(40, 0, 40), "加速");
+                Shown<BuildingFinishUI>().OnSureButton();
+                Until(() => player.FindSoldierByKind(ESoldierKind.ElixirCollector).level == 1);
+                Assert.Equal(49, player.properties.GetInteger("钻石数量"));
+                Assert.Contains(run.user.home.buildings, b => b.id == 2003 && b.level == 1 && b.cdEnd == 0);
+
+                // the gold collector: upgrade (row 2 costs 300) → cooling → speed up → level 2
+                Tap(new Vector3(32, 0, 24), "升级");
+                Shown<BuildingUpgradeUI>().OnUpgradeButton();
+                Until(() => player.FindCoolingUpgrade(player.FindSoldierByKind(ESoldierKind.GoldCollector)) != null);
+                Assert.Equal(550, player.properties.GetInteger("金币数量"));
+                Tap(new Vector3(32, 0, 24), "加速");
+                Shown<BuildingFinishUI>().OnSureButton();
+                Until(() => player.FindSoldierByKind(ESoldierKind.GoldCollector).level == 2);
+
+                // the storage: upgrade (400) and cancel → the gold comes back
+                Tap(new Vector3(24, 0, 32), "升级");
+                Shown<BuildingUpgradeUI>().OnUpgradeButton();
+                Until(() => player.properties.GetInteger("金币数量") == 150);
+                Tap(new Vector3(24, 0, 32), "取消");
+                Shown<BuildingCancleUI>().OnSureButton();
+                Until(() => player.properties.GetInteger("金币数量") == 550);
+                Assert.Null(player.FindCoolingUpgrade(player.FindSoldierByKind(ESoldierKind.GoldStorage)));
+
+                // collect from the gold collector → gold up
+                Tap(new Vector3(32, 0, 24), "收集");
+                Until(() => player.properties.GetInteger("金币数量") > 550);
+                Assert.Equal(run.user.home.Get(301), player.properties.GetInteger("金币数量"));
             }
+        }
+
+        // A tap on the building at wrap2d, then its menu item of that service.
+        static void Tap(Vector3 wrap2d, string service)
+        {
+            typeof(HomeController).GetMethod("OnPlayerClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(GameStory.GetController<HomeController>(), new object[] { null, wrap2d, Vector3.zero });
+            var target = GameStory.GetScene().picker.target;
+            FieldInfo soldier = typeof(BuildingFunItem).GetField("soldier", BindingFlags.NonPublic | BindingFlags.Instance);
+            Func<BuildingFunItem> item = () => Array.Find(UnityEngine.Object.FindObjectsOfType<BuildingFunItem>(), i => i.name == service && soldier.GetValue(i) == target);
+            Until(() => item() != null);
+            item().OnClickButton();
+        }
+
+        static T Shown<T>() where T : UnityEngine.Object
+        {
+            Until(() => UnityEngine.Object.FindObjectOfType<T>() != null);
+            return UnityEngine.Object.FindObjectOfType<T>();
+        }
+        // The server's rules the building jobs rest on: costs from the rows, refusals, cooling, collect amounts.
+        [Fact]
+        public void BuildingRulesFollowTheRows()
+        {
+            var server = new GameServer.Server();
+            GameServer.Character c = server.AddCharacter("rules", "rules", Sex.enmSex_Male, Profession.enmProfession_Warrior);
+            var conn = new GameServer.Connection(null) { character = c };
+            GameServer.HomeBuilding collector = c.home.buildings.Find(b => b.id == GameServer.Server.GoldCollectorId);
+
+            // level 1 → 2 takes row 2's price and time; a second upgrade while cooling is refused
+            server.Handle(conn, new pelvavio.game.MessageLevelUpBuildReq { guid = collector.guid });
+            Assert.Equal(700, c.home.Get(301));
+            Assert.InRange(collector.cdEnd - GameServer.Server.Now(), 59, 60);
+            var refused = (MessageResponse)server.Handle(conn, new pelvavio.game.MessageLevelUpBuildReq { guid = collector.guid })[0];
+            Assert.NotEqual(0u, refused.error_code);
+
+            // speeding up costs the gems of the time left and gives the level
+            server.Handle(conn, new pelvavio.game.MessageSpeedUpBuildReq { guid = collector.guid });
+            Assert.Equal(2, collector.level);
+            Assert.Equal(50 - GameTime.TimeToGem(60), c.home.Get(303));
+
+            // row 3 costs 5000: too little gold is refused and nothing changes
+            refused = (MessageResponse)server.Handle(conn, new pelvavio.game.MessageLevelUpBuildReq { guid = collector.guid })[0];
+            Assert.Equal(2u, refused.error_code);
+            Assert.Equal(700, c.home.Get(301));
+            Assert.Equal(0, collector.cdEnd);
+
+            // an upgrade whose time is up is done on the next request
+            GameServer.HomeBuilding camp = c.home.buildings.Find(b => b.id == GameServer.Server.CampId);
+            server.Handle(conn, new pelvavio.game.MessageLevelUpBuildReq { guid = camp.guid });
+            camp.cdEnd = GameServer.Server.Now() - 1;
+            server.Handle(conn, new pelvavio.game.MessageGetHomeInfoReq());
+            Assert.Equal(2, camp.level);
+
+            // collecting: the level's rate an hour (7200) for the time passed, up to the storages' room (3000 - gold)
+            long now = GameServer.Server.Now();
+            collector.collectedAt = now - 60;
+            Assert.Equal(120, GameServer.Server.CollectAmount(c, collector, now));
+            collector.collectedAt = now - 3600;
+            Assert.Equal(3000 - 300, GameServer.Server.CollectAmount(c, collector, now));
         }
     }
 }
