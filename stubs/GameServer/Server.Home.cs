@@ -252,6 +252,53 @@ namespace GameServer
                 int type = row.kind == ESoldierKind.ElixirCollector ? (int)AttrType.enmAttrType_Elixir : (int)AttrType.enmAttrType_GoldCoin;
                 return new List<IExtensible> { _ChangeAssets(c, type, amount) };
             });
+            // A camp's guard: one of the character's monsters (0 takes it off).
+            On<MessageDefendMonsterReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                HomeBuilding b = c.home.Find(req.buildindex);
+                if (b == null || SoldierRow(b.id).kind != ESoldierKind.Camp)
+                    return _Refuse<MessageDefendMonsterReq>(1, "no such camp");
+                if (!req.takeoff && req.monsterid != 0 && !c.home.monsters.ContainsKey(req.monsterid))
+                    return _Refuse<MessageDefendMonsterReq>(2, "no such monster");
+                b.guard = req.takeoff ? 0 : req.monsterid;
+                return new List<IExtensible>();
+            });
+
+            // A capsule's queue: owned monsters only, at most QueueSize slots, their food within the capsule's foodCap.
+            On<MessageDefendCapsuleMonsterReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                string refusal = CheckCapsuleQueue(c, req.buildindex, req.defendmonster);
+                if (refusal != null)
+                    return _Refuse<MessageDefendCapsuleMonsterReq>(1, refusal);
+                c.home.capsule = new List<ClientKeyValue>(req.defendmonster);
+                return new List<IExtensible>();
+            });
+        }
+
+        /// <summary>
+        /// Why a capsule queue is refused, or null when it may be saved.
+        /// </summary>
+        public static string CheckCapsuleQueue(Character c, long capsuleGuid, List<ClientKeyValue> queue)
+        {
+            HomeBuilding b = c.home.Find(capsuleGuid);
+            if (b == null || SoldierRow(b.id).kind != ESoldierKind.Capsule)
+                return "no such capsule";
+            if (queue.Count > PlayerQueue.QueueSize)
+                return "queue too long";
+            int food = 0;
+            foreach (var kv in queue)
+            {
+                if (kv.key == 0)
+                    continue;
+                if (!c.home.monsters.ContainsKey((int)kv.key))
+                    return "no such monster";
+                food += SoldierRow((int)kv.key).food * (int)kv.value;
+            }
+            if (food > SoldierRow(b.id).GetLevelData(b.level).foodCap)
+                return "over the population";
+            return null;
         }
 
         public HomeBuilding AddBuilding(Character c, int id, int level, float x, float z)

@@ -159,5 +159,55 @@ namespace Game.Tests
             collector.collectedAt = now - 3600;
             Assert.Equal(3000 - 300, GameServer.Server.CollectAmount(c, collector, now));
         }
+        // Job 4: a camp's menu → 营地驻扎界面 → a monster stands guard; the capsule → two monsters queued and saved;
+        // an item's info → 小兵信息界面.
+        [Fact]
+        public void CampGuardAndCapsuleQueue() { GameRun.Fresh(typeof(HomeTests), nameof(CampAndCapsule)); }
+
+        static void CampAndCapsule()
+        {
+            using (GameRun run = Home())
+            {
+                Tap(new Vector3(16, 0, 24), "驻扎");
+                Shown<CampUI>();
+                GameObject.Find("小兵2102").GetComponent<CampMonsterItem>().OnItemClick();
+                UnityEngine.Object.FindObjectOfType<CampUI>().OngarrisonClick();
+                Until(() => player.FindSoldierByKind(ESoldierKind.Camp).GetGuardId() == 2102);
+                Assert.Equal(2102, run.user.home.buildings.Find(b => b.id == GameServer.Server.CampId).guard);
+                Assert.True(GameObject.Find("小兵2102").GetComponent<CampMonsterItem>().checkMark.activeSelf);
+                Shown<CampUI>().Close();
+
+                Tap(new Vector3(24, 0, 16), "胶囊");
+                Shown<CapsuleUI>();
+                var a = GameObject.Find("小兵Item2101").GetComponent<CapsuleUIItem>();
+                a.ClickItem();
+                a.ClickItem();
+                GameObject.Find("小兵Item2102").GetComponent<CapsuleUIItem>().ClickItem();
+                UnityEngine.Object.FindObjectOfType<CapsuleUI>().Close();
+                Until(() => player.queue.GetQueueSlot(1).id == 2102);
+                Assert.Equal(2, player.queue.GetQueueSlot(0).count);
+                Assert.Equal(2, run.user.home.capsule[0].value);
+                Assert.Equal(2102, run.user.home.capsule[1].key);
+
+                Tap(new Vector3(24, 0, 16), "胶囊");
+                Shown<CapsuleUI>();
+                GameObject.Find("小兵Item2102").GetComponent<CapsuleUIItem>().ShowInfo();
+                Assert.Equal(2102, Shown<SoldierInfoUI>().data.id);
+            }
+        }
+
+        // A capsule queue is held only with the character's own monsters, within the capsule's population and slots.
+        [Fact]
+        public void CapsuleQueueLimits()
+        {
+            var server = new GameServer.Server();
+            GameServer.Character c = server.AddCharacter("rules", "rules", Sex.enmSex_Male, Profession.enmProfession_Warrior);
+            long capsule = c.home.buildings.Find(b => b.id == GameServer.Server.CapsuleId).guid;
+            Func<int, long, ClientKeyValue> kv = (id, n) => new ClientKeyValue { key = id, value = n };
+            Assert.Null(GameServer.Server.CheckCapsuleQueue(c, capsule, new List<ClientKeyValue> { kv(2101, 2), kv(2102, 2), kv(0, 0) }));
+            Assert.NotNull(GameServer.Server.CheckCapsuleQueue(c, capsule, new List<ClientKeyValue> { kv(2101, 2), kv(2102, 3) }));
+            Assert.NotNull(GameServer.Server.CheckCapsuleQueue(c, capsule, new List<ClientKeyValue> { kv(101, 1) }));
+            Assert.NotNull(GameServer.Server.CheckCapsuleQueue(c, capsule, new List<ClientKeyValue> { kv(2101, 1), kv(0, 0), kv(0, 0), kv(0, 0) }));
+        }
     }
 }

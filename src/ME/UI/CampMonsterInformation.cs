@@ -302,7 +302,7 @@ namespace ME.UI
 			DestroyActorProxy();
 
 			// 小兵数据信息
-			ActorData actorData = GameData.LoadActorData (id);
+			ActorData actorData = GameData.LoadSoldierData (id).GetActorData (0);
 			// Builds the preview model and puts it on the UI layer of its parent so the UI camera
 			// draws it.
 			actorProxy = ActorProxyUtils.Create(actorData);
