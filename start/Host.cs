@@ -13,7 +13,7 @@ namespace Start
     {
         // The main scene: cameras, the UI roots, the loading screen, and the game object carrying the bootstrap and
         // what it talks to.
-        public static GameBootstrap Build(ESocialType socialType, string userId, int serverId, EGameOptions options)
+        public static GameBootstrap Build(ESocialType socialType, string userId, int serverId, EGameOptions options, ELogCat logCat = ELogCat.None)
         {
             // The device the game runs on: its strings are the cn bundles.
             Application.systemLanguage = SystemLanguage.ChineseSimplified;
@@ -27,8 +27,12 @@ namespace Start
             uiCamera.transform.SetParent(ui.transform, false);
             var canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
             canvas.transform.SetParent(ui.transform, false);
-            new GameObject("Normal", typeof(RectTransform)).transform.SetParent(canvas.transform, false);
-            new GameObject("OnTop", typeof(RectTransform)).transform.SetParent(canvas.transform, false);
+            // Behind every screen, the whole screen passes taps and drags that reach no UI to the scene's controller.
+            var fallback = FullScreen("Fallback", canvas);
+            fallback.AddComponent<UnityEngine.UI.Image>().color = Color.clear;
+            fallback.AddComponent<ME.UI.EventFallback>();
+            FullScreen("Normal", canvas);
+            FullScreen("OnTop", canvas);
             new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem)).transform.SetParent(ui.transform, false);
             // The loading screen: GameLoad moves its progress bar and hides the screen (its own object) when
             // every load entry is done.
@@ -47,7 +51,7 @@ namespace Start
             // components in the order they were added (each looks up the ones before it).
             var game = new GameObject("Game");
             game.SetActive(false);
-            game.AddComponent<GameLog>();
+            game.AddComponent<GameLog>().logCat = logCat;
             game.AddComponent<GameMonitor>();
             game.AddComponent<GameAudio>();
             game.AddComponent<GameConnection>();
@@ -60,6 +64,17 @@ namespace Start
             bootstrap.options = options;
             game.SetActive(true);
             return bootstrap;
+        }
+
+        static GameObject FullScreen(string name, GameObject canvas)
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(canvas.transform, false);
+            var rect = (RectTransform)go.transform;
+            rect.anchorMin = Vector2.zero;
+            rect.anchorMax = Vector2.one;
+            rect.sizeDelta = Vector2.zero;
+            return go;
         }
 
         // Steps frames of dt seconds, paced to the wall clock as an engine's frames are (the game's timeouts

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using ME;
+using UnityEngine;
 
 namespace Start
 {
@@ -10,8 +11,11 @@ namespace Start
         public static int Main(string[] args)
         {
             int serverPort = -1, serverId = 1, frames = 3000;
-            string userId = null;
+            string userId = null, play = null;
+            int editor = 0, editorBattle = 0;
             bool writeScene = false;
+            ESocialType? social = null;
+            ELogCat logCat = ELogCat.None;
             EGameOptions options = EGameOptions.Null;
             for (int i = 0; i < args.Length; i++)
             {
@@ -24,8 +28,14 @@ namespace Start
                     case "--options": options = (EGameOptions)Enum.Parse(typeof(EGameOptions), value); i++; break;
                     case "--frames": frames = int.Parse(value); i++; break;
                     case "--write-scene": writeScene = true; break;
+                    case "--play": play = value; i++; break;
+                    case "--social": social = (ESocialType)Enum.Parse(typeof(ESocialType), value); i++; break;
+                    case "--log": logCat = (ELogCat)Enum.Parse(typeof(ELogCat), value); i++; break;
+                    case "--editor": editor = int.Parse(value); i++; break;
+                    case "--editor-battle": editorBattle = int.Parse(value); i++; break;
                     default:
                         Console.Error.WriteLine("usage: Start [--server PORT] [--server-id N (0: offline)] [--user ID] [--options Debug,UseGuide,...] [--frames N] [--write-scene]");
+                        Console.Error.WriteLine("             [--play FILE|-] [--social Null|Specified|Ixnelix|...] [--log NET,Player,...] [--editor PLANET] [--editor-battle PLANET]");
                         return 2;
                 }
             }
@@ -43,9 +53,20 @@ namespace Start
                     server.SeedWorld(server.AddCharacter(userId, userId, pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior));
             }
 
-            Host.Build(userId != null ? ESocialType.Specified : ESocialType.Null, userId, serverId, options);
-            int ran = Host.Run(frames, 1f / 30f, null);
-            Console.WriteLine("stopped after {0} frames", ran);
+            Host.Build(social ?? (userId != null ? ESocialType.Specified : ESocialType.Null), userId, serverId, options, logCat);
+            int ran = 0;
+            if (editor > 0 || editorBattle > 0)
+            {
+                // The editor's part: its play button starts the editor session once the game is loaded.
+                ran += Host.Run(frames, Play.FrameTime, () => GameInstance.isReady && GameStory.IsSessionAvailable());
+                if (editor > 0) GameStory.StartEditor(editor);
+                else GameStory.StartEditorBattle(editorBattle);
+            }
+            if (play != null)
+                Play.Run(Play.Load(play));
+            else
+                ran += Host.Run(frames, Play.FrameTime, null);
+            Console.WriteLine("stopped after {0} frames", play != null ? Time.frameCount : ran);
             if (writeScene)
                 WriteScene();
 

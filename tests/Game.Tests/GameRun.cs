@@ -25,7 +25,7 @@ namespace Game.Tests
 
         public void Play(params string[] lines)
         {
-            // Start.Play.Run(lines);
+            Start.Play.Run(lines);
         }
 
         public void Dispose()
