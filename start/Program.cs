@@ -57,8 +57,10 @@ namespace Start
             int ran = 0;
             if (editor > 0 || editorBattle > 0)
             {
-                // The editor's part: its play button starts the editor session once the game is loaded.
-                ran += Host.Run(frames, Play.FrameTime, () => GameInstance.isReady && GameStory.IsSessionAvailable());
+                // The editor's part: its play button starts the editor session once the game has reached its first
+                // scene (home; offline, the actor stage).
+                ran += Host.Run(frames, Play.FrameTime, () => GameStory.GetSession() != null && !GameStory.IsSceneLoading()
+                    && (serverId == 0 || GameStory.IsAtHome()));
                 if (editor > 0) GameStory.StartEditor(editor);
                 else GameStory.StartEditorBattle(editorBattle);
             }
