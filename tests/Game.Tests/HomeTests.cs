@@ -56,61 +56,54 @@ namespace Game.Tests
         {
             using (GameRun run = Home())
             {
-                Main().OnClickShopButton();
-                Until(() => GameObject.Find("BuildingID2003") != null);
-                GameObject.Find("BuildingID2003").transform.Find("front/buy").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-                var home = GameStory.GetController<HomeController>();
-                Until(() => home.isPicking);
-                typeof(HomeController).GetMethod("OnPlayerClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(home, new object[] { null, new Vector3(40, 0, 40), Vector3.zero });
+                run.Play("click buttons/shop", "wait-for BuildingID2003", "click BuildingID2003/front/buy", "wait 10");
+                Tap(new Vector3(40, 0, 40));
                 Until(() => player.FindSoldierByKind(ESoldierKind.ElixirCollector) != null);
-                Start.Host.Run(30, 1f / 30f, null);
+                run.Play("wait 10");
                 Assert.Equal(850, player.properties.GetInteger("金币数量"));
                 Assert.Contains(run.user.home.buildings, b => b.id == 2003 && b.x == 40 && b.z == 40);
                 Assert.NotNull(GameStory.GetScene().FindSoldierById(2003));
 
                 // tap it → its menu → speed up with gems → level 1
-                Tap(new Vector3(40, 0, 40), "加速");
-                Shown<BuildingFinishUI>().OnSureButton();
+                Tap(new Vector3(40, 0, 40));
+                run.Play("wait-for funItems/加速", "click funItems/加速", "wait-for 建筑完成界面/sure", "click 建筑完成界面/sure");
                 Until(() => player.FindSoldierByKind(ESoldierKind.ElixirCollector).level == 1);
                 Assert.Equal(49, player.properties.GetInteger("钻石数量"));
                 Assert.Contains(run.user.home.buildings, b => b.id == 2003 && b.level == 1 && b.cdEnd == 0);
 
                 // the gold collector: upgrade (row 2 costs 300) → cooling → speed up → level 2
-                Tap(new Vector3(32, 0, 24), "升级");
-                Shown<BuildingUpgradeUI>().OnUpgradeButton();
-                Until(() => player.FindCoolingUpgrade(player.FindSoldierByKind(ESoldierKind.GoldCollector)) != null);
+                Tap(new Vector3(32, 0, 24));
+                run.Play("wait-for funItems/升级", "click funItems/升级", "wait-for 建筑升级界面/upgrade", "click 建筑升级界面/upgrade", "wait 10");
+                Assert.NotNull(player.FindCoolingUpgrade(player.FindSoldierByKind(ESoldierKind.GoldCollector)));
                 Assert.Equal(550, player.properties.GetInteger("金币数量"));
-                Tap(new Vector3(32, 0, 24), "加速");
-                Shown<BuildingFinishUI>().OnSureButton();
+                Tap(new Vector3(32, 0, 24));
+                run.Play("wait-for funItems/加速", "click funItems/加速", "wait-for 建筑完成界面/sure", "click 建筑完成界面/sure");
                 Until(() => player.FindSoldierByKind(ESoldierKind.GoldCollector).level == 2);
 
                 // the storage: upgrade (400) and cancel → the gold comes back
-                Tap(new Vector3(24, 0, 32), "升级");
-                Shown<BuildingUpgradeUI>().OnUpgradeButton();
-                Until(() => player.properties.GetInteger("金币数量") == 150);
-                Tap(new Vector3(24, 0, 32), "取消");
-                Shown<BuildingCancleUI>().OnSureButton();
-                Until(() => player.properties.GetInteger("金币数量") == 550);
+                Tap(new Vector3(24, 0, 32));
+                run.Play("wait-for funItems/升级", "click funItems/升级", "wait-for 建筑升级界面/upgrade", "click 建筑升级界面/upgrade", "wait 10");
+                Assert.Equal(150, player.properties.GetInteger("金币数量"));
+                Tap(new Vector3(24, 0, 32));
+                run.Play("wait-for funItems/取消", "click funItems/取消", "wait-for 建筑取消界面/sure", "click 建筑取消界面/sure", "wait 10");
+                Assert.Equal(550, player.properties.GetInteger("金币数量"));
                 Assert.Null(player.FindCoolingUpgrade(player.FindSoldierByKind(ESoldierKind.GoldStorage)));
 
                 // collect from the gold collector → gold up
-                Tap(new Vector3(32, 0, 24), "收集");
+                Tap(new Vector3(32, 0, 24));
+                run.Play("wait-for funItems/收集", "click funItems/收集");
                 Until(() => player.properties.GetInteger("金币数量") > 550);
                 Assert.Equal(run.user.home.Get(301), player.properties.GetInteger("金币数量"));
             }
         }
 
-        // A tap on the building at wrap2d, then its menu item of that service.
-        static void Tap(Vector3 wrap2d, string service)
+        // A tap on the ground at wrap2d, as the controller gets it from a tap on the screen (on screen the HUD's resource
+        // panel sits over these points: see the report); then the frames it takes.
+        static void Tap(Vector3 wrap2d)
         {
             typeof(HomeController).GetMethod("OnPlayerClick", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(GameStory.GetController<HomeController>(), new object[] { null, wrap2d, Vector3.zero });
-            var target = GameStory.GetScene().picker.target;
-            FieldInfo soldier = typeof(BuildingFunItem).GetField("soldier", BindingFlags.NonPublic | BindingFlags.Instance);
-            Func<BuildingFunItem> item = () => Array.Find(UnityEngine.Object.FindObjectsOfType<BuildingFunItem>(), i => i.name == service && soldier.GetValue(i) == target);
-            Until(() => item() != null);
-            item().OnClickButton();
+            Start.Host.Run(5, 1f / 30f, null);
         }
 
         static T Shown<T>() where T : UnityEngine.Object
@@ -168,31 +161,26 @@ namespace Game.Tests
         {
             using (GameRun run = Home())
             {
-                Tap(new Vector3(16, 0, 24), "驻扎");
-                Shown<CampUI>();
-                GameObject.Find("小兵2102").GetComponent<CampMonsterItem>().OnItemClick();
-                UnityEngine.Object.FindObjectOfType<CampUI>().OngarrisonClick();
+                Tap(new Vector3(16, 0, 24));
+                run.Play("wait-for funItems/驻扎", "click funItems/驻扎", "wait-for 小兵2102/button", "click 小兵2102/button", "click 营地驻扎界面/sure");
                 Until(() => player.FindSoldierByKind(ESoldierKind.Camp).GetGuardId() == 2102);
+                Assert.Equal(2102, player.FindSoldierByKind(ESoldierKind.Camp).GetGuardId());
                 Assert.Equal(2102, run.user.home.buildings.Find(b => b.id == GameServer.Server.CampId).guard);
                 Assert.True(GameObject.Find("小兵2102").GetComponent<CampMonsterItem>().checkMark.activeSelf);
-                Shown<CampUI>().Close();
+                run.Play("click 营地驻扎界面/close");
 
-                Tap(new Vector3(24, 0, 16), "胶囊");
-                Shown<CapsuleUI>();
-                var a = GameObject.Find("小兵Item2101").GetComponent<CapsuleUIItem>();
-                a.ClickItem();
-                a.ClickItem();
-                GameObject.Find("小兵Item2102").GetComponent<CapsuleUIItem>().ClickItem();
-                UnityEngine.Object.FindObjectOfType<CapsuleUI>().Close();
+                Tap(new Vector3(24, 0, 16));
+                run.Play("wait-for funItems/胶囊", "click funItems/胶囊", "wait-for 小兵Item2101/button",
+                    "click 小兵Item2101/button", "click 小兵Item2101/button", "click 小兵Item2102/button", "click 胶囊界面/close");
                 Until(() => player.queue.GetQueueSlot(1).id == 2102);
+                Assert.Equal(2102, player.queue.GetQueueSlot(1).id);
                 Assert.Equal(2, player.queue.GetQueueSlot(0).count);
                 Assert.Equal(2, run.user.home.capsule[0].value);
                 Assert.Equal(2102, run.user.home.capsule[1].key);
 
-                Tap(new Vector3(24, 0, 16), "胶囊");
-                Shown<CapsuleUI>();
-                GameObject.Find("小兵Item2102").GetComponent<CapsuleUIItem>().ShowInfo();
-                Assert.Equal(2102, Shown<SoldierInfoUI>().data.id);
+                Tap(new Vector3(24, 0, 16));
+                run.Play("wait-for funItems/胶囊", "click funItems/胶囊", "wait-for 小兵Item2102/info", "click 小兵Item2102/info", "wait-for 小兵信息界面");
+                Assert.Equal(2102, UnityEngine.Object.FindObjectOfType<SoldierInfoUI>().data.id);
             }
         }
 
