@@ -344,6 +344,27 @@ namespace GameServer
             return noti;
         }
 
+        /// <summary>
+        /// Adds exp to the hero: each level's row (its profession's hero row) holds the exp it takes to pass it. Gives the
+        /// noti with the level and exp; Push it to send it unasked.
+        /// </summary>
+        public MessageAssetChangeNoti GainExp(Character c, int exp)
+        {
+            SoldierData hero = null;
+            SoldierRow(0);
+            _soldierRows.ForEach(row => { if (row.cat == ESoldierCat.Hero && row.clazz == c.profession) hero = row; });
+            c.home.exp += exp;
+            while (hero.HasLevel(c.level) && hero.levels[c.level].exp > 0 && c.home.exp >= hero.levels[c.level].exp && hero.HasLevel(c.level + 1))
+            {
+                c.home.exp -= hero.levels[c.level].exp;
+                c.level++;
+            }
+            var noti = new MessageAssetChangeNoti();
+            noti.kvs.Add(new ClientKeyValue { key = (long)AttrType.enmAttrType_Level, value = c.level });
+            noti.kvs.Add(new ClientKeyValue { key = (long)AttrType.enmAttrType_Exp, value = c.home.exp });
+            return noti;
+        }
+
         private MessageAssetChangeNoti _ChangeAssets(Character c, int type, long delta)
         {
             return ChangeAssets(c, new KeyValuePair<int, long>(type, delta));

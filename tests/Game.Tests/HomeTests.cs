@@ -197,5 +197,23 @@ namespace Game.Tests
             Assert.NotNull(GameServer.Server.CheckCapsuleQueue(c, capsule, new List<ClientKeyValue> { kv(101, 1) }));
             Assert.NotNull(GameServer.Server.CheckCapsuleQueue(c, capsule, new List<ClientKeyValue> { kv(2101, 1), kv(0, 0), kv(0, 0), kv(0, 0) }));
         }
+        // Job 5 (level up): an exp change past the level → the level goes up and 升级界面 shows it.
+        [Fact]
+        public void ExpPastTheLevelOpensLevelUp() { GameRun.Fresh(typeof(HomeTests), nameof(LevelUp)); }
+
+        static void LevelUp()
+        {
+            using (GameRun run = Home())
+            {
+                run.server.Push(run.user, run.server.GainExp(run.user, 200));
+                run.Play("wait-for 升级界面/level", "wait 2", "screen");
+                Assert.Equal(2, PlayerManager.mainSoldier.level);
+                Assert.Equal(30, PlayerManager.mainSoldier.GetInteger("经验"));
+                Assert.Equal(2, run.user.level);
+                Assert.Equal(UIUtils.FormatLevel(2), UnityEngine.Object.FindObjectOfType<LevelUpUI>().level.text);
+                run.Play("click 升级界面/close");
+                Assert.Null(UIManager.Find("升级界面"));
+            }
+        }
     }
 }
