@@ -215,5 +215,30 @@ namespace Game.Tests
                 Assert.Null(UIManager.Find("升级界面"));
             }
         }
+        // Job 3: a building's 摆放 → the home editor (副星地形界面) → pick the building and drag it: let go, it is put down
+        // and the server holds its new place; back to the planet.
+        [Fact]
+        public void EditorMovesABuilding() { GameRun.Fresh(typeof(HomeTests), nameof(Editor)); }
+
+        static void Editor()
+        {
+            using (GameRun run = Home())
+            {
+                Tap(new Vector3(32, 0, 24));
+                run.Play("wait-for funItems/摆放", "click funItems/摆放", "wait-for 副星地形界面/back", "wait 30");
+                Assert.NotNull(GameStory.GetSession<HomeEditorSession>());
+                PlanetSoldier collector = GameStory.GetScene().FindSoldierById(GameServer.Server.GoldCollectorId);
+                Assert.NotNull(collector);
+                Tap(collector.position2d);
+                Assert.Same(collector, GameStory.GetScene().picker.target);
+                Vector3 from = Camera.main.WorldToScreenPoint(collector.transform.position);
+                run.Play(string.Format("swipe {0} {1} {2} {3}", (int)from.x, (int)from.y, (int)from.x + 80, (int)from.y), "wait 30");
+                GameServer.HomeBuilding b = run.user.home.buildings.Find(x => x.id == GameServer.Server.GoldCollectorId);
+                Assert.NotEqual(new Vector2(32, 24), new Vector2(b.x, b.z));
+                Assert.Equal(new Vector2(b.x, b.z), new Vector2(player.FindSoldierByKind(ESoldierKind.GoldCollector).position2d.x, player.FindSoldierByKind(ESoldierKind.GoldCollector).position2d.z));
+                run.Play("click 副星地形界面/back", "wait-for 主界面", "wait 10");
+                Assert.NotNull(GameStory.GetSession<PlanetSession>());
+            }
+        }
     }
 }

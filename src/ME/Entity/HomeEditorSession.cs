@@ -21,6 +21,8 @@ namespace ME.Entity
             {
                 base.OnSceneStaging();
                 _localPlayer.SetPrototype(PlayerManager.mainPlayer);
+                // The player's buildings, as the home session makes them.
+                _localPlayer.CreateAllSoldiersByTemplate(null, _InitializeSceneSoldier);
                 // 家园编辑器控制器
                 if (_controller == null) {
                     this.CreateController<HomeEditorController>();
@@ -35,6 +37,9 @@ namespace ME.Entity
                 base.OnSceneLoaded();
                 GameTrace.BatchCommand_Always();
                 LoadResourcePlanetSoldier(_localPlayer, _InitializeSceneSoldier);
+                // Running, as the home scene runs, so a click on the screen puts a picked building down.
+                _scene.Prepare();
+                _scene.Begin();
                 // The field of view is set to 45 while editing and to 29 in OnDestroy.
                 _scene.planetCamera.fieldOfView = 45;
             } while (false);
