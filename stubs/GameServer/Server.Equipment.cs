@@ -1,0 +1,401 @@
+// Stand-in for the game server's character and equipment part: each character's bag, worn gear and spell
+// slots per profession, and the equipment material; wear and take off, sell, skills, inlay, enhance and
+// change of profession, computed from the same tables the client reads.
+using System;
+using System.Collections.Generic;
+using ME;
+using ME.Data;
+using ME.Entity;
+using ProtoBuf;
+using pelvavio;
+using pelvavio.game;
+using UnityEngine;
+
+namespace GameServer
+{
+    public partial class Character
+    {
+        // The bag: equipment (with its generated properties), runes and cards.
+        public List<ClientItemInfo> pack = new List<ClientItemInfo>();
+        // Worn equipment, spell slots and the extra skill of each profession.
+        public Dictionary<Profession, List<ClientItemInfo>> wornGear = new Dictionary<Profession, List<ClientItemInfo>>();
+        public Dictionary<Profession, List<int>> spellSlots = new Dictionary<Profession, List<int>>();
+        public Dictionary<Profession, int> exSkill = new Dictionary<Profession, int>();
+        // Equipment material (resource 305), kept in the safe store.
+        public int equipMaterial;
+    }
+
+    public partial class Server
+    {
+        public const int EquipMaterial = (int)AttrType.enmAttrType_EquipMater;
+        // Spell slots each profession has.
+        public const int SpellSlotCount = 3;
+
+        private long _nextItemUid = 500001;
+        private IdObjectSet<EquipData> _equipTable;
+        private IdObjectSet<EquipGenData> _equipGenTable;
+        private IdObjectSet<EquipStrongData> _equipStrongTable;
+        private IdObjectSet<RuneData> _runeTable;
+        private IdObjectSet<CardData> _cardTable;
+        private IdObjectSet<SkillData> _skillTable;
+        private PropertyRuleGen _ruleGen;
+        private PrefsData _equipPrefs;
+
+        partial void _RegisterEquipment()
+        {
+            OnNewCharacter(_NewEquipmentState);
+
+            // The bag, and the equipment material beside it.
+            On<MessageGetPackInfoReq>((conn, req) => new List<IExtensible> { _PackInfo(conn.character.pack), SetEquipMaterial(conn.character, conn.character.equipMaterial) });
+            On<MessageGetProfessionInfoReq>((conn, req) => new List<IExtensible> { _ProfessionInfo(conn.character) });
+            On<MessageOperatingEquipReq>((conn, req) => _OperateEquip(conn.character, req));
+            On<MessageSellItemReq>((conn, req) => _SellItem(conn.character, req));
+            On<MessageEquipSkillReq>((conn, req) => _EquipSkill(conn.character, req));
+            On<MessageEquipExSkillReq>((conn, req) => _EquipExSkill(conn.character, req));
+            On<MessageMountEquipReq>((conn, req) => _MountEquip(conn.character, req));
+            On<MessageEnhanceEquipmentReq>((conn, req) => _EnhanceEquip(conn.character, req));
+            On<MessageExchangeProfessionReq>((conn, req) => _ExchangeProfession(conn.character, req));
+        }
+
+        #region tables
+        private void _LoadEquipmentTables()
+        {
+            if (_equipTable != null)
+                return;
+            _equipTable = new IdObjectSet<EquipData>(GameData.EquipPath).OpenByJson();
+            _equipGenTable = new IdObjectSet<EquipGenData>(GameData.EquipGenPath).OpenByJson();
+            _equipStrongTable = new IdObjectSet<EquipStrongData>(GameData.EquipStrongPath).Open();
+            _runeTable = new IdObjectSet<RuneData>(GameData.RunePath).Open();
+            _cardTable = new IdObjectSet<CardData>(GameData.CardPath).Open();
+            var skills = Resources.Load<TextAsset>(GameData.SkillPath);
+            _skillTable = new IdObjectSet<SkillData>(GameData.SkillPath).OpenByString(skills != null ? skills.text : "<root/>");
+            _ruleGen = new PropertyRuleGen();
+            var rules = Resources.Load<TextAsset>(GameData.PropertyPath);
+            _ruleGen.Open(rules != null ? rules.text : null);
+            _equipPrefs = ME.Utils.Xml.Deserialize.FromCachedAsset<PrefsData>(GameData.PrefsPath);
+        }
+
+        public EquipData FindEquipData(int id)
+        {
+            _LoadEquipmentTables();
+            return _equipTable.GetValue(id);
+        }
+
+        public PropertyRuleProto FindRuleProto(int id)
+        {
+            _LoadEquipmentTables();
+            return _ruleGen.FindPropertyRuleProto(id);
+        }
+        #endregion
+
+        #region items
+        /// <summary>
+        /// A new item of the table id: equipment gets its random properties (x between the rule's x1 and x2)
+        /// and fixed ones (x1) from its equip_gen row, a rune its rune rule.
+        /// </summary>
+        public ClientItemInfo NewItem(int itemId, int count)
+        {
+            _LoadEquipmentTables();
+            var item = new ClientItemInfo { unique_id = _nextItemUid++, item_id = itemId, count = count };
+            if (_equipTable.GetValue(itemId) != null)
+            {
+                item.count = 1;
+                var gen = _equipGenTable.GetValue(itemId);
+                if (gen != null)
+                {
+                    var random = new System.Random((int)item.unique_id);
+                    _AddRules(item, gen.ruleIdIndex, ClientEquipAttrPart.enmClientEquipAttrPart_Random, random);
+                    _AddRules(item, gen.fixedRuleIdIndex, ClientEquipAttrPart.enmClientEquipAttrPart_Nomarl, null);
+                }
+            }
+            else if (_runeTable.GetValue(itemId) != null)
+            {
+                var proto = _ruleGen.FindPropertyRuleProto(r => r.clazz == ERuleClass.Rune);
+                if (proto != null)
+                    item.equipattr.Add(_Attr((ClientEquipAttrPart)ERuleMode.Rune, proto, proto.x1));
+            }
+            return item;
+        }
+
+        private void _AddRules(ClientItemInfo item, int[] ids, ClientEquipAttrPart part, System.Random random)
+        {
+            if (ids == null)
+                return;
+            foreach (int id in ids)
+            {
+                var proto = _ruleGen.FindPropertyRuleProto(id);
+                if (proto != null)
+                    item.equipattr.Add(_Attr(part, proto, random != null ? random.Next(proto.x1, proto.x2 + 1) : proto.x1));
+            }
+        }
+
+        private static ClientEquipInfo _Attr(ClientEquipAttrPart part, PropertyRuleProto proto, int x)
+        {
+            return new ClientEquipInfo { part = part, attr = new ClientAttrInfo { attrtype = (int)proto.type, value = x, value2 = proto.y1, attrid = proto.id } };
+        }
+
+        public ClientItemInfo FindPackItem(Character c, long uid)
+        {
+            return c.pack.Find(i => i.unique_id == uid);
+        }
+
+        public List<ClientItemInfo> WornGear(Character c)
+        {
+            return WornGear(c, c.profession);
+        }
+
+        public List<ClientItemInfo> WornGear(Character c, Profession profession)
+        {
+            List<ClientItemInfo> list;
+            if (!c.wornGear.TryGetValue(profession, out list))
+                c.wornGear[profession] = list = new List<ClientItemInfo>();
+            return list;
+        }
+
+        /// <summary>
+        /// Equipment in the bag or worn by the current profession.
+        /// </summary>
+        public ClientItemInfo FindEquipment(Character c, long uid)
+        {
+            return FindPackItem(c, uid) ?? WornGear(c).Find(i => i.unique_id == uid);
+        }
+
+        /// <summary>
+        /// Adds items to the bag (a card or rune joins its stack); the notice of what changed.
+        /// </summary>
+        public MessagePackInfoNoti AddToPack(Character c, int itemId, int count)
+        {
+            _LoadEquipmentTables();
+            ClientItemInfo item = null;
+            if (_cardTable.GetValue(itemId) != null)
+                item = c.pack.Find(i => i.item_id == itemId);
+            if (item != null)
+                item.count += count;
+            else
+                c.pack.Add(item = NewItem(itemId, count));
+            return _PackInfo(new List<ClientItemInfo> { item });
+        }
+
+        /// <summary>
+        /// Takes count of an item out of the bag; the notice carries what is left (0: gone).
+        /// </summary>
+        public MessagePackInfoNoti RemoveFromPack(Character c, ClientItemInfo item, int count)
+        {
+            item.count -= count;
+            if (item.count <= 0)
+            {
+                item.count = 0;
+                c.pack.Remove(item);
+            }
+            return _PackInfo(new List<ClientItemInfo> { item });
+        }
+
+        /// <summary>
+        /// A copy of the items, as the client keeps what it is given.
+        /// </summary>
+        private static MessagePackInfoNoti _PackInfo(List<ClientItemInfo> items)
+        {
+            var noti = new MessagePackInfoNoti();
+            foreach (var item in items)
+                noti.item_info.Add(Serializer.DeepClone(item));
+            return noti;
+        }
+
+        /// <summary>
+        /// The equipment material's new amount, as the safe store of a star changing.
+        /// </summary>
+        public MessageStarProduceChangeInfoNoti SetEquipMaterial(Character c, int value)
+        {
+            c.equipMaterial = value;
+            var info = new ClientStarProduceInfo();
+            info.safestore.Add(new ClientKeyValue { key = EquipMaterial, value = value });
+            var noti = new MessageStarProduceChangeInfoNoti();
+            noti.produce.Add(info);
+            return noti;
+        }
+
+        private static MessageResponse _Refuse<T>(uint code, string desc)
+        {
+            return new MessageResponse { error_code = code, error_desc = desc, req_msg_id = ProtocolId(typeof(T)) };
+        }
+        #endregion
+
+        #region character
+        // A warrior starts with a sword worn, a better sword, a leather suit, a mage's staff, a rune and some
+        // iron in the bag, and the first spell in its first slot.
+        private void _NewEquipmentState(Character c)
+        {
+            WornGear(c).Add(NewItem(5001, 1));
+            foreach (int id in new[] { 5002, 5003, 5004, 5005, 5006, 5201 })
+                c.pack.Add(NewItem(id, 1));
+            c.pack.Add(NewItem(5301, 3));
+            c.equipMaterial = 200;
+            _SpellSlots(c, c.profession)[0] = _FirstSpell(c.profession);
+        }
+
+        private List<int> _SpellSlots(Character c, Profession profession)
+        {
+            List<int> slots;
+            if (!c.spellSlots.TryGetValue(profession, out slots))
+            {
+                c.spellSlots[profession] = slots = new List<int>();
+                for (int i = 0; i < SpellSlotCount; i++)
+                    slots.Add(-1);
+            }
+            return slots;
+        }
+
+        private int _FirstSpell(Profession profession)
+        {
+            _LoadEquipmentTables();
+            int id = -1;
+            _skillTable.ForEach((SkillData s) =>
+            {
+                if (s.clazz == profession && (id == -1 || s.id < id))
+                    id = s.id;
+            });
+            return id;
+        }
+
+        private MessageProfessionInfoNoti _ProfessionInfo(Character c)
+        {
+            var noti = new MessageProfessionInfoNoti();
+            var info = new ClientProfessionInfo { profession = c.profession };
+            foreach (var e in WornGear(c))
+                info.equip.Add(Serializer.DeepClone(e));
+            info.skillid.AddRange(_SpellSlots(c, c.profession));
+            int ex;
+            c.exSkill.TryGetValue(c.profession, out ex);
+            info.exskillid = ex;
+            noti.info.Add(info);
+            return noti;
+        }
+
+        private List<IExtensible> _OperateEquip(Character c, MessageOperatingEquipReq req)
+        {
+            _LoadEquipmentTables();
+            var worn = WornGear(c);
+            if (req.type == ClientOperatingEquip.enmClientOperatingEquip_Wear)
+            {
+                var item = FindPackItem(c, req.itemuid);
+                var data = item != null ? _equipTable.GetValue(item.item_id) : null;
+                if (data == null || (data.reqClass & c.profession) == 0 || c.level < data.reqLevel)
+                    return new List<IExtensible> { _Refuse<MessageOperatingEquipReq>(1, "cannot wear") };
+                var old = worn.Find(i => _equipTable.GetValue(i.item_id).part == data.part);
+                if (old != null)
+                {
+                    worn.Remove(old);
+                    c.pack.Add(old);
+                }
+                c.pack.Remove(item);
+                worn.Add(item);
+            }
+            else
+            {
+                var item = worn.Find(i => i.unique_id == req.itemuid);
+                if (item == null)
+                    return new List<IExtensible> { _Refuse<MessageOperatingEquipReq>(1, "not worn") };
+                if (c.pack.Count >= _equipPrefs.GetInteger("BagCapacity"))
+                    return new List<IExtensible> { _Refuse<MessageOperatingEquipReq>(2, "bag full") };
+                worn.Remove(item);
+                c.pack.Add(item);
+            }
+            return new List<IExtensible>();
+        }
+
+        private List<IExtensible> _SellItem(Character c, MessageSellItemReq req)
+        {
+            var item = FindPackItem(c, req.itemuid);
+            if (item == null || item.count < req.count)
+                return new List<IExtensible> { _Refuse<MessageSellItemReq>(1, "no such item") };
+            return new List<IExtensible> { RemoveFromPack(c, item, req.count) };
+        }
+
+        // A spell goes to a slot when it is one of the profession's (-1 empties the slot).
+        private List<IExtensible> _EquipSkill(Character c, MessageEquipSkillReq req)
+        {
+            _LoadEquipmentTables();
+            var slots = _SpellSlots(c, c.profession);
+            var skill = _skillTable.GetValue(req.skill);
+            if (req.pos < 0 || req.pos >= slots.Count || (req.skill != -1 && (skill == null || skill.clazz != c.profession)))
+                return new List<IExtensible> { _Refuse<MessageEquipSkillReq>(1, "no such spell or slot") };
+            slots[req.pos] = req.skill;
+            return new List<IExtensible>();
+        }
+
+        private List<IExtensible> _EquipExSkill(Character c, MessageEquipExSkillReq req)
+        {
+            _LoadEquipmentTables();
+            var skill = _skillTable.GetValue(req.skill);
+            if (skill == null || skill.clazz != req.profession)
+                return new List<IExtensible> { _Refuse<MessageEquipExSkillReq>(1, "no such skill") };
+            c.exSkill[req.profession] = req.skill;
+            return new List<IExtensible>();
+        }
+
+        // A rune of the equipment's part replaces the equipment's rune property and leaves the bag.
+        private List<IExtensible> _MountEquip(Character c, MessageMountEquipReq req)
+        {
+            _LoadEquipmentTables();
+            var equip = FindEquipment(c, req.equipuid);
+            var rune = FindPackItem(c, req.mountuid);
+            var equipData = equip != null ? _equipTable.GetValue(equip.item_id) : null;
+            var runeData = rune != null ? _runeTable.GetValue(rune.item_id) : null;
+            if (equipData == null || runeData == null || runeData.part != equipData.part)
+                return new List<IExtensible> { _Refuse<MessageMountEquipReq>(1, "cannot inlay") };
+            equip.equipattr.RemoveAll(a => a.part == (ClientEquipAttrPart)ERuleMode.Rune);
+            foreach (var a in rune.equipattr)
+                equip.equipattr.Add(Serializer.DeepClone(a));
+            return new List<IExtensible> { RemoveFromPack(c, rune, 1), new MessageEquipInfoNoti { equip = Serializer.DeepClone(equip) } };
+        }
+
+        /// <summary>
+        /// Enhance: for the material of the equip_strong row of the equipment's quality and required level,
+        /// each random property rises by half its range, up to its cap (x2); refused at the cap or short
+        /// of material.
+        /// </summary>
+        private List<IExtensible> _EnhanceEquip(Character c, MessageEnhanceEquipmentReq req)
+        {
+            _LoadEquipmentTables();
+            var equip = FindEquipment(c, req.equipmentuid);
+            var data = equip != null ? _equipTable.GetValue(equip.item_id) : null;
+            if (data == null || !data.canStrong)
+                return new List<IExtensible> { _Refuse<MessageEnhanceEquipmentReq>(1, "cannot enhance") };
+            EquipStrongData cost = null;
+            _equipStrongTable.ForEach((EquipStrongData s) =>
+            {
+                if (s.quality == (int)data.quality && s.level == data.reqLevel)
+                    cost = s;
+            });
+            var rising = equip.equipattr.FindAll(a =>
+            {
+                var proto = _ruleGen.FindPropertyRuleProto(a.attr.attrid);
+                return a.part == ClientEquipAttrPart.enmClientEquipAttrPart_Random && proto != null && a.attr.value < proto.x2;
+            });
+            if (cost == null || rising.Count == 0)
+                return new List<IExtensible> { _Refuse<MessageEnhanceEquipmentReq>(2, "at the cap") };
+            int need;
+            cost.needMaterial.TryGetValue(EquipMaterial, out need);
+            if (c.equipMaterial < need)
+                return new List<IExtensible> { _Refuse<MessageEnhanceEquipmentReq>(3, "too little material") };
+            foreach (var a in rising)
+            {
+                var proto = _ruleGen.FindPropertyRuleProto(a.attr.attrid);
+                a.attr.value = Math.Min(proto.x2, a.attr.value + Math.Max(1, (proto.x2 - proto.x1 + 1) / 2));
+            }
+            return new List<IExtensible> { SetEquipMaterial(c, c.equipMaterial - need), new MessageEquipInfoNoti { equip = Serializer.DeepClone(equip) } };
+        }
+
+        // The character takes another profession: its soldier changes, with the gear and spells held for it.
+        private List<IExtensible> _ExchangeProfession(Character c, MessageExchangeProfessionReq req)
+        {
+            if (req.newprofession == Profession.enmProfession_None || GameData.Class2Soldier(req.newprofession) == 0)
+                return new List<IExtensible> { _Refuse<MessageExchangeProfessionReq>(1, "no such profession") };
+            c.profession = req.newprofession;
+            if (_SpellSlots(c, c.profession)[0] == -1)
+                _SpellSlots(c, c.profession)[0] = _FirstSpell(c.profession);
+            return new List<IExtensible> { _ProfessionInfo(c) };
+        }
+        #endregion
+    }
+}
