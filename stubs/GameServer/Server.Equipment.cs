@@ -44,6 +44,13 @@ namespace GameServer
         partial void _RegisterEquipment()
         {
             OnNewCharacter(_NewEquipmentState);
+            // The level the gear and spells require is the character's, sent with the login.
+            OnLogin((conn, replies) =>
+            {
+                var kvs = ((pelvavio.account.MessageLoginNoti)replies[0]).pri_info.kvs;
+                if (!kvs.Exists(kv => kv.key == (long)AttrType.enmAttrType_Level))
+                    kvs.Add(new ClientKeyValue { key = (long)AttrType.enmAttrType_Level, value = conn.character.level });
+            });
 
             // The bag, and the equipment material beside it.
             On<MessageGetPackInfoReq>((conn, req) => new List<IExtensible> { _PackInfo(conn.character.pack), SetEquipMaterial(conn.character, conn.character.equipMaterial) });
