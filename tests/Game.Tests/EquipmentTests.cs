@@ -13,25 +13,13 @@ namespace Game.Tests
     [Collection("Lua")]
     public class EquipmentTests
     {
-        // The start up to the home screen for a warrior the server made; then the job; then the stand-ins reset.
-        static void FromStart(Action<GameServer.Server, GameServer.Character> job)
+        // The start up to the home screen for the warrior the server made, in a fresh load of the game.
+        static GameRun FromStart()
         {
-            var server = new GameServer.Server();
-            server.Start(7000);
-            try
-            {
-                ME.Localization.StringProvider.g.Clear();
-                var c = server.AddCharacter("tester", "tester", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-                Start.Host.Build(ESocialType.Specified, "tester", 1, EGameOptions.Null);
-                Start.Host.Run(900, 1f / 30f, () => Shown<MainUI>() != null);
-                Assert.NotNull(Shown<MainUI>());
-                job(server, c);
-            }
-            finally
-            {
-                server.Stop();
-                EngineLoop.Reset();
-            }
+            var run = new GameRun();
+            Start.Host.Run(900, 1f / 30f, () => Shown<MainUI>() != null);
+            Assert.NotNull(Shown<MainUI>());
+            return run;
         }
 
         static T Shown<T>() where T : Component
@@ -46,6 +34,11 @@ namespace Game.Tests
             return UnityEngine.Object.FindObjectsOfType<EquipTipsUI>().FirstOrDefault(t => t.gameObject.activeInHierarchy && t.equip != null && t.equip.id == id);
         }
 
+        static void Click(Component c)
+        {
+            c.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        }
+
         static void Until(Func<bool> done)
         {
             Start.Host.Run(300, 1f / 30f, done);
@@ -57,7 +50,12 @@ namespace Game.Tests
         [Fact]
         public void CharacterPanelWearsAnEquipment()
         {
-            FromStart((server, c) =>
+            GameRun.Fresh(typeof(EquipmentTests), nameof(WearsAnEquipment));
+        }
+
+        static void WearsAnEquipment()
+        {
+            using (var run = FromStart())
             {
                 UIManager.LoadProxy("角色信息界面");
                 Until(() => Shown<EquipmentUI>() != null);
@@ -65,16 +63,15 @@ namespace Game.Tests
                 string attack = ui.attactText.text;
                 Assert.Equal(5001, PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand).id);
 
-                ui.ShowBag(ui.slots.First(s => s.equipPartType == EEquipPart.Hand));
-                var cell = ui.bag.GetComponentsInChildren<UIItemTemplate>().First(i => i.item != null && i.item.id == 5002);
-                cell.OnClick();
+                Click(ui.slots.First(s => s.equipPartType == EEquipPart.Hand));
+                Click(ui.bag.GetComponentsInChildren<UIItemTemplate>().First(i => i.item != null && i.item.id == 5002));
                 Until(() => Tip(5002) != null);
-                Tip(5002).EquipClick();
-                Until(() => server.WornGear(c).Any(e => e.item_id == 5002));
+                Click(Tip(5002).equipbutton);
+                Until(() => run.server.WornGear(run.user).Any(e => e.item_id == 5002));
 
                 Assert.Equal(5002, PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand).id);
                 Assert.NotEqual(attack, ui.attactText.text);
-            });
+            }
         }
     }
 }
