@@ -227,7 +227,7 @@ namespace ME
                         skill   = newid,
                     });
                     // The reply handler is not tied to a session id, so the next MessageResponse
-                    // is taken as the answer to this request.
+                    // is taken as the answer to this request, once.
                     GameConnection.Register<MessageResponse>((msg) =>
                     {
                         MessageResponse res = (msg as MessageResponse);
@@ -235,7 +235,7 @@ namespace ME
                         {
                             _InstallACT(newid);
                         }
-                    });
+                    }, true);
                 }
             }
 
@@ -278,7 +278,7 @@ namespace ME
                         {
                             _InstallACT(newid);
                         }
-                    });
+                    }, true);
                 }
             }
 
@@ -313,7 +313,7 @@ namespace ME
                         {
                             _UninstallACT();
                         }
-                    });
+                    }, true);
                 }
             }
 

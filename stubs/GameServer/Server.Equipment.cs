@@ -240,6 +240,11 @@ namespace GameServer
             _SpellSlots(c, c.profession)[0] = _FirstSpell(c.profession);
         }
 
+        public List<int> SpellSlots(Character c)
+        {
+            return _SpellSlots(c, c.profession);
+        }
+
         private List<int> _SpellSlots(Character c, Profession profession)
         {
             List<int> slots;

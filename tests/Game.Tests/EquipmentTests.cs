@@ -73,5 +73,41 @@ namespace Game.Tests
                 Assert.NotEqual(attack, ui.attactText.text);
             }
         }
+    
+        // The skills tab: a spell goes to the first empty slot, then is taken out; each answer changes its
+        // slot once (an earlier request's handler does not run again).
+        [Fact]
+        public void CharacterPanelEquipsASkill()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(EquipsASkill));
+        }
+
+        static void EquipsASkill()
+        {
+            using (var run = FromStart())
+            {
+                UIManager.LoadProxy("角色信息界面");
+                Until(() => Shown<EquipmentUI>() != null);
+                Click(Shown<CharacterUI>().transform.Find("页签/技能"));
+                Until(() => Shown<SkillUI>() != null);
+                var slots = run.server.SpellSlots(run.user);
+                Assert.Equal(new[] { 5111, -1, -1 }, slots);
+
+                var ui = Shown<SkillUI>();
+                Func<SkillItem> item = () => ui.GetComponentsInChildren<SkillItem>().FirstOrDefault(i => i.skilldata != null && i.skilldata.id == 5112);
+                Until(() => item() != null);
+                Click(item().iconbutton);
+                Until(() => PlayerManager.mainPlayer.profession.GetSpellSlot(1).id == 5112);
+                Assert.Equal(new[] { 5111, 5112, -1 }, slots);
+
+                int changes = 0;
+                PlayerManager.mainPlayer.SpellSlotChanged += (slot, old) => changes++;
+                Click(ui.equipedSkillItemArray[1].iconGo.transform);
+                Until(() => PlayerManager.mainPlayer.profession.GetSpellSlot(1).id == -1);
+                Start.Host.Run(30, 1f / 30f, null);
+                Assert.Equal(new[] { 5111, -1, -1 }, slots);
+                Assert.Equal(1, changes);
+            }
+        }
     }
 }
