@@ -228,12 +228,13 @@ namespace GameServer
         #endregion
 
         #region character
-        // A warrior starts with a sword worn, a better sword, a leather suit, a mage's staff, a rune and some
-        // iron in the bag, and the first spell in its first slot.
+        // A warrior starts with a sword and a helmet worn, a better sword, a leather armour, a mage's staff,
+        // a dragon armour above its level, a rune and some iron in the bag, and its first spell in a slot.
         private void _NewEquipmentState(Character c)
         {
             WornGear(c).Add(NewItem(5001, 1));
-            foreach (int id in new[] { 5002, 5003, 5004, 5005, 5006, 5201 })
+            WornGear(c).Add(NewItem(5004, 1));
+            foreach (int id in new[] { 5002, 5003, 5005, 5006, 5201 })
                 c.pack.Add(NewItem(id, 1));
             c.pack.Add(NewItem(5301, 3));
             c.equipMaterial = 200;

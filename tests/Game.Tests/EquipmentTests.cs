@@ -46,7 +46,7 @@ namespace Game.Tests
         }
 
         // 角色信息界面: the weapon slot's bag, the better sword's tip, wear it: the slot, the attack and the
-        // server's worn gear change.
+        // server's worn gear change; the helmet's tip takes it off; the weapon's is refused.
         [Fact]
         public void CharacterPanelWearsAnEquipment()
         {
@@ -67,10 +67,24 @@ namespace Game.Tests
                 Click(ui.bag.GetComponentsInChildren<UIItemTemplate>().First(i => i.item != null && i.item.id == 5002));
                 Until(() => Tip(5002) != null);
                 Click(Tip(5002).equipbutton);
-                Until(() => run.server.WornGear(run.user).Any(e => e.item_id == 5002));
+                Until(() => run.server.WornGear(run.user).Any(e => e.item_id == 5002) && !GameConnection.IsPending<MessageResponse>());
 
                 Assert.Equal(5002, PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand).id);
                 Assert.NotEqual(attack, ui.attactText.text);
+
+                Click(ui.slots.First(s => s.equipPartType == EEquipPart.Head));
+                Until(() => Tip(5004) != null);
+                var helmet = Tip(5004).equip;
+                Click(Tip(5004).equipbutton);
+                Until(() => run.server.FindPackItem(run.user, helmet.guid) != null);
+                Assert.Null(PlayerManager.mainSoldier.GetEquip(EEquipPart.Head));
+
+                Click(ui.slots.First(s => s.equipPartType == EEquipPart.Hand));
+                Until(() => Tip(5002) != null);
+                Click(Tip(5002).equipbutton);
+                Start.Host.Run(15, 1f / 30f, null);
+                Assert.Equal(5002, PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand).id);
+                Assert.Contains(run.server.WornGear(run.user), e => e.item_id == 5002);
             }
         }
     
@@ -107,6 +121,30 @@ namespace Game.Tests
                 Start.Host.Run(30, 1f / 30f, null);
                 Assert.Equal(new[] { 5111, -1, -1 }, slots);
                 Assert.Equal(1, changes);
+            }
+        }
+    
+        // 转职界面 from the equipment tab: the mage's button; the soldier and the server take the mage.
+        [Fact]
+        public void ChangeProfessionScreenMakesAMage()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(MakesAMage));
+        }
+
+        static void MakesAMage()
+        {
+            using (var run = FromStart())
+            {
+                UIManager.LoadProxy("角色信息界面");
+                Until(() => Shown<EquipmentUI>() != null);
+                Click(Shown<EquipmentUI>().transform.Find("转职"));
+                Until(() => Shown<ChangeProfessionUI>() != null);
+                Click(Shown<ChangeProfessionUI>().transform.Find("法师"));
+                Until(() => PlayerManager.mainSoldier.clazz == Profession.enmProfession_Mage);
+
+                Assert.Equal(Profession.enmProfession_Mage, run.user.profession);
+                Assert.Null(PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand));
+                Assert.Equal(5141, PlayerManager.mainPlayer.profession.GetSpellSlot(0).id);
             }
         }
     }
