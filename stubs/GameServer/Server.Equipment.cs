@@ -98,7 +98,7 @@ namespace GameServer
         #region items
         /// <summary>
         /// A new item of the table id: equipment gets its random properties (x between the rule's x1 and x2)
-        /// and fixed ones (x1) from its equip_gen row, a rune its rune rule.
+        /// and fixed ones (x1) from its equip_gen row, a rune the rune rule of its id.
         /// </summary>
         public ClientItemInfo NewItem(int itemId, int count)
         {
@@ -117,8 +117,9 @@ namespace GameServer
             }
             else if (_runeTable.GetValue(itemId) != null)
             {
-                var proto = _ruleGen.FindPropertyRuleProto(r => r.clazz == ERuleClass.Rune);
-                if (proto != null)
+                // A rune's property is the rune rule of its own id.
+                var proto = _ruleGen.FindPropertyRuleProto(itemId);
+                if (proto != null && proto.clazz == ERuleClass.Rune)
                     item.equipattr.Add(_Attr((ClientEquipAttrPart)ERuleMode.Rune, proto, proto.x1));
             }
             return item;

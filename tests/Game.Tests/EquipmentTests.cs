@@ -147,5 +147,38 @@ namespace Game.Tests
                 Assert.Equal(5141, PlayerManager.mainPlayer.profession.GetSpellSlot(0).id);
             }
         }
+    
+        // The inlay tab: the rune, then the worn sword, select, inlay: the sword carries the rune's
+        // property on both sides and the rune leaves the bag.
+        [Fact]
+        public void CharacterPanelInlaysARune()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(InlaysARune));
+        }
+
+        static void InlaysARune()
+        {
+            using (var run = FromStart())
+            {
+                UIManager.LoadProxy("角色信息界面");
+                Until(() => Shown<EquipmentUI>() != null);
+                Click(Shown<CharacterUI>().transform.Find("页签/镶嵌"));
+                Until(() => Shown<InlayUI>() != null);
+                var ui = Shown<InlayUI>();
+                Func<int, UIItemTemplate> cell = id => ui.bag.GetComponentsInChildren<UIItemTemplate>().FirstOrDefault(i => i.item != null && i.item.id == id);
+                Until(() => cell(5201) != null);
+                Click(cell(5201));
+                Until(() => cell(5001) != null);
+                Click(cell(5001));
+                Click(ui.selectEquip);
+                Click(ui.inlayButton);
+                var sword = PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand);
+                Until(() => sword.GetRuleByMode(ERuleMode.Rune) != null);
+
+                Assert.Contains(run.server.WornGear(run.user)[0].equipattr, a => a.part == (pelvavio.game.ClientEquipAttrPart)ERuleMode.Rune);
+                Assert.DoesNotContain(run.user.pack, i => i.item_id == 5201);
+                Assert.Empty(PlayerManager.mainPlayer.GetAllRunes(false));
+            }
+        }
     }
 }
