@@ -180,5 +180,40 @@ namespace Game.Tests
                 Assert.Empty(PlayerManager.mainPlayer.GetAllRunes(false));
             }
         }
+    
+        // Tips: the leather armour's tip lists its fixed and random properties and its suite (one of two worn,
+        // the bonus grey); its equip button wears it: two of two, the bonus green.
+        [Fact]
+        public void TipShowsPropertiesAndSuite()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(ShowsPropertiesAndSuite));
+        }
+
+        static void ShowsPropertiesAndSuite()
+        {
+            using (var run = FromStart())
+            {
+                UIManager.LoadProxy("角色信息界面");
+                Until(() => Shown<EquipmentUI>() != null);
+                var ui = Shown<EquipmentUI>();
+                Click(ui.slots.First(s => s.equipPartType == EEquipPart.Body));
+                Click(ui.bag.GetComponentsInChildren<UIItemTemplate>().First(i => i.item != null && i.item.id == 5003));
+                Until(() => Tip(5003) != null);
+                var tip = Tip(5003);
+                var armour = run.user.pack.First(i => i.item_id == 5003);
+                Assert.Equal("生命:", tip.inherentattrnameArray[0].text);
+                Assert.Equal("100", tip.inherentattrcontentArray[0].text);
+                Assert.Equal("护甲 +" + armour.equipattr.First(a => a.attr.attrtype == 7).attr.value, tip.randomattrnameArray[0].text);
+                Assert.Equal("套装: 皮革套装(1/2)", tip.closesetName.text);
+                Assert.Equal(new Color32(92, 92, 92, 255), (Color32)tip.opensetattrcontentArray[0].color);
+
+                Click(tip.equipbutton);
+                Until(() => PlayerManager.mainSoldier.GetEquip(EEquipPart.Body) != null);
+                Click(ui.slots.First(s => s.equipPartType == EEquipPart.Body));
+                Until(() => Tip(5003) != null && Tip(5003).equip.used);
+                Assert.Equal("套装: 皮革套装(2/2)", Tip(5003).closesetName.text);
+                Assert.Equal(new Color32(132, 223, 3, 255), (Color32)Tip(5003).opensetattrcontentArray[0].color);
+            }
+        }
     }
 }
