@@ -222,7 +222,7 @@ namespace GameServer
             return noti;
         }
 
-        private static MessageResponse _Refuse<T>(uint code, string desc)
+        private static MessageResponse _Refusal<T>(uint code, string desc)
         {
             return new MessageResponse { error_code = code, error_desc = desc, req_msg_id = ProtocolId(typeof(T)) };
         }
@@ -294,7 +294,7 @@ namespace GameServer
                 var item = FindPackItem(c, req.itemuid);
                 var data = item != null ? _equipTable.GetValue(item.item_id) : null;
                 if (data == null || (data.reqClass & c.profession) == 0 || c.level < data.reqLevel)
-                    return new List<IExtensible> { _Refuse<MessageOperatingEquipReq>(1, "cannot wear") };
+                    return new List<IExtensible> { _Refusal<MessageOperatingEquipReq>(1, "cannot wear") };
                 var old = worn.Find(i => _equipTable.GetValue(i.item_id).part == data.part);
                 if (old != null)
                 {
@@ -308,9 +308,9 @@ namespace GameServer
             {
                 var item = worn.Find(i => i.unique_id == req.itemuid);
                 if (item == null)
-                    return new List<IExtensible> { _Refuse<MessageOperatingEquipReq>(1, "not worn") };
+                    return new List<IExtensible> { _Refusal<MessageOperatingEquipReq>(1, "not worn") };
                 if (c.pack.Count >= _equipPrefs.GetInteger("BagCapacity"))
-                    return new List<IExtensible> { _Refuse<MessageOperatingEquipReq>(2, "bag full") };
+                    return new List<IExtensible> { _Refusal<MessageOperatingEquipReq>(2, "bag full") };
                 worn.Remove(item);
                 c.pack.Add(item);
             }
@@ -321,7 +321,7 @@ namespace GameServer
         {
             var item = FindPackItem(c, req.itemuid);
             if (item == null || item.count < req.count)
-                return new List<IExtensible> { _Refuse<MessageSellItemReq>(1, "no such item") };
+                return new List<IExtensible> { _Refusal<MessageSellItemReq>(1, "no such item") };
             return new List<IExtensible> { RemoveFromPack(c, item, req.count) };
         }
 
@@ -332,7 +332,7 @@ namespace GameServer
             var slots = _SpellSlots(c, c.profession);
             var skill = _skillTable.GetValue(req.skill);
             if (req.pos < 0 || req.pos >= slots.Count || (req.skill != -1 && (skill == null || skill.clazz != c.profession)))
-                return new List<IExtensible> { _Refuse<MessageEquipSkillReq>(1, "no such spell or slot") };
+                return new List<IExtensible> { _Refusal<MessageEquipSkillReq>(1, "no such spell or slot") };
             slots[req.pos] = req.skill;
             return new List<IExtensible>();
         }
@@ -342,7 +342,7 @@ namespace GameServer
             _LoadEquipmentTables();
             var skill = _skillTable.GetValue(req.skill);
             if (skill == null || skill.clazz != req.profession)
-                return new List<IExtensible> { _Refuse<MessageEquipExSkillReq>(1, "no such skill") };
+                return new List<IExtensible> { _Refusal<MessageEquipExSkillReq>(1, "no such skill") };
             c.exSkill[req.profession] = req.skill;
             return new List<IExtensible>();
         }
@@ -356,7 +356,7 @@ namespace GameServer
             var equipData = equip != null ? _equipTable.GetValue(equip.item_id) : null;
             var runeData = rune != null ? _runeTable.GetValue(rune.item_id) : null;
             if (equipData == null || runeData == null || runeData.part != equipData.part)
-                return new List<IExtensible> { _Refuse<MessageMountEquipReq>(1, "cannot inlay") };
+                return new List<IExtensible> { _Refusal<MessageMountEquipReq>(1, "cannot inlay") };
             equip.equipattr.RemoveAll(a => a.part == (ClientEquipAttrPart)ERuleMode.Rune);
             foreach (var a in rune.equipattr)
                 equip.equipattr.Add(Serializer.DeepClone(a));
@@ -374,7 +374,7 @@ namespace GameServer
             var equip = FindEquipment(c, req.equipmentuid);
             var data = equip != null ? _equipTable.GetValue(equip.item_id) : null;
             if (data == null || !data.canStrong)
-                return new List<IExtensible> { _Refuse<MessageEnhanceEquipmentReq>(1, "cannot enhance") };
+                return new List<IExtensible> { _Refusal<MessageEnhanceEquipmentReq>(1, "cannot enhance") };
             EquipStrongData cost = null;
             _equipStrongTable.ForEach((EquipStrongData s) =>
             {
@@ -387,11 +387,11 @@ namespace GameServer
                 return a.part == ClientEquipAttrPart.enmClientEquipAttrPart_Random && proto != null && a.attr.value < proto.x2;
             });
             if (cost == null || rising.Count == 0)
-                return new List<IExtensible> { _Refuse<MessageEnhanceEquipmentReq>(2, "at the cap") };
+                return new List<IExtensible> { _Refusal<MessageEnhanceEquipmentReq>(2, "at the cap") };
             int need;
             cost.needMaterial.TryGetValue(EquipMaterial, out need);
             if (c.equipMaterial < need)
-                return new List<IExtensible> { _Refuse<MessageEnhanceEquipmentReq>(3, "too little material") };
+                return new List<IExtensible> { _Refusal<MessageEnhanceEquipmentReq>(3, "too little material") };
             foreach (var a in rising)
             {
                 var proto = _ruleGen.FindPropertyRuleProto(a.attr.attrid);
@@ -404,7 +404,7 @@ namespace GameServer
         private List<IExtensible> _ExchangeProfession(Character c, MessageExchangeProfessionReq req)
         {
             if (req.newprofession == Profession.enmProfession_None || GameData.Class2Soldier(req.newprofession) == 0)
-                return new List<IExtensible> { _Refuse<MessageExchangeProfessionReq>(1, "no such profession") };
+                return new List<IExtensible> { _Refusal<MessageExchangeProfessionReq>(1, "no such profession") };
             c.profession = req.newprofession;
             if (_SpellSlots(c, c.profession)[0] == -1)
                 _SpellSlots(c, c.profession)[0] = _FirstSpell(c.profession);
