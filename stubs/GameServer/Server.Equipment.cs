@@ -35,6 +35,7 @@ namespace GameServer
         private IdObjectSet<EquipData> _equipTable;
         private IdObjectSet<EquipGenData> _equipGenTable;
         private IdObjectSet<EquipStrongData> _equipStrongTable;
+        private IdObjectSet<EquipDecomposeData> _equipDecomposeTable;
         private IdObjectSet<RuneData> _runeTable;
         private IdObjectSet<CardData> _cardTable;
         private IdObjectSet<SkillData> _skillTable;
@@ -62,6 +63,7 @@ namespace GameServer
             On<MessageMountEquipReq>((conn, req) => _MountEquip(conn.character, req));
             On<MessageEnhanceEquipmentReq>((conn, req) => _EnhanceEquip(conn.character, req));
             On<MessageExchangeProfessionReq>((conn, req) => _ExchangeProfession(conn.character, req));
+            On<MessageDecomposeEquipmentReq>((conn, req) => _DecomposeEquip(conn.character, req));
         }
 
         #region tables
@@ -72,6 +74,7 @@ namespace GameServer
             _equipTable = new IdObjectSet<EquipData>(GameData.EquipPath).OpenByJson();
             _equipGenTable = new IdObjectSet<EquipGenData>(GameData.EquipGenPath).OpenByJson();
             _equipStrongTable = new IdObjectSet<EquipStrongData>(GameData.EquipStrongPath).Open();
+            _equipDecomposeTable = new IdObjectSet<EquipDecomposeData>(GameData.EquipDecomposePath).Open();
             _runeTable = new IdObjectSet<RuneData>(GameData.RunePath).Open();
             _cardTable = new IdObjectSet<CardData>(GameData.CardPath).Open();
             var skills = Resources.Load<TextAsset>(GameData.SkillPath);
@@ -398,6 +401,37 @@ namespace GameServer
                 a.attr.value = Math.Min(proto.x2, a.attr.value + Math.Max(1, (proto.x2 - proto.x1 + 1) / 2));
             }
             return new List<IExtensible> { SetEquipMaterial(c, c.equipMaterial - need), new MessageEquipInfoNoti { equip = Serializer.DeepClone(equip) } };
+        }
+
+        /// <summary>
+        /// Decompose: each piece of the bag that can be decomposed leaves it and gives the material of the
+        /// equip_decompose row of its quality, level and whether it belongs to a suite.
+        /// </summary>
+        private List<IExtensible> _DecomposeEquip(Character c, MessageDecomposeEquipmentReq req)
+        {
+            _LoadEquipmentTables();
+            var replies = new List<IExtensible>();
+            int gained = 0;
+            foreach (long uid in req.equipmentUids)
+            {
+                var item = FindPackItem(c, uid);
+                var data = item != null ? _equipTable.GetValue(item.item_id) : null;
+                if (data == null || !data.canDecompose)
+                    continue;
+                _equipDecomposeTable.ForEach((EquipDecomposeData d) =>
+                {
+                    if (d.quality == data.quality && d.level == data.level && d.isSuit == (data.suite != 0 ? 1 : 0))
+                        gained += d.material;
+                });
+                replies.Add(RemoveFromPack(c, item, 1));
+            }
+            if (replies.Count == 0)
+                return new List<IExtensible> { _Refusal<MessageDecomposeEquipmentReq>(1, "nothing to decompose") };
+            replies.Add(SetEquipMaterial(c, c.equipMaterial + gained));
+            var noti = new MessageDecomposeEquipmentNoti { criticalRate = 1 };
+            noti.resources.Add(new ClientKeyValue { key = EquipMaterial, value = gained });
+            replies.Add(noti);
+            return replies;
         }
 
         // The character takes another profession: its soldier changes, with the gear and spells held for it.

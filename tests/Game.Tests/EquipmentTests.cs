@@ -215,5 +215,62 @@ namespace Game.Tests
                 Assert.Equal(new Color32(132, 223, 3, 255), (Color32)Tip(5003).opensetattrcontentArray[0].color);
             }
         }
+    
+        // A screen a service opens, as a building's or an NPC's menu does (service.uiPath).
+        static T OpenService<T>(int service) where T : Component
+        {
+            UIManager.LoadProxy(GameData.LoadServiceData(service).uiPath);
+            Until(() => Shown<T>() != null);
+            return Shown<T>();
+        }
+
+        static UIItemTemplate Cell(Component ui, int id)
+        {
+            return ui.GetComponentsInChildren<UIItemTemplate>().FirstOrDefault(i => i.item != null && i.item.id == id);
+        }
+
+        // 装备分解界面 (quick mode): two pieces decomposed give the material their rows give; 装备强化界面: the worn sword's
+        // random property rises to its cap for the strong row's material, and past the cap is refused.
+        [Fact]
+        public void DecomposesAndEnhances()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(DecomposeAndEnhance));
+        }
+
+        static void DecomposeAndEnhance()
+        {
+            using (var run = FromStart())
+            {
+                var decompose = OpenService<EquipDecomposeUI>(301);
+                foreach (int id in new[] { 5003, 5006 })
+                {
+                    Until(() => Cell(decompose.transform.Find("全部"), id) != null);
+                    Click(Cell(decompose.transform.Find("全部"), id));
+                }
+                Click(decompose.decomposeButton);
+                Until(() => PlayerManager.mainPlayer.GetResource(305) == 200 + 30 + 200);
+                Assert.Equal(430, run.user.equipMaterial);
+                Assert.DoesNotContain(run.user.pack, i => i.item_id == 5003 || i.item_id == 5006);
+                Click(decompose.transform.Find("关闭"));
+
+                var strong = OpenService<EquipStrongUI>(302);
+                var sword = PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand);
+                var power = sword.GetRuleByType(EPropertyRuleType.WeaponPhysicalPowerValue);
+                Until(() => strong.equipTips.equip == sword);
+                while (power.x < 20)
+                {
+                    int before = power.x;
+                    Click(strong.transform.Find("强化"));
+                    Until(() => (power = sword.GetRuleByType(EPropertyRuleType.WeaponPhysicalPowerValue)).x > before);
+                }
+                int material = run.user.equipMaterial;
+                Assert.True(material < 430 && (430 - material) % 50 == 0);
+                Click(strong.transform.Find("强化"));
+                Start.Host.Run(15, 1f / 30f, null);
+                Assert.Equal(20, run.server.WornGear(run.user)[0].equipattr.First(a => a.attr.attrid == 5001).attr.value);
+                Assert.Equal(material, run.user.equipMaterial);
+                Assert.Equal(material, PlayerManager.mainPlayer.GetResource(305));
+            }
+        }
     }
 }

@@ -48,6 +48,8 @@ namespace ME.Entity
 		[XmlA("quality")] public int qualityXml { get { return (int)quality; } set { quality = (EQuality)value; } }
 		[XmlA] public int level;
 		[XmlA] public int isSuit;
+		// The equipment material (305) a decomposed piece gives.
+		[XmlA] public int material;
 	}
 
 	/// <summary>
