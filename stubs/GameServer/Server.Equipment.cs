@@ -23,6 +23,9 @@ namespace GameServer
         public Dictionary<Profession, int> exSkill = new Dictionary<Profession, int>();
         // Equipment material (resource 305), kept in the safe store.
         public int equipMaterial;
+        // The forge: what is being forged (part, level, the pieces), and when it is done (0: idle).
+        public int forgePart, forgeLevel, forgeEnd;
+        public List<ClientItemInfo> forgeItems = new List<ClientItemInfo>();
     }
 
     public partial class Server
@@ -36,6 +39,7 @@ namespace GameServer
         private IdObjectSet<EquipGenData> _equipGenTable;
         private IdObjectSet<EquipStrongData> _equipStrongTable;
         private IdObjectSet<EquipDecomposeData> _equipDecomposeTable;
+        private IdObjectSet<EquipComposeData> _equipComposeTable;
         private IdObjectSet<RuneData> _runeTable;
         private IdObjectSet<CardData> _cardTable;
         private IdObjectSet<SkillData> _skillTable;
@@ -64,6 +68,10 @@ namespace GameServer
             On<MessageEnhanceEquipmentReq>((conn, req) => _EnhanceEquip(conn.character, req));
             On<MessageExchangeProfessionReq>((conn, req) => _ExchangeProfession(conn.character, req));
             On<MessageDecomposeEquipmentReq>((conn, req) => _DecomposeEquip(conn.character, req));
+            On<MessageGetComposeEquipInfoReq>((conn, req) => new List<IExtensible> { _ForgeInfo(conn.character) });
+            On<MessageComposeEquipReq>((conn, req) => _Forge(conn.character, req));
+            On<MessageClearComposeCDReq>((conn, req) => _ClearForgeCD(conn.character));
+            On<MessageReceiveComposeEquipReq>((conn, req) => _ReceiveForged(conn.character));
         }
 
         #region tables
@@ -75,6 +83,7 @@ namespace GameServer
             _equipGenTable = new IdObjectSet<EquipGenData>(GameData.EquipGenPath).OpenByJson();
             _equipStrongTable = new IdObjectSet<EquipStrongData>(GameData.EquipStrongPath).Open();
             _equipDecomposeTable = new IdObjectSet<EquipDecomposeData>(GameData.EquipDecomposePath).Open();
+            _equipComposeTable = new IdObjectSet<EquipComposeData>(GameData.EquipComposePath).Open();
             _runeTable = new IdObjectSet<RuneData>(GameData.RunePath).Open();
             _cardTable = new IdObjectSet<CardData>(GameData.CardPath).Open();
             var skills = Resources.Load<TextAsset>(GameData.SkillPath);
@@ -433,6 +442,78 @@ namespace GameServer
             replies.Add(noti);
             return replies;
         }
+
+        #region forge
+        private MessageComposeEquipInfoNoti _ForgeInfo(Character c)
+        {
+            var noti = new MessageComposeEquipInfoNoti { profession = (int)c.profession, pos = c.forgePart, level = c.forgeLevel, endtime = c.forgeEnd, equipmentCount = c.forgeItems.Count };
+            foreach (var e in c.forgeItems)
+                noti.equipments.Add(Serializer.DeepClone(e));
+            return noti;
+        }
+
+        /// <summary>
+        /// Forge: the equip_compose row of the part at the character's level takes its material and time, and
+        /// makes its number of pieces of that part for the profession, up to its quality.
+        /// </summary>
+        private List<IExtensible> _Forge(Character c, MessageComposeEquipReq req)
+        {
+            _LoadEquipmentTables();
+            EquipComposeData recipe = null;
+            _equipComposeTable.ForEach((EquipComposeData d) =>
+            {
+                if (d.pos == req.pos && d.level == c.level)
+                    recipe = d;
+            });
+            if (recipe == null || c.forgeEnd != 0)
+                return new List<IExtensible> { _Refusal<MessageComposeEquipReq>(1, recipe == null ? "no recipe" : "forge busy") };
+            int need;
+            recipe.needMaterial.TryGetValue(EquipMaterial, out need);
+            if (c.equipMaterial < need)
+                return new List<IExtensible> { _Refusal<MessageComposeEquipReq>(2, "too little material") };
+            var kinds = new List<int>();
+            _equipTable.ForEach((EquipData e) =>
+            {
+                if ((int)e.part == req.pos && (e.reqClass & (Profession)req.profession) != 0 && (int)e.quality <= recipe.maxQuality && e.level <= recipe.level)
+                    kinds.Add(e.id);
+            });
+            if (kinds.Count == 0)
+                return new List<IExtensible> { _Refusal<MessageComposeEquipReq>(1, "no recipe") };
+            kinds.Sort();
+            c.forgePart = req.pos;
+            c.forgeLevel = recipe.level;
+            c.forgeEnd = (int)Now() + recipe.time;
+            c.forgeItems.Clear();
+            for (int i = 0; i < recipe.num; i++)
+                c.forgeItems.Add(NewItem(kinds[i % kinds.Count], 1));
+            return new List<IExtensible> { SetEquipMaterial(c, c.equipMaterial - need), _ForgeInfo(c) };
+        }
+
+        // The forge's cooling ends at once for the gems its time left is worth.
+        private List<IExtensible> _ClearForgeCD(Character c)
+        {
+            int left = c.forgeEnd - (int)Now();
+            if (c.forgeEnd == 0 || left <= 0)
+                return new List<IExtensible> { _Refusal<MessageClearComposeCDReq>(1, "nothing cooling") };
+            int gems = GameTime.TimeToGem(left);
+            if (c.home.Get((int)AttrType.enmAttrType_Diamonds) < gems)
+                return new List<IExtensible> { _Refusal<MessageClearComposeCDReq>(2, "too few gems") };
+            c.forgeEnd = (int)Now();
+            return new List<IExtensible> { ChangeAssets(c, new KeyValuePair<int, long>((int)AttrType.enmAttrType_Diamonds, -gems)), _ForgeInfo(c) };
+        }
+
+        // The forged pieces go to the bag once the forge is done.
+        private List<IExtensible> _ReceiveForged(Character c)
+        {
+            if (c.forgeEnd == 0 || c.forgeEnd > Now())
+                return new List<IExtensible> { _Refusal<MessageReceiveComposeEquipReq>(1, "nothing forged") };
+            c.pack.AddRange(c.forgeItems);
+            var noti = _PackInfo(c.forgeItems);
+            c.forgeItems.Clear();
+            c.forgeEnd = c.forgePart = c.forgeLevel = 0;
+            return new List<IExtensible> { noti };
+        }
+        #endregion
 
         // The character takes another profession: its soldier changes, with the gear and spells held for it.
         private List<IExtensible> _ExchangeProfession(Character c, MessageExchangeProfessionReq req)

@@ -272,5 +272,39 @@ namespace Game.Tests
                 Assert.Equal(material, PlayerManager.mainPlayer.GetResource(305));
             }
         }
+    
+        // 装备合成界面: the helmet part, forge (the recipe's material), cooling, clear it for gems, receive:
+        // the recipe's pieces come to the bag.
+        [Fact]
+        public void ForgesAHelmet()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(ForgeAHelmet));
+        }
+
+        static void ForgeAHelmet()
+        {
+            using (var run = FromStart())
+            {
+                var forge = OpenService<EquipComposeUI>(303);
+                Until(() => forge.transform.Find("部位/Head") != null);
+                forge.transform.Find("部位/Head").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+                Click(forge.transform.Find("锻造/未锻造/锻造"));
+                Until(() => PlayerManager.mainPlayer.forge.endtime > GameTime.seconds && forge.composingGo.activeInHierarchy);
+                Assert.Equal(100, run.user.equipMaterial);
+                Assert.Equal(2, PlayerManager.mainPlayer.forge.equipments.Count);
+
+                long gems = run.user.home.Get((int)AttrType.enmAttrType_Diamonds);
+                Start.Host.Run(45, 1f / 30f, null);
+                Click(forge.transform.Find("锻造/已锻造/锻造中/加速"));
+                Until(() => forge.composedGo.activeInHierarchy);
+                Assert.Equal(gems - GameTime.TimeToGem(59), run.user.home.Get((int)AttrType.enmAttrType_Diamonds));
+
+                int before = PlayerManager.mainPlayer.GetEquipCount();
+                Click(forge.transform.Find("锻造/已锻造/完成/领取"));
+                Until(() => PlayerManager.mainPlayer.GetEquipCount() == before + 2);
+                Assert.Equal(0, run.user.forgeEnd);
+                Assert.Equal(2, run.user.pack.Count(i => i.item_id == 5004 || i.item_id == 5007));
+            }
+        }
     }
 }

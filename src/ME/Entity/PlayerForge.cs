@@ -131,6 +131,13 @@ namespace ME.Entity
 
         public void SetInfo(MessageComposeEquipInfoNoti rsp)
         {
+            _profession = (Profession)rsp.profession;
+            _part = (EEquipPart)rsp.pos;
+            _level = rsp.level;
+            _endtime = rsp.endtime;
+            _equipsments = rsp.equipments;
+            if (composeHandler != null)
+                composeHandler(this, null);
         }
 
 

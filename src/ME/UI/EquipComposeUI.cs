@@ -528,6 +528,7 @@ namespace ME.UI
 
         public void OnGetEquipButton()
         {
+            _forge.SC_GetComposedEquip();
         }
 
         public void OnPartImageTweenOver()
