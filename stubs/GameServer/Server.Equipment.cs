@@ -26,10 +26,26 @@ namespace GameServer
         // The forge: what is being forged (part, level, the pieces), and when it is done (0: idle).
         public int forgePart, forgeLevel, forgeEnd;
         public List<ClientItemInfo> forgeItems = new List<ClientItemInfo>();
+        // The equipment merchant's shops by id.
+        public Dictionary<int, EquipShopState> equipShops = new Dictionary<int, EquipShopState>();
+    }
+
+    /// <summary>
+    /// One of the equipment merchant's shops: its list (which batch of the rows), what it produces and
+    /// until when, and its refresh times.
+    /// </summary>
+    public class EquipShopState
+    {
+        public int batch;
+        public List<ClientEquipmentShopInfo> list;
+        public ClientEquipmentShopInfo producing;
+        public int produceEnd, manualRefreshEnd, autoRefreshEnd;
     }
 
     public partial class Server
     {
+        // The merchant's list: how many pieces, how long a batch lasts, the pause after a paid refresh.
+        public const int ShopListSize = 4, ShopBatchTime = 3600, ShopRefreshCD = 600;
         public const int EquipMaterial = (int)AttrType.enmAttrType_EquipMater;
         // Spell slots each profession has.
         public const int SpellSlotCount = 3;
@@ -40,6 +56,7 @@ namespace GameServer
         private IdObjectSet<EquipStrongData> _equipStrongTable;
         private IdObjectSet<EquipDecomposeData> _equipDecomposeTable;
         private IdObjectSet<EquipComposeData> _equipComposeTable;
+        private IdObjectSet<EquipShopRefreshData> _equipShopRefreshTable;
         private IdObjectSet<RuneData> _runeTable;
         private IdObjectSet<CardData> _cardTable;
         private IdObjectSet<SkillData> _skillTable;
@@ -72,6 +89,15 @@ namespace GameServer
             On<MessageComposeEquipReq>((conn, req) => _Forge(conn.character, req));
             On<MessageClearComposeCDReq>((conn, req) => _ClearForgeCD(conn.character));
             On<MessageReceiveComposeEquipReq>((conn, req) => _ReceiveForged(conn.character));
+            On<MessageGetEquipmentShopCountReq>((conn, req) => new List<IExtensible> { new MessageSendBuyEquipmentShopCountNoti { count = 1 } });
+            On<MessageGetEquipmentShopListReq>((conn, req) => new List<IExtensible> { _ShopList(conn.character, req.shopid) });
+            On<MessageGetEquipmentShopProducingInfoReq>((conn, req) => new List<IExtensible> { _ShopProducing(conn.character, req.shopid) });
+            On<MessageGetEquipmentShopCDReq>((conn, req) => new List<IExtensible> { _ShopCD(conn.character, req.shopid) });
+            On<MessageProduceEquipmentShopEquipmentReq>((conn, req) => _ShopProduce(conn.character, req));
+            On<MessageClearEquipmentShopProduceCDReq>((conn, req) => _ShopClearProduceCD(conn.character, req));
+            On<MessageReceiveEquipmentShopEquipmentReq>((conn, req) => _ShopReceive(conn.character, req.shopid));
+            On<MessageRefreshEquipmentShopListReq>((conn, req) => _ShopRefresh(conn.character, req));
+            On<MessageClearEquipmentShopRefreshCDReq>((conn, req) => _ShopClearRefreshCD(conn.character, req));
         }
 
         #region tables
@@ -84,6 +110,7 @@ namespace GameServer
             _equipStrongTable = new IdObjectSet<EquipStrongData>(GameData.EquipStrongPath).Open();
             _equipDecomposeTable = new IdObjectSet<EquipDecomposeData>(GameData.EquipDecomposePath).Open();
             _equipComposeTable = new IdObjectSet<EquipComposeData>(GameData.EquipComposePath).Open();
+            _equipShopRefreshTable = new IdObjectSet<EquipShopRefreshData>(GameData.EquipShopRefreshPath).Open();
             _runeTable = new IdObjectSet<RuneData>(GameData.RunePath).Open();
             _cardTable = new IdObjectSet<CardData>(GameData.CardPath).Open();
             var skills = Resources.Load<TextAsset>(GameData.SkillPath);
@@ -512,6 +539,144 @@ namespace GameServer
             c.forgeItems.Clear();
             c.forgeEnd = c.forgePart = c.forgeLevel = 0;
             return new List<IExtensible> { noti };
+        }
+        #endregion
+
+        #region merchant
+        /// <summary>
+        /// A shop's state; its list is the next batch of the profession's equipment rows up to the character's
+        /// level (price: its price in material; time: 3 s a level), renewed when the batch time is over.
+        /// </summary>
+        public EquipShopState EquipShop(Character c, int shopid)
+        {
+            _LoadEquipmentTables();
+            EquipShopState shop;
+            if (!c.equipShops.TryGetValue(shopid, out shop))
+                c.equipShops[shopid] = shop = new EquipShopState();
+            if (shop.list == null || shop.autoRefreshEnd <= Now())
+                _NewShopBatch(c, shop);
+            return shop;
+        }
+
+        private void _NewShopBatch(Character c, EquipShopState shop)
+        {
+            var rows = new List<EquipData>();
+            _equipTable.ForEach((EquipData e) =>
+            {
+                if ((e.reqClass & c.profession) != 0 && e.reqLevel <= c.level)
+                    rows.Add(e);
+            });
+            rows.Sort((a, b) => a.id - b.id);
+            shop.list = new List<ClientEquipmentShopInfo>();
+            for (int i = 0; i < ShopListSize && i < rows.Count; i++)
+            {
+                var data = rows[(shop.batch * ShopListSize + i) % rows.Count];
+                var info = new ClientEquipmentShopInfo { equipment = NewItem(data.id, 1), time = 3 * data.level };
+                info.price.Add(new ClientKeyValue { key = EquipMaterial, value = data.price_t });
+                shop.list.Add(info);
+            }
+            shop.batch++;
+            shop.autoRefreshEnd = (int)Now() + ShopBatchTime;
+        }
+
+        private MessageSendEquipmentShopListNoti _ShopList(Character c, int shopid)
+        {
+            var noti = new MessageSendEquipmentShopListNoti { shopid = shopid };
+            foreach (var info in EquipShop(c, shopid).list)
+                noti.equipments.Add(Serializer.DeepClone(info));
+            return noti;
+        }
+
+        private MessageSendEquipmentShopProducingInfoNoti _ShopProducing(Character c, int shopid)
+        {
+            var shop = EquipShop(c, shopid);
+            return new MessageSendEquipmentShopProducingInfoNoti { shopid = shopid, equipment = shop.producing == null ? null : Serializer.DeepClone(shop.producing), endtime = shop.produceEnd };
+        }
+
+        private MessageSendEquipmentShopCDNoti _ShopCD(Character c, int shopid)
+        {
+            var shop = EquipShop(c, shopid);
+            return new MessageSendEquipmentShopCDNoti { shopid = shopid, manualrefreshendtime = shop.manualRefreshEnd, autorefreshendtime = shop.autoRefreshEnd };
+        }
+
+        // A piece of the list is made for its price; it leaves the list and is ready after its time.
+        private List<IExtensible> _ShopProduce(Character c, MessageProduceEquipmentShopEquipmentReq req)
+        {
+            var shop = EquipShop(c, req.shopid);
+            var info = shop.list.Find(i => i.equipment.unique_id == req.unique_id);
+            if (info == null || shop.producing != null)
+                return new List<IExtensible> { _Refusal<MessageProduceEquipmentShopEquipmentReq>(1, info == null ? "no such piece" : "already producing") };
+            if (c.pack.Count >= _equipPrefs.GetInteger("BagCapacity"))
+                return new List<IExtensible> { _Refusal<MessageProduceEquipmentShopEquipmentReq>(2, "bag full") };
+            int need = 0;
+            foreach (var kv in info.price)
+                if (kv.key == EquipMaterial)
+                    need += (int)kv.value;
+            if (c.equipMaterial < need)
+                return new List<IExtensible> { _Refusal<MessageProduceEquipmentShopEquipmentReq>(3, "too little material") };
+            shop.list.Remove(info);
+            shop.producing = info;
+            shop.produceEnd = (int)Now() + info.time;
+            return new List<IExtensible> { SetEquipMaterial(c, c.equipMaterial - need), _ShopProducing(c, req.shopid) };
+        }
+
+        private List<IExtensible> _ShopClearProduceCD(Character c, MessageClearEquipmentShopProduceCDReq req)
+        {
+            var shop = EquipShop(c, req.shopid);
+            int left = shop.produceEnd - (int)Now();
+            if (shop.producing == null || left <= 0)
+                return new List<IExtensible> { _Refusal<MessageClearEquipmentShopProduceCDReq>(1, "nothing producing") };
+            int gems = GameTime.TimeToGem(left);
+            if (c.home.Get((int)AttrType.enmAttrType_Diamonds) < gems)
+                return new List<IExtensible> { _Refusal<MessageClearEquipmentShopProduceCDReq>(2, "too few gems") };
+            shop.produceEnd = (int)Now();
+            return new List<IExtensible> { ChangeAssets(c, new KeyValuePair<int, long>((int)AttrType.enmAttrType_Diamonds, -gems)), _ShopProducing(c, req.shopid) };
+        }
+
+        // The made piece goes to the bag once its time is over.
+        private List<IExtensible> _ShopReceive(Character c, int shopid)
+        {
+            var shop = EquipShop(c, shopid);
+            if (shop.producing == null || shop.produceEnd > Now())
+                return new List<IExtensible> { _Refusal<MessageReceiveEquipmentShopEquipmentReq>(1, "nothing made") };
+            var item = shop.producing.equipment;
+            shop.producing = null;
+            shop.produceEnd = 0;
+            c.pack.Add(item);
+            return new List<IExtensible> { _PackInfo(new List<ClientItemInfo> { item }) };
+        }
+
+        // A paid refresh (the equipshop_refresh row of the character's level) brings the next batch; then the
+        // refresh pauses.
+        private List<IExtensible> _ShopRefresh(Character c, MessageRefreshEquipmentShopListReq req)
+        {
+            var shop = EquipShop(c, req.shopid);
+            EquipShopRefreshData row = null;
+            _equipShopRefreshTable.ForEach((EquipShopRefreshData d) =>
+            {
+                if (d.playerLevel == c.level)
+                    row = d;
+            });
+            if (row == null || shop.manualRefreshEnd > Now())
+                return new List<IExtensible> { _Refusal<MessageRefreshEquipmentShopListReq>(1, "cannot refresh now") };
+            int need;
+            row.refreshCostDic.TryGetValue(EquipMaterial, out need);
+            if (c.equipMaterial < need)
+                return new List<IExtensible> { _Refusal<MessageRefreshEquipmentShopListReq>(2, "too little material") };
+            _NewShopBatch(c, shop);
+            shop.manualRefreshEnd = (int)Now() + ShopRefreshCD;
+            return new List<IExtensible> { SetEquipMaterial(c, c.equipMaterial - need), _ShopList(c, req.shopid), _ShopCD(c, req.shopid) };
+        }
+
+        private List<IExtensible> _ShopClearRefreshCD(Character c, MessageClearEquipmentShopRefreshCDReq req)
+        {
+            var shop = EquipShop(c, req.shopid);
+            int left = shop.manualRefreshEnd - (int)Now();
+            int gems = GameTime.TimeToGem(left);
+            if (left <= 0 || c.home.Get((int)AttrType.enmAttrType_Diamonds) < gems)
+                return new List<IExtensible> { _Refusal<MessageClearEquipmentShopRefreshCDReq>(1, "cannot clear") };
+            shop.manualRefreshEnd = (int)Now();
+            return new List<IExtensible> { ChangeAssets(c, new KeyValuePair<int, long>((int)AttrType.enmAttrType_Diamonds, -gems)), _ShopCD(c, req.shopid) };
         }
         #endregion
 

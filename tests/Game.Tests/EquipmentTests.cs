@@ -306,5 +306,37 @@ namespace Game.Tests
                 Assert.Equal(2, run.user.pack.Count(i => i.item_id == 5004 || i.item_id == 5007));
             }
         }
+    
+        // 装备商人界面: the list; a helmet made for its price and received into the bag after its time; the list
+        // refreshed for the equipshop_refresh row's material.
+        [Fact]
+        public void MerchantMakesAHelmet()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(MakeAHelmet));
+        }
+
+        static void MakeAHelmet()
+        {
+            using (var run = FromStart())
+            {
+                var shop = OpenService<EquipShopUI>(304);
+                Func<int, EquipShopItem> item = id => shop.scrollRoot.GetComponentsInChildren<EquipShopItem>().FirstOrDefault(i => i.playerEquip != null && i.playerEquip.id == id);
+                Until(() => item(5004) != null);
+                Click(item(5004));
+                Click(shop.tipsUI.transform.Find("可制作/制作"));
+                Until(() => run.user.equipShops[0].producing != null && item(5004) == null);
+                Assert.Equal(170, run.user.equipMaterial);
+
+                Start.Host.Run(180, 1f / 30f, () => shop.craftDoneRoot.activeInHierarchy);
+                int helmets = PlayerManager.mainPlayer.GetEquipmentsByPart(EEquipPart.Head).Count;
+                Click(shop.craftDoneRoot.transform.Find("领取"));
+                Until(() => PlayerManager.mainPlayer.GetEquipmentsByPart(EEquipPart.Head).Count == helmets + 1);
+                Assert.Null(run.user.equipShops[0].producing);
+
+                Click(shop.actionBtn.transform);
+                Until(() => item(5007) != null);
+                Assert.Equal(150, PlayerManager.mainPlayer.GetResource(305));
+            }
+        }
     }
 }
