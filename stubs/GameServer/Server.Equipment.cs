@@ -28,6 +28,10 @@ namespace GameServer
         public List<ClientItemInfo> forgeItems = new List<ClientItemInfo>();
         // The equipment merchant's shops by id.
         public Dictionary<int, EquipShopState> equipShops = new Dictionary<int, EquipShopState>();
+        // The wardrobe: panoplies owned, worn, and whether they are shown.
+        public List<int> panoplies = new List<int>();
+        public List<int> wornPanoplies = new List<int>();
+        public bool showPanoply;
     }
 
     /// <summary>
@@ -57,6 +61,7 @@ namespace GameServer
         private IdObjectSet<EquipDecomposeData> _equipDecomposeTable;
         private IdObjectSet<EquipComposeData> _equipComposeTable;
         private IdObjectSet<EquipShopRefreshData> _equipShopRefreshTable;
+        private IdObjectSet<PanoplyData> _panoplyTable;
         private IdObjectSet<RuneData> _runeTable;
         private IdObjectSet<CardData> _cardTable;
         private IdObjectSet<SkillData> _skillTable;
@@ -98,6 +103,15 @@ namespace GameServer
             On<MessageReceiveEquipmentShopEquipmentReq>((conn, req) => _ShopReceive(conn.character, req.shopid));
             On<MessageRefreshEquipmentShopListReq>((conn, req) => _ShopRefresh(conn.character, req));
             On<MessageClearEquipmentShopRefreshCDReq>((conn, req) => _ShopClearRefreshCD(conn.character, req));
+            On<MessageGetAvatarListReq>((conn, req) => new List<IExtensible> { _AvatarList(conn.character) });
+            On<MessageGetEquipedAvatarListReq>((conn, req) => new List<IExtensible> { _WornAvatars(conn.character) });
+            On<MessageBuyAvatarReq>((conn, req) => _BuyAvatar(conn.character, req));
+            On<MessageOperatingAvatarReq>((conn, req) => _OperateAvatar(conn.character, req));
+            On<MessageChangeAvatarStatusReq>((conn, req) =>
+            {
+                conn.character.showPanoply = req.avatarstatus == 1;
+                return new List<IExtensible> { _WornAvatars(conn.character) };
+            });
         }
 
         #region tables
@@ -111,6 +125,7 @@ namespace GameServer
             _equipDecomposeTable = new IdObjectSet<EquipDecomposeData>(GameData.EquipDecomposePath).Open();
             _equipComposeTable = new IdObjectSet<EquipComposeData>(GameData.EquipComposePath).Open();
             _equipShopRefreshTable = new IdObjectSet<EquipShopRefreshData>(GameData.EquipShopRefreshPath).Open();
+            _panoplyTable = new IdObjectSet<PanoplyData>(GameData.PanoplyPath).Open();
             _runeTable = new IdObjectSet<RuneData>(GameData.RunePath).Open();
             _cardTable = new IdObjectSet<CardData>(GameData.CardPath).Open();
             var skills = Resources.Load<TextAsset>(GameData.SkillPath);
@@ -677,6 +692,52 @@ namespace GameServer
                 return new List<IExtensible> { _Refusal<MessageClearEquipmentShopRefreshCDReq>(1, "cannot clear") };
             shop.manualRefreshEnd = (int)Now();
             return new List<IExtensible> { ChangeAssets(c, new KeyValuePair<int, long>((int)AttrType.enmAttrType_Diamonds, -gems)), _ShopCD(c, req.shopid) };
+        }
+        #endregion
+
+        #region wardrobe
+        private static MessageSendAvatarListNoti _AvatarList(Character c)
+        {
+            var noti = new MessageSendAvatarListNoti();
+            noti.avatarids.AddRange(c.panoplies);
+            return noti;
+        }
+
+        private static MessageSendEquipedAvatarListNoti _WornAvatars(Character c)
+        {
+            var noti = new MessageSendEquipedAvatarListNoti { avatarstatus = c.showPanoply ? 1 : 0 };
+            noti.avatarids.AddRange(c.wornPanoplies);
+            return noti;
+        }
+
+        // A panoply sold for gems (source 1) is bought at its gem price.
+        private List<IExtensible> _BuyAvatar(Character c, MessageBuyAvatarReq req)
+        {
+            _LoadEquipmentTables();
+            var data = _panoplyTable.GetValue(req.avatarid);
+            if (data == null || data.sourceType != 1 || c.panoplies.Contains(req.avatarid))
+                return new List<IExtensible> { _Refusal<MessageBuyAvatarReq>(1, "not for sale") };
+            int gems;
+            data.gemPriceDic.TryGetValue((int)AttrType.enmAttrType_Diamonds, out gems);
+            if (c.home.Get((int)AttrType.enmAttrType_Diamonds) < gems)
+                return new List<IExtensible> { _Refusal<MessageBuyAvatarReq>(2, "too few gems") };
+            c.panoplies.Add(req.avatarid);
+            return new List<IExtensible> { ChangeAssets(c, new KeyValuePair<int, long>((int)AttrType.enmAttrType_Diamonds, -gems)) };
+        }
+
+        // One panoply is worn at a time, of those owned.
+        private List<IExtensible> _OperateAvatar(Character c, MessageOperatingAvatarReq req)
+        {
+            if (!c.panoplies.Contains(req.avatarid))
+                return new List<IExtensible> { _Refusal<MessageOperatingAvatarReq>(1, "not owned") };
+            if (req.type == ClientOperatingEquip.enmClientOperatingEquip_Wear)
+            {
+                c.wornPanoplies.Clear();
+                c.wornPanoplies.Add(req.avatarid);
+            }
+            else
+                c.wornPanoplies.Remove(req.avatarid);
+            return new List<IExtensible> { _WornAvatars(c) };
         }
         #endregion
 

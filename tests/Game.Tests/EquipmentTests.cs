@@ -338,5 +338,42 @@ namespace Game.Tests
                 Assert.Equal(150, PlayerManager.mainPlayer.GetResource(305));
             }
         }
+    
+        // 时装界面: buy the knight's panoply for gems (billing stays unpaid), wear it, take it off.
+        [Fact]
+        public void WardrobeBuysAndWearsAPanoply()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(BuyAndWearAPanoply));
+        }
+
+        static void BuyAndWearAPanoply()
+        {
+            using (var run = FromStart())
+            {
+                var wardrobe = OpenService<PanoplyUI>(305);
+                Func<PanoplyItem> knight = () => wardrobe.panoplysRoot.GetComponentsInChildren<PanoplyItem>().FirstOrDefault(i => i.image.sprite != null && i.image.sprite.name == "时装_骑士");
+                Until(() => knight() != null);
+                long gems = run.user.home.Get((int)AttrType.enmAttrType_Diamonds);
+                Click(knight());
+                Until(() => Shown<PanoplyTipUI>() != null);
+                Click(Shown<PanoplyTipUI>().buyBtn.transform);
+                Until(() => PlayerManager.HasPanoply(5001));
+                Assert.Equal(gems - 20, run.user.home.Get((int)AttrType.enmAttrType_Diamonds));
+                Assert.Equal(gems - 20, PlayerManager.mainPlayer.properties.GetIntegerRef("钻石数量").value);
+
+                Click(knight());
+                Until(() => Shown<PanoplyTipUI>() != null);
+                Click(Shown<PanoplyTipUI>().unEquipedRoot.transform.Find("穿上"));
+                Until(() => PlayerManager.IsPanoplyEquiped(5001) && wardrobe.wearOnStateObj.activeSelf);
+                Assert.Equal(new[] { 5001 }, run.user.wornPanoplies);
+                Assert.True(run.user.showPanoply && PlayerManager.usePanoply);
+
+                Click(knight());
+                Until(() => Shown<PanoplyTipUI>() != null);
+                Click(Shown<PanoplyTipUI>().equipedRoot.transform.Find("脱下"));
+                Until(() => !PlayerManager.IsPanoplyEquiped(5001));
+                Assert.Empty(run.user.wornPanoplies);
+            }
+        }
     }
 }
