@@ -51,6 +51,8 @@ namespace GameServer
         // The merchant's list: how many pieces, how long a batch lasts, the pause after a paid refresh.
         public const int ShopListSize = 4, ShopBatchTime = 3600, ShopRefreshCD = 600;
         public const int EquipMaterial = (int)AttrType.enmAttrType_EquipMater;
+        // The equipment workshop: a home building whose menu offers the equipment screens (services 301-305).
+        public const int EquipmentWorkshopId = 5010;
         // Spell slots each profession has.
         public const int SpellSlotCount = 3;
 
@@ -294,6 +296,7 @@ namespace GameServer
             c.pack.Add(NewItem(5301, 3));
             c.equipMaterial = 200;
             _SpellSlots(c, c.profession)[0] = _FirstSpell(c.profession);
+            AddBuilding(c, EquipmentWorkshopId, 1, 32, 32);
         }
 
         public List<int> SpellSlots(Character c)
