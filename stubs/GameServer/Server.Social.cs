@@ -1,0 +1,204 @@
+// Stand-in for the game server's social and world part (friends, visits, star map, quests, mail,
+// ranking, chat, naming): the handlers of the social jobs, computed from each character's state and
+// the table rows the client reads.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using ProtoBuf;
+using ME;
+using ME.Data;
+using ME.Scene;
+using pelvavio;
+using pelvavio.account;
+using pelvavio.battle;
+using pelvavio.game;
+
+namespace GameServer
+{
+    public partial class Character
+    {
+        public List<int> friends = new List<int>();
+        // Incoming friend requests: who asked, and when (unix seconds).
+        public List<KeyValuePair<int, int>> friendRequests = new List<KeyValuePair<int, int>>();
+        public int cup;
+        public int activetime;
+    }
+
+    public partial class Server
+    {
+        // Friend request codes the client's FriendItem tells apart.
+        public const uint ErrInRequestList = 0x80021017, ErrTargetFriendFull = 0x80021018, ErrFriendFull = 0x80021019, ErrTargetRequestFull = 0x8002101A;
+
+        private static PrefsData _prefs;
+        private static readonly Dictionary<string, object> _tables = new Dictionary<string, object>();
+
+        // A table of resources/data/config read with the game's own classes, once.
+        public static IdObjectSet<T> Table<T>(string path) where T : IdObject, new()
+        {
+            lock (_tables)
+            {
+                object set;
+                if (!_tables.TryGetValue(path, out set))
+                    _tables[path] = set = new IdObjectSet<T>(path).OpenByString(File.ReadAllText(_ResourceFile(path, ".xml")));
+                return (IdObjectSet<T>)set;
+            }
+        }
+
+        public static int IntPref(string name)
+        {
+            if (_prefs == null)
+                _prefs = ME.Utils.Xml.Deserialize.FromString<PrefsData>(File.ReadAllText(_ResourceFile(GameData.PrefsPath, ".xml")));
+            return _prefs.GetInteger(name);
+        }
+
+        private static string _ResourceFile(string path, string ext)
+        {
+            return Path.Combine(UnityEngine.Resources.RootPath, path + ext);
+        }
+
+        partial void _RegisterSocial()
+        {
+            // The start's user gets a friend (whose base can be visited) and a stranger to find by name.
+            OnSeedWorld(user =>
+            {
+                Character friend = AddCharacter("friend", "Alice", Sex.enmSex_Female, Profession.enmProfession_Warrior);
+                friend.cup = 120;
+                friend.level = 3;
+                MakeFriends(user, friend);
+                Character stranger = AddCharacter("stranger", "Bob", Sex.enmSex_Male, Profession.enmProfession_Warrior);
+                stranger.cup = 40;
+            });
+
+            On<MessageReqFriendBaseInfo>((conn, req) => new List<IExtensible> { new MessagePushFriendBaseInfo { info = new FriendBaseInfo { friendlen = conn.character.friends.Count, requirelen = conn.character.friendRequests.Count } } });
+            On<MessageReqFriendList>((conn, req) =>
+            {
+                var push = new MessagePushFriendList();
+                foreach (int id in conn.character.friends)
+                    push.list.Add(new FriendInfo { info = SocialInfo(FindCharacter(id)) });
+                return new List<IExtensible> { push };
+            });
+            On<MessageReqFriendRequireList>((conn, req) =>
+            {
+                var push = new MessagePushFriendRequireList();
+                foreach (var r in conn.character.friendRequests)
+                    push.list.Add(new FriendrequireInfo { info = SocialInfo(FindCharacter(r.Key)), requiretime = r.Value });
+                return new List<IExtensible> { push };
+            });
+            On<MessageReqPlayerSearch>((conn, req) =>
+            {
+                var push = new MessagePushPlayerSearch();
+                string key = (req.Keyword ?? "").Trim();
+                if (key.Length > 0)
+                    foreach (Character c in GetAllCharacters())
+                        if (c.name.IndexOf(key, StringComparison.OrdinalIgnoreCase) >= 0)
+                            push.info.Add(SocialInfo(c));
+                return new List<IExtensible> { push };
+            });
+            On<MessageReqFriendRequire>((conn, req) =>
+            {
+                Character target = FindCharacter(req.CharID);
+                uint code = target == null || target == conn.character ? 1u : FriendRequestError(conn.character, target);
+                if (code == 0)
+                    target.friendRequests.Add(new KeyValuePair<int, int>(conn.character.charid, (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()));
+                return new List<IExtensible> { Response<MessageReqFriendRequire>(code) };
+            });
+            On<MessageReqFriendRequireAccept>((conn, req) =>
+            {
+                Character me = conn.character;
+                int index = me.friendRequests.FindIndex(r => r.Key == req.CharID);
+                Character asker = FindCharacter(req.CharID);
+                if (index < 0 || asker == null)
+                    return new List<IExtensible> { Response<MessageReqFriendRequireAccept>(1) };
+                uint code = 0;
+                if (req.Accept == 1)
+                {
+                    int max = IntPref("好友上限");
+                    code = me.friends.Count >= max ? ErrFriendFull : asker.friends.Count >= max ? ErrTargetFriendFull : 0u;
+                    if (code == 0)
+                        MakeFriends(me, asker);
+                }
+                if (code == 0)
+                    me.friendRequests.RemoveAt(index);
+                return new List<IExtensible> { Response<MessageReqFriendRequireAccept>(code) };
+            });
+            On<MessageReqDelPlayerInfo>((conn, req) =>
+            {
+                Character other = FindCharacter(req.CharID);
+                conn.character.friends.Remove(req.CharID);
+                if (other != null)
+                    other.friends.Remove(conn.character.charid);
+                return new List<IExtensible>();
+            });
+            On<MessageReqOtherPlayerInfo>((conn, req) =>
+            {
+                Character c = FindCharacter(req.CharID);
+                if (c == null)
+                    return new List<IExtensible> { Response<MessageReqOtherPlayerInfo>(1) };
+                return new List<IExtensible> { new MessagePushOtherPlayerInfo { info = new OtherPlayerInfo { charid = c.charid, name = c.name, sex = c.sex, profession = c.profession, level = c.level } } };
+            });
+
+            // A friend's stars: the star table's rows, the main star and those without an opening cost unlocked.
+            On<MessageFriendStarReq>((conn, req) =>
+            {
+                Character c = FindCharacter(req.charid);
+                if (c == null || !c.friends.Contains(conn.character.charid))
+                    return new List<IExtensible> { Response<MessageFriendStarReq>(1) };
+                var ret = new MessageFriendStarRet();
+                Table<StarData>(GameData.StarPath).ForEach((StarData s) =>
+                {
+                    ret.infos.Add(new FriendStarInfo { starid = s.id, unlocked = s.isMainPlanet || s.openMaterial.Count == 0 ? 1 : 0, scence = s.sceneID });
+                });
+                return new List<IExtensible> { ret };
+            });
+            // The friend's base on one of his stars, as a battle player the visit fights.
+            On<MessageNonPVPGetEnemyDetailReq>((conn, req) =>
+            {
+                Character c = FindCharacter(req.charid);
+                StarData star = Table<StarData>(GameData.StarPath).GetValue(req.starid);
+                if (c == null || star == null || !c.friends.Contains(conn.character.charid))
+                    return new List<IExtensible> { Response<MessageNonPVPGetEnemyDetailReq>(1) };
+                var detail = new ClientBattlePlayer
+                {
+                    charid = c.charid, name = c.name, cups = c.cup, sceneid = star.sceneID,
+                    hero = new ClientBattleHero { level = c.level, profession = (int)c.profession, gender = (int)c.sex },
+                };
+                return new List<IExtensible> { new MessageNonPVPSendEnemyDetailNoti { enemyDetail = detail } };
+            });
+            On<MessageNonPVPAttackEndReq>((conn, req) => new List<IExtensible>());
+        }
+
+        public void MakeFriends(Character a, Character b)
+        {
+            if (!a.friends.Contains(b.charid)) a.friends.Add(b.charid);
+            if (!b.friends.Contains(a.charid)) b.friends.Add(a.charid);
+        }
+
+        // 0 when from may ask target to be friends, else the code the client shows.
+        public static uint FriendRequestError(Character from, Character target)
+        {
+            if (target.friendRequests.Exists(r => r.Key == from.charid))
+                return ErrInRequestList;
+            if (from.friends.Count >= IntPref("好友上限"))
+                return ErrFriendFull;
+            if (target.friends.Count >= IntPref("好友上限"))
+                return ErrTargetFriendFull;
+            if (target.friendRequests.Count >= IntPref("好友请求上限"))
+                return ErrTargetRequestFull;
+            return 0;
+        }
+
+        public ClientSocialCharInfo SocialInfo(Character c)
+        {
+            return new ClientSocialCharInfo
+            {
+                charid = c.charid, name = c.name, sex = c.sex, profession = c.profession, level = c.level, cup = c.cup,
+                online = FindConnection(c) != null ? 1 : 0, activetime = c.activetime,
+            };
+        }
+
+        public static MessageResponse Response<T>(uint code)
+        {
+            return new MessageResponse { error_code = code, req_msg_id = ProtocolId(typeof(T)) };
+        }
+    }
+}
