@@ -22,6 +22,9 @@ namespace GameServer
         public List<KeyValuePair<int, int>> friendRequests = new List<KeyValuePair<int, int>>();
         public int cup;
         public int activetime;
+        // Asset totals by AttrType key (gold 301, elixir 302, diamonds 303...).
+        public Dictionary<int, int> assets = new Dictionary<int, int>();
+        public List<MailInfo> mails = new List<MailInfo>();
     }
 
     public partial class Server
@@ -67,6 +70,39 @@ namespace GameServer
                 MakeFriends(user, friend);
                 Character stranger = AddCharacter("stranger", "Bob", Sex.enmSex_Male, Profession.enmProfession_Warrior);
                 stranger.cup = 40;
+            });
+
+            // Every new character finds a welcome mail with gold and diamonds attached.
+            OnNewCharacter(c => AddMail(c, "GM", "欢迎来到星球", new Dictionary<int, int> { { 301, 500 }, { 303, 20 } }));
+            OnLogin((conn, replies) => replies.Add(new MessageUnreadCountRet { count = conn.character.mails.FindAll(m => m.status == MailStatus.kMailStatusUnread).Count }));
+            On<MessageGetAllMailReq>((conn, req) =>
+            {
+                var ret = new MessageGetAllMailRet();
+                foreach (MailInfo m in conn.character.mails)
+                {
+                    m.status = MailStatus.kMailStatusReaded;
+                    ret.mails.Add(m);
+                }
+                return new List<IExtensible> { ret };
+            });
+            // Reading a mail claims its attachment once: the assets rise by it.
+            On<MessageReadMailReq>((conn, req) =>
+            {
+                MailInfo m = conn.character.mails.Find(x => x.id == (int)req.mail_id);
+                if (m == null)
+                    return new List<IExtensible> { Response<MessageReadMailReq>(1) };
+                var replies = new List<IExtensible>();
+                m.status = MailStatus.kMailStatusReaded;
+                if (m.reward_status == MailRewardStatus.kRewardUngot && m.reward != null && m.reward.rewards.Count > 0)
+                {
+                    m.reward_status = MailRewardStatus.kRewardGot;
+                    var change = new MessageAssetChangeNoti();
+                    foreach (var r in m.reward.rewards)
+                        change.kvs.Add(new ClientKeyValue { key = r.key, value = AddAsset(conn.character, r.key, r.value) });
+                    replies.Add(change);
+                }
+                replies.Add(new MessageReadMailRet { mail = m });
+                return replies;
             });
 
             On<MessageReqFriendBaseInfo>((conn, req) => new List<IExtensible> { new MessagePushFriendBaseInfo { info = new FriendBaseInfo { friendlen = conn.character.friends.Count, requirelen = conn.character.friendRequests.Count } } });
@@ -165,6 +201,27 @@ namespace GameServer
                 return new List<IExtensible> { new MessageNonPVPSendEnemyDetailNoti { enemyDetail = detail } };
             });
             On<MessageNonPVPAttackEndReq>((conn, req) => new List<IExtensible>());
+        }
+
+        private int _nextMailId = 1;
+
+        // Puts a mail in the character's box and tells him if he is online.
+        public MailInfo AddMail(Character c, string sender, string content, Dictionary<int, int> rewards)
+        {
+            var m = new MailInfo { id = _nextMailId++, title = content, sender = sender, recv_id = c.charid, content = content, create_time = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), reward = new MailReward() };
+            foreach (var r in rewards)
+                m.reward.rewards.Add(new MailReward.RewardInfo { key = r.Key, value = r.Value });
+            c.mails.Add(m);
+            Push(c, new MessageNewMailNtf());
+            return m;
+        }
+
+        // The asset's new total.
+        public static int AddAsset(Character c, int key, int delta)
+        {
+            int value;
+            c.assets.TryGetValue(key, out value);
+            return c.assets[key] = value + delta;
         }
 
         public void MakeFriends(Character a, Character b)
