@@ -25,6 +25,7 @@ namespace GameServer
         // Asset totals by AttrType key (gold 301, elixir 302, diamonds 303...).
         public Dictionary<int, int> assets = new Dictionary<int, int>();
         public List<MailInfo> mails = new List<MailInfo>();
+        public List<int> cupRewards = new List<int>();
     }
 
     public partial class Server
@@ -64,6 +65,7 @@ namespace GameServer
             // The start's user gets a friend (whose base can be visited) and a stranger to find by name.
             OnSeedWorld(user =>
             {
+                user.cup = 100;
                 Character friend = AddCharacter("friend", "Alice", Sex.enmSex_Female, Profession.enmProfession_Warrior);
                 friend.cup = 120;
                 friend.level = 3;
@@ -103,6 +105,31 @@ namespace GameServer
                 }
                 replies.Add(new MessageReadMailRet { mail = m });
                 return replies;
+            });
+
+            // The cups the ranking and its rewards read.
+            OnLogin((conn, replies) => replies.Add(new MessageAssetChangeNoti { kvs = { new ClientKeyValue { key = (int)AttrType.enmAttrType_Cups, value = conn.character.cup } } }));
+            On<MessageGetRankListReq>((conn, req) =>
+            {
+                var noti = new MessageGetRankListNoti();
+                List<Character> ranked = Ranking();
+                for (int i = Math.Max(0, req.start_time); i < ranked.Count && noti.list.Count < req.listlen; i++)
+                    noti.list.Add(new BattleRankSingle { charid = ranked[i].charid, name = ranked[i].name, level = ranked[i].level, cup = ranked[i].cup, rank = i + 1 });
+                return new List<IExtensible> { noti };
+            });
+            On<MessageGetTokenCupRewardListReq>((conn, req) => new List<IExtensible> { new MessageSendTokenCupRewardListNoti { rewardids = new List<int>(conn.character.cupRewards) } });
+            // A cup reward is taken once, when the cups reach its row's requirement; its resources are added.
+            On<MessageTakeCupRewardReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                RankRewardData row = Table<RankRewardData>(GameData.RankRewardPath).GetValue(req.rewardid);
+                if (row == null || c.cupRewards.Contains(row.id) || c.cup < row.rankRequirement)
+                    return new List<IExtensible> { Response<MessageTakeCupRewardReq>(1) };
+                c.cupRewards.Add(row.id);
+                var change = new MessageAssetChangeNoti();
+                foreach (var r in row.openReward)
+                    change.kvs.Add(new ClientKeyValue { key = r.Key, value = AddAsset(c, r.Key, r.Value) });
+                return new List<IExtensible> { change };
             });
 
             On<MessageReqFriendBaseInfo>((conn, req) => new List<IExtensible> { new MessagePushFriendBaseInfo { info = new FriendBaseInfo { friendlen = conn.character.friends.Count, requirelen = conn.character.friendRequests.Count } } });
@@ -222,6 +249,14 @@ namespace GameServer
             int value;
             c.assets.TryGetValue(key, out value);
             return c.assets[key] = value + delta;
+        }
+
+        // The world's players by cups, most first; equal cups by character id.
+        public List<Character> Ranking()
+        {
+            List<Character> all = GetAllCharacters();
+            all.Sort((a, b) => a.cup != b.cup ? b.cup.CompareTo(a.cup) : a.charid.CompareTo(b.charid));
+            return all;
         }
 
         public void MakeFriends(Character a, Character b)
