@@ -11,6 +11,7 @@ using ME.Scene;
 using pelvavio;
 using pelvavio.account;
 using pelvavio.battle;
+using pelvavio.chat;
 using pelvavio.game;
 
 namespace GameServer
@@ -130,6 +131,20 @@ namespace GameServer
                 foreach (var r in row.openReward)
                     change.kvs.Add(new ClientKeyValue { key = r.Key, value = AddAsset(c, r.Key, r.Value) });
                 return new List<IExtensible> { change };
+            });
+
+            // A chat line goes to every player online, the sender too, under the sender's own name.
+            On<MessageChatReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                ClientChatInfo line = req.chat ?? new ClientChatInfo();
+                line.charid = c.charid;
+                line.charname = c.name;
+                line.level = c.level;
+                line.time = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                foreach (Connection other in GetConnections())
+                    other.Send(new MessageChatNoti { chat = { line } }, 0);
+                return new List<IExtensible>();
             });
 
             On<MessageReqFriendBaseInfo>((conn, req) => new List<IExtensible> { new MessagePushFriendBaseInfo { info = new FriendBaseInfo { friendlen = conn.character.friends.Count, requirelen = conn.character.friendRequests.Count } } });

@@ -31,10 +31,12 @@ namespace ME.Entity
 
         public static void AddChat(ClientChatInfo c)
         {
+            chatList.Add(c);
         }
 
         public static void RemoveChat(int index)
         {
+            chatList.RemoveAt(index);
         }
 
         public static ClientChatInfo GetChatByIndex(int index)
