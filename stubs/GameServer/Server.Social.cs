@@ -147,6 +147,15 @@ namespace GameServer
                 return new List<IExtensible>();
             });
 
+            // A new name is held unless it is empty or carries a forbidden string.
+            On<MessageChangeNameReq>((conn, req) =>
+            {
+                if (!NameAllowed(req.name))
+                    return new List<IExtensible> { Response<MessageChangeNameReq>(1) };
+                conn.character.name = req.name;
+                return new List<IExtensible>();
+            });
+
             On<MessageReqFriendBaseInfo>((conn, req) => new List<IExtensible> { new MessagePushFriendBaseInfo { info = new FriendBaseInfo { friendlen = conn.character.friends.Count, requirelen = conn.character.friendRequests.Count } } });
             On<MessageReqFriendList>((conn, req) =>
             {
@@ -264,6 +273,17 @@ namespace GameServer
             int value;
             c.assets.TryGetValue(key, out value);
             return c.assets[key] = value + delta;
+        }
+
+        // The same forbidden strings the client checks, one a line.
+        public static bool NameAllowed(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+                return false;
+            foreach (string bad in File.ReadAllText(_ResourceFile(GameData.ForbiddenCharacterPath, ".txt")).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
+                if (name.Contains(bad))
+                    return false;
+            return true;
         }
 
         // The world's players by cups, most first; equal cups by character id.

@@ -47,10 +47,8 @@ namespace ME.UI
         protected override void Awake()
         {
             base.Awake();
-            // Each list is filled from the asset of the other sex, and RandomName selects with the
-            // same swap. Changing either of these alone would give names of the wrong sex.
-            this._maleList = this._FillTextList(this.femaleText);
-            this._femaleList = this._FillTextList(this.maleText);
+            this._maleList = this._FillTextList(this.maleText);
+            this._femaleList = this._FillTextList(this.femaleText);
             this._mainSoliderSex = PlayerManager.mainSoldier.socket;
         }
 
