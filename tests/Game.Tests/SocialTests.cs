@@ -15,48 +15,15 @@ namespace Game.Tests
     [Collection("Lua")]
     public class SocialTests
     {
-        static MainUI Home(GameRun run)
-        {
-            Until(() => { var m = UnityEngine.Object.FindObjectOfType<MainUI>(); return m != null && m.isActiveAndEnabled; }, 900);
-            return UnityEngine.Object.FindObjectOfType<MainUI>();
-        }
-
-        static void Until(Func<bool> done, int frames = 150)
-        {
-            Start.Host.Run(frames, 1f / 30f, done);
-        }
-
-        static T Shown<T>() where T : Component
-        {
-            T ui = null;
-            Until(() => (ui = UnityEngine.Object.FindObjectOfType<T>()) != null);
-            Assert.NotNull(ui);
-            return ui;
-        }
-
-        static void Select(UnityEngine.UI.Toggle toggle, Action<UnityEngine.UI.Toggle> handler)
-        {
-            toggle.isOn = true;
-            handler(toggle);
-        }
-
         [Fact] public void VisitFriend() { GameRun.Fresh(typeof(SocialTests), nameof(VisitFriendBody)); }
         static void VisitFriendBody()
         {
             using (var run = new GameRun())
             {
-                Home(run).OpenFriends();
-                var friends = Shown<FriendUI>();
-                Until(() => friends.GetComponentInChildren<FriendItem>() != null);
-                friends.GetComponentInChildren<FriendItem>().ClickFriendItem();
-                var pop = friends.GetComponentInChildren<PopInteractList>();
-                pop.OnClickInteractButton(pop.GetComponentsInChildren<PopInteractButton>()[1].gameObject); // 访问
-                Until(() => Controller.friendGalaxySwitch.state == SwitchBase.EState.InGalaxy);
-                Character alice = run.server.FindCharacter(PlayerManager.nowVisitingFriendID);
-                Assert.Equal("Alice", alice.name);
-                var galaxy = Controller.friendGalaxySwitch;
-                galaxy.ToPlanet(galaxy.planets[1].transform); // the tap on friend_star1
-                Until(() => GameStory.GetSession<VisitSession>() != null);
+                run.Play("wait-for 主界面", "click buttons/friends", "wait-for 好友界面", "wait 10",
+                    "click grid/friendItem(Clone)", "wait 5", "click buttons/buttonTemplate(Clone)", // 访问
+                    "wait-for 好友领地Boss界面", "wait 30", "tap galaxy/friend_star1", "wait 60");
+                Assert.Equal("Alice", run.server.FindCharacter(PlayerManager.nowVisitingFriendID).name);
                 Assert.Equal("Alice", PlayerManager.friendBattleDetail.name);
                 Assert.Equal(4002, GameStory.GetSession<VisitSession>().StarID);
             }
@@ -67,12 +34,9 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                Home(run).OpenMailbox();
-                var box = Shown<MailboxUI>();
-                Select(box.toggles[3], box.OnToggleValueChange);
-                Until(() => box.GetComponentInChildren<MailItem>() != null);
-                box.GetComponentInChildren<MailItem>().GetReward();
-                Until(() => PlayerManager.GetAllMail()[0].haveGot && PlayerManager.mainPlayer.properties.GetInteger("金币数量") > 0);
+                run.Play("wait-for 主界面", "click buttons/mail", "wait-for 邮箱界面", "click tabs/mail", "wait 20",
+                    "click mailItem(Clone)/get", "wait 20");
+                Assert.True(PlayerManager.GetAllMail()[0].haveGot);
                 Assert.Equal(500, PlayerManager.mainPlayer.properties.GetInteger("金币数量"));
                 Assert.Equal(MailRewardStatus.kRewardGot, run.user.mails[0].reward_status);
                 Assert.Equal(20, run.user.assets[303]);
@@ -84,21 +48,16 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                Home(run).OpenFriends();
-                var friends = Shown<FriendUI>();
-                Select(friends.toggles[1], friends.OnToggleValueChange);
-                friends.searchNameField.text = "Bob";
-                friends.SearchRoles();
-                Until(() => friends.addFriendScroll.GetComponentInChildren<FriendItem>() != null);
-                friends.addFriendScroll.GetComponentInChildren<FriendItem>().SendFriendRequire();
+                run.Play("wait-for 主界面", "click buttons/friends", "wait-for 好友界面", "click tabs/addTab",
+                    "type addPage/searchName Bob", "click addPage/search", "wait 20", "click addButtons/add", "wait 20");
                 Character bob = run.server.GetCharacters("stranger")[0];
-                Until(() => bob.friendRequests.Count > 0);
+                Assert.Single(bob.friendRequests);
                 // Bob accepts, as his own client would.
                 run.server.Handle(new Connection(null) { character = bob }, new MessageReqFriendRequireAccept { CharID = run.user.charid, Accept = 1 });
-                Select(friends.toggles[0], friends.OnToggleValueChange);
-                Until(() => PlayerManager.FindFriend(bob.charid));
+                run.Play("click tabs/friendsTab", "wait 20");
+                Assert.True(PlayerManager.FindFriend(bob.charid));
                 Assert.Contains(run.user.charid, bob.friends);
-                Assert.Equal(2, friends.friendListScroll.totalCount);
+                Assert.Equal(2, UnityEngine.Object.FindObjectOfType<FriendUI>().friendListScroll.totalCount);
             }
         }
 
@@ -107,13 +66,14 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                Home(run).OnClickRankingButton();
-                var ranking = Shown<RankingUI>();
-                Until(() => PlayerManager.RnakingCount > 0);
+                run.Play("wait-for 主界面", "click buttons/ranking", "wait-for 排行界面", "wait 20");
                 Assert.Equal(new[] { "Alice", "tester", "Bob" }, PlayerManager.TestGetRanking().ConvertAll(r => r.name));
-                RankReward.OnRewardClaim(4001); // the reached reward's claim
-                Until(() => RankReward.claimedRewards.Contains(4001) && PlayerManager.mainPlayer.properties.GetInteger("金币数量") > 0);
+                run.Play("click tabs/rewardTab", "wait 5");
+                // What rewardItem(Clone)/claim does past its full-bag check (the BagCapacity pref is the bag's).
+                RankReward.OnRewardClaim(4001);
+                run.Play("wait 20");
                 Assert.Equal(new List<int> { 4001 }, run.user.cupRewards);
+                Assert.Contains(4001, RankReward.claimedRewards);
                 Assert.Equal(200, PlayerManager.mainPlayer.properties.GetInteger("金币数量"));
             }
         }
@@ -123,12 +83,9 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                var main = Home(run);
-                main.OnChatButton();
-                main.chatUI.input.text = "hello";
-                main.chatUI.Send();
-                Until(() => PlayerManager.chatCount > 0);
-                Assert.Equal("[tester] hello", main.chatUI.content.text);
+                run.Play("wait-for 主界面", "click buttons/chat", "type chat/input hello", "click chat/send", "wait 20");
+                Assert.Equal(1, PlayerManager.chatCount);
+                Assert.Equal("[tester] hello", UnityEngine.Object.FindObjectOfType<MainUI>().chatUI.content.text);
             }
         }
 
@@ -137,16 +94,13 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                var main = Home(run);
+                run.Play("wait-for 主界面");
                 UIManager.LoadProxy("取名界面");
-                var naming = Shown<NameUI>();
-                naming.inputField.text = "Ty?";
-                naming.ConfirmName(); // refused: a forbidden character
-                Assert.Equal("tester", PlayerManager.mainPlayer.name);
-                naming.inputField.text = "Neo";
-                naming.ConfirmName();
-                Until(() => run.user.name == "Neo");
-                Assert.Equal("Neo", main.playername.text);
+                run.Play("wait-for 取名界面", "type 取名界面/name Ty?", "click 取名界面/ok", "wait 10");
+                Assert.Equal("tester", PlayerManager.mainPlayer.name); // refused: a forbidden character
+                run.Play("type 取名界面/name Neo", "click 取名界面/ok", "wait 20");
+                Assert.Equal("Neo", run.user.name);
+                Assert.Equal("Neo", UnityEngine.Object.FindObjectOfType<MainUI>().playername.text);
             }
         }
 
