@@ -27,6 +27,9 @@ namespace GameServer
         public Dictionary<int, int> assets = new Dictionary<int, int>();
         public List<MailInfo> mails = new List<MailInfo>();
         public List<int> cupRewards = new List<int>();
+        // Nebulae areas open (star_area ids) and child stars unlocked (star ids).
+        public List<int> areas = new List<int>();
+        public List<int> unlockedStars = new List<int>();
     }
 
     public partial class Server
@@ -75,6 +78,33 @@ namespace GameServer
                 stranger.cup = 40;
             });
 
+            // A new character has the first nebulae area open and one child star, so further areas can be opened.
+            OnNewCharacter(c =>
+            {
+                c.areas.Add(FirstArea());
+                Table<StarData>(GameData.StarPath).ForEach((Func<StarData, bool>)(s => { if (s.isMainPlanet || s.openMaterial.Count > 0) return false; c.unlockedStars.Add(s.id); return true; }));
+            });
+            On<MessageGetNebulaeAreaListReq>((conn, req) =>
+            {
+                var noti = new MessageSendNebulaeAreaListNoti();
+                foreach (int id in conn.character.areas)
+                    noti.areas.Add(new AreaInfo { areaid = id });
+                return new List<IExtensible> { noti };
+            });
+            On<MessageGetStarMapInfoReq>((conn, req) => new List<IExtensible> { StarMap(conn.character) });
+            On<MessageGetAreaAwardInfoReq>((conn, req) => new List<IExtensible> { new MessagePushAreaAwardInfoNoti() });
+            // An area opens once the one before it is open, the hero's level reaches its row's and its cost is paid.
+            On<MessageOpenNebulaeAreaReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                AreaData row = Table<AreaData>(GameData.AreaPath).GetValue(req.areaid);
+                uint code = OpenAreaError(c, row);
+                if (code != 0)
+                    return new List<IExtensible> { Response<MessageOpenNebulaeAreaReq>(code) };
+                c.areas.Add(row.id);
+                return AssetChange(c, row.openMaterial, -1);
+            });
+
             // Every new character finds a welcome mail with gold and diamonds attached.
             OnNewCharacter(c => AddMail(c, "GM", "欢迎来到星球", new Dictionary<int, int> { { 301, 500 }, { 303, 20 } }));
             OnLogin((conn, replies) => replies.Add(new MessageUnreadCountRet { count = conn.character.mails.FindAll(m => m.status == MailStatus.kMailStatusUnread).Count }));
@@ -99,10 +129,10 @@ namespace GameServer
                 if (m.reward_status == MailRewardStatus.kRewardUngot && m.reward != null && m.reward.rewards.Count > 0)
                 {
                     m.reward_status = MailRewardStatus.kRewardGot;
-                    var change = new MessageAssetChangeNoti();
+                    var gains = new Dictionary<int, int>();
                     foreach (var r in m.reward.rewards)
-                        change.kvs.Add(new ClientKeyValue { key = r.key, value = AddAsset(conn.character, r.key, r.value) });
-                    replies.Add(change);
+                        gains[r.key] = r.value;
+                    replies.AddRange(AssetChange(conn.character, gains, 1));
                 }
                 replies.Add(new MessageReadMailRet { mail = m });
                 return replies;
@@ -127,10 +157,7 @@ namespace GameServer
                 if (row == null || c.cupRewards.Contains(row.id) || c.cup < row.rankRequirement)
                     return new List<IExtensible> { Response<MessageTakeCupRewardReq>(1) };
                 c.cupRewards.Add(row.id);
-                var change = new MessageAssetChangeNoti();
-                foreach (var r in row.openReward)
-                    change.kvs.Add(new ClientKeyValue { key = r.Key, value = AddAsset(c, r.Key, r.Value) });
-                return new List<IExtensible> { change };
+                return AssetChange(c, row.openReward, 1);
             });
 
             // A chat line goes to every player online, the sender too, under the sender's own name.
@@ -267,6 +294,15 @@ namespace GameServer
             return m;
         }
 
+        // Adds (sign 1) or takes (sign -1) the amounts: the new totals, and the star map whose vault holds them.
+        public static List<IExtensible> AssetChange(Character c, Dictionary<int, int> amounts, int sign)
+        {
+            var change = new MessageAssetChangeNoti();
+            foreach (var a in amounts)
+                change.kvs.Add(new ClientKeyValue { key = a.Key, value = AddAsset(c, a.Key, sign * a.Value) });
+            return new List<IExtensible> { change, StarMap(c) };
+        }
+
         // The asset's new total.
         public static int AddAsset(Character c, int key, int delta)
         {
@@ -284,6 +320,48 @@ namespace GameServer
                 if (name.Contains(bad))
                     return false;
             return true;
+        }
+
+        private static int FirstArea()
+        {
+            int first = 0;
+            Table<AreaData>(GameData.AreaPath).ForEach((AreaData a) => { if (a.condition == 0 && (first == 0 || a.id < first)) first = a.id; });
+            return first;
+        }
+
+        // 0 when the character may open the area, else the refusal's code.
+        public static uint OpenAreaError(Character c, AreaData row)
+        {
+            if (row == null || c.areas.Contains(row.id))
+                return 1;
+            if (row.condition != 0 && !c.areas.Contains(row.condition))
+                return 2;
+            if (c.level < row.level)
+                return 3;
+            foreach (var cost in row.openMaterial)
+            {
+                int have;
+                c.assets.TryGetValue(cost.Key, out have);
+                if (have < cost.Value)
+                    return 4;
+            }
+            return 0;
+        }
+
+        // The star map: the unlocked child stars, the first one's vault holding the character's assets.
+        public static MessageGetStarMapInfoNoti StarMap(Character c)
+        {
+            var noti = new MessageGetStarMapInfoNoti { mainstar = new ClientMainStarInfo() };
+            foreach (int id in c.unlockedStars)
+            {
+                StarData star = Table<StarData>(GameData.StarPath).GetValue(id);
+                var info = new ClientChildStarInfo { startype = (uint)id, unlocked = 1, scence = (uint)Math.Max(0, star.sceneID), level = 1 };
+                if (noti.childstar.Count == 0)
+                    foreach (var a in c.assets)
+                        info.safestore.Add(new ClientKeyValue { key = a.Key, value = a.Value });
+                noti.childstar.Add(info);
+            }
+            return noti;
         }
 
         // The world's players by cups, most first; equal cups by character id.
