@@ -23,13 +23,10 @@ namespace GameServer
         public List<KeyValuePair<int, int>> friendRequests = new List<KeyValuePair<int, int>>();
         public int cup;
         public int activetime;
-        // Asset totals by AttrType key (gold 301, elixir 302, diamonds 303...).
-        public Dictionary<int, int> assets = new Dictionary<int, int>();
         public List<MailInfo> mails = new List<MailInfo>();
         public List<int> cupRewards = new List<int>();
-        // Nebulae areas open (star_area ids) and child stars unlocked (star ids).
+        // Nebulae areas open (star_area ids).
         public List<int> areas = new List<int>();
-        public List<int> unlockedStars = new List<int>();
     }
 
     public partial class Server
@@ -82,7 +79,12 @@ namespace GameServer
             OnNewCharacter(c =>
             {
                 c.areas.Add(FirstArea());
-                Table<StarData>(GameData.StarPath).ForEach((Func<StarData, bool>)(s => { if (s.isMainPlanet || s.openMaterial.Count > 0) return false; c.unlockedStars.Add(s.id); return true; }));
+                Table<StarData>(GameData.StarPath).ForEach((Func<StarData, bool>)(s =>
+                {
+                    if (s.isMainPlanet || s.openMaterial.Count > 0) return false;
+                    c.home.stars[s.id] = new HomeStar { id = s.id, scene = s.sceneID };
+                    return true;
+                }));
             });
             On<MessageGetNebulaeAreaListReq>((conn, req) =>
             {
@@ -295,31 +297,12 @@ namespace GameServer
         }
 
         // Adds (sign 1) or takes (sign -1) the amounts: the new totals, and the star map whose vault holds them.
-        public static List<IExtensible> AssetChange(Character c, Dictionary<int, int> amounts, int sign)
+        public List<IExtensible> AssetChange(Character c, Dictionary<int, int> amounts, int sign)
         {
-            var change = new MessageAssetChangeNoti();
+            var changes = new List<KeyValuePair<int, long>>();
             foreach (var a in amounts)
-                change.kvs.Add(new ClientKeyValue { key = a.Key, value = AddAsset(c, a.Key, sign * a.Value) });
-            return new List<IExtensible> { change, StarMap(c) };
-        }
-
-        // The asset's new total.
-        public static int AddAsset(Character c, int key, int delta)
-        {
-            int value;
-            c.assets.TryGetValue(key, out value);
-            return c.assets[key] = value + delta;
-        }
-
-        // The same forbidden strings the client checks, one a line.
-        public static bool NameAllowed(string name)
-        {
-            if (string.IsNullOrEmpty(name))
-                return false;
-            foreach (string bad in File.ReadAllText(_ResourceFile(GameData.ForbiddenCharacterPath, ".txt")).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
-                if (name.Contains(bad))
-                    return false;
-            return true;
+                changes.Add(new KeyValuePair<int, long>(a.Key, sign * a.Value));
+            return new List<IExtensible> { ChangeAssets(c, changes.ToArray()), StarMap(c) };
         }
 
         private static int FirstArea()
@@ -340,9 +323,7 @@ namespace GameServer
                 return 3;
             foreach (var cost in row.openMaterial)
             {
-                int have;
-                c.assets.TryGetValue(cost.Key, out have);
-                if (have < cost.Value)
+                if (c.home.Get(cost.Key) < cost.Value)
                     return 4;
             }
             return 0;
@@ -352,16 +333,26 @@ namespace GameServer
         public static MessageGetStarMapInfoNoti StarMap(Character c)
         {
             var noti = new MessageGetStarMapInfoNoti { mainstar = new ClientMainStarInfo() };
-            foreach (int id in c.unlockedStars)
+            foreach (HomeStar star in c.home.stars.Values)
             {
-                StarData star = Table<StarData>(GameData.StarPath).GetValue(id);
-                var info = new ClientChildStarInfo { startype = (uint)id, unlocked = 1, scence = (uint)Math.Max(0, star.sceneID), level = 1 };
+                var info = new ClientChildStarInfo { startype = (uint)star.id, unlocked = 1, scence = (uint)Math.Max(0, star.scene), level = 1 };
                 if (noti.childstar.Count == 0)
-                    foreach (var a in c.assets)
+                    foreach (var a in c.home.assets)
                         info.safestore.Add(new ClientKeyValue { key = a.Key, value = a.Value });
                 noti.childstar.Add(info);
             }
             return noti;
+        }
+
+        // The same forbidden strings the client checks, one a line.
+        public static bool NameAllowed(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+                return false;
+            foreach (string bad in File.ReadAllText(_ResourceFile(GameData.ForbiddenCharacterPath, ".txt")).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
+                if (name.Contains(bad))
+                    return false;
+            return true;
         }
 
         // The world's players by cups, most first; equal cups by character id.

@@ -34,12 +34,14 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
+                long gold = run.user.home.Get(301), gems = run.user.home.Get(303);
                 run.Play("wait-for 主界面", "click buttons/mail", "wait-for 邮箱界面", "click tabs/mail", "wait 20",
                     "click mailItem(Clone)/get", "wait 20");
                 Assert.True(PlayerManager.GetAllMail()[0].haveGot);
-                Assert.Equal(500, PlayerManager.mainPlayer.properties.GetInteger("金币数量"));
+                Assert.Equal(gold + 500, run.user.home.Get(301));
+                Assert.Equal(gold + 500, PlayerManager.mainPlayer.properties.GetInteger("金币数量"));
                 Assert.Equal(MailRewardStatus.kRewardGot, run.user.mails[0].reward_status);
-                Assert.Equal(20, run.user.assets[303]);
+                Assert.Equal(gems + 20, run.user.home.Get(303));
             }
         }
 
@@ -66,6 +68,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
+                long gold = run.user.home.Get(301);
                 run.Play("wait-for 主界面", "click buttons/ranking", "wait-for 排行界面", "wait 20");
                 Assert.Equal(new[] { "Alice", "tester", "Bob" }, PlayerManager.TestGetRanking().ConvertAll(r => r.name));
                 run.Play("click tabs/rewardTab", "wait 5");
@@ -74,7 +77,7 @@ namespace Game.Tests
                 run.Play("wait 20");
                 Assert.Equal(new List<int> { 4001 }, run.user.cupRewards);
                 Assert.Contains(4001, RankReward.claimedRewards);
-                Assert.Equal(200, PlayerManager.mainPlayer.properties.GetInteger("金币数量"));
+                Assert.Equal(gold + 200, PlayerManager.mainPlayer.properties.GetInteger("金币数量"));
             }
         }
 
