@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using ME;
 using ME.Data;
 using ME.Entity;
 using ProtoBuf;
@@ -274,6 +275,22 @@ namespace GameServer
                     return _Refuse<MessageDefendCapsuleMonsterReq>(1, refusal);
                 c.home.capsule = new List<ClientKeyValue>(req.defendmonster);
                 return new List<IExtensible>();
+            });
+            // Opening a star takes its open materials (the row's om) and gives it its scene; the reply is the star map (Server.Social).
+            On<MessageOpenNewStarReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                ME.Scene.StarData row = Table<ME.Scene.StarData>(GameData.StarPath).GetValue((int)req.starid);
+                if (row == null || row.isMainPlanet || c.home.stars.ContainsKey(row.id))
+                    return _Refuse<MessageOpenNewStarReq>(1, "no such star to open");
+                foreach (var m in row.openMaterial)
+                    if (c.home.Get(m.Key) < m.Value)
+                        return _Refuse<MessageOpenNewStarReq>(2, "not enough materials");
+                var changes = new List<KeyValuePair<int, long>>();
+                foreach (var m in row.openMaterial)
+                    changes.Add(new KeyValuePair<int, long>(m.Key, -m.Value));
+                c.home.stars[row.id] = new HomeStar { id = row.id, scene = row.sceneID };
+                return new List<IExtensible> { ChangeAssets(c, changes.ToArray()), StarMap(c) };
             });
         }
 

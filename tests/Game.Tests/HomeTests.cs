@@ -240,5 +240,21 @@ namespace Game.Tests
                 Assert.NotNull(GameStory.GetSession<PlanetSession>());
             }
         }
+        // Job 5 (stars): the colony button → the galaxy → a locked star → 副星解锁界面 → open it: the server takes the
+        // materials (its row's om) and the player owns the star.
+        [Fact]
+        public void ColonyOpensALockedStar() { GameRun.Fresh(typeof(HomeTests), nameof(OpenStar)); }
+
+        static void OpenStar()
+        {
+            using (GameRun run = Home())
+            {
+                run.Play("wait 30", "click buttons/colony", "wait 60", "tap deputy1", "wait-for 副星解锁界面/open", "click 副星解锁界面/open", "wait 30");
+                Assert.NotNull(player.GetStar(1002));
+                Assert.True(run.user.home.stars.ContainsKey(1002));
+                Assert.Equal(500, run.user.home.Get(301));
+                Assert.Equal(500, player.properties.GetInteger("金币数量"));
+            }
+        }
     }
 }
