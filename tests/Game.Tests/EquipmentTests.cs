@@ -41,7 +41,7 @@ namespace Game.Tests
 
         static void Until(Func<bool> done)
         {
-            Start.Host.Run(300, 1f / 30f, done);
+            Start.Host.Run(600, 1f / 30f, done);
             Assert.True(done());
         }
 
@@ -216,10 +216,15 @@ namespace Game.Tests
             }
         }
     
-        // A screen a service opens, as a building's or an NPC's menu does (service.uiPath).
-        static T OpenService<T>(int service) where T : Component
+        // A screen the equipment workshop's menu opens: a tap on the workshop, then its menu item of that
+        // service (the item calls LoadProxy(service.uiPath)).
+        static T OpenService<T>(string service) where T : Component
         {
-            UIManager.LoadProxy(GameData.LoadServiceData(service).uiPath);
+            typeof(HomeController).GetMethod("OnPlayerClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(GameStory.GetController<HomeController>(), new object[] { null, new Vector3(32, 0, 32), Vector3.zero });
+            Func<BuildingFunItem> item = () => UnityEngine.Object.FindObjectsOfType<BuildingFunItem>().FirstOrDefault(i => i.name == service);
+            Until(() => item() != null);
+            item().OnClickButton();
             Until(() => Shown<T>() != null);
             return Shown<T>();
         }
@@ -241,7 +246,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                var decompose = OpenService<EquipDecomposeUI>(301);
+                var decompose = OpenService<EquipDecomposeUI>("装备分解");
                 foreach (int id in new[] { 5003, 5006 })
                 {
                     Until(() => Cell(decompose.transform.Find("全部"), id) != null);
@@ -253,7 +258,7 @@ namespace Game.Tests
                 Assert.DoesNotContain(run.user.pack, i => i.item_id == 5003 || i.item_id == 5006);
                 Click(decompose.transform.Find("关闭"));
 
-                var strong = OpenService<EquipStrongUI>(302);
+                var strong = OpenService<EquipStrongUI>("装备强化");
                 var sword = PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand);
                 var power = sword.GetRuleByType(EPropertyRuleType.WeaponPhysicalPowerValue);
                 Until(() => strong.equipTips.equip == sword);
@@ -285,7 +290,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                var forge = OpenService<EquipComposeUI>(303);
+                var forge = OpenService<EquipComposeUI>("装备合成");
                 Until(() => forge.transform.Find("部位/Head") != null);
                 forge.transform.Find("部位/Head").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
                 Click(forge.transform.Find("锻造/未锻造/锻造"));
@@ -319,7 +324,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                var shop = OpenService<EquipShopUI>(304);
+                var shop = OpenService<EquipShopUI>("装备商人");
                 Func<int, EquipShopItem> item = id => shop.scrollRoot.GetComponentsInChildren<EquipShopItem>().FirstOrDefault(i => i.playerEquip != null && i.playerEquip.id == id);
                 Until(() => item(5004) != null);
                 Click(item(5004));
@@ -350,7 +355,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                var wardrobe = OpenService<PanoplyUI>(305);
+                var wardrobe = OpenService<PanoplyUI>("时装");
                 Func<PanoplyItem> knight = () => wardrobe.panoplysRoot.GetComponentsInChildren<PanoplyItem>().FirstOrDefault(i => i.image.sprite != null && i.image.sprite.name == "时装_骑士");
                 Until(() => knight() != null);
                 long gems = run.user.home.Get((int)AttrType.enmAttrType_Diamonds);
