@@ -60,7 +60,6 @@ namespace Game.Tests
                 UIManager.LoadProxy("角色信息界面");
                 Until(() => Shown<EquipmentUI>() != null);
                 var ui = Shown<EquipmentUI>();
-                string attack = ui.attactText.text;
                 Assert.Equal(5001, PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand).id);
 
                 Click(ui.slots.First(s => s.equipPartType == EEquipPart.Hand));
@@ -70,7 +69,10 @@ namespace Game.Tests
                 Until(() => run.server.WornGear(run.user).Any(e => e.item_id == 5002) && !GameConnection.IsPending<MessageResponse>());
 
                 Assert.Equal(5002, PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand).id);
-                Assert.NotEqual(attack, ui.attactText.text);
+                // attack = (skill power 50 + weapon power + physical damage 8 + strength) * 2.5 (skill time 1 s)
+                var sword = run.server.WornGear(run.user).First(e => e.item_id == 5002).equipattr;
+                Func<int, int> rule = type => sword.Where(a => a.attr.attrtype == type).Sum(a => a.attr.value);
+                Assert.Equal(Mathf.RoundToInt((50 + rule(115) + rule(21) + rule(1)) * 2.5f).ToString(), ui.attactText.text);
 
                 Click(ui.slots.First(s => s.equipPartType == EEquipPart.Head));
                 Until(() => Tip(5004) != null);
@@ -212,6 +214,9 @@ namespace Game.Tests
                 Click(ui.slots.First(s => s.equipPartType == EEquipPart.Body));
                 Until(() => Tip(5003) != null && Tip(5003).equip.used);
                 Assert.Equal("套装: 皮革套装(2/2)", Tip(5003).closesetName.text);
+                // defence = hit points 100 / (1 - armour / (armour + level 100)) * 0.05
+                float armourValue = run.server.WornGear(run.user).SelectMany(e => e.equipattr).Where(a => a.attr.attrtype == 7).Sum(a => a.attr.value);
+                Assert.Equal(Mathf.RoundToInt(100f / (1f - armourValue / (armourValue + 100f)) * 0.05f).ToString(), ui.defentText.text);
                 Assert.Equal(new Color32(132, 223, 3, 255), (Color32)Tip(5003).opensetattrcontentArray[0].color);
             }
         }
