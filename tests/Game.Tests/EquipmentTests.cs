@@ -385,5 +385,33 @@ namespace Game.Tests
                 Assert.Empty(run.user.wornPanoplies);
             }
         }
+    
+        // The bag tab: the iron's tip sells one (the server keeps two); the strong room tab shows the
+        // equipment material in the safe store.
+        [Fact]
+        public void BagSellsAndStrongRoomShows()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(SellAndShow));
+        }
+
+        static void SellAndShow()
+        {
+            using (var run = FromStart())
+            {
+                UIManager.LoadProxy("角色信息界面");
+                Until(() => Shown<EquipmentUI>() != null);
+                Click(Shown<CharacterUI>().transform.Find("页签/背包"));
+                Until(() => Shown<BagUI>() != null && Cell(Shown<BagUI>().grid, 5301) != null);
+                var bag = Shown<BagUI>();
+                Click(Cell(bag.grid, 5301));
+                Click(bag.itemTipUI.transform.Find("出售"));
+                Until(() => run.user.pack.First(i => i.item_id == 5301).count == 2);
+                Until(() => PlayerManager.mainPlayer.GetItemCount(5301) == 2);
+
+                Click(Shown<CharacterUI>().transform.Find("页签/保险库"));
+                Until(() => Shown<StrongRoomUI>() != null);
+                Assert.Contains(Shown<StrongRoomUI>().GetComponentsInChildren<ResourceItem>(), r => r.resourceValue.text.Contains(run.user.equipMaterial.ToString()));
+            }
+        }
     }
 }
