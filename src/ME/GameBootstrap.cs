@@ -149,6 +149,7 @@ namespace ME
             if(this.serverId == 0)
             {
                 GameLog.Verbose(ELogCat.SYS, "进入离线模式");
+                GameConnection.MarkAsOffline();
                 GameStory.StartActorStage();
                 this._OnFinished();
                 return;

@@ -345,7 +345,7 @@ namespace ME
             // stored ID, for example after a reconnect.
             if (_charid == null)
             {
-                UIManager.LoadProxy("选职界面");
+                GameStory.StartActorStage();
                 GameAnalytics.SimpleEvent("GAMECONNECTION_START_ACTOR_STAGE");
             }else{
                 Select(_charid.Value, false);
@@ -648,6 +648,14 @@ namespace ME
         public static bool IsOffline()
         {
             return _offline;
+        }
+
+        /// <summary>
+        /// 设置为离线模式
+        /// </summary>
+        public static void MarkAsOffline()
+        {
+            _offline = true;
         }
 
         /// <summary>

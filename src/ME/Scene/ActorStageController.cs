@@ -105,8 +105,11 @@ namespace ME.Scene {
 		}
 
 		private void Start () {
-			_male = null;
-			_female = null;
+			_male = CreateActorProxy (maleActor, _class, pelvavio.Sex.enmSex_Male, scaleN);
+			_female = CreateActorProxy (femaleActor, _class, pelvavio.Sex.enmSex_Female, scaleN);
+			WaitForAvatarMain (_male);
+			WaitForAvatarMain (_female);
+			StartCoroutine (_WaitForSelect ());
 			_stageUI = UIManager.LoadProxy ("选职界面");
 			GameAnalytics.SimpleEvent ("ACTORSTAGE_START");
 		}

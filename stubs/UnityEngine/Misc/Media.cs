@@ -55,6 +55,7 @@ namespace UnityEngine
         public bool legacy { get; set; } = true;
     }
 
+    [Serializable]
     public class AnimationState
     {
         public bool enabled { get; set; }
@@ -72,7 +73,7 @@ namespace UnityEngine
 
     public sealed class Animation : Behaviour, IEnumerable
     {
-        private readonly List<AnimationState> _states = new List<AnimationState>();
+        private List<AnimationState> _states = new List<AnimationState>();
         private AnimationState _playing;
 
         public AnimationClip clip { get; set; }
