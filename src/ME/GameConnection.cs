@@ -35,6 +35,7 @@ namespace ME
         static string               _account = null;
         static int?                 _charid = null;
         static Phantom              _phantom = null;
+        static GameConnection       _g = null;
 
         /// <summary>
         /// The next session ID to hand out. It starts at 1 so that a valid ID is always positive,
@@ -82,6 +83,7 @@ namespace ME
         ///////////////////////////////////////////////////////////////////////////////////////////////////
         void Awake()
         {
+            _g = this;
             _dispatcher = new Dispatcher();
             _http = new HttpConnection();
         }
@@ -324,6 +326,7 @@ namespace ME
             if (!GameInstance.isExiting)
             {
                 UIManager.LoadProxy("断线界面", UIManager.topRoot);
+                _g.StartCoroutine(_g.Reconnect());
             }
         }
 
@@ -360,6 +363,7 @@ namespace ME
             {
                 scene.Unfreeze();
             }
+            UIManager.Close("断线界面");
         }
 
         public static void Select()

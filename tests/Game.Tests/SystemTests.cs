@@ -83,5 +83,48 @@ namespace Game.Tests
                 EngineLoop.Reset();
             }
         }
+
+        static bool Home()
+        {
+            return Shown<MainUI>() != null;
+        }
+
+        // The server drops the connection: the scene freezes under 断线界面, the game reconnects after its wait and
+        // logs in again, the scene goes on. A server that no longer knows the character refuses the login:
+        // 重连界面 tries again after its 100 s, and the login goes through once the character is back.
+        [Fact]
+        public void DroppedConnectionReconnects()
+        {
+            var server = new GameServer.Server();
+            server.Start(7000);
+            try
+            {
+                var c = server.AddCharacter("tester", "tester", pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior);
+                Online(server, "tester", EGameOptions.Null, Home);
+                server.Drop(c);
+                Start.Host.Run(30, 1f / 30f, () => Shown<DisconnectUI>() != null);
+                Assert.False(GameStory.GetScene().isPlaying);
+                Start.Host.Run(300, 1f / 30f, () => server.FindConnection(c) != null);
+                Assert.True(GameStory.GetScene().isPlaying);
+                Assert.Null(Shown<DisconnectUI>());
+
+                Start.Host.Run(60, 1f / 30f, null);
+                server.Stop();
+                server = new GameServer.Server();
+                server.Start(7000);
+                Start.Host.Run(300, 1f / 30f, () => Shown<ReloadUI>() != null);
+                Assert.NotNull(Shown<ReloadUI>());
+                c = server.AddCharacter("tester", "tester", pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior);
+                Frames(100 * 30);
+                Start.Host.Run(60, 1f / 30f, () => server.FindConnection(c) != null);
+                Assert.Null(Shown<ReloadUI>());
+                Assert.NotNull(server.FindConnection(c));
+            }
+            finally
+            {
+                server.Stop();
+                EngineLoop.Reset();
+            }
+        }
     }
 }
