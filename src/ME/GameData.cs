@@ -941,8 +941,6 @@ namespace ME
             {
 
                 _ready = false;
-                // Open makes new hero/monster lists, which the soldier table fills when it loads again.
-                _soldier = null;
                 if( _behaviourLib != null ) _behaviourLib.Dispose();
             }
         }

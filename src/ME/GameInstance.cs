@@ -235,8 +235,6 @@ namespace ME
             }
 
             GameData.Close();
-            _ready = false;
-            _initialized = false;
 
             // The handler is detached before the reference is released, so a late completion
             // cannot call back into a destroyed instance.
