@@ -12,7 +12,7 @@ namespace Start
         {
             int serverPort = -1, serverId = 1, frames = 3000;
             string userId = null, play = null;
-            int editor = 0, editorBattle = 0;
+            int editor = 0, editorBattle = 0, dropAfter = 0;
             bool writeScene = false;
             ESocialType? social = null;
             ELogCat logCat = ELogCat.None;
@@ -33,9 +33,10 @@ namespace Start
                     case "--log": logCat = (ELogCat)Enum.Parse(typeof(ELogCat), value); i++; break;
                     case "--editor": editor = int.Parse(value); i++; break;
                     case "--editor-battle": editorBattle = int.Parse(value); i++; break;
+                    case "--drop-after": dropAfter = int.Parse(value); i++; break;
                     default:
                         Console.Error.WriteLine("usage: Start [--server PORT] [--server-id N (0: offline)] [--user ID] [--options Debug,UseGuide,...] [--frames N] [--write-scene]");
-                        Console.Error.WriteLine("             [--play FILE|-] [--social Null|Specified|Ixnelix|...] [--log NET,Player,...] [--editor PLANET] [--editor-battle PLANET]");
+                        Console.Error.WriteLine("             [--play FILE|-] [--social Null|Specified|Ixnelix|...] [--log NET,Player,...] [--editor PLANET] [--editor-battle PLANET] [--drop-after SECONDS]");
                         return 2;
                 }
             }
@@ -52,6 +53,8 @@ namespace Start
                 if (userId != null)
                     server.SeedWorld(server.AddCharacter(userId, userId, pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior));
             }
+            // The server drops every logged-in connection that many seconds after the start, as a lost network would.
+            var drop = new System.Threading.Timer(_ => server.GetConnections().ForEach(c => server.Drop(c.character)), null, dropAfter > 0 ? dropAfter * 1000 : -1, -1);
 
             Host.Build(social ?? (userId != null ? ESocialType.Specified : ESocialType.Null), userId, serverId, options, logCat);
             int ran = 0;
@@ -72,6 +75,7 @@ namespace Start
             if (writeScene)
                 WriteScene();
 
+            drop.Dispose();
             if (server != null) server.Stop();
             return 0;
         }
