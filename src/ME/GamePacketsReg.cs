@@ -303,6 +303,15 @@ namespace ME
 			}, false);
 		}
 
+		static void _StartHomeAfterGuide()
+		{
+			if (GameGuide.IsGuideIDPassed (1))
+			{
+				GameGuide.GuideEndHandler -= _StartHomeAfterGuide;
+				GameStory.StartHome();
+			}
+		}
+
 		/// <summary>
 		/// Loads the startup data that is needed once per login. A dummy load component stays alive
 		/// until the nebulae area list arrives, then it is deleted.
@@ -388,6 +397,11 @@ namespace ME
 						if (GameGuide.IsGuideIDPassed (1))
 						{
 							GameStory.StartHome();
+						}
+						else
+						{
+							// The opening guide plays before home; home starts once it has passed.
+							GameGuide.GuideEndHandler += _StartHomeAfterGuide;
 						}
 					}
 					else

@@ -95,5 +95,26 @@ namespace Game.Tests
                 server.Stop();
             }
         }
+
+        // UseGuide with a new character: guide 1's two lines of dialogue before home, saved on the server; home;
+        // guide 2 highlights the gem, then its click prompt on the settings button passes the user's click on.
+        [Fact]
+        public void TutorialGuidesRunAndAreSaved() { GameRun.Fresh(typeof(SystemTests), nameof(Tutorial)); }
+
+        static void Tutorial()
+        {
+            using (var run = new GameRun(null, EGameOptions.UseGuide, ESocialType.Null))
+            {
+                run.Play("wait-for 选职界面", "wait 2", "type input 新兵", "click button", "wait-for dialog(Clone)", "wait 20");
+                Assert.Equal("欢迎来到这颗星球，指挥官！", Shown<TutorialUIDialog>().dialogText.text);
+                Assert.Null(Shown<MainUI>());
+                run.Play("click dialog(Clone)", "wait 20", "click dialog(Clone)", "wait-for 主界面", "wait-for highlight(Clone)");
+                var c = Assert.Single(run.server.GetAllCharacters());
+                Assert.Equal(new[] { 1 }, c.guides);
+                run.Play("click highlight(Clone)", "wait-for pointer", "click pointer", "wait 5");
+                Assert.Equal(new[] { 1, 2 }, c.guides);
+                Assert.Null(Object.FindObjectOfType<TutorialUIHighlight>());
+            }
+        }
     }
 }

@@ -367,12 +367,12 @@ namespace ME.UI {
         #region ShowDialog
         // 初始对话框引导
         public static void ShowDialog(
-            string name,
-            string leftImageName,
-            string rightImageName,
             string dialogContent,
-            bool isLeft,
+            string name,
+            string rightImageName,
+            string leftImageName,
             bool isBlockInput,
+            bool isLeft,
             EventHandler callback,
             string audioPath) {
             if(_instance == null) {

@@ -1,0 +1,6 @@
+-- 家园引导：指出星石，再让玩家点开设置，保存
+GameGuide.StartTutorial()
+GameGuide.Highlight("主界面", "top/gem", GameGuide.TEXT("星石"), GameGuide.TEXT("向导"), "xiangdao", "")
+GameGuide.Click2D("主界面", "buttons/settings", GameGuide.TEXT("点这里"))
+GameGuide.Save()
+GameGuide.EndTutorial()
