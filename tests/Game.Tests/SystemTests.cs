@@ -116,5 +116,27 @@ namespace Game.Tests
                 Assert.Null(Object.FindObjectOfType<TutorialUIHighlight>());
             }
         }
+
+        // Signed in through Ixnelix: the gem button's 充值界面 lists recharge.xml's rows; buying one ends unpaid
+        // with no gems. Settings: music on, English from the language list (the screen's strings change), and
+        // closing sends the settings the server keeps.
+        [Fact]
+        public void RechargeStaysUnpaidAndSettingsAreKept() { GameRun.Fresh(typeof(SystemTests), nameof(RechargeAndSettings)); }
+
+        static void RechargeAndSettings()
+        {
+            using (var run = new GameRun(Ixnelix.IxnelixSdk.LocalAccount, EGameOptions.Null, ESocialType.Ixnelix))
+            {
+                run.Play("wait-for 主界面", "click top/gem/buy", "wait-for 充值界面", "wait 2");
+                Assert.Equal(new[] { "￥6", "￥30" }, Array.ConvertAll(Object.FindObjectsOfType<ReChargeItem>(), i => i.price.text));
+                run.Play("click price", "wait 5", "click 充值界面/close");
+                Assert.Equal(0, PlayerManager.mainPlayer.properties.GetInteger("钻石数量"));
+
+                run.Play("click buttons/settings", "wait-for 设置界面", "click music", "click languageButton", "click list/en/toggle", "wait 2");
+                Assert.Equal("Music", GameObject.Find("设置界面/music/Label").GetComponent<UnityEngine.UI.Text>().text);
+                run.Play("click language/close", "wait 10", "click 设置界面/close", "wait 10");
+                Assert.Equal("0.24;0;True;en", run.user.setting);
+            }
+        }
     }
 }
