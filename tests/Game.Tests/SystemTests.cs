@@ -134,6 +134,9 @@ namespace Game.Tests
 
                 run.Play("click buttons/settings", "wait-for 设置界面", "click music", "click languageButton", "click list/en/toggle", "wait 2");
                 Assert.Equal("Music", GameObject.Find("设置界面/music/Label").GetComponent<UnityEngine.UI.Text>().text);
+                // Every bundle reloaded in English: the HUD's tips (item bundle); the screens' paths from the xx overlay.
+                Assert.StartsWith("Star gems", Object.FindObjectOfType<MainUI>().gemTipsObj.GetComponentInChildren<UnityEngine.UI.Text>(true).text);
+                Assert.Equal("gui/充值界面", Strings.GetUIPath("充值界面"));
                 run.Play("click language/close", "wait 10", "click 设置界面/close", "wait 10");
                 Assert.Equal("0.24;0;True;en", run.user.setting);
             }
