@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ME;
 using ME.Entity;
 using ME.UI;
@@ -139,6 +140,27 @@ namespace Game.Tests
                 Assert.Equal("gui/充值界面", Strings.GetUIPath("充值界面"));
                 run.Play("click language/close", "wait 10", "click 设置界面/close", "wait 10");
                 Assert.Equal("0.24;0;True;en", run.user.setting);
+            }
+        }
+
+        // UseConsole with the Unity log category: the console's button shows the log, NEXT pages on; a Lua line
+        // sent through GameTrace runs in the game's Lua state, and gmhelp writes the GM list to the console.
+        [Fact]
+        public void ConsolePagesTheLogAndRunsLua() { GameRun.Fresh(typeof(SystemTests), nameof(LuaConsole)); }
+
+        static void LuaConsole()
+        {
+            using (var run = new GameRun("tester", EGameOptions.UseConsole))
+            {
+                Object.FindObjectOfType<DORRELIO.GameLog>().logCat = ELogCat.Unity;
+                run.Play("wait-for 主界面", "gui CONSOLE", "wait 1", "gui NEXT", "wait 1");
+                Assert.Contains("Label: MSG_INDEX: 1", GUI.drawn);
+                GameTrace.SendCommand(":PlayerManager.SetVisitingFriendID(10002)");
+                Assert.Equal(10002, PlayerManager.nowVisitingFriendID);
+                GameTrace.SendCommand("gmhelp");
+                for (int i = 0; i < 150 && GUI.drawn.Contains("Button: NEXT"); i++)
+                    run.Play("gui NEXT", "wait 1");
+                Assert.Contains(GUI.drawn, d => d.Contains("gmhelp"));
             }
         }
     }
