@@ -163,5 +163,37 @@ namespace Game.Tests
                 Assert.Contains(GUI.drawn, d => d.Contains("gmhelp"));
             }
         }
+
+        // --log Unity,NET: the network's lines reach the log callback the debug console reads; with NET left out
+        // the same connection lines stay silent at the reconnect.
+        [Fact]
+        public void LogCategoriesPickWhatIsWritten() { GameRun.Fresh(typeof(SystemTests), nameof(LogCategories)); }
+
+        static void LogCategories()
+        {
+            var server = new GameServer.Server();
+            server.Start(7000);
+            var lines = new System.Collections.Generic.List<string>();
+            try
+            {
+                var c = server.AddCharacter("tester", "tester", pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior);
+                Start.Host.Build(ESocialType.Specified, "tester", 1, EGameOptions.Null, ELogCat.Unity | ELogCat.NET);
+                DORRELIO.GameLog.LogCallback += m => lines.Add(m.text);
+                Start.Play.Run(new[] { "wait-for 主界面" });
+                Assert.Contains(lines, l => l.Contains("[NET]"));
+
+                Object.FindObjectOfType<DORRELIO.GameLog>().logCat = ELogCat.Unity;
+                lines.Clear();
+                server.Drop(c);
+                Run(300, () => server.FindConnection(c) != null);
+                Assert.NotNull(server.FindConnection(c));
+                Assert.DoesNotContain(lines, l => l.Contains("[NET]"));
+            }
+            finally
+            {
+                server.Stop();
+                EngineLoop.Reset();
+            }
+        }
     }
 }
