@@ -195,5 +195,46 @@ namespace Game.Tests
                 EngineLoop.Reset();
             }
         }
+
+        // What the game keeps on the device outlives a start: the intro flag the first start sets, a red point
+        // kept under the character's id; the next start (a new server, the same character id) reads them back.
+        [Fact]
+        public void LocalSaveOutlivesTheStart()
+        {
+            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "system-save-" + Guid.NewGuid().ToString("N"));
+            string before = Environment.GetEnvironmentVariable("UNITY_STUB_ROOT");
+            Environment.SetEnvironmentVariable("UNITY_STUB_ROOT", root);
+            try
+            {
+                GameRun.Fresh(typeof(SystemTests), nameof(FirstStart));
+                GameRun.Fresh(typeof(SystemTests), nameof(NextStart));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("UNITY_STUB_ROOT", before);
+                System.IO.Directory.Delete(root, true);
+            }
+        }
+
+        static void FirstStart()
+        {
+            Assert.False(PlayerPrefs.HasKey("_INTRO_PLAYED"));
+            using (var run = new GameRun())
+            {
+                run.Play("wait-for 主界面");
+                Assert.Equal(1, PlayerPrefs.GetInt("_INTRO_PLAYED"));
+                ME.UI.RedPointUtils.SetSaveState("Equipment6001");
+            }
+        }
+
+        static void NextStart()
+        {
+            using (var run = new GameRun())
+            {
+                run.Play("wait-for 主界面");
+                Assert.True(ME.UI.RedPointUtils.GetSaveState("Equipment6001"));
+                Assert.False(ME.UI.RedPointUtils.GetSaveState("Equipment6002"));
+            }
+        }
     }
 }
