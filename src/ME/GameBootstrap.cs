@@ -431,6 +431,8 @@ namespace ME
             Net.ServerData serverData = GameData.LoadServerData(this.serverId);
             if (serverData == null)
             {
+                // 离线模式没有服务器可问，资源按现有的用
+                RequestActivity.Initialize(string.Empty);
                 return;
             }
             if (serverData.router != Net.ERouterType.Http)

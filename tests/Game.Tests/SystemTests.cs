@@ -236,5 +236,24 @@ namespace Game.Tests
                 Assert.False(ME.UI.RedPointUtils.GetSaveState("Equipment6002"));
             }
         }
+
+        // Home's music: of the five looping tracks GameAudio starts, the home track is the one turned up. A button
+        // carrying PlaySound plays sound.xml's row 3 (the code's default) by its path.
+        [Fact]
+        public void HomePicksItsMusicAndButtonsTheirSound() { GameRun.Fresh(typeof(SystemTests), nameof(Audio)); }
+
+        static void Audio()
+        {
+            using (var run = new GameRun())
+            {
+                run.Play("wait-for 主界面", "wait 5");
+                var tracks = Object.FindObjectsOfType<ME.Media.Audio.AudioProxy>();
+                Assert.Contains(tracks, t => t.path == "sound/threaded/家园" && t.volume == 1f);
+                Assert.DoesNotContain(tracks, t => t.path == "sound/threaded/开始战斗" && t.volume > 0f);
+                run.Play("click buttons/settings", "wait-for 设置界面");
+                GameObject.Find("设置界面/languageButton").GetComponent<PlaySound>().Play();
+                Assert.Contains(Object.FindObjectsOfType<ME.Media.Audio.AudioProxy>(), p => p.path == "sound/ui/点击按钮");
+            }
+        }
     }
 }

@@ -216,9 +216,9 @@ namespace UnityEngine
             return ComponentSearch.Cast<T>(list.ToArray());
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName) { SendMessage(methodName, Messages.NoValue, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, Messages.NoValue, options); }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {

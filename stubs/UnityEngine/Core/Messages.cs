@@ -67,6 +67,10 @@ namespace UnityEngine
             }
         }
 
+        // What SendMessage(name) passes: no value, so only methods without a parameter receive it (as in Unity,
+        // which refuses to call one that requires a parameter).
+        public static readonly object NoValue = new object();
+
         // SendMessage: every MonoBehaviour of an active object with a method of that name.
         public static bool Send(GameObject go, string name, object value)
         {
@@ -76,7 +80,7 @@ namespace UnityEngine
             {
                 var mb = c as MonoBehaviour;
                 if (mb == null || mb._destroyed) continue;
-                MethodInfo m = Find(mb.GetType(), name, 1);
+                MethodInfo m = value == NoValue ? null : Find(mb.GetType(), name, 1);
                 if (m != null && (value == null ? !m.GetParameters()[0].ParameterType.IsValueType : m.GetParameters()[0].ParameterType.IsInstanceOfType(value)))
                 {
                     Invoke(mb, m, new[] { value });
