@@ -54,7 +54,8 @@ namespace Game.Tests
         {
             using (var run = new GameRun(null, EGameOptions.Null, ESocialType.Null))
             {
-                run.Play("wait-for 选职界面", "wait 2");
+                // The stage picks the man once loaded, and his name list fills the input.
+                Run(300, () => Shown<LoginUI>() != null && Shown<LoginUI>().input.text != "");
                 Shown<LoginUI>().input.text = " ";
                 run.Play("click button");
                 Assert.Empty(run.server.GetAllCharacters());
@@ -129,9 +130,10 @@ namespace Game.Tests
             using (var run = new GameRun(Ixnelix.IxnelixSdk.LocalAccount, EGameOptions.Null, ESocialType.Ixnelix))
             {
                 run.Play("wait-for 主界面", "click top/gem/buy", "wait-for 充值界面", "wait 2");
+                int gems = PlayerManager.mainPlayer.properties.GetInteger("钻石数量");
                 Assert.Equal(new[] { "￥6", "￥30" }, Array.ConvertAll(Object.FindObjectsOfType<ReChargeItem>(), i => i.price.text));
                 run.Play("click price", "wait 5", "click 充值界面/close");
-                Assert.Equal(0, PlayerManager.mainPlayer.properties.GetInteger("钻石数量"));
+                Assert.Equal(gems, PlayerManager.mainPlayer.properties.GetInteger("钻石数量"));
 
                 run.Play("click buttons/settings", "wait-for 设置界面", "click music", "click languageButton", "click list/en/toggle", "wait 2");
                 Assert.Equal("Music", GameObject.Find("设置界面/music/Label").GetComponent<UnityEngine.UI.Text>().text);
@@ -153,8 +155,11 @@ namespace Game.Tests
             using (var run = new GameRun("tester", EGameOptions.UseConsole))
             {
                 Object.FindObjectOfType<DORRELIO.GameLog>().logCat = ELogCat.Unity;
-                run.Play("wait-for 主界面", "gui CONSOLE", "wait 1", "gui NEXT", "wait 1");
-                Assert.Contains("Label: MSG_INDEX: 1", GUI.drawn);
+                run.Play("wait-for 主界面", "gui CONSOLE", "wait 1");
+                Func<int> index = () => int.Parse(GUI.drawn.First(d => d.StartsWith("Label: MSG_INDEX: ")).Substring(18));
+                int first = index();
+                run.Play("gui NEXT", "wait 1");
+                Assert.Equal(first + 1, index());
                 GameTrace.SendCommand(":PlayerManager.SetVisitingFriendID(10002)");
                 Assert.Equal(10002, PlayerManager.nowVisitingFriendID);
                 GameTrace.SendCommand("gmhelp");
