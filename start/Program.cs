@@ -12,7 +12,7 @@ namespace Start
         {
             int serverPort = -1, serverId = 1, frames = 3000;
             string userId = null, play = null;
-            int editor = 0, editorBattle = 0, dropAfter = 0;
+            int editor = 0, editorBattle = 0, dropAfter = 0, downloader = 0;
             bool writeScene = false;
             ESocialType? social = null;
             ELogCat logCat = ELogCat.None;
@@ -34,9 +34,10 @@ namespace Start
                     case "--editor": editor = int.Parse(value); i++; break;
                     case "--editor-battle": editorBattle = int.Parse(value); i++; break;
                     case "--drop-after": dropAfter = int.Parse(value); i++; break;
+                    case "--downloader": downloader = int.Parse(value); i++; break;
                     default:
                         Console.Error.WriteLine("usage: Start [--server PORT] [--server-id N (0: offline)] [--user ID] [--options Debug,UseGuide,...] [--frames N] [--write-scene]");
-                        Console.Error.WriteLine("             [--play FILE|-] [--social Null|Specified|Ixnelix|...] [--log NET,Player,...] [--editor PLANET] [--editor-battle PLANET] [--drop-after SECONDS]");
+                        Console.Error.WriteLine("             [--play FILE|-] [--social Null|Specified|Ixnelix|...] [--log NET,Player,...] [--editor PLANET] [--editor-battle PLANET] [--drop-after SECONDS] [--downloader PORT]");
                         return 2;
                 }
             }
@@ -57,6 +58,18 @@ namespace Start
             var drop = new System.Threading.Timer(_ => server.GetConnections().ForEach(c => server.Drop(c.character)), null, dropAfter > 0 ? dropAfter * 1000 : -1, -1);
 
             Host.Build(social ?? (userId != null ? ESocialType.Specified : ESocialType.Null), userId, serverId, options, logCat);
+            GameServer.PackageServer packages = null;
+            if (downloader > 0)
+            {
+                // The packages made from resources/, served on that port; the request activity set to download them as
+                // the main scene's inspector would (before its first frame initializes it).
+                packages = new GameServer.PackageServer(UnityEngine.Resources.RootPath, Path.Combine(Application.RootPath, "cdn"));
+                packages.Start(downloader);
+                var activity = UnityEngine.Object.FindObjectOfType<ME.Assets.RequestActivity>();
+                activity.requestMode = ME.Assets.ERequestMode.Downloader;
+                activity.storageOrder = ME.Assets.EStorageOrder.RequestAndResources;
+                activity.cacheServerUrl = packages.Url;
+            }
             int ran = 0;
             if (editor > 0 || editorBattle > 0)
             {
@@ -76,6 +89,7 @@ namespace Start
                 WriteScene();
 
             drop.Dispose();
+            if (packages != null) packages.Stop();
             if (server != null) server.Stop();
             return 0;
         }

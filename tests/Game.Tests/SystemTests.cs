@@ -260,5 +260,99 @@ namespace Game.Tests
                 Assert.Contains(Object.FindObjectsOfType<ME.Media.Audio.AudioProxy>(), p => p.path == "sound/ui/点击按钮");
             }
         }
+
+        // The downloader's start: the manifest and packages made from resources/ come over HTTP into the cache,
+        // a package whose checksum fails is fetched again, and home is reached with the screens from the gui
+        // package. The next start takes the packages from the cache and fetches only the manifest.
+        [Fact]
+        public void PackagesDownloadOnceIntoTheCache()
+        {
+            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "system-pkg-" + Guid.NewGuid().ToString("N"));
+            string before = Environment.GetEnvironmentVariable("UNITY_STUB_ROOT");
+            Environment.SetEnvironmentVariable("UNITY_STUB_ROOT", root);
+            try
+            {
+                GameRun.Fresh(typeof(SystemTests), nameof(FirstDownload));
+                GameRun.Fresh(typeof(SystemTests), nameof(CachedStart));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("UNITY_STUB_ROOT", before);
+                System.IO.Directory.Delete(root, true);
+            }
+        }
+
+        static GameServer.PackageServer Downloading(GameRun run)
+        {
+            var packages = new GameServer.PackageServer(Resources.RootPath, System.IO.Path.Combine(Application.RootPath, "cdn"));
+            packages.Start(7001);
+            var activity = Object.FindObjectOfType<ME.Assets.RequestActivity>();
+            activity.requestMode = ME.Assets.ERequestMode.Downloader;
+            activity.storageOrder = ME.Assets.EStorageOrder.RequestAndResources;
+            activity.cacheServerUrl = packages.Url;
+            return packages;
+        }
+
+        static void FirstDownload()
+        {
+            using (var run = new GameRun())
+            {
+                var packages = Downloading(run);
+                packages.spoilOnce = "gui";
+                run.Play("wait-for 主界面");
+                packages.Stop();
+                Assert.Equal(2, packages.served["gui"]);
+                Assert.Equal(1, packages.served["data/config"]);
+                Assert.Equal(ME.Assets.Dynamic.EPackageState.Latest, ME.Assets.RequestActivity.manifestData.GetPackageInfo("gui").state);
+            }
+        }
+
+        static void CachedStart()
+        {
+            using (var run = new GameRun())
+            {
+                var packages = Downloading(run);
+                run.Play("wait-for 主界面");
+                packages.Stop();
+                Assert.Equal(new[] { "manifest" }, packages.served.Keys);
+            }
+        }
+
+        // A package cut short in the cache is resumed from where it stopped (a Range from its size), then signed
+        // by its MD5; its bytes decrypt to the zip of the folder's files.
+        [Fact]
+        public void DownloadResumesAPartialPackage()
+        {
+            string cache = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "system-dl-" + Guid.NewGuid().ToString("N")) + "/";
+            var packages = new GameServer.PackageServer(Resources.RootPath, cache + "cdn");
+            packages.Start(7001);
+            try
+            {
+                ME.Assets.PackageConfig.PackageCachePath = cache;
+                var info = packages.manifest.GetPackageInfo("gui");
+                byte[] full = packages.GetPackage("gui");
+                System.IO.Directory.CreateDirectory(cache);
+                info.Create();
+                System.IO.File.WriteAllBytes(info.localPath, full.Take(full.Length / 2).ToArray());
+                info.AppendSize(full.Length / 2);
+
+                var downloader = new ME.Assets.Dynamic.Downloader(packages.Url + "Android/bundle/");
+                downloader.OpenRequest(info);
+                for (int i = 0; i < 500 && !info.isDone; i++) System.Threading.Thread.Sleep(10);
+                downloader.Close();
+
+                Assert.Equal(new long[] { full.Length / 2 }, packages.ranges);
+                Assert.Equal(ME.Assets.Dynamic.EPackageState.Latest, info.state);
+                Assert.Equal(full, System.IO.File.ReadAllBytes(info.localPath));
+                var bundle = AssetBundle.LoadFromMemory(Crypto.Decrypt(full));
+                Assert.True(bundle.Contains("设置界面"));
+            }
+            finally
+            {
+                packages.Stop();
+                ME.Assets.PackageConfig.PackageCachePath = null;
+                System.IO.Directory.Delete(cache, true);
+            }
+        }
     }
 }

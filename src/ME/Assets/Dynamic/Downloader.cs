@@ -77,8 +77,9 @@ namespace ME.Assets.Dynamic
                     File.WriteAllBytes(localPath, new byte[0]);
                 }
 
+                // A size of 0 is not known beforehand (the manifest): the whole file is fetched.
                 long offset = info.localSize;
-                if (offset < info.size)
+                if (offset < info.size || info.size <= 0)
                 {
                     string address = string.Format("{0}{1}{2}?v={3}&s={4}", _url, info.path, PackageConfig.PackageExtension, info.version, info.signature);
                     using (var request = new HttpRequestMessage(HttpMethod.Get, address))
