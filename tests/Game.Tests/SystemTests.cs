@@ -354,5 +354,33 @@ namespace Game.Tests
                 System.IO.Directory.Delete(cache, true);
             }
         }
+
+        // With the server gone, each failed try closes the connection again and the next waits 3 s longer:
+        // tries at 3, 9 and 18 s after the drop, each failure under another 断线界面.
+        [Fact]
+        public void ReconnectWaitsLongerEachTry() { GameRun.Fresh(typeof(SystemTests), nameof(ReconnectBackoff)); }
+
+        static void ReconnectBackoff()
+        {
+            using (var run = new GameRun())
+            {
+                run.Play("wait-for 主界面");
+                run.server.Stop();
+                Func<float, int> screensAfter = seconds =>
+                {
+                    for (float end = Time.time + seconds; Time.time < end; )
+                    {
+                        EngineLoop.Step(1f / 30f);
+                        System.Threading.Thread.Sleep(1);
+                    }
+                    return Object.FindObjectsOfType<DisconnectUI>().Length;
+                };
+                Assert.Equal(1, screensAfter(2f));
+                Assert.Equal(2, screensAfter(2f));
+                Assert.Equal(2, screensAfter(4f));
+                Assert.Equal(3, screensAfter(2f));
+                Assert.Equal(4, screensAfter(10f));
+            }
+        }
     }
 }
