@@ -243,7 +243,7 @@ namespace Game.Tests
         }
 
         // Home's music: of the five looping tracks GameAudio starts, the home track is the one turned up. A button
-        // carrying PlaySound plays sound.xml's row 3 (the code's default) by its path.
+        // carrying PlaySound plays sound.xml's row 3 (the code's default) by its path; an effect.xml row its sound.
         [Fact]
         public void HomePicksItsMusicAndButtonsTheirSound() { GameRun.Fresh(typeof(SystemTests), nameof(Audio)); }
 
@@ -258,6 +258,9 @@ namespace Game.Tests
                 run.Play("click buttons/settings", "wait-for 设置界面");
                 GameObject.Find("设置界面/languageButton").GetComponent<PlaySound>().Play();
                 Assert.Contains(Object.FindObjectsOfType<ME.Media.Audio.AudioProxy>(), p => p.path == "sound/ui/点击按钮");
+                // An effect row of effect.xml played in the scene: its sound by its path.
+                Assert.True(GameStory.GetScene().PlayFx(0, 6001).isValid);
+                Assert.Contains(Object.FindObjectsOfType<ME.Media.Audio.AudioProxy>(), p => p.path == "sound/fx/家园欢迎");
             }
         }
 
