@@ -1,0 +1,379 @@
+using System;
+using System.Linq;
+using ME;
+using ME.Entity;
+using ME.UI;
+using pelvavio;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The character and equipment jobs from the start, against the server stand-in.
+    [Collection("Lua")]
+    public class EquipmentTests
+    {
+        // The start up to the home screen for the warrior the server made, in a fresh load of the game.
+        static GameRun FromStart()
+        {
+            var run = new GameRun();
+            Start.Host.Run(900, 1f / 30f, () => Shown<MainUI>() != null);
+            Assert.NotNull(Shown<MainUI>());
+            return run;
+        }
+
+        static T Shown<T>() where T : Component
+        {
+            var t = UnityEngine.Object.FindObjectOfType<T>();
+            return t != null && t.gameObject.activeInHierarchy ? t : null;
+        }
+
+        // The tip showing the item (the worn one has a tip of its own beside it).
+        static EquipTipsUI Tip(int id)
+        {
+            return UnityEngine.Object.FindObjectsOfType<EquipTipsUI>().FirstOrDefault(t => t.gameObject.activeInHierarchy && t.equip != null && t.equip.id == id);
+        }
+
+        static void Click(Component c)
+        {
+            c.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        }
+
+        static void Until(Func<bool> done)
+        {
+            Start.Host.Run(300, 1f / 30f, done);
+            Assert.True(done());
+        }
+
+        // 角色信息界面: the weapon slot's bag, the better sword's tip, wear it: the slot, the attack and the
+        // server's worn gear change; the helmet's tip takes it off; the weapon's is refused.
+        [Fact]
+        public void CharacterPanelWearsAnEquipment()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(WearsAnEquipment));
+        }
+
+        static void WearsAnEquipment()
+        {
+            using (var run = FromStart())
+            {
+                UIManager.LoadProxy("角色信息界面");
+                Until(() => Shown<EquipmentUI>() != null);
+                var ui = Shown<EquipmentUI>();
+                string attack = ui.attactText.text;
+                Assert.Equal(5001, PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand).id);
+
+                Click(ui.slots.First(s => s.equipPartType == EEquipPart.Hand));
+                Click(ui.bag.GetComponentsInChildren<UIItemTemplate>().First(i => i.item != null && i.item.id == 5002));
+                Until(() => Tip(5002) != null);
+                Click(Tip(5002).equipbutton);
+                Until(() => run.server.WornGear(run.user).Any(e => e.item_id == 5002) && !GameConnection.IsPending<MessageResponse>());
+
+                Assert.Equal(5002, PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand).id);
+                Assert.NotEqual(attack, ui.attactText.text);
+
+                Click(ui.slots.First(s => s.equipPartType == EEquipPart.Head));
+                Until(() => Tip(5004) != null);
+                var helmet = Tip(5004).equip;
+                Click(Tip(5004).equipbutton);
+                Until(() => run.server.FindPackItem(run.user, helmet.guid) != null);
+                Assert.Null(PlayerManager.mainSoldier.GetEquip(EEquipPart.Head));
+
+                Click(ui.slots.First(s => s.equipPartType == EEquipPart.Hand));
+                Until(() => Tip(5002) != null);
+                Click(Tip(5002).equipbutton);
+                Start.Host.Run(15, 1f / 30f, null);
+                Assert.Equal(5002, PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand).id);
+                Assert.Contains(run.server.WornGear(run.user), e => e.item_id == 5002);
+            }
+        }
+    
+        // The skills tab: a spell goes to the first empty slot, then is taken out; each answer changes its
+        // slot once (an earlier request's handler does not run again).
+        [Fact]
+        public void CharacterPanelEquipsASkill()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(EquipsASkill));
+        }
+
+        static void EquipsASkill()
+        {
+            using (var run = FromStart())
+            {
+                UIManager.LoadProxy("角色信息界面");
+                Until(() => Shown<EquipmentUI>() != null);
+                Click(Shown<CharacterUI>().transform.Find("页签/技能"));
+                Until(() => Shown<SkillUI>() != null);
+                var slots = run.server.SpellSlots(run.user);
+                Assert.Equal(new[] { 5111, -1, -1 }, slots);
+
+                var ui = Shown<SkillUI>();
+                Func<SkillItem> item = () => ui.GetComponentsInChildren<SkillItem>().FirstOrDefault(i => i.skilldata != null && i.skilldata.id == 5112);
+                Until(() => item() != null);
+                Click(item().iconbutton);
+                Until(() => PlayerManager.mainPlayer.profession.GetSpellSlot(1).id == 5112);
+                Assert.Equal(new[] { 5111, 5112, -1 }, slots);
+
+                int changes = 0;
+                PlayerManager.mainPlayer.SpellSlotChanged += (slot, old) => changes++;
+                Click(ui.equipedSkillItemArray[1].iconGo.transform);
+                Until(() => PlayerManager.mainPlayer.profession.GetSpellSlot(1).id == -1);
+                Start.Host.Run(30, 1f / 30f, null);
+                Assert.Equal(new[] { 5111, -1, -1 }, slots);
+                Assert.Equal(1, changes);
+            }
+        }
+    
+        // 转职界面 from the equipment tab: the mage's button; the soldier and the server take the mage.
+        [Fact]
+        public void ChangeProfessionScreenMakesAMage()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(MakesAMage));
+        }
+
+        static void MakesAMage()
+        {
+            using (var run = FromStart())
+            {
+                UIManager.LoadProxy("角色信息界面");
+                Until(() => Shown<EquipmentUI>() != null);
+                Click(Shown<EquipmentUI>().transform.Find("转职"));
+                Until(() => Shown<ChangeProfessionUI>() != null);
+                Click(Shown<ChangeProfessionUI>().transform.Find("法师"));
+                Until(() => PlayerManager.mainSoldier.clazz == Profession.enmProfession_Mage);
+
+                Assert.Equal(Profession.enmProfession_Mage, run.user.profession);
+                Assert.Null(PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand));
+                Assert.Equal(5141, PlayerManager.mainPlayer.profession.GetSpellSlot(0).id);
+            }
+        }
+    
+        // The inlay tab: the rune, then the worn sword, select, inlay: the sword carries the rune's
+        // property on both sides and the rune leaves the bag.
+        [Fact]
+        public void CharacterPanelInlaysARune()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(InlaysARune));
+        }
+
+        static void InlaysARune()
+        {
+            using (var run = FromStart())
+            {
+                UIManager.LoadProxy("角色信息界面");
+                Until(() => Shown<EquipmentUI>() != null);
+                Click(Shown<CharacterUI>().transform.Find("页签/镶嵌"));
+                Until(() => Shown<InlayUI>() != null);
+                var ui = Shown<InlayUI>();
+                Func<int, UIItemTemplate> cell = id => ui.bag.GetComponentsInChildren<UIItemTemplate>().FirstOrDefault(i => i.item != null && i.item.id == id);
+                Until(() => cell(5201) != null);
+                Click(cell(5201));
+                Until(() => cell(5001) != null);
+                Click(cell(5001));
+                Click(ui.selectEquip);
+                Click(ui.inlayButton);
+                var sword = PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand);
+                Until(() => sword.GetRuleByMode(ERuleMode.Rune) != null);
+
+                Assert.Contains(run.server.WornGear(run.user)[0].equipattr, a => a.part == (pelvavio.game.ClientEquipAttrPart)ERuleMode.Rune);
+                Assert.DoesNotContain(run.user.pack, i => i.item_id == 5201);
+                Assert.Empty(PlayerManager.mainPlayer.GetAllRunes(false));
+            }
+        }
+    
+        // Tips: the leather armour's tip lists its fixed and random properties and its suite (one of two worn,
+        // the bonus grey); its equip button wears it: two of two, the bonus green.
+        [Fact]
+        public void TipShowsPropertiesAndSuite()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(ShowsPropertiesAndSuite));
+        }
+
+        static void ShowsPropertiesAndSuite()
+        {
+            using (var run = FromStart())
+            {
+                UIManager.LoadProxy("角色信息界面");
+                Until(() => Shown<EquipmentUI>() != null);
+                var ui = Shown<EquipmentUI>();
+                Click(ui.slots.First(s => s.equipPartType == EEquipPart.Body));
+                Click(ui.bag.GetComponentsInChildren<UIItemTemplate>().First(i => i.item != null && i.item.id == 5003));
+                Until(() => Tip(5003) != null);
+                var tip = Tip(5003);
+                var armour = run.user.pack.First(i => i.item_id == 5003);
+                Assert.Equal("生命:", tip.inherentattrnameArray[0].text);
+                Assert.Equal("100", tip.inherentattrcontentArray[0].text);
+                Assert.Equal("护甲 +" + armour.equipattr.First(a => a.attr.attrtype == 7).attr.value, tip.randomattrnameArray[0].text);
+                Assert.Equal("套装: 皮革套装(1/2)", tip.closesetName.text);
+                Assert.Equal(new Color32(92, 92, 92, 255), (Color32)tip.opensetattrcontentArray[0].color);
+
+                Click(tip.equipbutton);
+                Until(() => PlayerManager.mainSoldier.GetEquip(EEquipPart.Body) != null);
+                Click(ui.slots.First(s => s.equipPartType == EEquipPart.Body));
+                Until(() => Tip(5003) != null && Tip(5003).equip.used);
+                Assert.Equal("套装: 皮革套装(2/2)", Tip(5003).closesetName.text);
+                Assert.Equal(new Color32(132, 223, 3, 255), (Color32)Tip(5003).opensetattrcontentArray[0].color);
+            }
+        }
+    
+        // A screen a service opens, as a building's or an NPC's menu does (service.uiPath).
+        static T OpenService<T>(int service) where T : Component
+        {
+            UIManager.LoadProxy(GameData.LoadServiceData(service).uiPath);
+            Until(() => Shown<T>() != null);
+            return Shown<T>();
+        }
+
+        static UIItemTemplate Cell(Component ui, int id)
+        {
+            return ui.GetComponentsInChildren<UIItemTemplate>().FirstOrDefault(i => i.item != null && i.item.id == id);
+        }
+
+        // 装备分解界面 (quick mode): two pieces decomposed give the material their rows give; 装备强化界面: the worn sword's
+        // random property rises to its cap for the strong row's material, and past the cap is refused.
+        [Fact]
+        public void DecomposesAndEnhances()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(DecomposeAndEnhance));
+        }
+
+        static void DecomposeAndEnhance()
+        {
+            using (var run = FromStart())
+            {
+                var decompose = OpenService<EquipDecomposeUI>(301);
+                foreach (int id in new[] { 5003, 5006 })
+                {
+                    Until(() => Cell(decompose.transform.Find("全部"), id) != null);
+                    Click(Cell(decompose.transform.Find("全部"), id));
+                }
+                Click(decompose.decomposeButton);
+                Until(() => PlayerManager.mainPlayer.GetResource(305) == 200 + 30 + 200);
+                Assert.Equal(430, run.user.equipMaterial);
+                Assert.DoesNotContain(run.user.pack, i => i.item_id == 5003 || i.item_id == 5006);
+                Click(decompose.transform.Find("关闭"));
+
+                var strong = OpenService<EquipStrongUI>(302);
+                var sword = PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand);
+                var power = sword.GetRuleByType(EPropertyRuleType.WeaponPhysicalPowerValue);
+                Until(() => strong.equipTips.equip == sword);
+                while (power.x < 20)
+                {
+                    int before = power.x;
+                    Click(strong.transform.Find("强化"));
+                    Until(() => (power = sword.GetRuleByType(EPropertyRuleType.WeaponPhysicalPowerValue)).x > before);
+                }
+                int material = run.user.equipMaterial;
+                Assert.True(material < 430 && (430 - material) % 50 == 0);
+                Click(strong.transform.Find("强化"));
+                Start.Host.Run(15, 1f / 30f, null);
+                Assert.Equal(20, run.server.WornGear(run.user)[0].equipattr.First(a => a.attr.attrid == 5001).attr.value);
+                Assert.Equal(material, run.user.equipMaterial);
+                Assert.Equal(material, PlayerManager.mainPlayer.GetResource(305));
+            }
+        }
+    
+        // 装备合成界面: the helmet part, forge (the recipe's material), cooling, clear it for gems, receive:
+        // the recipe's pieces come to the bag.
+        [Fact]
+        public void ForgesAHelmet()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(ForgeAHelmet));
+        }
+
+        static void ForgeAHelmet()
+        {
+            using (var run = FromStart())
+            {
+                var forge = OpenService<EquipComposeUI>(303);
+                Until(() => forge.transform.Find("部位/Head") != null);
+                forge.transform.Find("部位/Head").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+                Click(forge.transform.Find("锻造/未锻造/锻造"));
+                Until(() => PlayerManager.mainPlayer.forge.endtime > GameTime.seconds && forge.composingGo.activeInHierarchy);
+                Assert.Equal(100, run.user.equipMaterial);
+                Assert.Equal(2, PlayerManager.mainPlayer.forge.equipments.Count);
+
+                long gems = run.user.home.Get((int)AttrType.enmAttrType_Diamonds);
+                Start.Host.Run(45, 1f / 30f, null);
+                Click(forge.transform.Find("锻造/已锻造/锻造中/加速"));
+                Until(() => forge.composedGo.activeInHierarchy);
+                Assert.Equal(gems - GameTime.TimeToGem(59), run.user.home.Get((int)AttrType.enmAttrType_Diamonds));
+
+                int before = PlayerManager.mainPlayer.GetEquipCount();
+                Click(forge.transform.Find("锻造/已锻造/完成/领取"));
+                Until(() => PlayerManager.mainPlayer.GetEquipCount() == before + 2);
+                Assert.Equal(0, run.user.forgeEnd);
+                Assert.Equal(2, run.user.pack.Count(i => i.item_id == 5004 || i.item_id == 5007));
+            }
+        }
+    
+        // 装备商人界面: the list; a helmet made for its price and received into the bag after its time; the list
+        // refreshed for the equipshop_refresh row's material.
+        [Fact]
+        public void MerchantMakesAHelmet()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(MakeAHelmet));
+        }
+
+        static void MakeAHelmet()
+        {
+            using (var run = FromStart())
+            {
+                var shop = OpenService<EquipShopUI>(304);
+                Func<int, EquipShopItem> item = id => shop.scrollRoot.GetComponentsInChildren<EquipShopItem>().FirstOrDefault(i => i.playerEquip != null && i.playerEquip.id == id);
+                Until(() => item(5004) != null);
+                Click(item(5004));
+                Click(shop.tipsUI.transform.Find("可制作/制作"));
+                Until(() => run.user.equipShops[0].producing != null && item(5004) == null);
+                Assert.Equal(170, run.user.equipMaterial);
+
+                Start.Host.Run(180, 1f / 30f, () => shop.craftDoneRoot.activeInHierarchy);
+                int helmets = PlayerManager.mainPlayer.GetEquipmentsByPart(EEquipPart.Head).Count;
+                Click(shop.craftDoneRoot.transform.Find("领取"));
+                Until(() => PlayerManager.mainPlayer.GetEquipmentsByPart(EEquipPart.Head).Count == helmets + 1);
+                Assert.Null(run.user.equipShops[0].producing);
+
+                Click(shop.actionBtn.transform);
+                Until(() => item(5007) != null);
+                Assert.Equal(150, PlayerManager.mainPlayer.GetResource(305));
+            }
+        }
+    
+        // 时装界面: buy the knight's panoply for gems (billing stays unpaid), wear it, take it off.
+        [Fact]
+        public void WardrobeBuysAndWearsAPanoply()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(BuyAndWearAPanoply));
+        }
+
+        static void BuyAndWearAPanoply()
+        {
+            using (var run = FromStart())
+            {
+                var wardrobe = OpenService<PanoplyUI>(305);
+                Func<PanoplyItem> knight = () => wardrobe.panoplysRoot.GetComponentsInChildren<PanoplyItem>().FirstOrDefault(i => i.image.sprite != null && i.image.sprite.name == "时装_骑士");
+                Until(() => knight() != null);
+                long gems = run.user.home.Get((int)AttrType.enmAttrType_Diamonds);
+                Click(knight());
+                Until(() => Shown<PanoplyTipUI>() != null);
+                Click(Shown<PanoplyTipUI>().buyBtn.transform);
+                Until(() => PlayerManager.HasPanoply(5001));
+                Assert.Equal(gems - 20, run.user.home.Get((int)AttrType.enmAttrType_Diamonds));
+                Assert.Equal(gems - 20, PlayerManager.mainPlayer.properties.GetIntegerRef("钻石数量").value);
+
+                Click(knight());
+                Until(() => Shown<PanoplyTipUI>() != null);
+                Click(Shown<PanoplyTipUI>().unEquipedRoot.transform.Find("穿上"));
+                Until(() => PlayerManager.IsPanoplyEquiped(5001) && wardrobe.wearOnStateObj.activeSelf);
+                Assert.Equal(new[] { 5001 }, run.user.wornPanoplies);
+                Assert.True(run.user.showPanoply && PlayerManager.usePanoply);
+
+                Click(knight());
+                Until(() => Shown<PanoplyTipUI>() != null);
+                Click(Shown<PanoplyTipUI>().equipedRoot.transform.Find("脱下"));
+                Until(() => !PlayerManager.IsPanoplyEquiped(5001));
+                Assert.Empty(run.user.wornPanoplies);
+            }
+        }
+    }
+}
