@@ -115,7 +115,8 @@ namespace Game.Tests
                 Assert.Equal(new[] { 1 }, c.guides);
                 run.Play("click highlight(Clone)", "wait-for pointer", "click pointer", "wait 5");
                 Assert.Equal(new[] { 1, 2 }, c.guides);
-                Assert.Null(Object.FindObjectOfType<TutorialUIHighlight>());
+                Assert.Null(Shown<TutorialUI>());
+                Assert.NotNull(Shown<SettingsUI>());
             }
         }
 
