@@ -62,6 +62,8 @@ namespace Start
             bootstrap.userId = userId;
             bootstrap.serverId = serverId;
             bootstrap.options = options;
+            // The messages pop-up the game shows its failures and notices in.
+            bootstrap.messaging = Resources.Load<GameObject>("gui/messages");
             game.SetActive(true);
             return bootstrap;
         }
