@@ -1,5 +1,5 @@
 // Stand-in for Unity's prefabs: a *.prefab file is JSON naming the root's components and children:
-//   { "name": "Root", "active": true, "layer": 0, "tag": "Untagged", "rect": false,
+//   { "name": "Root", "active": true, "layer": 0 (or a layer name), "tag": "Untagged", "rect": false,
 //     "position": [0,0,0], "rotation": [0,0,0], "scale": [1,1,1],
 //     "anchorMin": [0.5,0.5], "anchorMax": [0.5,0.5], "pivot": [0.5,0.5], "sizeDelta": [100,100], "anchoredPosition": [0,0],
 //     "components": [ { "type": "ME.UI.BagUI", "enabled": true, "fields": { "count": 3, "title": "Panel/Title" } } ],
@@ -74,7 +74,7 @@ namespace UnityEngine
             var t = (Transform)Activator.CreateInstance(rect ? typeof(RectTransform) : typeof(Transform), true);
             var go = new GameObject(Str(e, "name", "GameObject"), t, false);
             go._activeSelf = Bool(e, "active", true);
-            go.layer = (int)Num(e, "layer", 0);
+            go.layer = Str(e, "layer", null) != null ? LayerMask.NameToLayer(Str(e, "layer", null)) : (int)Num(e, "layer", 0);
             go.tag = Str(e, "tag", "Untagged");
             if (parent != null)
             {
