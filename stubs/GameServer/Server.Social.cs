@@ -27,6 +27,9 @@ namespace GameServer
         public List<int> cupRewards = new List<int>();
         // Nebulae areas open (star_area ids).
         public List<int> areas = new List<int>();
+        // Quests done, and those taken: quest id → progress and when it last changed (unix seconds).
+        public List<int> questsDone = new List<int>();
+        public Dictionary<int, ProcessingQuest> questsTaken = new Dictionary<int, ProcessingQuest>();
     }
 
     public partial class Server
@@ -105,6 +108,40 @@ namespace GameServer
                     return new List<IExtensible> { Response<MessageOpenNebulaeAreaReq>(code) };
                 c.areas.Add(row.id);
                 return AssetChange(c, row.openMaterial, -1);
+            });
+
+            // Quests (the task table): taken once the one before is done and the level reached, finished when
+            // their target is met, which gives their reward.
+            On<MessageGetQuestInfoReq>((conn, req) => new List<IExtensible> { QuestInfo(conn.character) });
+            On<MessageGetNewQuestReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                uint code = TakeQuestError(c, Table<ME.Entity.TaskData>(GameData.TaskPath).GetValue(req.QuestID));
+                if (code != 0)
+                    return new List<IExtensible> { Response<MessageGetNewQuestReq>(code) };
+                c.questsTaken[req.QuestID] = new ProcessingQuest { QuestID = req.QuestID, LastUpdateTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
+                return new List<IExtensible> { QuestInfo(c) };
+            });
+            On<MessageUpdateQuestReq>((conn, req) =>
+            {
+                ProcessingQuest q;
+                if (!conn.character.questsTaken.TryGetValue(req.QuestID, out q))
+                    return new List<IExtensible> { Response<MessageUpdateQuestReq>(1) };
+                q.ProceNum += req.UpdateValue;
+                q.LastUpdateTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                return new List<IExtensible> { QuestInfo(conn.character) };
+            });
+            On<MessageFinishQuestReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                ME.Entity.TaskData row = Table<ME.Entity.TaskData>(GameData.TaskPath).GetValue(req.QuestID);
+                if (!QuestMet(c, row))
+                    return new List<IExtensible> { Response<MessageFinishQuestReq>(1) };
+                c.questsTaken.Remove(row.id);
+                c.questsDone.Add(row.id);
+                List<IExtensible> replies = AssetChange(c, row.rewardDic, 1);
+                replies.Add(QuestInfo(c));
+                return replies;
             });
 
             // Every new character finds a welcome mail with gold and diamonds attached.
@@ -342,6 +379,36 @@ namespace GameServer
                 noti.childstar.Add(info);
             }
             return noti;
+        }
+
+        public static MessagePushGetQuestInfoNoti QuestInfo(Character c)
+        {
+            var info = new ClientQuestInfo();
+            foreach (int id in c.questsDone)
+                info.Completed.Add(new CompleteQuest { QuestID = id, CompleteNum = 1 });
+            info.Processing.AddRange(c.questsTaken.Values);
+            return new MessagePushGetQuestInfoNoti { info = info };
+        }
+
+        // 0 when the character may take the quest: not taken or done yet, the one before done, the level reached.
+        public static uint TakeQuestError(Character c, ME.Entity.TaskData row)
+        {
+            if (row == null || c.questsDone.Contains(row.id) || c.questsTaken.ContainsKey(row.id))
+                return 1;
+            if (row.preposingID != 0 && !c.questsDone.Contains(row.preposingID))
+                return 2;
+            return c.level < row.needLevel ? 3u : 0u;
+        }
+
+        // A taken quest's target is met: its time has passed (WaitQuestPeriodTimeOut), else its count reached.
+        public static bool QuestMet(Character c, ME.Entity.TaskData row)
+        {
+            ProcessingQuest q;
+            if (row == null || !c.questsTaken.TryGetValue(row.id, out q))
+                return false;
+            if (row.target == (int)QuestTargetType.WaitQuestPeriodTimeOut)
+                return DateTimeOffset.UtcNow.ToUnixTimeSeconds() >= q.LastUpdateTime + row.tarNumber;
+            return q.ProceNum >= row.tarNumber;
         }
 
         // The same forbidden strings the client checks, one a line.
