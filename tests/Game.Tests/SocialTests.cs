@@ -107,6 +107,73 @@ namespace Game.Tests
             }
         }
 
+        // What the hero's arrival at a creature does for the NPC (HomeController.OnReachSoldier): 交互界面 with it.
+        static void ReachNpc(GameRun run, int id)
+        {
+            PlanetSoldier npc = Array.Find(UnityEngine.Object.FindObjectsOfType<PlanetSoldier>(), s => s.id == id);
+            UIProxy proxy = UIManager.LoadProxy("交互界面");
+            run.Play("wait-for 交互界面");
+            proxy.GetComponentInChildren<NPCInteractUI>().Init(npc);
+        }
+
+        [Fact] public void Catalogues() { GameRun.Fresh(typeof(SocialTests), nameof(CataloguesBody)); }
+        static void CataloguesBody()
+        {
+            using (var run = new GameRun(options: EGameOptions.UseDevButtons))
+            {
+                run.Play("wait-for 主界面", "wait 10");
+                ReachNpc(run, 4001);
+                run.Play("click 交互按钮_4", "wait-for 怪物图鉴界面", "click tabs/monster", "wait 5", "click info/detail", "wait-for 信息小怪界面");
+                var atlas = UnityEngine.Object.FindObjectOfType<MonsterAtlasUI>();
+                Assert.Equal(GameData.GetMonsterCount(), Array.FindAll(atlas.GetComponentsInChildren<DevelopBossItem>(), i => i.name.EndsWith("(Clone)")).Length);
+                int first = GameData.GetMonsterAt(0).id;
+                Assert.Equal(GameData.LoadSoldierData(first).GetLevelData(PlayerManager.mainPlayer.level).hitPoint.ToString(),
+                    UnityEngine.Object.FindObjectOfType<JokerInformationUI>().hitPoint.text);
+                run.Play("click dev/OnKeyCardBook", "wait 60");
+                Assert.NotNull(GameStory.GetSession<PlaygroundSession>());
+            }
+        }
+
+        [Fact] public void QuestFromTheNpc() { GameRun.Fresh(typeof(SocialTests), nameof(QuestFromTheNpcBody)); }
+        static void QuestFromTheNpcBody()
+        {
+            using (var run = new GameRun())
+            {
+                long gold = run.user.home.Get(301);
+                run.Play("wait-for 主界面", "wait 10");
+                ReachNpc(run, 4001);
+                run.Play("click taskButton", "wait-for 任务界面", "click 任务界面/dialog", "click 任务界面/dialog", "click info/accept", "wait 20");
+                Assert.True(run.user.questsTaken.ContainsKey(4001));
+                PlayerManager.GetTaskItem(4002); // what reaching the lost stele does
+                run.Play("wait 20");
+                ReachNpc(run, 4001);
+                run.Play("click taskButton", "wait-for 任务界面", "click info/complete", "wait 20");
+                Assert.Contains(4001, run.user.questsDone);
+                Assert.Equal(gold + 300, run.user.home.Get(301));
+                Assert.Equal(4002, PlayerManager.curEpicTask.ID);
+            }
+        }
+
+        // Quest steps: taken once the one before is done, finished once its target is met, never twice.
+        [Fact]
+        public void QuestSteps()
+        {
+            var server = new Server();
+            Character c = server.AddCharacter("q", "Q", Sex.enmSex_Male, Profession.enmProfession_Warrior);
+            var conn = new Connection(null) { character = c };
+            var first = Server.Table<ME.Entity.TaskData>(GameData.TaskPath).GetValue(4001);
+            var second = Server.Table<ME.Entity.TaskData>(GameData.TaskPath).GetValue(4002);
+            Assert.Equal(2u, Server.TakeQuestError(c, second));
+            server.Handle(conn, new MessageGetNewQuestReq { QuestID = 4001 });
+            Assert.Equal(1u, Server.TakeQuestError(c, first));
+            Assert.False(Server.QuestMet(c, first));
+            Assert.IsType<MessageResponse>(server.Handle(conn, new MessageFinishQuestReq { QuestID = 4001 })[0]);
+            server.Handle(conn, new MessageUpdateQuestReq { QuestID = 4001, UpdateValue = 1 });
+            server.Handle(conn, new MessageFinishQuestReq { QuestID = 4001 });
+            Assert.Equal(new List<int> { 4001 }, c.questsDone);
+            Assert.Equal(0u, Server.TakeQuestError(c, second));
+        }
+
         // The rules the friend requests rest on: the limits of the prefs 好友上限 and 好友请求上限 (2 each).
         [Fact]
         public void FriendRequestLimits()
