@@ -29,6 +29,25 @@ namespace Game.Tests
             }
         }
 
+        [Fact] public void Nebulae() { GameRun.Fresh(typeof(SocialTests), nameof(NebulaeBody)); }
+        static void NebulaeBody()
+        {
+            using (var run = new GameRun())
+            {
+                long gold = run.user.home.Get(301);
+                // The sandworm's trip to the nebulae; the second area opened for its cost; home through the main star.
+                run.Play("wait-for 主界面", "click buttons/battle", "wait 150", "tap galaxy/fengwo2", "wait-for 二级确认界面", "click panel/ok", "wait 40");
+                Assert.Equal(new List<int> { 4001, 4002 }, run.user.areas);
+                Assert.Equal(gold - 100, run.user.home.Get(301));
+                Assert.Equal(2, PlayerManager.mainPlayer.AreaCount);
+                run.Play("tap galaxy/nebulae_home", "wait 150");
+                Assert.Equal(SwitchBase.EState.OnPlanet, Controller.nebulaeSwitch.state);
+                run.Play("click buttons/battle", "wait 150");
+                Assert.Equal(SwitchBase.EState.InGalaxy, Controller.nebulaeSwitch.state);
+                Assert.NotNull(UnityEngine.Object.FindObjectOfType<NebulaeUI>());
+            }
+        }
+
         [Fact] public void MailClaim() { GameRun.Fresh(typeof(SocialTests), nameof(MailClaimBody)); }
         static void MailClaimBody()
         {
@@ -50,7 +69,12 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                run.Play("wait-for 主界面", "click buttons/friends", "wait-for 好友界面", "click tabs/addTab",
+                // 查看 on the friend's row, the first button of its bubble: the other player's info.
+                run.Play("wait-for 主界面", "click buttons/friends", "wait-for 好友界面", "wait 10", "click grid/friendItem(Clone)", "wait 5",
+                    "click /UI/Canvas/Normal/好友界面/好友界面/friendPage/scroll/grid/friendItem(Clone)/interact/popFriendList(Clone)/buttons/buttonTemplate(Clone)",
+                    "wait-for 其他角色信息界面", "wait 5");
+                Assert.Equal("Alice", UnityEngine.Object.FindObjectOfType<RoleInfoUI>().nameText.text);
+                run.Play("click board/close", "wait 5", "click tabs/addTab",
                     "type addPage/searchName Bob", "click addPage/search", "wait 20", "click addButtons/add", "wait 20");
                 Character bob = run.server.GetCharacters("stranger")[0];
                 Assert.Single(bob.friendRequests);
@@ -71,10 +95,7 @@ namespace Game.Tests
                 long gold = run.user.home.Get(301);
                 run.Play("wait-for 主界面", "click buttons/ranking", "wait-for 排行界面", "wait 20");
                 Assert.Equal(new[] { "Alice", "tester", "Bob" }, PlayerManager.TestGetRanking().ConvertAll(r => r.name));
-                run.Play("click tabs/rewardTab", "wait 5");
-                // What rewardItem(Clone)/claim does past its full-bag check (the BagCapacity pref is the bag's).
-                RankReward.OnRewardClaim(4001);
-                run.Play("wait 20");
+                run.Play("click tabs/rewardTab", "wait 5", "click rewardItem(Clone)/claim", "wait 20");
                 Assert.Equal(new List<int> { 4001 }, run.user.cupRewards);
                 Assert.Contains(4001, RankReward.claimedRewards);
                 Assert.Equal(gold + 200, PlayerManager.mainPlayer.properties.GetInteger("金币数量"));
