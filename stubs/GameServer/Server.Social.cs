@@ -30,6 +30,8 @@ namespace GameServer
         // Quests done, and those taken: quest id → progress and when it last changed (unix seconds).
         public List<int> questsDone = new List<int>();
         public Dictionary<int, ProcessingQuest> questsTaken = new Dictionary<int, ProcessingQuest>();
+        // Survey answers: question id → option (1-4).
+        public Dictionary<int, int> surveyAnswers = new Dictionary<int, int>();
     }
 
     public partial class Server
@@ -142,6 +144,25 @@ namespace GameServer
                 List<IExtensible> replies = AssetChange(c, row.rewardDic, 1);
                 replies.Add(QuestInfo(c));
                 return replies;
+            });
+
+            // The survey (the questionnaire table): each question answered once, with one of its options; its reward paid.
+            On<MessageGetSurveyAnswersReq>((conn, req) =>
+            {
+                var noti = new MessageSendSurveyAnswersNoti();
+                foreach (var a in conn.character.surveyAnswers)
+                    noti.answers.Add(new ClientKeyValue { key = a.Key, value = a.Value });
+                return new List<IExtensible> { noti };
+            });
+            On<MessageAnswerSurveyQuestionReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                ME.Entity.QuestionnaireData row = Table<ME.Entity.QuestionnaireData>(GameData.QuestionnairePath).GetValue((int)req.answer.key);
+                int option = (int)req.answer.value;
+                if (row == null || c.surveyAnswers.ContainsKey(row.id) || option < 1 || option > 4 || row.options[option - 1] == 0 || c.level < row.level)
+                    return new List<IExtensible> { Response<MessageAnswerSurveyQuestionReq>(1) };
+                c.surveyAnswers[row.id] = option;
+                return AssetChange(c, row.rewardDic ?? new Dictionary<int, int>(), 1);
             });
 
             // Every new character finds a welcome mail with gold and diamonds attached.
