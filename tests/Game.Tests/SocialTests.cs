@@ -175,6 +175,27 @@ namespace Game.Tests
             }
         }
 
+        [Fact] public void SurveyAndStele() { GameRun.Fresh(typeof(SocialTests), nameof(SurveyAndSteleBody)); }
+        static void SurveyAndSteleBody()
+        {
+            using (var run = new GameRun())
+            {
+                long gems = run.user.home.Get(303);
+                run.Play("wait-for 主界面", "wait 10");
+                ReachNpc(run, 4001);
+                run.Play("click 交互按钮_1", "wait-for 问卷界面", "click options/option2", "click continue", "wait 20",
+                    "click options/option1", "click continue", "wait 20");
+                Assert.Equal(new Dictionary<int, int> { { 4001, 2 }, { 4002, 1 } }, run.user.surveyAnswers);
+                Assert.Equal(gems + 5, run.user.home.Get(303));
+                Assert.True(PlayerManager.IsQuestionDone(4002));
+                // What reaching the stele does: it shows its text, and reading it is kept.
+                PlayerPrefs.DeleteKey("SceneObject_4003");
+                Array.Find(UnityEngine.Object.FindObjectsOfType<PlanetSoldier>(), x => x.id == 4003).GetComponent<ME.Scene.PlanetSceneObject>().Interact();
+                run.Play("wait-for 石板界面", "click 石板界面/close", "wait 5");
+                Assert.True(ME.Data.LocalSaveDataUtils.GetUnlockedSceneObjectSave(4003));
+            }
+        }
+
         // Quest steps: taken once the one before is done, finished once its target is met, never twice.
         [Fact]
         public void QuestSteps()
