@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using ME;
 using ME.Data;
 using ME.Entity;
 using ProtoBuf;
@@ -275,6 +276,22 @@ namespace GameServer
                 c.home.capsule = new List<ClientKeyValue>(req.defendmonster);
                 return new List<IExtensible>();
             });
+            // Opening a star takes its open materials (the row's om) and gives it its scene; the reply is the star map (Server.Social).
+            On<MessageOpenNewStarReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                ME.Scene.StarData row = Table<ME.Scene.StarData>(GameData.StarPath).GetValue((int)req.starid);
+                if (row == null || row.isMainPlanet || c.home.stars.ContainsKey(row.id))
+                    return _Refuse<MessageOpenNewStarReq>(1, "no such star to open");
+                foreach (var m in row.openMaterial)
+                    if (c.home.Get(m.Key) < m.Value)
+                        return _Refuse<MessageOpenNewStarReq>(2, "not enough materials");
+                var changes = new List<KeyValuePair<int, long>>();
+                foreach (var m in row.openMaterial)
+                    changes.Add(new KeyValuePair<int, long>(m.Key, -m.Value));
+                c.home.stars[row.id] = new HomeStar { id = row.id, scene = row.sceneID };
+                return new List<IExtensible> { ChangeAssets(c, changes.ToArray()), StarMap(c) };
+            });
         }
 
         /// <summary>
@@ -341,6 +358,27 @@ namespace GameServer
                 c.home.assets[kv.Key] = now;
                 noti.kvs.Add(new ClientKeyValue { key = kv.Key, value = now });
             }
+            return noti;
+        }
+
+        /// <summary>
+        /// Adds exp to the hero: each level's row (its profession's hero row) holds the exp it takes to pass it. Gives the
+        /// noti with the level and exp; Push it to send it unasked.
+        /// </summary>
+        public MessageAssetChangeNoti GainExp(Character c, int exp)
+        {
+            SoldierData hero = null;
+            SoldierRow(0);
+            _soldierRows.ForEach(row => { if (row.cat == ESoldierCat.Hero && row.clazz == c.profession) hero = row; });
+            c.home.exp += exp;
+            while (hero.HasLevel(c.level) && hero.levels[c.level].exp > 0 && c.home.exp >= hero.levels[c.level].exp && hero.HasLevel(c.level + 1))
+            {
+                c.home.exp -= hero.levels[c.level].exp;
+                c.level++;
+            }
+            var noti = new MessageAssetChangeNoti();
+            noti.kvs.Add(new ClientKeyValue { key = (long)AttrType.enmAttrType_Level, value = c.level });
+            noti.kvs.Add(new ClientKeyValue { key = (long)AttrType.enmAttrType_Exp, value = c.home.exp });
             return noti;
         }
 
