@@ -144,6 +144,10 @@ namespace Game.Tests
             {
                 run.Play("wait-for 主界面", "wait 10");
                 ReachNpc(run, 4001);
+                run.Play("click 交互按钮_3", "wait-for 图鉴界面", "wait 5", "click bossItem(Clone)", "wait 10");
+                Assert.Equal(4010, UnityEngine.Object.FindObjectOfType<BossAtlasUI>()._thrones[0].data.id); // the boss in the throne
+                run.Play("click 图鉴界面/close", "wait 5");
+                ReachNpc(run, 4001);
                 run.Play("click 交互按钮_4", "wait-for 怪物图鉴界面", "click tabs/monster", "wait 5", "click info/detail", "wait-for 信息小怪界面");
                 var atlas = UnityEngine.Object.FindObjectOfType<MonsterAtlasUI>();
                 Assert.Equal(GameData.GetMonsterCount(), Array.FindAll(atlas.GetComponentsInChildren<DevelopBossItem>(), i => i.name.EndsWith("(Clone)")).Length);
