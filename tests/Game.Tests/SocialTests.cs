@@ -118,9 +118,9 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                run.Play("wait-for 主界面");
-                UIManager.LoadProxy("取名界面");
-                run.Play("wait-for 取名界面", "type 取名界面/name Ty?", "click 取名界面/ok", "wait 10");
+                run.Play("wait-for 主界面", "wait 10");
+                ReachNpc(run, 4001);
+                run.Play("click 交互按钮_5", "wait-for 取名界面", "type 取名界面/name Ty?", "click 取名界面/ok", "wait 10");
                 Assert.Equal("tester", PlayerManager.mainPlayer.name); // refused: a forbidden character
                 run.Play("type 取名界面/name Neo", "click 取名界面/ok", "wait 20");
                 Assert.Equal("Neo", run.user.name);
