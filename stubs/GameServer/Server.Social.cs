@@ -30,6 +30,8 @@ namespace GameServer
         // Quests done, and those taken: quest id → progress and when it last changed (unix seconds).
         public List<int> questsDone = new List<int>();
         public Dictionary<int, ProcessingQuest> questsTaken = new Dictionary<int, ProcessingQuest>();
+        // The walker book's fragments found.
+        public long novelFragments = 2;
         // Survey answers: question id → option (1-4).
         public Dictionary<int, int> surveyAnswers = new Dictionary<int, int>();
     }
@@ -145,6 +147,8 @@ namespace GameServer
                 replies.Add(QuestInfo(c));
                 return replies;
             });
+
+            On<MessageGetNovelFragmentCountReq>((conn, req) => new List<IExtensible> { new MessageSendNovelFragmentCountNoti { count = conn.character.novelFragments } });
 
             // The survey (the questionnaire table): each question answered once, with one of its options; its reward paid.
             On<MessageGetSurveyAnswersReq>((conn, req) =>

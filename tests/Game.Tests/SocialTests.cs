@@ -179,8 +179,8 @@ namespace Game.Tests
             }
         }
 
-        [Fact] public void SurveyAndStele() { GameRun.Fresh(typeof(SocialTests), nameof(SurveyAndSteleBody)); }
-        static void SurveyAndSteleBody()
+        [Fact] public void SurveySteleAndBook() { GameRun.Fresh(typeof(SocialTests), nameof(SurveySteleAndBookBody)); }
+        static void SurveySteleAndBookBody()
         {
             using (var run = new GameRun())
             {
@@ -197,6 +197,13 @@ namespace Game.Tests
                 Array.Find(UnityEngine.Object.FindObjectsOfType<PlanetSoldier>(), x => x.id == 4003).GetComponent<ME.Scene.PlanetSceneObject>().Interact();
                 run.Play("wait-for 石板界面", "click 石板界面/close", "wait 5");
                 Assert.True(ME.Data.LocalSaveDataUtils.GetUnlockedSceneObjectSave(4003));
+                // The walker book: the sections the server's fragments open, then the second one's pages.
+                ReachNpc(run, 4001);
+                run.Play("click 交互按钮_2", "wait-for 行者之书界面", "wait 120", "click back", "wait 5");
+                var book = UnityEngine.Object.FindObjectOfType<WalkerBookUI>();
+                Assert.Equal(2, Array.FindAll(book.GetComponentsInChildren<WalkerBookChapterItem>(), i => i.name.EndsWith("(Clone)")).Length);
+                run.Play("click chapterItem(Clone)", "wait 5");
+                Assert.StartsWith("沙虫从沙丘下探出头来", book.contentSecondText.text);
             }
         }
 
