@@ -979,7 +979,7 @@ namespace ME.Entity
 
         public static void SC_RemoveMail(Mail m)
         {
-
+            mails.Remove(m);
         }
 
         /// <summary>
@@ -1017,6 +1017,7 @@ namespace ME.Entity
         }
         public static void RemoveMail(ulong guid)
         {
+            mails.RemoveAll(m => (ulong)m.id == guid);
         }
 
         /// <summary>
