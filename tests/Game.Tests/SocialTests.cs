@@ -29,6 +29,25 @@ namespace Game.Tests
             }
         }
 
+        [Fact] public void Nebulae() { GameRun.Fresh(typeof(SocialTests), nameof(NebulaeBody)); }
+        static void NebulaeBody()
+        {
+            using (var run = new GameRun())
+            {
+                long gold = run.user.home.Get(301);
+                // The sandworm's trip to the nebulae; the second area opened for its cost; home through the main star.
+                run.Play("wait-for 主界面", "click buttons/battle", "wait 150", "tap galaxy/fengwo2", "wait-for 二级确认界面", "click panel/ok", "wait 40");
+                Assert.Equal(new List<int> { 4001, 4002 }, run.user.areas);
+                Assert.Equal(gold - 100, run.user.home.Get(301));
+                Assert.Equal(2, PlayerManager.mainPlayer.AreaCount);
+                run.Play("tap galaxy/nebulae_home", "wait 150");
+                Assert.Equal(SwitchBase.EState.OnPlanet, Controller.nebulaeSwitch.state);
+                run.Play("click buttons/battle", "wait 150");
+                Assert.Equal(SwitchBase.EState.InGalaxy, Controller.nebulaeSwitch.state);
+                Assert.NotNull(UnityEngine.Object.FindObjectOfType<NebulaeUI>());
+            }
+        }
+
         [Fact] public void MailClaim() { GameRun.Fresh(typeof(SocialTests), nameof(MailClaimBody)); }
         static void MailClaimBody()
         {
@@ -50,7 +69,12 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                run.Play("wait-for 主界面", "click buttons/friends", "wait-for 好友界面", "click tabs/addTab",
+                // 查看 on the friend's row, the first button of its bubble: the other player's info.
+                run.Play("wait-for 主界面", "click buttons/friends", "wait-for 好友界面", "wait 10", "click grid/friendItem(Clone)", "wait 5",
+                    "click /UI/Canvas/Normal/好友界面/好友界面/friendPage/scroll/grid/friendItem(Clone)/interact/popFriendList(Clone)/buttons/buttonTemplate(Clone)",
+                    "wait-for 其他角色信息界面", "wait 5");
+                Assert.Equal("Alice", UnityEngine.Object.FindObjectOfType<RoleInfoUI>().nameText.text);
+                run.Play("click board/close", "wait 5", "click tabs/addTab",
                     "type addPage/searchName Bob", "click addPage/search", "wait 20", "click addButtons/add", "wait 20");
                 Character bob = run.server.GetCharacters("stranger")[0];
                 Assert.Single(bob.friendRequests);
@@ -71,10 +95,7 @@ namespace Game.Tests
                 long gold = run.user.home.Get(301);
                 run.Play("wait-for 主界面", "click buttons/ranking", "wait-for 排行界面", "wait 20");
                 Assert.Equal(new[] { "Alice", "tester", "Bob" }, PlayerManager.TestGetRanking().ConvertAll(r => r.name));
-                run.Play("click tabs/rewardTab", "wait 5");
-                // What rewardItem(Clone)/claim does past its full-bag check (the BagCapacity pref is the bag's).
-                RankReward.OnRewardClaim(4001);
-                run.Play("wait 20");
+                run.Play("click tabs/rewardTab", "wait 5", "click rewardItem(Clone)/claim", "wait 20");
                 Assert.Equal(new List<int> { 4001 }, run.user.cupRewards);
                 Assert.Contains(4001, RankReward.claimedRewards);
                 Assert.Equal(gold + 200, PlayerManager.mainPlayer.properties.GetInteger("金币数量"));
@@ -97,14 +118,113 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                run.Play("wait-for 主界面");
-                UIManager.LoadProxy("取名界面");
-                run.Play("wait-for 取名界面", "type 取名界面/name Ty?", "click 取名界面/ok", "wait 10");
+                run.Play("wait-for 主界面", "wait 10");
+                ReachNpc(run, 4001);
+                run.Play("click 交互按钮_5", "wait-for 取名界面", "type 取名界面/name Ty?", "click 取名界面/ok", "wait 10");
                 Assert.Equal("tester", PlayerManager.mainPlayer.name); // refused: a forbidden character
                 run.Play("type 取名界面/name Neo", "click 取名界面/ok", "wait 20");
                 Assert.Equal("Neo", run.user.name);
                 Assert.Equal("Neo", UnityEngine.Object.FindObjectOfType<MainUI>().playername.text);
             }
+        }
+
+        // What the hero's arrival at a creature does for the NPC (HomeController.OnReachSoldier): 交互界面 with it.
+        static void ReachNpc(GameRun run, int id)
+        {
+            PlanetSoldier npc = Array.Find(UnityEngine.Object.FindObjectsOfType<PlanetSoldier>(), s => s.id == id);
+            UIProxy proxy = UIManager.LoadProxy("交互界面");
+            run.Play("wait-for 交互界面");
+            proxy.GetComponentInChildren<NPCInteractUI>().Init(npc);
+        }
+
+        [Fact] public void Catalogues() { GameRun.Fresh(typeof(SocialTests), nameof(CataloguesBody)); }
+        static void CataloguesBody()
+        {
+            using (var run = new GameRun(options: EGameOptions.UseDevButtons))
+            {
+                run.Play("wait-for 主界面", "wait 10");
+                ReachNpc(run, 4001);
+                run.Play("click 交互按钮_3", "wait-for 图鉴界面", "wait 5", "click bossItem(Clone)", "wait 10");
+                Assert.Equal(4010, UnityEngine.Object.FindObjectOfType<BossAtlasUI>()._thrones[0].data.id); // the boss in the throne
+                run.Play("click 图鉴界面/close", "wait 5");
+                ReachNpc(run, 4001);
+                run.Play("click 交互按钮_4", "wait-for 怪物图鉴界面", "click tabs/monster", "wait 5", "click info/detail", "wait-for 信息小怪界面");
+                var atlas = UnityEngine.Object.FindObjectOfType<MonsterAtlasUI>();
+                Assert.Equal(GameData.GetMonsterCount(), Array.FindAll(atlas.GetComponentsInChildren<DevelopBossItem>(), i => i.name.EndsWith("(Clone)")).Length);
+                int first = GameData.GetMonsterAt(0).id;
+                Assert.Equal(GameData.LoadSoldierData(first).GetLevelData(PlayerManager.mainPlayer.level).hitPoint.ToString(),
+                    UnityEngine.Object.FindObjectOfType<JokerInformationUI>().hitPoint.text);
+                run.Play("click dev/OnKeyCardBook", "wait 60");
+                Assert.NotNull(GameStory.GetSession<PlaygroundSession>());
+            }
+        }
+
+        [Fact] public void QuestFromTheNpc() { GameRun.Fresh(typeof(SocialTests), nameof(QuestFromTheNpcBody)); }
+        static void QuestFromTheNpcBody()
+        {
+            using (var run = new GameRun())
+            {
+                long gold = run.user.home.Get(301);
+                run.Play("wait-for 主界面", "wait 10");
+                ReachNpc(run, 4001);
+                run.Play("click taskButton", "wait-for 任务界面", "click 任务界面/dialog", "click 任务界面/dialog", "click info/accept", "wait 20");
+                Assert.True(run.user.questsTaken.ContainsKey(4001));
+                PlayerManager.GetTaskItem(4002); // what reaching the lost stele does
+                run.Play("wait 20");
+                ReachNpc(run, 4001);
+                run.Play("click taskButton", "wait-for 任务界面", "click info/complete", "wait 20");
+                Assert.Contains(4001, run.user.questsDone);
+                Assert.Equal(gold + 300, run.user.home.Get(301));
+                Assert.Equal(4002, PlayerManager.curEpicTask.ID);
+            }
+        }
+
+        [Fact] public void SurveySteleAndBook() { GameRun.Fresh(typeof(SocialTests), nameof(SurveySteleAndBookBody)); }
+        static void SurveySteleAndBookBody()
+        {
+            using (var run = new GameRun())
+            {
+                long gems = run.user.home.Get(303);
+                run.Play("wait-for 主界面", "wait 10");
+                ReachNpc(run, 4001);
+                run.Play("click 交互按钮_1", "wait-for 问卷界面", "click options/option2", "click continue", "wait 20",
+                    "click options/option1", "click continue", "wait 20");
+                Assert.Equal(new Dictionary<int, int> { { 4001, 2 }, { 4002, 1 } }, run.user.surveyAnswers);
+                Assert.Equal(gems + 5, run.user.home.Get(303));
+                Assert.True(PlayerManager.IsQuestionDone(4002));
+                // What reaching the stele does: it shows its text, and reading it is kept.
+                PlayerPrefs.DeleteKey("SceneObject_4003");
+                Array.Find(UnityEngine.Object.FindObjectsOfType<PlanetSoldier>(), x => x.id == 4003).GetComponent<ME.Scene.PlanetSceneObject>().Interact();
+                run.Play("wait-for 石板界面", "click 石板界面/close", "wait 5");
+                Assert.True(ME.Data.LocalSaveDataUtils.GetUnlockedSceneObjectSave(4003));
+                // The walker book: the sections the server's fragments open, then the second one's pages.
+                ReachNpc(run, 4001);
+                run.Play("click 交互按钮_2", "wait-for 行者之书界面", "wait 120", "click back", "wait 5");
+                var book = UnityEngine.Object.FindObjectOfType<WalkerBookUI>();
+                Assert.Equal(2, Array.FindAll(book.GetComponentsInChildren<WalkerBookChapterItem>(), i => i.name.EndsWith("(Clone)")).Length);
+                run.Play("click chapterItem(Clone)", "wait 5");
+                Assert.StartsWith("沙虫从沙丘下探出头来", book.contentSecondText.text);
+            }
+        }
+
+        // Quest steps: taken once the one before is done, finished once its target is met, never twice.
+        [Fact]
+        public void QuestSteps()
+        {
+            var server = new Server();
+            Character c = server.AddCharacter("q", "Q", Sex.enmSex_Male, Profession.enmProfession_Warrior);
+            var conn = new Connection(null) { character = c };
+            var first = Server.Table<ME.Entity.TaskData>(GameData.TaskPath).GetValue(4001);
+            var second = Server.Table<ME.Entity.TaskData>(GameData.TaskPath).GetValue(4002);
+            Assert.Equal(2u, Server.TakeQuestError(c, second));
+            server.Handle(conn, new MessageGetNewQuestReq { QuestID = 4001 });
+            Assert.Equal(1u, Server.TakeQuestError(c, first));
+            Assert.False(Server.QuestMet(c, first));
+            Assert.IsType<MessageResponse>(server.Handle(conn, new MessageFinishQuestReq { QuestID = 4001 })[0]);
+            server.Handle(conn, new MessageUpdateQuestReq { QuestID = 4001, UpdateValue = 1 });
+            server.Handle(conn, new MessageFinishQuestReq { QuestID = 4001 });
+            Assert.Equal(new List<int> { 4001 }, c.questsDone);
+            Assert.Equal(0u, Server.TakeQuestError(c, second));
         }
 
         // The rules the friend requests rest on: the limits of the prefs 好友上限 and 好友请求上限 (2 each).
