@@ -57,8 +57,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                UIManager.LoadProxy("角色信息界面");
-                Until(() => Shown<EquipmentUI>() != null);
+                run.Play("click top/character", "wait-for 装备/栏位/武器");
                 var ui = Shown<EquipmentUI>();
                 Assert.Equal(5001, PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand).id);
 
@@ -102,8 +101,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                UIManager.LoadProxy("角色信息界面");
-                Until(() => Shown<EquipmentUI>() != null);
+                run.Play("click top/character", "wait-for 装备/栏位/武器");
                 Click(Shown<CharacterUI>().transform.Find("页签/技能"));
                 Until(() => Shown<SkillUI>() != null);
                 var slots = run.server.SpellSlots(run.user);
@@ -137,8 +135,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                UIManager.LoadProxy("角色信息界面");
-                Until(() => Shown<EquipmentUI>() != null);
+                run.Play("click top/character", "wait-for 装备/栏位/武器");
                 Click(Shown<EquipmentUI>().transform.Find("转职"));
                 Until(() => Shown<ChangeProfessionUI>() != null);
                 Click(Shown<ChangeProfessionUI>().transform.Find("法师"));
@@ -162,8 +159,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                UIManager.LoadProxy("角色信息界面");
-                Until(() => Shown<EquipmentUI>() != null);
+                run.Play("click top/character", "wait-for 装备/栏位/武器");
                 Click(Shown<CharacterUI>().transform.Find("页签/镶嵌"));
                 Until(() => Shown<InlayUI>() != null);
                 var ui = Shown<InlayUI>();
@@ -195,8 +191,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                UIManager.LoadProxy("角色信息界面");
-                Until(() => Shown<EquipmentUI>() != null);
+                run.Play("click top/character", "wait-for 装备/栏位/武器");
                 var ui = Shown<EquipmentUI>();
                 Click(ui.slots.First(s => s.equipPartType == EEquipPart.Body));
                 Click(ui.bag.GetComponentsInChildren<UIItemTemplate>().First(i => i.item != null && i.item.id == 5003));
@@ -398,8 +393,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                UIManager.LoadProxy("角色信息界面");
-                Until(() => Shown<EquipmentUI>() != null);
+                run.Play("click top/character", "wait-for 装备/栏位/武器");
                 Click(Shown<CharacterUI>().transform.Find("页签/背包"));
                 Until(() => Shown<BagUI>() != null && Cell(Shown<BagUI>().grid, 5301) != null);
                 var bag = Shown<BagUI>();
