@@ -322,7 +322,7 @@ namespace GameServer
             int id = -1;
             _skillTable.ForEach((SkillData s) =>
             {
-                if (s.clazz == profession && (id == -1 || s.id < id))
+                if (s.clazz == profession && (s.mode & ESkillMode.AsSpecialSpell) == 0 && (id == -1 || s.id < id))
                     id = s.id;
             });
             return id;
@@ -336,8 +336,7 @@ namespace GameServer
                 info.equip.Add(Serializer.DeepClone(e));
             info.skillid.AddRange(_SpellSlots(c, c.profession));
             int ex;
-            c.exSkill.TryGetValue(c.profession, out ex);
-            info.exskillid = ex;
+            info.exskillid = c.exSkill.TryGetValue(c.profession, out ex) ? ex : -1;
             noti.info.Add(info);
             return noti;
         }
@@ -382,13 +381,14 @@ namespace GameServer
             return new List<IExtensible> { RemoveFromPack(c, item, req.count) };
         }
 
-        // A spell goes to a slot when it is one of the profession's (-1 empties the slot).
+        // A spell goes to a slot when it is one of the profession's (-1 empties the slot); an extra skill
+        // (AsSpecialSpell) only to the extra slot.
         private List<IExtensible> _EquipSkill(Character c, MessageEquipSkillReq req)
         {
             _LoadEquipmentTables();
             var slots = _SpellSlots(c, c.profession);
             var skill = _skillTable.GetValue(req.skill);
-            if (req.pos < 0 || req.pos >= slots.Count || (req.skill != -1 && (skill == null || skill.clazz != c.profession)))
+            if (req.pos < 0 || req.pos >= slots.Count || (req.skill != -1 && (skill == null || skill.clazz != c.profession || (skill.mode & ESkillMode.AsSpecialSpell) != 0)))
                 return new List<IExtensible> { _Refusal<MessageEquipSkillReq>(1, "no such spell or slot") };
             slots[req.pos] = req.skill;
             return new List<IExtensible>();
@@ -398,7 +398,7 @@ namespace GameServer
         {
             _LoadEquipmentTables();
             var skill = _skillTable.GetValue(req.skill);
-            if (skill == null || skill.clazz != req.profession)
+            if (skill == null || skill.clazz != req.profession || (skill.mode & ESkillMode.AsSpecialSpell) == 0)
                 return new List<IExtensible> { _Refusal<MessageEquipExSkillReq>(1, "no such skill") };
             c.exSkill[req.profession] = req.skill;
             return new List<IExtensible>();

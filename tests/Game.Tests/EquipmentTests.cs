@@ -92,7 +92,7 @@ namespace Game.Tests
         }
     
         // The skills tab: a spell goes to the first empty slot, then is taken out; each answer changes its
-        // slot once (an earlier request's handler does not run again).
+        // slot once (an earlier request's handler does not run again); the extra skill tab fills the extra slot.
         [Fact]
         public void CharacterPanelEquipsASkill()
         {
@@ -123,6 +123,13 @@ namespace Game.Tests
                 Start.Host.Run(30, 1f / 30f, null);
                 Assert.Equal(new[] { 5111, -1, -1 }, slots);
                 Assert.Equal(1, changes);
+
+                // the extra skill tab: the berserk skill goes to the extra slot
+                Click(Shown<CharacterUI>().transform.Find("页签/特技"));
+                Until(() => Shown<ExSkillUI>() != null && Shown<ExSkillUI>().GetComponentsInChildren<ExSkillItem>().Any(i => i.skilldata != null && i.skilldata.id == 5121));
+                Click(Shown<ExSkillUI>().GetComponentsInChildren<ExSkillItem>().First(i => i.skilldata != null && i.skilldata.id == 5121).iconbutton);
+                Until(() => PlayerManager.mainPlayer.profession.specialSlot.id == 5121);
+                Assert.Equal(5121, run.user.exSkill[Profession.enmProfession_Warrior]);
             }
         }
     
