@@ -244,7 +244,8 @@ namespace Game.Tests
         }
 
         // 装备分解界面 (quick mode): two pieces decomposed give the material their rows give; 装备强化界面: the worn sword's
-        // random property rises to its cap for the strong row's material, and past the cap is refused.
+        // random property rises to its cap for the strong row's material, past the cap is refused, and the
+        // refusal does not hold up the next piece's enhance.
         [Fact]
         public void DecomposesAndEnhances()
         {
@@ -284,6 +285,15 @@ namespace Game.Tests
                 Assert.Equal(20, run.server.WornGear(run.user)[0].equipattr.First(a => a.attr.attrid == 5001).attr.value);
                 Assert.Equal(material, run.user.equipMaterial);
                 Assert.Equal(material, PlayerManager.mainPlayer.GetResource(305));
+
+                // after the refusal the helmet still enhances
+                var helmet = PlayerManager.mainSoldier.GetEquip(EEquipPart.Head);
+                var armour = helmet.GetRuleByType(EPropertyRuleType.ArmorAbs).x;
+                Assert.True(armour < 40);
+                Click(strong.GetComponentsInChildren<UIItemTemplate>().First(i => i.item == helmet));
+                Until(() => strong.equipTips.equip == helmet);
+                Click(strong.transform.Find("强化"));
+                Until(() => helmet.GetRuleByType(EPropertyRuleType.ArmorAbs).x > armour);
             }
         }
     

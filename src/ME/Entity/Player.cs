@@ -386,8 +386,10 @@ namespace ME.Entity
 				}
 
 				// Runs once when the equip info notification arrives; it rebuilds every property
-				// rule of that equipment from the server data.
-				GameConnection.Register<MessageEquipInfoNoti>((msg) => {
+				// rule of that equipment from the server data. Tied to the request's session, so a
+				// refusal (a response with no notification) frees it.
+				int session = GameConnection.Send(new MessageMountEquipReq { equipuid = equip.guid, mountuid = rune.guid, count = 1 });
+				GameConnection.RegisterWithSessionID<MessageEquipInfoNoti>(session, (msg) => {
 					var noti = msg as MessageEquipInfoNoti;
 					if (noti == null)
 						return;
@@ -405,7 +407,6 @@ namespace ME.Entity
 					e.RefreshPropertyRule(rules);
 					Dispatch("Inlay");
 				}, true);
-				GameConnection.Send(new MessageMountEquipReq { equipuid = equip.guid, mountuid = rune.guid, count = 1 });
 				return true;
 			}
 			return false;
@@ -745,7 +746,9 @@ namespace ME.Entity
                     return false;
                 }
 
-                GameConnection.Register<MessageEquipInfoNoti>((msg) => {
+                // Tied to the request's session, so a refusal (a response with no notification) frees it.
+                int session = GameConnection.Send(new MessageEnhanceEquipmentReq { equipmentuid = equip.guid });
+                GameConnection.RegisterWithSessionID<MessageEquipInfoNoti>(session, (msg) => {
                 	var rsp = msg as MessageEquipInfoNoti;
                 	if (rsp == null)
                 		return;
@@ -766,7 +769,6 @@ namespace ME.Entity
                     e.RefreshPropertyRule(rules);
                     Dispatch("Strong");
                 }, true);
-                GameConnection.Send(new MessageEnhanceEquipmentReq { equipmentuid = equip.guid });
 				return true;
             }
             return false;
