@@ -1,6 +1,7 @@
-// Stand-in for the game server's character and equipment part: each character's bag, worn gear and spell
-// slots per profession, and the equipment material; wear and take off, sell, skills, inlay, enhance and
-// change of profession, computed from the same tables the client reads.
+// Stand-in for the game server's character and equipment part: each character's bag, worn gear, spell slots
+// and extra skill per profession, the equipment material (305), the forge, the equipment merchant's shops and
+// the wardrobe; it answers wear and take off, sell, skills, inlay, enhance, decompose, change of profession,
+// forge, merchant and wardrobe requests, computed from the same tables the client reads.
 using System;
 using System.Collections.Generic;
 using ME;
