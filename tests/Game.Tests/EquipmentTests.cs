@@ -397,6 +397,8 @@ namespace Game.Tests
                 Click(Shown<PanoplyTipUI>().equipedRoot.transform.Find("脱下"));
                 Until(() => !PlayerManager.IsPanoplyEquiped(5001));
                 Assert.Empty(run.user.wornPanoplies);
+                Click(wardrobe.transform.Find("关闭"));
+                Until(() => Shown<PanoplyUI>() == null);
             }
         }
     
