@@ -4,6 +4,8 @@ using ME;
 using ME.Entity;
 using ME.UI;
 using pelvavio;
+using pelvavio.game;
+using ProtoBuf;
 using UnityEngine;
 using Xunit;
 
@@ -57,8 +59,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                UIManager.LoadProxy("角色信息界面");
-                Until(() => Shown<EquipmentUI>() != null);
+                run.Play("click top/character", "wait-for 装备/栏位/武器");
                 var ui = Shown<EquipmentUI>();
                 Assert.Equal(5001, PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand).id);
 
@@ -91,7 +92,7 @@ namespace Game.Tests
         }
     
         // The skills tab: a spell goes to the first empty slot, then is taken out; each answer changes its
-        // slot once (an earlier request's handler does not run again).
+        // slot once (an earlier request's handler does not run again); the extra skill tab fills the extra slot.
         [Fact]
         public void CharacterPanelEquipsASkill()
         {
@@ -102,8 +103,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                UIManager.LoadProxy("角色信息界面");
-                Until(() => Shown<EquipmentUI>() != null);
+                run.Play("click top/character", "wait-for 装备/栏位/武器");
                 Click(Shown<CharacterUI>().transform.Find("页签/技能"));
                 Until(() => Shown<SkillUI>() != null);
                 var slots = run.server.SpellSlots(run.user);
@@ -123,6 +123,13 @@ namespace Game.Tests
                 Start.Host.Run(30, 1f / 30f, null);
                 Assert.Equal(new[] { 5111, -1, -1 }, slots);
                 Assert.Equal(1, changes);
+
+                // the extra skill tab: the berserk skill goes to the extra slot
+                Click(Shown<CharacterUI>().transform.Find("页签/特技"));
+                Until(() => Shown<ExSkillUI>() != null && Shown<ExSkillUI>().GetComponentsInChildren<ExSkillItem>().Any(i => i.skilldata != null && i.skilldata.id == 5121));
+                Click(Shown<ExSkillUI>().GetComponentsInChildren<ExSkillItem>().First(i => i.skilldata != null && i.skilldata.id == 5121).iconbutton);
+                Until(() => PlayerManager.mainPlayer.profession.specialSlot.id == 5121);
+                Assert.Equal(5121, run.user.exSkill[Profession.enmProfession_Warrior]);
             }
         }
     
@@ -137,8 +144,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                UIManager.LoadProxy("角色信息界面");
-                Until(() => Shown<EquipmentUI>() != null);
+                run.Play("click top/character", "wait-for 装备/栏位/武器");
                 Click(Shown<EquipmentUI>().transform.Find("转职"));
                 Until(() => Shown<ChangeProfessionUI>() != null);
                 Click(Shown<ChangeProfessionUI>().transform.Find("法师"));
@@ -162,8 +168,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                UIManager.LoadProxy("角色信息界面");
-                Until(() => Shown<EquipmentUI>() != null);
+                run.Play("click top/character", "wait-for 装备/栏位/武器");
                 Click(Shown<CharacterUI>().transform.Find("页签/镶嵌"));
                 Until(() => Shown<InlayUI>() != null);
                 var ui = Shown<InlayUI>();
@@ -195,8 +200,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                UIManager.LoadProxy("角色信息界面");
-                Until(() => Shown<EquipmentUI>() != null);
+                run.Play("click top/character", "wait-for 装备/栏位/武器");
                 var ui = Shown<EquipmentUI>();
                 Click(ui.slots.First(s => s.equipPartType == EEquipPart.Body));
                 Click(ui.bag.GetComponentsInChildren<UIItemTemplate>().First(i => i.item != null && i.item.id == 5003));
@@ -240,7 +244,8 @@ namespace Game.Tests
         }
 
         // 装备分解界面 (quick mode): two pieces decomposed give the material their rows give; 装备强化界面: the worn sword's
-        // random property rises to its cap for the strong row's material, and past the cap is refused.
+        // random property rises to its cap for the strong row's material, past the cap is refused, and the
+        // refusal does not hold up the next piece's enhance.
         [Fact]
         public void DecomposesAndEnhances()
         {
@@ -280,6 +285,15 @@ namespace Game.Tests
                 Assert.Equal(20, run.server.WornGear(run.user)[0].equipattr.First(a => a.attr.attrid == 5001).attr.value);
                 Assert.Equal(material, run.user.equipMaterial);
                 Assert.Equal(material, PlayerManager.mainPlayer.GetResource(305));
+
+                // after the refusal the helmet still enhances
+                var helmet = PlayerManager.mainSoldier.GetEquip(EEquipPart.Head);
+                var armour = helmet.GetRuleByType(EPropertyRuleType.ArmorAbs).x;
+                Assert.True(armour < 40);
+                Click(strong.GetComponentsInChildren<UIItemTemplate>().First(i => i.item == helmet));
+                Until(() => strong.equipTips.equip == helmet);
+                Click(strong.transform.Find("强化"));
+                Until(() => helmet.GetRuleByType(EPropertyRuleType.ArmorAbs).x > armour);
             }
         }
     
@@ -383,6 +397,8 @@ namespace Game.Tests
                 Click(Shown<PanoplyTipUI>().equipedRoot.transform.Find("脱下"));
                 Until(() => !PlayerManager.IsPanoplyEquiped(5001));
                 Assert.Empty(run.user.wornPanoplies);
+                Click(wardrobe.transform.Find("关闭"));
+                Until(() => Shown<PanoplyUI>() == null);
             }
         }
     
@@ -398,8 +414,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                UIManager.LoadProxy("角色信息界面");
-                Until(() => Shown<EquipmentUI>() != null);
+                run.Play("click top/character", "wait-for 装备/栏位/武器");
                 Click(Shown<CharacterUI>().transform.Find("页签/背包"));
                 Until(() => Shown<BagUI>() != null && Cell(Shown<BagUI>().grid, 5301) != null);
                 var bag = Shown<BagUI>();
@@ -412,6 +427,52 @@ namespace Game.Tests
                 Until(() => Shown<StrongRoomUI>() != null);
                 Assert.Contains(Shown<StrongRoomUI>().GetComponentsInChildren<ResourceItem>(), r => r.resourceValue.text.Contains(run.user.equipMaterial.ToString()));
             }
+        }
+    
+        // The server's rules the jobs rest on, from the rows: enhance cost and cap, decompose material, forge
+        // cost and refusal, a rune only into its part, take-off into a full bag refused.
+        [Fact]
+        public void EquipmentRulesFollowTheRows()
+        {
+            var server = new GameServer.Server();
+            GameServer.Character c = server.AddCharacter("rules", "rules", Sex.enmSex_Male, Profession.enmProfession_Warrior);
+            var conn = new GameServer.Connection(null) { character = c };
+            Func<IExtensible, uint> refusal = req => server.Handle(conn, req).OfType<MessageResponse>().Select(r => r.error_code).FirstOrDefault();
+
+            // enhance: each time 50 material (quality 1, level 1), the random rule up by half its range to x2 = 20
+            var sword = server.WornGear(c).First(e => e.item_id == 5001);
+            var power = sword.equipattr.First(a => a.attr.attrid == 5001).attr;
+            int steps = 0;
+            while (refusal(new MessageEnhanceEquipmentReq { equipmentuid = sword.unique_id }) == 0)
+                steps++;
+            Assert.Equal(20, power.value);
+            Assert.InRange(steps, 1, 2);
+            Assert.Equal(200 - 50 * steps, c.equipMaterial);
+
+            // decompose: the rows by quality, level and suite (steel sword 80, leather armour 30); a worn piece stays
+            var steel = c.pack.First(i => i.item_id == 5002);
+            var armour = c.pack.First(i => i.item_id == 5003);
+            var replies = server.Handle(conn, new MessageDecomposeEquipmentReq { equipmentUids = { steel.unique_id, armour.unique_id, sword.unique_id } });
+            Assert.Equal(110, replies.OfType<MessageDecomposeEquipmentNoti>().Single().resources[0].value);
+            Assert.Equal(200 - 50 * steps + 110, c.equipMaterial);
+            Assert.Contains(server.WornGear(c), e => e == sword);
+
+            // forge: the neck's row costs 5000, more than there is; the helmet's 100 makes two pieces
+            Assert.NotEqual(0u, refusal(new MessageComposeEquipReq { profession = 1, pos = (int)EEquipPart.Neck }));
+            int before = c.equipMaterial;
+            Assert.Equal(0u, refusal(new MessageComposeEquipReq { profession = 1, pos = (int)EEquipPart.Head }));
+            Assert.Equal(before - 100, c.equipMaterial);
+            Assert.Equal(2, c.forgeItems.Count);
+            Assert.NotEqual(0u, refusal(new MessageReceiveComposeEquipReq()));
+
+            // a hand rune into the helmet is refused; the bag full (BagCapacity 20), taking off is refused
+            var rune = c.pack.First(i => i.item_id == 5201);
+            var helmet = server.WornGear(c).First(e => e.item_id == 5004);
+            Assert.NotEqual(0u, refusal(new MessageMountEquipReq { equipuid = helmet.unique_id, mountuid = rune.unique_id, count = 1 }));
+            while (c.pack.Count < 20)
+                server.AddToPack(c, 5007, 1);
+            Assert.NotEqual(0u, refusal(new MessageOperatingEquipReq { itemuid = helmet.unique_id, type = ClientOperatingEquip.enmClientOperatingEquip_TakeOff }));
+            Assert.Contains(server.WornGear(c), e => e == helmet);
         }
     }
 }
