@@ -74,7 +74,7 @@ namespace GameServer
     public partial class Server
     {
         // New ids of the home rows (soldier.json).
-        public const int HomeId = 2001, GoldCollectorId = 2002, ElixirCollectorId = 2003, GoldStorageId = 2004, CampId = 2005, CapsuleId = 2006;
+        public const int HomeId = 2001, GoldCollectorId = 2002, ElixirCollectorId = 2003, GoldStorageId = 2004, CampId = 2005, CapsuleId = 2006, ScienceId = 2007;
         public const int MonsterA = 2101, MonsterB = 2102;
 
         private static IdObjectSet<SoldierData> _soldierRows;
@@ -113,6 +113,7 @@ namespace GameServer
                 AddBuilding(c, GoldStorageId, 1, 24, 32);
                 AddBuilding(c, CampId, 1, 16, 24);
                 AddBuilding(c, CapsuleId, 1, 24, 16);
+                AddBuilding(c, ScienceId, 1, 16, 32);
                 h.monsters[MonsterA] = 1;
                 h.monsters[MonsterB] = 2;
             });
@@ -289,8 +290,58 @@ namespace GameServer
                 var changes = new List<KeyValuePair<int, long>>();
                 foreach (var m in row.openMaterial)
                     changes.Add(new KeyValuePair<int, long>(m.Key, -m.Value));
-                c.home.stars[row.id] = new HomeStar { id = row.id, scene = row.sceneID };
+                var star = c.home.stars[row.id] = new HomeStar { id = row.id, scene = row.sceneID };
+                // Its sciences start at level 1.
+                if (row.techList != null)
+                    foreach (int science in row.techList)
+                        star.sciences[science] = 1;
                 return new List<IExtensible> { ChangeAssets(c, changes.ToArray()), StarMap(c) };
+            });
+            // A science's next level: its row's cost (luc) and time (lut); one upgrade at a time over all stars.
+            On<MessageUpgradeScienceLvReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                HomeStar star;
+                int level;
+                if (!c.home.stars.TryGetValue((int)req.starid, out star) || !star.sciences.TryGetValue((int)req.scienceid, out level))
+                    return _Refuse<MessageUpgradeScienceLvReq>(1, "no such science");
+                foreach (var s in c.home.stars.Values)
+                    if (s.scienceEnd.Count > 0)
+                        return _Refuse<MessageUpgradeScienceLvReq>(3, "a science is upgrading");
+                ME.Scene.StarScienceData row = Table<ME.Scene.StarScienceData>(GameData.StarSciencePath).GetValue((int)req.scienceid);
+                if (row == null || level >= row.levels.Length)
+                    return _Refuse<MessageUpgradeScienceLvReq>(4, "at the top level");
+                ME.Scene.StarScienceLevelData next = row.GetStarScienceLevelData(level);
+                var changes = new List<KeyValuePair<int, long>>();
+                if (next.levelUpCostDic != null)
+                    foreach (var cost in next.levelUpCostDic)
+                    {
+                        if (c.home.Get(cost.Key) < cost.Value)
+                            return _Refuse<MessageUpgradeScienceLvReq>(2, "not enough");
+                        changes.Add(new KeyValuePair<int, long>(cost.Key, -cost.Value));
+                    }
+                long end = Now() + next.levelUpTime;
+                star.scienceEnd[(int)req.scienceid] = end;
+                var info = new MessageScienceUpgradeInfoNoti();
+                info.upgradeinfo.Add(new ClientScienceUpgradeInfo { starid = (uint)star.id, scienceid = req.scienceid, endtime = (uint)end });
+                return new List<IExtensible> { ChangeAssets(c, changes.ToArray()), StarMap(c), info };
+            });
+
+            // Speeding up the running science costs the gems of its time left (GameTime.TimeToGem) and gives its level.
+            On<MessageAccScienceUpdateReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                foreach (var star in c.home.stars.Values)
+                    foreach (var up in new List<KeyValuePair<int, long>>(star.scienceEnd))
+                    {
+                        int gems = ME.GameTime.TimeToGem((int)(up.Value - Now()));
+                        if (c.home.Get((int)AttrType.enmAttrType_Diamonds) < gems)
+                            return _Refuse<MessageAccScienceUpdateReq>(2, "not enough gems");
+                        star.scienceEnd.Remove(up.Key);
+                        star.sciences[up.Key]++;
+                        return new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_Diamonds, -gems) };
+                    }
+                return _Refuse<MessageAccScienceUpdateReq>(1, "no science upgrading");
             });
         }
 

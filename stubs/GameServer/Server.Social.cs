@@ -336,6 +336,8 @@ namespace GameServer
             foreach (HomeStar star in c.home.stars.Values)
             {
                 var info = new ClientChildStarInfo { startype = (uint)star.id, unlocked = 1, scence = (uint)Math.Max(0, star.scene), level = 1 };
+                foreach (var sc in star.sciences)
+                    info.science.Add(new ClientKeyValue { key = sc.Key, value = sc.Value });
                 if (noti.childstar.Count == 0)
                     foreach (var a in c.home.assets)
                         info.safestore.Add(new ClientKeyValue { key = a.Key, value = a.Value });

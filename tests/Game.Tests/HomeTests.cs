@@ -15,9 +15,11 @@ namespace Game.Tests
     public class HomeTests
     {
         // The start up to the main screen of the home scene.
-        static GameRun Home()
+        static GameRun Home(Action<GameServer.Character> setup = null)
         {
             var run = new GameRun();
+            if (setup != null)
+                setup(run.user);
             Until(() => Main() != null && Main().isActiveAndEnabled);
             return run;
         }
@@ -254,6 +256,26 @@ namespace Game.Tests
                 Assert.True(run.user.home.stars.ContainsKey(1002));
                 Assert.Equal(500, run.user.home.Get(301));
                 Assert.Equal(500, player.properties.GetInteger("金币数量"));
+            }
+        }
+        // Job 5 (science): the science building's menu → 科技界面 → upgrade a science of an owned star (its row's cost
+        // and time) → speed it up with gems → its level goes up.
+        [Fact]
+        public void ScienceUpgradeAndSpeedUp() { GameRun.Fresh(typeof(HomeTests), nameof(Science)); }
+
+        static void Science()
+        {
+            using (GameRun run = Home(c => c.home.stars[1002] = new GameServer.HomeStar { id = 1002, scene = 1002, sciences = { { 80010001, 1 }, { 80010004, 1 } } }))
+            {
+                Tap(new Vector3(16, 0, 32));
+                run.Play("wait-for funItems/科技", "click funItems/科技", "wait-for 科技界面/toggles/gold", "click 科技界面/toggles/gold",
+                    "wait-for item(Clone)/upgrade", "wait 10", "click item(Clone)/upgrade", "wait 10");
+                Assert.Equal(700, run.user.home.Get(301));
+                Assert.NotNull(player.FindStarScienceCoolingUpgrade(player.GetStar(1002), 80010004));
+                run.Play("wait-for 科技界面/upgrading/clear", "wait 35", "click 科技界面/upgrading/clear", "wait 10");
+                Assert.Equal(2, player.GetStar(1002).GetScienceLevel(80010004));
+                Assert.Equal(2, run.user.home.stars[1002].sciences[80010004]);
+                Assert.Equal(49, run.user.home.Get(303));
             }
         }
     }
