@@ -343,6 +343,15 @@ namespace GameServer
                     }
                 return _Refuse<MessageAccScienceUpdateReq>(1, "no science upgrading");
             });
+            // A system the client found unlocked (its stepwise unlock row): the character holds it from now on.
+            On<MessageReqOpenFunc>((conn, req) =>
+            {
+                if (Table<StepwiseUnlockData>(GameData.StepwiseUnlockPath).GetValue(req.funcID) == null)
+                    return _Refuse<MessageReqOpenFunc>(1, "no such system");
+                if (!conn.character.home.openedFunc.Contains(req.funcID))
+                    conn.character.home.openedFunc.Add(req.funcID);
+                return new List<IExtensible>();
+            });
         }
 
         /// <summary>

@@ -278,5 +278,24 @@ namespace Game.Tests
                 Assert.Equal(49, run.user.home.Get(303));
             }
         }
+        // Job 5 (unlocks): a level that meets a system's open row → the next check (a snorch change here) queues its
+        // stepwise unlock → 逐步解锁 shows the system, the client and the server hold it unlocked.
+        [Fact]
+        public void NewlyMetLevelShowsStepwiseUnlock() { GameRun.Fresh(typeof(HomeTests), nameof(Unlock)); }
+
+        static void Unlock()
+        {
+            using (GameRun run = Home())
+            {
+                Assert.DoesNotContain(1001, PlayerManager.systemUnlockIDs);
+                run.server.Push(run.user, run.server.GainExp(run.user, 200));
+                run.Play("wait-for 升级界面/close", "click 升级界面/close");
+                run.server.Push(run.user, run.server.ChangeAssets(run.user, new KeyValuePair<int, long>(304, 1)));
+                run.Play("wait-for 逐步解锁", "wait 90", "screen");
+                Assert.Contains(1001, PlayerManager.systemUnlockIDs);
+                Assert.Contains(1001, run.user.home.openedFunc);
+                Assert.True(GameObject.Find("逐步解锁").transform.Find("逐步解锁/dialog").gameObject.activeSelf);
+            }
+        }
     }
 }
