@@ -41,7 +41,7 @@ namespace Game.Tests
 
         static void Until(Func<bool> done)
         {
-            Start.Host.Run(300, 1f / 30f, done);
+            Start.Host.Run(600, 1f / 30f, done);
             Assert.True(done());
         }
 
@@ -60,7 +60,6 @@ namespace Game.Tests
                 UIManager.LoadProxy("角色信息界面");
                 Until(() => Shown<EquipmentUI>() != null);
                 var ui = Shown<EquipmentUI>();
-                string attack = ui.attactText.text;
                 Assert.Equal(5001, PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand).id);
 
                 Click(ui.slots.First(s => s.equipPartType == EEquipPart.Hand));
@@ -70,7 +69,10 @@ namespace Game.Tests
                 Until(() => run.server.WornGear(run.user).Any(e => e.item_id == 5002) && !GameConnection.IsPending<MessageResponse>());
 
                 Assert.Equal(5002, PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand).id);
-                Assert.NotEqual(attack, ui.attactText.text);
+                // attack = (skill power 50 + weapon power + physical damage 8 + strength) * 2.5 (skill time 1 s)
+                var sword = run.server.WornGear(run.user).First(e => e.item_id == 5002).equipattr;
+                Func<int, int> rule = type => sword.Where(a => a.attr.attrtype == type).Sum(a => a.attr.value);
+                Assert.Equal(Mathf.RoundToInt((50 + rule(115) + rule(21) + rule(1)) * 2.5f).ToString(), ui.attactText.text);
 
                 Click(ui.slots.First(s => s.equipPartType == EEquipPart.Head));
                 Until(() => Tip(5004) != null);
@@ -212,14 +214,22 @@ namespace Game.Tests
                 Click(ui.slots.First(s => s.equipPartType == EEquipPart.Body));
                 Until(() => Tip(5003) != null && Tip(5003).equip.used);
                 Assert.Equal("套装: 皮革套装(2/2)", Tip(5003).closesetName.text);
+                // defence = hit points 100 / (1 - armour / (armour + level 100)) * 0.05
+                float armourValue = run.server.WornGear(run.user).SelectMany(e => e.equipattr).Where(a => a.attr.attrtype == 7).Sum(a => a.attr.value);
+                Assert.Equal(Mathf.RoundToInt(100f / (1f - armourValue / (armourValue + 100f)) * 0.05f).ToString(), ui.defentText.text);
                 Assert.Equal(new Color32(132, 223, 3, 255), (Color32)Tip(5003).opensetattrcontentArray[0].color);
             }
         }
     
-        // A screen a service opens, as a building's or an NPC's menu does (service.uiPath).
-        static T OpenService<T>(int service) where T : Component
+        // A screen the equipment workshop's menu opens: a tap on the workshop, then its menu item of that
+        // service (the item calls LoadProxy(service.uiPath)).
+        static T OpenService<T>(string service) where T : Component
         {
-            UIManager.LoadProxy(GameData.LoadServiceData(service).uiPath);
+            typeof(HomeController).GetMethod("OnPlayerClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(GameStory.GetController<HomeController>(), new object[] { null, new Vector3(32, 0, 32), Vector3.zero });
+            Func<BuildingFunItem> item = () => UnityEngine.Object.FindObjectsOfType<BuildingFunItem>().FirstOrDefault(i => i.name == service);
+            Until(() => item() != null);
+            item().OnClickButton();
             Until(() => Shown<T>() != null);
             return Shown<T>();
         }
@@ -241,7 +251,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                var decompose = OpenService<EquipDecomposeUI>(301);
+                var decompose = OpenService<EquipDecomposeUI>("装备分解");
                 foreach (int id in new[] { 5003, 5006 })
                 {
                     Until(() => Cell(decompose.transform.Find("全部"), id) != null);
@@ -253,7 +263,7 @@ namespace Game.Tests
                 Assert.DoesNotContain(run.user.pack, i => i.item_id == 5003 || i.item_id == 5006);
                 Click(decompose.transform.Find("关闭"));
 
-                var strong = OpenService<EquipStrongUI>(302);
+                var strong = OpenService<EquipStrongUI>("装备强化");
                 var sword = PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand);
                 var power = sword.GetRuleByType(EPropertyRuleType.WeaponPhysicalPowerValue);
                 Until(() => strong.equipTips.equip == sword);
@@ -285,7 +295,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                var forge = OpenService<EquipComposeUI>(303);
+                var forge = OpenService<EquipComposeUI>("装备合成");
                 Until(() => forge.transform.Find("部位/Head") != null);
                 forge.transform.Find("部位/Head").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
                 Click(forge.transform.Find("锻造/未锻造/锻造"));
@@ -319,7 +329,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                var shop = OpenService<EquipShopUI>(304);
+                var shop = OpenService<EquipShopUI>("装备商人");
                 Func<int, EquipShopItem> item = id => shop.scrollRoot.GetComponentsInChildren<EquipShopItem>().FirstOrDefault(i => i.playerEquip != null && i.playerEquip.id == id);
                 Until(() => item(5004) != null);
                 Click(item(5004));
@@ -350,7 +360,7 @@ namespace Game.Tests
         {
             using (var run = FromStart())
             {
-                var wardrobe = OpenService<PanoplyUI>(305);
+                var wardrobe = OpenService<PanoplyUI>("时装");
                 Func<PanoplyItem> knight = () => wardrobe.panoplysRoot.GetComponentsInChildren<PanoplyItem>().FirstOrDefault(i => i.image.sprite != null && i.image.sprite.name == "时装_骑士");
                 Until(() => knight() != null);
                 long gems = run.user.home.Get((int)AttrType.enmAttrType_Diamonds);
@@ -373,6 +383,34 @@ namespace Game.Tests
                 Click(Shown<PanoplyTipUI>().equipedRoot.transform.Find("脱下"));
                 Until(() => !PlayerManager.IsPanoplyEquiped(5001));
                 Assert.Empty(run.user.wornPanoplies);
+            }
+        }
+    
+        // The bag tab: the iron's tip sells one (the server keeps two); the strong room tab shows the
+        // equipment material in the safe store.
+        [Fact]
+        public void BagSellsAndStrongRoomShows()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(SellAndShow));
+        }
+
+        static void SellAndShow()
+        {
+            using (var run = FromStart())
+            {
+                UIManager.LoadProxy("角色信息界面");
+                Until(() => Shown<EquipmentUI>() != null);
+                Click(Shown<CharacterUI>().transform.Find("页签/背包"));
+                Until(() => Shown<BagUI>() != null && Cell(Shown<BagUI>().grid, 5301) != null);
+                var bag = Shown<BagUI>();
+                Click(Cell(bag.grid, 5301));
+                Click(bag.itemTipUI.transform.Find("出售"));
+                Until(() => run.user.pack.First(i => i.item_id == 5301).count == 2);
+                Until(() => PlayerManager.mainPlayer.GetItemCount(5301) == 2);
+
+                Click(Shown<CharacterUI>().transform.Find("页签/保险库"));
+                Until(() => Shown<StrongRoomUI>() != null);
+                Assert.Contains(Shown<StrongRoomUI>().GetComponentsInChildren<ResourceItem>(), r => r.resourceValue.text.Contains(run.user.equipMaterial.ToString()));
             }
         }
     }
