@@ -297,5 +297,30 @@ namespace Game.Tests
                 Assert.True(GameObject.Find("逐步解锁").transform.Find("逐步解锁/dialog").gameObject.activeSelf);
             }
         }
+        // Stars and sciences on the server: a star opens only with its row's materials; one science upgrades at a
+        // time, at its next row's cost, and a speed-up gives the level for the gems of the time left.
+        [Fact]
+        public void StarAndScienceRules()
+        {
+            var server = new GameServer.Server();
+            GameServer.Character c = server.AddCharacter("rules", "rules", Sex.enmSex_Male, Profession.enmProfession_Warrior);
+            var conn = new GameServer.Connection(null) { character = c };
+            c.home.assets[301] = 499;
+            var refused = (MessageResponse)server.Handle(conn, new pelvavio.game.MessageOpenNewStarReq { starid = 1002 })[0];
+            Assert.Equal(2u, refused.error_code);
+            Assert.False(c.home.stars.ContainsKey(1002));
+            c.home.assets[301] = 1000;
+            server.Handle(conn, new pelvavio.game.MessageOpenNewStarReq { starid = 1002 });
+            Assert.Equal(500, c.home.Get(301));
+            Assert.Equal(1, c.home.stars[1002].sciences[80010001]);
+
+            server.Handle(conn, new pelvavio.game.MessageUpgradeScienceLvReq { starid = 1002, scienceid = 80010001 });
+            Assert.Equal(400, c.home.Get(301));
+            refused = (MessageResponse)server.Handle(conn, new pelvavio.game.MessageUpgradeScienceLvReq { starid = 1002, scienceid = 80010004 })[0];
+            Assert.Equal(3u, refused.error_code);
+            server.Handle(conn, new pelvavio.game.MessageAccScienceUpdateReq());
+            Assert.Equal(2, c.home.stars[1002].sciences[80010001]);
+            Assert.Equal(50 - GameTime.TimeToGem(60), c.home.Get(303));
+        }
     }
 }
