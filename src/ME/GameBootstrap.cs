@@ -64,6 +64,8 @@ namespace ME
             if((this.options & EGameOptions.UseConsole) != 0)
             {
                 this.gameObject.AddComponent<UI.Console>();
+                // The console shows what GameTrace hands it from the log.
+                this.gameObject.AddComponent<GameTrace>();
             }
 
             DebugEx.Profile("GameBootstrap.Start");
@@ -149,6 +151,7 @@ namespace ME
             if(this.serverId == 0)
             {
                 GameLog.Verbose(ELogCat.SYS, "进入离线模式");
+                GameConnection.MarkAsOffline();
                 GameStory.StartActorStage();
                 this._OnFinished();
                 return;
@@ -428,6 +431,8 @@ namespace ME
             Net.ServerData serverData = GameData.LoadServerData(this.serverId);
             if (serverData == null)
             {
+                // 离线模式没有服务器可问，资源按现有的用
+                RequestActivity.Initialize(string.Empty);
                 return;
             }
             if (serverData.router != Net.ERouterType.Http)
