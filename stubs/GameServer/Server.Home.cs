@@ -106,7 +106,6 @@ namespace GameServer
                 h.assets[(int)AttrType.enmAttrType_Elixir] = 1000;
                 h.assets[(int)AttrType.enmAttrType_Diamonds] = 50;
                 h.assets[(int)AttrType.enmAttrType_Snorch] = 5;
-                h.assets[(int)AttrType.enmAttrType_Cups] = 700;
                 h.exp = 30;
                 AddBuilding(c, HomeId, 1, 24, 24);
                 AddBuilding(c, GoldCollectorId, 1, 32, 24);
