@@ -85,16 +85,21 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A soldier row as the client reads it.
+        /// The soldier rows as the client reads them.
         /// </summary>
-        public static SoldierData SoldierRow(int id)
+        private static IdObjectSet<SoldierData> _SoldierRows()
         {
             if (_soldierRows == null)
             {
                 string file = Path.Combine(UnityEngine.Resources.RootPath, "json", "data", "config", "soldier.json");
                 _soldierRows = new IdObjectSet<SoldierData>("json/data/config/soldier").OpenByJson(File.ReadAllText(file));
             }
-            return _soldierRows.GetValue(id);
+            return _soldierRows;
+        }
+
+        public static SoldierData SoldierRow(int id)
+        {
+            return _SoldierRows().GetValue(id);
         }
 
         partial void _RegisterHome()
@@ -427,8 +432,7 @@ namespace GameServer
         public MessageAssetChangeNoti GainExp(Character c, int exp)
         {
             SoldierData hero = null;
-            SoldierRow(0);
-            _soldierRows.ForEach(row => { if (row.cat == ESoldierCat.Hero && row.clazz == c.profession) hero = row; });
+            _SoldierRows().ForEach(row => { if (row.cat == ESoldierCat.Hero && row.clazz == c.profession) hero = row; });
             c.home.exp += exp;
             while (hero.HasLevel(c.level) && hero.levels[c.level].exp > 0 && c.home.exp >= hero.levels[c.level].exp && hero.HasLevel(c.level + 1))
             {
