@@ -1,7 +1,7 @@
 // Stand-in for the game server's character and equipment part: each character's bag, worn gear, spell slots
 // and extra skill per profession, the equipment material (305), the forge, the equipment merchant's shops and
 // the wardrobe; it answers wear and take off, sell, skills, inlay, enhance, decompose, change of profession,
-// forge, merchant and wardrobe requests, computed from the same tables the client reads.
+// forge, the furnace's compose, merchant and wardrobe requests, computed from the same tables the client reads.
 using System;
 using System.Collections.Generic;
 using ME;
@@ -54,6 +54,8 @@ namespace GameServer
         public const int EquipMaterial = (int)AttrType.enmAttrType_EquipMater;
         // The equipment workshop: a home building whose menu offers the equipment screens (services 301-305).
         public const int EquipmentWorkshopId = 5010;
+        // The furnace: a home building whose menu opens 装备增强界面 (service 306), its level cutting the decompose time.
+        public const int FurnaceId = 5011;
         // Spell slots each profession has.
         public const int SpellSlotCount = 3;
 
@@ -298,6 +300,7 @@ namespace GameServer
             c.equipMaterial = 200;
             _SpellSlots(c, c.profession)[0] = _FirstSpell(c.profession);
             AddBuilding(c, EquipmentWorkshopId, 1, 32, 32);
+            AddBuilding(c, FurnaceId, 1, 32, 16);
         }
 
         public List<int> SpellSlots(Character c)
@@ -505,6 +508,9 @@ namespace GameServer
         private List<IExtensible> _Forge(Character c, MessageComposeEquipReq req)
         {
             _LoadEquipmentTables();
+            // The furnace names its recipe's level too (the forge leaves it 0).
+            if (req.level != 0)
+                return _FurnaceCompose(c, req);
             EquipComposeData recipe = null;
             _equipComposeTable.ForEach((EquipComposeData d) =>
             {
@@ -533,6 +539,41 @@ namespace GameServer
             for (int i = 0; i < recipe.num; i++)
                 c.forgeItems.Add(NewItem(kinds[i % kinds.Count], 1));
             return new List<IExtensible> { SetEquipMaterial(c, c.equipMaterial - need), _ForgeInfo(c) };
+        }
+
+        /// <summary>
+        /// Furnace compose: the equip_compose row of the part and level takes its materials (items of the bag, or
+        /// the equipment material) and makes its number of pieces of that part at once.
+        /// </summary>
+        private List<IExtensible> _FurnaceCompose(Character c, MessageComposeEquipReq req)
+        {
+            EquipComposeData recipe = null;
+            _equipComposeTable.ForEach((EquipComposeData d) =>
+            {
+                if (d.pos == req.pos && d.level == req.level)
+                    recipe = d;
+            });
+            var kinds = new List<int>();
+            _equipTable.ForEach((EquipData e) =>
+            {
+                if (recipe != null && (int)e.part == req.pos && (e.reqClass & (Profession)req.profession) != 0 && (int)e.quality <= recipe.maxQuality && e.level <= recipe.level)
+                    kinds.Add(e.id);
+            });
+            if (kinds.Count == 0)
+                return new List<IExtensible> { _Refusal<MessageComposeEquipReq>(1, "no recipe") };
+            foreach (var kv in recipe.needMaterial)
+            {
+                var item = c.pack.Find(i => i.item_id == kv.Key);
+                if ((kv.Key == EquipMaterial ? c.equipMaterial : item != null ? item.count : 0) < kv.Value)
+                    return new List<IExtensible> { _Refusal<MessageComposeEquipReq>(2, "too little material") };
+            }
+            var replies = new List<IExtensible>();
+            foreach (var kv in recipe.needMaterial)
+                replies.Add(kv.Key == EquipMaterial ? (IExtensible)SetEquipMaterial(c, c.equipMaterial - kv.Value) : RemoveFromPack(c, c.pack.Find(i => i.item_id == kv.Key), kv.Value));
+            kinds.Sort();
+            for (int i = 0; i < recipe.num; i++)
+                replies.Add(AddToPack(c, kinds[i % kinds.Count], 1));
+            return replies;
         }
 
         // The forge's cooling ends at once for the gems its time left is worth.

@@ -227,10 +227,10 @@ namespace Game.Tests
     
         // A screen the equipment workshop's menu opens: a tap on the workshop, then its menu item of that
         // service (the item calls LoadProxy(service.uiPath)).
-        static T OpenService<T>(string service) where T : Component
+        static T OpenService<T>(string service, float z = 32) where T : Component
         {
             typeof(HomeController).GetMethod("OnPlayerClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(GameStory.GetController<HomeController>(), new object[] { null, new Vector3(32, 0, 32), Vector3.zero });
+                .Invoke(GameStory.GetController<HomeController>(), new object[] { null, new Vector3(32, 0, z), Vector3.zero });
             Func<BuildingFunItem> item = () => UnityEngine.Object.FindObjectsOfType<BuildingFunItem>().FirstOrDefault(i => i.name == service);
             Until(() => item() != null);
             item().OnClickButton();
@@ -429,6 +429,40 @@ namespace Game.Tests
             }
         }
     
+        // 装备增强界面 (the furnace's menu): a piece put in the furnace leaves the server's bag and its material waits
+        // to be collected; the compose tab's weapon drawing makes a sword from two iron, after which one is left.
+        [Fact]
+        public void FurnaceDecomposesAndComposes()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(DecomposeAndCompose));
+        }
+
+        static void DecomposeAndCompose()
+        {
+            using (var run = FromStart())
+            {
+                var furnace = PlayerManager.mainPlayer.furnace;
+                var decompose = OpenService<DecomposeUI>("熔炉", 16);
+                decompose.quickButton.isOn = true;
+                Until(() => Cell(decompose.grid, 5003) != null);
+                Click(Cell(decompose.grid, 5003));
+                Until(() => furnace.materialList.Count == 1);
+                Assert.Equal(30, furnace.materialList[0].value);
+                Assert.Equal(230, run.user.equipMaterial);
+                Assert.DoesNotContain(run.user.pack, i => i.item_id == 5003);
+                Assert.Equal(5003, furnace.readyDecomposeList.Single().id);
+                Click(decompose.transform.Find("右/收取"));
+                Assert.Empty(furnace.materialList);
+
+                Click(decompose.transform.parent.Find("页签/合成页"));
+                var compose = Shown<ComposeUI>();
+                int swords = run.user.pack.Count(i => i.item_id == 5001);
+                compose.drawings[0].toggle.isOn = true;
+                Click(compose.composeButton);
+                Until(() => run.user.pack.Count(i => i.item_id == 5001) == swords + 1 && PlayerManager.mainPlayer.GetItemCount(5301) == 1);
+            }
+        }
+
         // The server's rules the jobs rest on, from the rows: enhance cost and cap, decompose material, forge
         // cost and refusal, a rune only into its part, take-off into a full bag refused.
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using pelvavio;
+using pelvavio.game;
 
 namespace ME.Entity
 {
@@ -77,6 +78,16 @@ namespace ME.Entity
             // While a MessageResponse is pending this refuses the request and returns false.
             if (GameConnection.IsPending<MessageResponse>())
                 return false;
+            // The server decomposes the piece at once and answers with the materials it gives; they
+            // wait here to be collected while the piece burns in a free slot or waits in the queue.
+            int session = GameConnection.Send(new MessageDecomposeEquipmentReq { equipmentUids = new List<long> { guid } });
+            GameConnection.RegisterWithSessionID<MessageDecomposeEquipmentNoti>(session, (object msg) =>
+            {
+                foreach (var kv in ((MessageDecomposeEquipmentNoti)msg).resources)
+                    AddMaterial(kv);
+            });
+            if (!AddEquipToDecomposeList(guid, id))
+                AddEquipToReadyList(guid, id);
             return true;
         }
         public void SC_DeleteEquipDecompose(long guid, int id)
@@ -94,9 +105,14 @@ namespace ME.Entity
         }
         public void SC_GetMaterial()
         {
+            // The decompose's answer already put the materials in store; collecting empties the list.
+            ClearMaterial();
         }
         public void SC_EquipCompose(int id)
         {
+            // A recipe is asked for by its part and level; the piece comes back as an added item.
+            EquipComposeData data = GameData.LoadEquipComposeData(id);
+            GameConnection.Send(new MessageComposeEquipReq { profession = (int)PlayerManager.mainPlayer.professionType, pos = data.pos, level = data.level });
         }
         public void EquipDecomposeComplete(long guid, int id)
         {

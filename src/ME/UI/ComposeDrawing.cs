@@ -16,6 +16,8 @@ namespace ME.UI
         public Text drawingName;
         public Toggle toggle;
 
+        private EquipComposeData _data;
+
         public void SetDrawingInfo(int index)
         {
             var furnace = PlayerManager.mainPlayer.FindSoldierByKind(ESoldierKind.Furnace);
@@ -23,6 +25,13 @@ namespace ME.UI
             if (furnace == null)
             {
                 return;
+            }
+            // Drawing i is the recipe of equipment part i at the furnace's level.
+            _data = GameData.LoadEquipComposeData(index, furnace.level);
+            toggle.interactable = _data != null;
+            if (_data != null)
+            {
+                drawingName.text = _data.series;
             }
         }
 
@@ -32,6 +41,10 @@ namespace ME.UI
             if (!toggle.isOn)
             {
                 return;
+            }
+            if (selectHandle != null)
+            {
+                selectHandle(_data, null);
             }
         }
     }
