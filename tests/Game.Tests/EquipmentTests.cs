@@ -451,8 +451,11 @@ namespace Game.Tests
                 Assert.Equal(230, run.user.equipMaterial);
                 Assert.DoesNotContain(run.user.pack, i => i.item_id == 5003);
                 Assert.Equal(5003, furnace.readyDecomposeList.Single().id);
+                var bubble = UnityEngine.Object.FindObjectOfType<PlanetSoldierBubbleFurnace>();
+                Assert.True(bubble.available);
                 Click(decompose.transform.Find("右/收取"));
                 Assert.Empty(furnace.materialList);
+                Assert.False(bubble.available);
 
                 Click(decompose.transform.parent.Find("页签/合成页"));
                 var compose = Shown<ComposeUI>();

@@ -136,7 +136,7 @@ namespace ME.Entity
         /// </summary>
         public static PlanetSoldierBubble Setup(PlanetSoldier who)
         {
-            // The player's collectors get their resource bubbles.
+            // The player's collectors get their resource bubbles, the furnace its materials' one.
             if (who != null && who.prototype != null)
             {
                 switch (who.kind)
@@ -145,6 +145,8 @@ namespace ME.Entity
                         return Setup<global::ME.Entity.PlanetSoldierBubbleGold>(who);
                     case ESoldierKind.ElixirCollector:
                         return Setup<global::ME.Entity.PlanetSoldierBubbleElixir>(who);
+                    case ESoldierKind.Furnace:
+                        return Setup<global::ME.Entity.PlanetSoldierBubbleFurnace>(who);
                 }
             }
             // Only soldiers in NPC flag mode get a bubble here. Other kinds, or null, return null.
