@@ -461,8 +461,13 @@ namespace Game.Tests
                 var compose = Shown<ComposeUI>();
                 int swords = run.user.pack.Count(i => i.item_id == 5001);
                 compose.drawings[0].toggle.isOn = true;
+                Assert.Equal("3/2", compose.costCount[0].text);
                 Click(compose.composeButton);
                 Until(() => run.user.pack.Count(i => i.item_id == 5001) == swords + 1 && PlayerManager.mainPlayer.GetItemCount(5301) == 1);
+                // collected, the drawing is chosen again: one iron is short
+                Until(() => compose.getButton.gameObject.activeSelf);
+                Click(compose.getButton);
+                Assert.Equal("<color=#FF280A>1</color>/2", compose.costCount[0].text);
             }
         }
 
