@@ -2229,6 +2229,7 @@ namespace ME.Scene
         private void _OnInternalTick(Timer timer)
         {
             Dispatch("Tick", this, timer);
+            _CommitTasks(ETaskType.Time, null);
         }
 
         /// <summary>
@@ -2505,6 +2506,26 @@ namespace ME.Scene
         {
             _dispatcher.Dispatch("OnTaskAchieved", this, sender);
             InvokeScript("OnTaskAchieved", sender);
+            DelayedEnd(((PlanetTask)sender).result);
+        }
+
+        /// <summary>
+        /// Counts the scene's events on its tasks: a death on the death tasks (EnemyDie and FriendDie
+        /// x: the soldier id, 0 for any), a star on the star tasks, and the clock on the time tasks
+        /// (x: seconds). A StarTime task counts a star reached (y: stars) within its time.
+        /// </summary>
+        private void _CommitTasks(ETaskType type, PlanetSoldier who)
+        {
+            bool byId = type == ETaskType.EnemyDie || type == ETaskType.FriendDie;
+            for (int i = 0; i < _tasks.Count; i++)
+            {
+                PlanetTask task = _tasks[i];
+                if (task.type == ETaskType.StarTime && type == ETaskType.Stars ? _stars >= task.y && now <= task.x
+                    : task.type == type && (type == ETaskType.Time ? now >= task.x : !byId || task.x == 0 || task.x == who.id))
+                {
+                    task.Commit();
+                }
+            }
         }
 
         #region 装饰物
@@ -3370,6 +3391,7 @@ namespace ME.Scene
                 _stars += 1;
                 _dispatcher.Dispatch("Stars", this);
                 InvokeScript("OnStars");
+                _CommitTasks(ETaskType.Stars, null);
             }
         }
 
@@ -3444,6 +3466,17 @@ namespace ME.Scene
                 GameInstance.Dispatch("SoldierDie", this, soldier);
 
                 InvokeScript("OnSoldierDie", soldier);
+
+                bool enemy = IsEnemyBySoldier(soldier);
+                _CommitTasks(enemy ? ETaskType.EnemyDie : ETaskType.FriendDie, soldier);
+                if (soldier.isMain)
+                {
+                    _CommitTasks(enemy ? ETaskType.EnemyHeroDie : ETaskType.HeroDie, soldier);
+                }
+                if (enemy && soldier.data.cat == ESoldierCat.LegendaryLeader)
+                {
+                    _CommitTasks(ETaskType.EnemyBossDie, soldier);
+                }
 
                 _session.OnSoldierDie(soldier);
                 if (soldier.forceId == 1)
