@@ -1,5 +1,6 @@
 // Stand-in for Unity's player loop: the host calls EngineLoop.Step once a frame; it runs Start, Update,
-// coroutines, Invoke, LateUpdate, end-of-frame coroutines and pending Destroys, and keeps the scene's objects.
+// coroutines, Invoke, LateUpdate, OnGUI (one repaint pass), end-of-frame coroutines and pending Destroys,
+// and keeps the scene's objects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -44,6 +45,7 @@ namespace UnityEngine
             Time._unscaledTime += deltaTime;
             Time._time += Time._deltaTime;
             Time._frameCount++;
+            Input.BeginFrame();
 
             foreach (MonoBehaviour mb in _behaviours.ToArray())
             {
@@ -59,6 +61,9 @@ namespace UnityEngine
             RunCoroutines();
             RunInvokes();
             CallAll("LateUpdate");
+            GUI.BeginPass();
+            CallAll("OnGUI");
+            GUI.EndPass();
             _inEndOfFrame = true;
             RunCoroutines();
             _inEndOfFrame = false;
@@ -85,6 +90,7 @@ namespace UnityEngine
             QuitRequested = false;
             _quitSent = false;
             Time.Reset();
+            Input.Reset();
         }
 
         internal static IEnumerable<GameObject> AllGameObjects() { return _objects.ToArray(); }
