@@ -69,6 +69,8 @@ namespace ME.UI
 			// Every subscription made here is undone in OnDisable; adding one here without
 			// removing it there leaves a handler on a disabled panel.
 			_scene.RegisterEvt("BossView", OnBossView);
+			_scene.RegisterEvt("StateChanged", OnSceneStateChange);
+			OnSceneStateChange(null);
 
 			var storySession = GameStory.GetSession<StorySession>();
 			if (storySession != null)
@@ -126,6 +128,7 @@ namespace ME.UI
 			if (_scene != null)
 			{
 				_scene.UnregisterEvt("BossView", OnBossView);
+				_scene.UnregisterEvt("StateChanged", OnSceneStateChange);
 			}
 
 
