@@ -1898,7 +1898,7 @@ namespace ME.Entity
 				{
 				case ESkillUsage.Instant:
 					result = skill.Use();
-					if (result == ESkillUseResult.Null && _shapes.Cancel())
+					if (result == ESkillUseResult.Pass && _shapes.Cancel())
 					{
 						_shapes.PushSkillIntention(true, skill, true);
 					}
