@@ -49,5 +49,80 @@ namespace Game.Tests
                 Assert.NotNull(GameStory.GetSession<HomeSession>());
             }
         }
+        // The hero's death is counted by the episode's HeroDie task, whose result ends the battle as lost;
+        // the lost copy stays unpassed on the server.
+        [Fact]
+        public void HeroDeathLosesTheStoryBattle()
+        {
+            GameRun.Fresh(typeof(BattleTests), nameof(HeroDeath));
+        }
+
+        static void HeroDeath()
+        {
+            using (var run = new GameRun())
+            {
+                Start.Play.Run(new[] { "wait-for 主界面/buttons/pve" });
+                GameStory.StartStoryBattle(0, 0);
+                Start.Play.Run(new[] { "wait-for battle_prepare(Clone)/Start", "wait 30" });
+                PlanetScene scene = GameStory.GetScene();
+                scene.Ready();
+                StepUntil(() => scene.state == EBattleState.Run, 30 * 3);
+                PlanetSoldier hero = scene.FindSoldierById(101);
+
+                hero.ApplyHitPoint(-hero.hitPoint);
+                hero.OnDie();
+                StepUntil(() => scene.state == EBattleState.End, 30 * 5);
+                Assert.Equal(EBattleResult.Lose, scene.result);
+                Assert.Equal(0, scene.stars);
+                Start.Play.Run(new[] { "wait 30" });
+                Assert.False(run.user.copyStars.ContainsKey(3001));
+                Assert.False(PlayerManager.mainStory.IsPassed(0, 0));
+            }
+        }
+
+        // A task counts only while enabled; it is achieved once at its objective, or on every count past
+        // it when it repeats.
+        [Fact]
+        public void TaskIsAchievedAtItsObjective()
+        {
+            var once = new PlanetTask(ETaskType.EnemyDie, EBattleResult.AddStar, ETaskHint.None, 3001, 0, 2);
+            var repeat = new PlanetTask(ETaskType.EnemyBossDie, EBattleResult.AddStar, ETaskHint.Repeat);
+            int onceAchieved = 0, repeatAchieved = 0;
+            once.Achieved += (s, e) => onceAchieved++;
+            repeat.Achieved += (s, e) => repeatAchieved++;
+
+            once.Commit();
+            Assert.Equal(0, once.achieved);
+            once.Start();
+            repeat.Start();
+            for (int i = 0; i < 3; i++)
+            {
+                once.Commit();
+                repeat.Commit();
+            }
+            Assert.Equal(2, once.achieved);
+            Assert.Equal(1, onceAchieved);
+            Assert.Equal(3, repeatAchieved);
+        }
+
+        // The server opens an episode once the one before it is passed, and keeps a copy's best stars.
+        [Fact]
+        public void ServerRefusesALockedCopyAndKeepsTheBestStars()
+        {
+            var server = new GameServer.Server();
+            var conn = new GameServer.Connection(null) { character = server.AddCharacter("a", "a", pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior) };
+
+            var refused = (pelvavio.MessageResponse)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3002 })[0];
+            Assert.Equal(1u, refused.error_code);
+            var award = (pelvavio.game.MessageStarCopyRet)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3001 })[0];
+            Assert.Equal(2, award.award.Count);
+
+            server.Handle(conn, new pelvavio.game.MessageDoneCopyReq { copyid = 3001, star = 2, result = 1 });
+            server.Handle(conn, new pelvavio.game.MessageDoneCopyReq { copyid = 3001, star = 1, result = 1 });
+            Assert.Equal(2, conn.character.copyStars[3001]);
+            Assert.IsType<pelvavio.game.MessageStarCopyRet>(server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3002 })[0]);
+            // A passed copy gives no first-clear award again.
+            Assert.Empty(((pelvavio.game.MessageStarCopyRet)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3001 })[0]).award);
+        }
     }
 }

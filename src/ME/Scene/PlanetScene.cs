@@ -3469,7 +3469,7 @@ namespace ME.Scene
 
                 bool enemy = IsEnemyBySoldier(soldier);
                 _CommitTasks(enemy ? ETaskType.EnemyDie : ETaskType.FriendDie, soldier);
-                if (soldier.isMain)
+                if (soldier.player != null && soldier.player.IsMainSoldier(soldier))
                 {
                     _CommitTasks(enemy ? ETaskType.EnemyHeroDie : ETaskType.HeroDie, soldier);
                 }
