@@ -124,5 +124,50 @@ namespace Game.Tests
             // A passed copy gives no first-clear award again.
             Assert.Empty(((pelvavio.game.MessageStarCopyRet)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3001 })[0]).award);
         }
+        // The level editor opens a scene file; a change made there, written by the game's writer (v30), is read
+        // back by the game's reader when the editor opens the scene again.
+        [Fact]
+        public void EditorChangeIsWrittenAndReadBack()
+        {
+            GameRun.Fresh(typeof(BattleTests), nameof(EditorRoundTrip));
+        }
+
+        static void EditorRoundTrip()
+        {
+            string file = System.IO.Path.Combine(Resources.RootPath, "data", "scenes", "data_3001.bytes");
+            byte[] original = System.IO.File.ReadAllBytes(file);
+            using (new GameRun())
+            {
+                Start.Play.Run(new[] { "wait-for 主界面/buttons/pve" });
+                GameStory.StartEditor(3001);
+                Start.Play.Run(new[] { "wait 60" });
+                PlanetScene scene = GameStory.GetScene();
+                Assert.Equal(3, scene.soldiersCount);
+                Assert.Equal(1, scene.decoratorsCount);
+                var editor = GameStory.GetController<EditorController>();
+                editor.SelectEntity(scene.FindSoldierById(21));
+                editor.ScaleUpSelected();
+                editor.ScaleUpSelected();
+                try
+                {
+                    System.IO.File.WriteAllBytes(file, new PlanetSceneWriter(scene).Write());
+                    Resources.RootPath = Resources.RootPath;
+                    GameStory.StartEditor(3001);
+                    Start.Play.Run(new[] { "wait 60" });
+
+                    scene = GameStory.GetScene();
+                    Assert.Equal(30, scene.version);
+                    Assert.Equal(3, scene.soldiersCount);
+                    Assert.Equal(1.2f, scene.FindSoldierById(21).scale, 3);
+                    Assert.Equal(1f, scene.FindSoldierById(3001).scale, 3);
+                    Assert.Equal(1, scene.decoratorsCount);
+                }
+                finally
+                {
+                    System.IO.File.WriteAllBytes(file, original);
+                    Resources.RootPath = Resources.RootPath;
+                }
+            }
+        }
     }
 }
