@@ -1,4 +1,5 @@
-// Stand-in for the game server's battle jobs: story copies (passes, stars, first-clear awards).
+// Stand-in for the game server's battle jobs: story copies (passes, stars, first-clear awards), and skirmish
+// (the rivals' list and bases, attacks, cups and battle reports).
 // Replies are computed from the request, the character's state and the client's own story table.
 using System.Collections.Generic;
 using System.IO;
@@ -6,6 +7,7 @@ using System.Xml;
 using ProtoBuf;
 using pelvavio;
 using pelvavio.account;
+using pelvavio.battle;
 using pelvavio.game;
 
 namespace GameServer
@@ -14,6 +16,14 @@ namespace GameServer
     {
         // Story copies passed, by episode id, with their best stars.
         public readonly Dictionary<int, int> copyStars = new Dictionary<int, int>();
+        // A base others attack (a scene row) and the bosses its three seats summon; 0 for none.
+        public int baseScene;
+        public readonly List<ClientEnemyBoss> bosses = new List<ClientEnemyBoss>();
+        public readonly List<int> soldierGroups = new List<int>();
+        // The rivals' planets in this character's nebula, by charid.
+        public readonly Dictionary<int, int> enemyPositions = new Dictionary<int, int>();
+        // The battles this character fought or was attacked in, and their timelines.
+        public readonly List<ClientBattleDigest> reports = new List<ClientBattleDigest>();
     }
 
     public partial class Server
@@ -27,7 +37,13 @@ namespace GameServer
             public List<ClientKeyValue> award = new List<ClientKeyValue>();
         }
 
+        // The rival's base: a scene row and file of the battle scenes' range.
+        public const int RivalBaseScene = 3002;
+        public const int RivalBaseStar = 3001;
+
         private List<Episode> _episodes;
+        private long _nextBattleId = 1;
+        private readonly Dictionary<long, byte[]> _timelines = new Dictionary<long, byte[]>();
 
         partial void _RegisterBattle()
         {
@@ -37,6 +53,93 @@ namespace GameServer
                 var noti = (MessageLoginNoti)replies[0];
                 if (!noti.pri_info.kvs.Exists(kv => kv.key == (long)AttrType.enmAttrType_Level))
                     noti.pri_info.kvs.Add(new ClientKeyValue { key = (long)AttrType.enmAttrType_Level, value = conn.character.level });
+            });
+
+            // The start's user gets a rival whose base, guarded by a boss, he can attack.
+            OnSeedWorld(user =>
+            {
+                Character rival = AddCharacter("rival", "Rival", Sex.enmSex_Male, Profession.enmProfession_Warrior);
+                rival.cup = 100;
+                rival.baseScene = RivalBaseScene;
+                rival.bosses.Add(new ClientEnemyBoss { boss = 3101, level = 1 });
+                rival.bosses.Add(new ClientEnemyBoss());
+                rival.bosses.Add(new ClientEnemyBoss());
+            });
+
+            // The rivals are the other characters with a base; each takes a star slot of the first nebulae area
+            // (0-4) until the client places it elsewhere.
+            On<MessageGetEnemyListReq>((conn, req) =>
+            {
+                var noti = new MessageSendEnemyListNoti();
+                foreach (Character c in GetAllCharacters())
+                {
+                    int pos;
+                    if (c != conn.character && c.baseScene > 0)
+                        noti.enemies.Add(new ClientEnemyBrief { charid = c.charid, name = c.name, level = c.level, starid = RivalBaseStar, position = conn.character.enemyPositions.TryGetValue(c.charid, out pos) ? pos : noti.enemies.Count % 5 });
+                }
+                return new List<IExtensible> { noti };
+            });
+            On<MessageSetEnemiesPositionReq>((conn, req) =>
+            {
+                foreach (ClientKeyValue kv in req.positions)
+                    conn.character.enemyPositions[(int)kv.key] = (int)kv.value;
+                return new List<IExtensible>();
+            });
+            On<MessageGetEnemyDetailReq>((conn, req) =>
+            {
+                Character c = FindCharacter(req.charid);
+                if (c == null || c.baseScene == 0)
+                    return _Refuse<MessageGetEnemyDetailReq>("no such rival");
+                return new List<IExtensible> { new MessageSendEnemyDetailNoti { enemyDetail = _BattlePlayer(c) } };
+            });
+            On<MessageSendSaveEnemySoldierGroupReq>((conn, req) =>
+            {
+                Character c = FindCharacter(req.charid);
+                if (c == null)
+                    return _Refuse<MessageSendSaveEnemySoldierGroupReq>("no such rival");
+                c.soldierGroups.Clear();
+                c.soldierGroups.AddRange(req.groupid);
+                return new List<IExtensible>();
+            });
+            On<MessageAttackEnemyReq>((conn, req) =>
+            {
+                Character c = FindCharacter(req.charid);
+                if (c == null || c.baseScene == 0)
+                    return _Refuse<MessageAttackEnemyReq>("no such rival");
+                return new List<IExtensible> { new MessageAttackEnemyNoti { battleid = _nextBattleId++ } };
+            });
+            // The end of an attack: cups move between the two by the Elo rule (K 40) on the result, and
+            // both keep the report with its timeline.
+            On<MessageAttackEndReq>((conn, req) =>
+            {
+                ClientBattleDigest digest = req.digest;
+                Character enemy = digest == null || digest.enemy == null ? null : FindCharacter(digest.enemy.charid);
+                if (enemy == null)
+                    return _Refuse<MessageAttackEndReq>("no such battle");
+                Character self = conn.character;
+                int selfCups, enemyCups;
+                CupsChange(self.cup, enemy.cup, digest.win, out selfCups, out enemyCups);
+                self.cup = System.Math.Max(0, self.cup + selfCups);
+                enemy.cup = System.Math.Max(0, enemy.cup + enemyCups);
+                digest.self.changecups = selfCups;
+                digest.enemy.changecups = enemyCups;
+                self.reports.Add(digest);
+                enemy.reports.Add(digest);
+                _timelines[digest.battleid] = req.content;
+                return new List<IExtensible> { new MessageAttackEndNoti { battleid = digest.battleid, changecups = selfCups } };
+            });
+            On<MessageGetBattleDigestsReq>((conn, req) =>
+            {
+                var noti = new MessageSendBattleDigestsNoti();
+                noti.digests.AddRange(conn.character.reports);
+                return new List<IExtensible> { noti };
+            });
+            On<MessageGetBattleDetailReq>((conn, req) =>
+            {
+                byte[] content;
+                if (!_timelines.TryGetValue(req.battleid, out content))
+                    return _Refuse<MessageGetBattleDetailReq>("no such battle");
+                return new List<IExtensible> { new MessageSendBattleDetailNoti { guid = req.battleid, content = content } };
             });
 
             On<MessageGetCopyInfoReq>((conn, req) =>
@@ -70,6 +173,26 @@ namespace GameServer
                     conn.character.copyStars[ep.id] = conn.character.copyStars.TryGetValue(ep.id, out stars) ? System.Math.Max(stars, req.star) : req.star;
                 return new List<IExtensible>();
             });
+        }
+
+        // The attacker's and the defender's change: K * (result - expected), expected = 1 / (1 + 10^(diff / 400)).
+        public static void CupsChange(int attacker, int defender, bool win, out int attackerChange, out int defenderChange)
+        {
+            double expect = 1.0 / (1.0 + System.Math.Pow(10, (defender - attacker) / 400.0));
+            attackerChange = (int)System.Math.Floor(40 * ((win ? 1 : 0) - expect));
+            defenderChange = (int)System.Math.Floor(40 * ((win ? 0 : 1) - (1 - expect)));
+        }
+
+        private static ClientBattlePlayer _BattlePlayer(Character c)
+        {
+            var p = new ClientBattlePlayer
+            {
+                charid = c.charid, name = c.name, cups = c.cup, sceneid = c.baseScene,
+                hero = new ClientBattleHero { level = c.level, profession = (int)c.profession, gender = (int)c.sex },
+            };
+            p.bosses.AddRange(c.bosses);
+            p.groupid.AddRange(c.soldierGroups);
+            return p;
         }
 
         private static List<IExtensible> _Refuse<T>(string why)
