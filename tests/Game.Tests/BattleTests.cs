@@ -49,6 +49,35 @@ namespace Game.Tests
                 Assert.NotNull(GameStory.GetSession<HomeSession>());
             }
         }
+        // Skirmish: the nebula's rival planet → its base → attack → the battle's tasks end it → the server moves the
+        // cups by its answer and both keep the report.
+        [Fact]
+        public void SkirmishMovesCupsAndKeepsTheReport()
+        {
+            GameRun.Fresh(typeof(BattleTests), nameof(Skirmish));
+        }
+
+        static void Skirmish()
+        {
+            using (var run = new GameRun())
+            {
+                GameServer.Character rival = run.server.GetAllCharacters().Find(c => c.baseScene == GameServer.Server.RivalBaseScene);
+                Start.Play.Run(new[] {
+                    "wait-for 主界面/buttons/battle", "click 主界面/buttons/battle", "wait 150", "tap galaxy/fengwo1_1/pvp" + rival.charid,
+                    "wait-for battle_prepare(Clone)/Start", "wait 30", "click battle_prepare(Clone)/Start", "wait-for battle_run(Clone)" });
+                PlanetScene scene = GameStory.GetScene();
+                StepUntil(() => scene.state == EBattleState.End, 30 * 100);
+                Assert.Equal(EBattleResult.Win, scene.result);
+
+                Start.Play.Run(new[] { "wait-for battle_settlement(Clone)/Exit" });
+                Assert.Equal(120, run.user.cup);
+                Assert.Equal(80, rival.cup);
+                Assert.Single(run.user.reports);
+                Assert.Same(run.user.reports[0], rival.reports[0]);
+                Assert.Equal(20, GameStory.GetSession<SkirmishSession>().changeCups);
+            }
+        }
+
         // The hero's death is counted by the episode's HeroDie task, whose result ends the battle as lost;
         // the lost copy stays unpassed on the server.
         [Fact]
@@ -105,9 +134,9 @@ namespace Game.Tests
             Assert.Equal(3, repeatAchieved);
         }
 
-        // The server opens an episode once the one before it is passed, and keeps a copy's best stars.
+        // The server opens an episode once the one before it is passed, keeps a copy's best stars, and moves cups.
         [Fact]
-        public void ServerRefusesALockedCopyAndKeepsTheBestStars()
+        public void ServerRulesOfCopiesAndCups()
         {
             var server = new GameServer.Server();
             var conn = new GameServer.Connection(null) { character = server.AddCharacter("a", "a", pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior) };
@@ -121,6 +150,14 @@ namespace Game.Tests
             server.Handle(conn, new pelvavio.game.MessageDoneCopyReq { copyid = 3001, star = 1, result = 1 });
             Assert.Equal(2, conn.character.copyStars[3001]);
             Assert.IsType<pelvavio.game.MessageStarCopyRet>(server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3002 })[0]);
+            // Cups move by the Elo rule (K 40): an even fight is worth 20, beating a rival 400 cups above 36.
+            int a, d;
+            GameServer.Server.CupsChange(100, 100, true, out a, out d);
+            Assert.Equal((20, -20), (a, d));
+            GameServer.Server.CupsChange(100, 500, true, out a, out d);
+            Assert.Equal((36, -37), (a, d));
+            GameServer.Server.CupsChange(100, 100, false, out a, out d);
+            Assert.Equal((-20, 20), (a, d));
             // A passed copy gives no first-clear award again.
             Assert.Empty(((pelvavio.game.MessageStarCopyRet)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3001 })[0]).award);
         }
