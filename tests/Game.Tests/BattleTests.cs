@@ -50,9 +50,9 @@ namespace Game.Tests
             }
         }
         // Skirmish: the nebula's rival planet → its base → attack → the battle's tasks end it → the server moves the
-        // cups by its answer and both keep the report.
+        // cups by its answer and both keep the report; then its replay from the mailbox.
         [Fact]
-        public void SkirmishMovesCupsAndKeepsTheReport()
+        public void SkirmishMovesCupsAndItsReportReplays()
         {
             GameRun.Fresh(typeof(BattleTests), nameof(Skirmish));
         }
@@ -75,6 +75,19 @@ namespace Game.Tests
                 Assert.Single(run.user.reports);
                 Assert.Same(run.user.reports[0], rival.reports[0]);
                 Assert.Equal(20, GameStory.GetSession<SkirmishSession>().changeCups);
+
+                // Replay: the mailbox's attack report → 战报回放界面 plays its events, sped up → 战报结果界面 → home.
+                Start.Play.Run(new[] { "click battle_settlement(Clone)/Exit", "wait 120", "click 主界面/buttons/mail",
+                    "wait-for 邮箱界面/tabs/attack", "click 邮箱界面/tabs/attack", "wait 30", "click reportItem(Clone)/replay",
+                    "wait-for 战报回放界面/speed", "click 战报回放界面/speed" });
+                var replay = GameStory.GetSession<SkirmishPlaySession>();
+                Assert.NotNull(replay);
+                Assert.Equal(2f, Time.timeScale);
+                Start.Play.Run(new[] { "wait-for 战报结果界面/Quit" });
+                Assert.Equal(0f, Time.timeScale);
+                Start.Play.Run(new[] { "click 战报结果界面/Quit", "wait 60" });
+                Assert.Equal(1f, Time.timeScale);
+                Assert.NotNull(GameStory.GetSession<HomeSession>());
             }
         }
 
