@@ -91,10 +91,10 @@ namespace Game.Tests
             }
         }
 
-        // The hero's death is counted by the episode's HeroDie task, whose result ends the battle as lost;
-        // the lost copy stays unpassed on the server.
+        // A strike's damage is reduced by the receiver's armor; the hero's death is counted by the episode's HeroDie
+        // task, whose result ends the battle as lost; the lost copy stays unpassed on the server.
         [Fact]
-        public void HeroDeathLosesTheStoryBattle()
+        public void ArmorTakesItsShareAndHeroDeathLosesTheBattle()
         {
             GameRun.Fresh(typeof(BattleTests), nameof(HeroDeath));
         }
@@ -110,6 +110,12 @@ namespace Game.Tests
                 scene.Ready();
                 StepUntil(() => scene.state == EBattleState.Run, 30 * 3);
                 PlanetSoldier hero = scene.FindSoldierById(101);
+
+                // A scout's strike: (power 1 + strength 12) less the hero's armor share, 4 / (4 + 100 x level 1).
+                Skill strike = scene.FindSoldierById(3001).shapes.GetAttack(0);
+                float before = hero.hitPoint;
+                Damage.CreateBySkill(strike, hero, strike.data, strike.data.GetLevelData(0), EEquipPart.Count, 1f, 1f, 1f, false);
+                Assert.Equal(13f * (1f - 4f / 104f), before - hero.hitPoint, 3);
 
                 hero.ApplyHitPoint(-hero.hitPoint);
                 hero.OnDie();
