@@ -35,6 +35,7 @@ namespace ME
         static string               _account = null;
         static int?                 _charid = null;
         static Phantom              _phantom = null;
+        static GameConnection       _g = null;
 
         /// <summary>
         /// The next session ID to hand out. It starts at 1 so that a valid ID is always positive,
@@ -82,6 +83,7 @@ namespace ME
         ///////////////////////////////////////////////////////////////////////////////////////////////////
         void Awake()
         {
+            _g = this;
             _dispatcher = new Dispatcher();
             _http = new HttpConnection();
         }
@@ -324,6 +326,7 @@ namespace ME
             if (!GameInstance.isExiting)
             {
                 UIManager.LoadProxy("断线界面", UIManager.topRoot);
+                _g.StartCoroutine(_g.Reconnect());
             }
         }
 
@@ -345,7 +348,7 @@ namespace ME
             // stored ID, for example after a reconnect.
             if (_charid == null)
             {
-                UIManager.LoadProxy("选职界面");
+                GameStory.StartActorStage();
                 GameAnalytics.SimpleEvent("GAMECONNECTION_START_ACTOR_STAGE");
             }else{
                 Select(_charid.Value, false);
@@ -360,6 +363,7 @@ namespace ME
             {
                 scene.Unfreeze();
             }
+            UIManager.Close("断线界面");
         }
 
         public static void Select()
@@ -648,6 +652,14 @@ namespace ME
         public static bool IsOffline()
         {
             return _offline;
+        }
+
+        /// <summary>
+        /// 设置为离线模式
+        /// </summary>
+        public static void MarkAsOffline()
+        {
+            _offline = true;
         }
 
         /// <summary>

@@ -37,9 +37,9 @@ namespace GameServer
             public List<ClientKeyValue> award = new List<ClientKeyValue>();
         }
 
-        // The rival's base: a scene row and file of the battle scenes' range.
-        public const int RivalBaseScene = 3002;
-        public const int RivalBaseStar = 3001;
+        // A character's base: a scene row and file of the battle scenes' range.
+        public const int BaseScene = 3002;
+        public const int BaseStar = 3001;
 
         private List<Episode> _episodes;
         private long _nextBattleId = 1;
@@ -55,27 +55,25 @@ namespace GameServer
                     noti.pri_info.kvs.Add(new ClientKeyValue { key = (long)AttrType.enmAttrType_Level, value = conn.character.level });
             });
 
-            // The start's user gets a rival whose base, guarded by a boss, he can attack.
-            OnSeedWorld(user =>
+            // Every character has a base others may attack, guarded by a boss on the first of its three seats.
+            OnNewCharacter(c =>
             {
-                Character rival = AddCharacter("rival", "Rival", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-                rival.cup = 100;
-                rival.baseScene = RivalBaseScene;
-                rival.bosses.Add(new ClientEnemyBoss { boss = 3101, level = 1 });
-                rival.bosses.Add(new ClientEnemyBoss());
-                rival.bosses.Add(new ClientEnemyBoss());
+                c.baseScene = BaseScene;
+                c.bosses.Add(new ClientEnemyBoss { boss = 3101, level = 1 });
+                c.bosses.Add(new ClientEnemyBoss());
+                c.bosses.Add(new ClientEnemyBoss());
             });
 
-            // The rivals are the other characters with a base; each takes a star slot of the first nebulae area
-            // (0-4) until the client places it elsewhere.
+            // The rivals are the other characters with a base who are not friends; each takes a star slot of the
+            // first nebulae area (0-4) until the client places it elsewhere.
             On<MessageGetEnemyListReq>((conn, req) =>
             {
                 var noti = new MessageSendEnemyListNoti();
                 foreach (Character c in GetAllCharacters())
                 {
                     int pos;
-                    if (c != conn.character && c.baseScene > 0)
-                        noti.enemies.Add(new ClientEnemyBrief { charid = c.charid, name = c.name, level = c.level, starid = RivalBaseStar, position = conn.character.enemyPositions.TryGetValue(c.charid, out pos) ? pos : noti.enemies.Count % 5 });
+                    if (c != conn.character && c.baseScene > 0 && !conn.character.friends.Contains(c.charid))
+                        noti.enemies.Add(new ClientEnemyBrief { charid = c.charid, name = c.name, level = c.level, starid = BaseStar, position = conn.character.enemyPositions.TryGetValue(c.charid, out pos) ? pos : noti.enemies.Count % 5 });
                 }
                 return new List<IExtensible> { noti };
             });

@@ -61,7 +61,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                GameServer.Character rival = run.server.GetAllCharacters().Find(c => c.baseScene == GameServer.Server.RivalBaseScene);
+                GameServer.Character rival = run.server.GetAllCharacters().Find(c => c != run.user && !run.user.friends.Contains(c.charid));
                 Start.Play.Run(new[] {
                     "wait-for 主界面/buttons/battle", "click 主界面/buttons/battle", "wait 150", "tap galaxy/fengwo1_1/pvp" + rival.charid,
                     "wait-for battle_prepare(Clone)/Start", "wait 30", "click battle_prepare(Clone)/Start", "wait-for battle_run(Clone)" });
@@ -70,11 +70,12 @@ namespace Game.Tests
                 Assert.Equal(EBattleResult.Win, scene.result);
 
                 Start.Play.Run(new[] { "wait-for battle_settlement(Clone)/Exit" });
-                Assert.Equal(120, run.user.cup);
-                Assert.Equal(80, rival.cup);
+                // 100 cups against 40: the win is worth 16 (the expected score 0.59), the loss costs 17.
+                Assert.Equal(116, run.user.cup);
+                Assert.Equal(23, rival.cup);
                 Assert.Single(run.user.reports);
                 Assert.Same(run.user.reports[0], rival.reports[0]);
-                Assert.Equal(20, GameStory.GetSession<SkirmishSession>().changeCups);
+                Assert.Equal(16, GameStory.GetSession<SkirmishSession>().changeCups);
 
                 // Replay: the mailbox's attack report → 战报回放界面 plays its events, sped up → 战报结果界面 → home.
                 Start.Play.Run(new[] { "click battle_settlement(Clone)/Exit", "wait 120", "click 主界面/buttons/mail",
