@@ -15,9 +15,11 @@ namespace Game.Tests
     public class HomeTests
     {
         // The start up to the main screen of the home scene.
-        static GameRun Home()
+        static GameRun Home(Action<GameServer.Character> setup = null)
         {
             var run = new GameRun();
+            if (setup != null)
+                setup(run.user);
             Until(() => Main() != null && Main().isActiveAndEnabled);
             return run;
         }
@@ -255,6 +257,70 @@ namespace Game.Tests
                 Assert.Equal(500, run.user.home.Get(301));
                 Assert.Equal(500, player.properties.GetInteger("金币数量"));
             }
+        }
+        // Job 5 (science): the science building's menu → 科技界面 → upgrade a science of an owned star (its row's cost
+        // and time) → speed it up with gems → its level goes up.
+        [Fact]
+        public void ScienceUpgradeAndSpeedUp() { GameRun.Fresh(typeof(HomeTests), nameof(Science)); }
+
+        static void Science()
+        {
+            using (GameRun run = Home(c => c.home.stars[1002] = new GameServer.HomeStar { id = 1002, scene = 1002, sciences = { { 80010001, 1 }, { 80010004, 1 } } }))
+            {
+                Tap(new Vector3(16, 0, 32));
+                run.Play("wait-for funItems/科技", "click funItems/科技", "wait-for 科技界面/toggles/gold", "click 科技界面/toggles/gold",
+                    "wait-for item(Clone)/upgrade", "wait 10", "click item(Clone)/upgrade", "wait 10");
+                Assert.Equal(700, run.user.home.Get(301));
+                Assert.NotNull(player.FindStarScienceCoolingUpgrade(player.GetStar(1002), 80010004));
+                run.Play("wait-for 科技界面/upgrading/clear", "wait 35", "click 科技界面/upgrading/clear", "wait 10");
+                Assert.Equal(2, player.GetStar(1002).GetScienceLevel(80010004));
+                Assert.Equal(2, run.user.home.stars[1002].sciences[80010004]);
+                Assert.Equal(49, run.user.home.Get(303));
+            }
+        }
+        // Job 5 (unlocks): a level that meets a system's open row → the next check (a snorch change here) queues its
+        // stepwise unlock → 逐步解锁 shows the system, the client and the server hold it unlocked.
+        [Fact]
+        public void NewlyMetLevelShowsStepwiseUnlock() { GameRun.Fresh(typeof(HomeTests), nameof(Unlock)); }
+
+        static void Unlock()
+        {
+            using (GameRun run = Home())
+            {
+                Assert.DoesNotContain(1001, PlayerManager.systemUnlockIDs);
+                run.server.Push(run.user, run.server.GainExp(run.user, 200));
+                run.Play("wait-for 升级界面/close", "click 升级界面/close");
+                run.server.Push(run.user, run.server.ChangeAssets(run.user, new KeyValuePair<int, long>(304, 1)));
+                run.Play("wait-for 逐步解锁", "wait 90", "screen");
+                Assert.Contains(1001, PlayerManager.systemUnlockIDs);
+                Assert.Contains(1001, run.user.home.openedFunc);
+                Assert.True(GameObject.Find("逐步解锁").transform.Find("逐步解锁/dialog").gameObject.activeSelf);
+            }
+        }
+        // Stars and sciences on the server: a star opens only with its row's materials; one science upgrades at a
+        // time, at its next row's cost, and a speed-up gives the level for the gems of the time left.
+        [Fact]
+        public void StarAndScienceRules()
+        {
+            var server = new GameServer.Server();
+            GameServer.Character c = server.AddCharacter("rules", "rules", Sex.enmSex_Male, Profession.enmProfession_Warrior);
+            var conn = new GameServer.Connection(null) { character = c };
+            c.home.assets[301] = 499;
+            var refused = (MessageResponse)server.Handle(conn, new pelvavio.game.MessageOpenNewStarReq { starid = 1002 })[0];
+            Assert.Equal(2u, refused.error_code);
+            Assert.False(c.home.stars.ContainsKey(1002));
+            c.home.assets[301] = 1000;
+            server.Handle(conn, new pelvavio.game.MessageOpenNewStarReq { starid = 1002 });
+            Assert.Equal(500, c.home.Get(301));
+            Assert.Equal(1, c.home.stars[1002].sciences[80010001]);
+
+            server.Handle(conn, new pelvavio.game.MessageUpgradeScienceLvReq { starid = 1002, scienceid = 80010001 });
+            Assert.Equal(400, c.home.Get(301));
+            refused = (MessageResponse)server.Handle(conn, new pelvavio.game.MessageUpgradeScienceLvReq { starid = 1002, scienceid = 80010004 })[0];
+            Assert.Equal(3u, refused.error_code);
+            server.Handle(conn, new pelvavio.game.MessageAccScienceUpdateReq());
+            Assert.Equal(2, c.home.stars[1002].sciences[80010001]);
+            Assert.Equal(50 - GameTime.TimeToGem(60), c.home.Get(303));
         }
     }
 }
