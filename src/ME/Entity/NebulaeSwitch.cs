@@ -616,6 +616,8 @@ namespace ME.Entity
 
         public void Reset()
         {
+            // A switch made in this scene's Awake has not started yet: there is nothing to reset.
+            if (this._scene == null) return;
             this._isPlanetDragged = false;
             this._isFirstTime = true;
             represent.localPosition = new Vector3(this._scene.represent.transform.localPosition.x, represent.localPosition.y, this._scene.represent.transform.localPosition.z) ;
