@@ -22,8 +22,9 @@ namespace GameServer
         public Dictionary<Profession, List<ClientItemInfo>> wornGear = new Dictionary<Profession, List<ClientItemInfo>>();
         public Dictionary<Profession, List<int>> spellSlots = new Dictionary<Profession, List<int>>();
         public Dictionary<Profession, int> exSkill = new Dictionary<Profession, int>();
-        // Equipment material (resource 305), kept in the safe store.
-        public int equipMaterial;
+        // Equipment material (resource 305): one of the home's assets, so the star map's safe store and the asset notis
+        // carry it.
+        public int equipMaterial { get { return (int)home.Get(Server.EquipMaterial); } set { home.assets[Server.EquipMaterial] = value; } }
         // The forge: what is being forged (part, level, the pieces), and when it is done (0: idle).
         public int forgePart, forgeLevel, forgeEnd;
         public List<ClientItemInfo> forgeItems = new List<ClientItemInfo>();

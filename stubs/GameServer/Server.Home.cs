@@ -144,9 +144,7 @@ namespace GameServer
                 return new List<IExtensible> { noti, _CdQueue(c) };
             });
 
-            // The hero's profession with an empty special slot, and the roster's monsters (fallbacks: the
-            // character and equipment, and the battle handlers answer these when they register them).
-            On<MessageGetProfessionInfoReq>((conn, req) => new List<IExtensible> { new MessageProfessionInfoNoti { info = { new ClientProfessionInfo { profession = conn.character.profession, exskillid = -1 } } } });
+            // The roster's monsters.
             On<MessageGetMonsterInfoReq>((conn, req) =>
             {
                 var noti = new MessageGetMonsterInfoNoti();
