@@ -182,13 +182,14 @@ namespace GameServer
                 SoldierData row = SoldierRow(b.id);
                 if (b.cdEnd != 0 || !row.HasLevel(b.level + 1))
                     return _Refuse<MessageLevelUpBuildReq>(3, "cannot upgrade");
-                // The next level's row: what the upgrade screen shows.
+                // The next level's row: what the upgrade screen shows; gold short of it is paid in gems (秒钻界面).
                 SoldierLevelData ld = row.levels[b.level + 1];
-                if (c.home.Get((int)AttrType.enmAttrType_GoldCoin) < ld.upPrice)
+                KeyValuePair<int, long>[] changes = Pay(c, new KeyValuePair<int, long>((int)AttrType.enmAttrType_GoldCoin, ld.upPrice));
+                if (changes == null)
                     return _Refuse<MessageLevelUpBuildReq>(2, "not enough gold");
                 b.cdEnd = Now() + ld.upTime;
-                b.paid = ld.upPrice;
-                return new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_GoldCoin, -ld.upPrice), _CdQueue(c) };
+                b.paid = (int)-changes[0].Value;
+                return new List<IExtensible> { ChangeAssets(c, changes), _CdQueue(c) };
             });
 
             // Cancelling gives the cost of the running upgrade back.
@@ -286,18 +287,18 @@ namespace GameServer
                 ME.Scene.StarData row = Table<ME.Scene.StarData>(GameData.StarPath).GetValue((int)req.starid);
                 if (row == null || row.isMainPlanet || c.home.stars.ContainsKey(row.id))
                     return _Refuse<MessageOpenNewStarReq>(1, "no such star to open");
+                var costs = new List<KeyValuePair<int, long>>();
                 foreach (var m in row.openMaterial)
-                    if (c.home.Get(m.Key) < m.Value)
-                        return _Refuse<MessageOpenNewStarReq>(2, "not enough materials");
-                var changes = new List<KeyValuePair<int, long>>();
-                foreach (var m in row.openMaterial)
-                    changes.Add(new KeyValuePair<int, long>(m.Key, -m.Value));
+                    costs.Add(new KeyValuePair<int, long>(m.Key, m.Value));
+                KeyValuePair<int, long>[] changes = Pay(c, costs.ToArray());
+                if (changes == null)
+                    return _Refuse<MessageOpenNewStarReq>(2, "not enough materials");
                 var star = c.home.stars[row.id] = new HomeStar { id = row.id, scene = row.sceneID };
                 // Its sciences start at level 1.
                 if (row.techList != null)
                     foreach (int science in row.techList)
                         star.sciences[science] = 1;
-                return new List<IExtensible> { ChangeAssets(c, changes.ToArray()), StarMap(c) };
+                return new List<IExtensible> { ChangeAssets(c, changes), StarMap(c) };
             });
             // A science's next level: its row's cost (luc) and time (lut); one upgrade at a time over all stars.
             On<MessageUpgradeScienceLvReq>((conn, req) =>
@@ -314,19 +315,18 @@ namespace GameServer
                 if (row == null || level >= row.levels.Length)
                     return _Refuse<MessageUpgradeScienceLvReq>(4, "at the top level");
                 ME.Scene.StarScienceLevelData next = row.GetStarScienceLevelData(level);
-                var changes = new List<KeyValuePair<int, long>>();
+                var costs = new List<KeyValuePair<int, long>>();
                 if (next.levelUpCostDic != null)
                     foreach (var cost in next.levelUpCostDic)
-                    {
-                        if (c.home.Get(cost.Key) < cost.Value)
-                            return _Refuse<MessageUpgradeScienceLvReq>(2, "not enough");
-                        changes.Add(new KeyValuePair<int, long>(cost.Key, -cost.Value));
-                    }
+                        costs.Add(new KeyValuePair<int, long>(cost.Key, cost.Value));
+                KeyValuePair<int, long>[] changes = Pay(c, costs.ToArray());
+                if (changes == null)
+                    return _Refuse<MessageUpgradeScienceLvReq>(2, "not enough");
                 long end = Now() + next.levelUpTime;
                 star.scienceEnd[(int)req.scienceid] = end;
                 var info = new MessageScienceUpgradeInfoNoti();
                 info.upgradeinfo.Add(new ClientScienceUpgradeInfo { starid = (uint)star.id, scienceid = req.scienceid, endtime = (uint)end });
-                return new List<IExtensible> { ChangeAssets(c, changes.ToArray()), StarMap(c), info };
+                return new List<IExtensible> { ChangeAssets(c, changes), StarMap(c), info };
             });
 
             // Speeding up the running science costs the gems of its time left (GameTime.TimeToGem) and gives its level.
@@ -354,6 +354,49 @@ namespace GameServer
                     conn.character.home.openedFunc.Add(req.funcID);
                 return new List<IExtensible>();
             });
+        }
+
+        /// <summary>
+        /// The changes that pay the costs: what the character holds of each, and the rest in gems (the 秒钻界面's offer,
+        /// GemsFor); null when the gems are short too.
+        /// </summary>
+        public static KeyValuePair<int, long>[] Pay(Character c, params KeyValuePair<int, long>[] costs)
+        {
+            var changes = new List<KeyValuePair<int, long>>();
+            long gems = 0;
+            foreach (var cost in costs)
+            {
+                long held = Math.Min(c.home.Get(cost.Key), cost.Value);
+                changes.Add(new KeyValuePair<int, long>(cost.Key, -held));
+                if (held < cost.Value)
+                    gems += GemsFor(cost.Key, cost.Value - held);
+            }
+            if (gems > c.home.Get((int)AttrType.enmAttrType_Diamonds))
+                return null;
+            if (gems > 0)
+                changes.Add(new KeyValuePair<int, long>((int)AttrType.enmAttrType_Diamonds, -gems));
+            return changes.ToArray();
+        }
+
+        /// <summary>
+        /// The gems that stand for an amount of a resource, as GameTransaction.GetGemForResource reckons them from the
+        /// diamond rows of the resource's kind: the first row's price up to its amount, then linear between the rows.
+        /// </summary>
+        public static int GemsFor(int type, long amount)
+        {
+            if (type == (int)AttrType.enmAttrType_Snorch)
+                return IntPref("蛇兰价格");
+            int kind = type == 301 ? 2 : type == 305 ? 3 : type >= 4101 && type <= 4106 ? 4 : 5;
+            var rows = new List<DiamondData>();
+            Table<DiamondData>(GameData.DiamondPath).ForEach((DiamondData d) => { if (d.type == kind) rows.Add(d); });
+            if (rows.Count == 0)
+                return int.MaxValue;
+            if (amount <= rows[0].time)
+                return rows[0].price;
+            int i = 1;
+            while (i < rows.Count - 1 && amount > rows[i].time)
+                i++;
+            return (int)Math.Ceiling((float)(amount - rows[i - 1].time) / (float)(rows[i].time - rows[i - 1].time) * (rows[i].price - rows[i - 1].price) + rows[i - 1].price);
         }
 
         /// <summary>

@@ -99,6 +99,29 @@ namespace Game.Tests
             }
         }
 
+        // Job 2's harmless mistake: an upgrade with too little gold → 秒钻界面 offers the missing gold's gems → paying
+        // them starts the upgrade, the server taking the gold held and the gems.
+        [Fact]
+        public void UpgradeShortOfGoldPaysGems() { GameRun.Fresh(typeof(HomeTests), nameof(ShortOfGold)); }
+
+        static void ShortOfGold()
+        {
+            using (GameRun run = Home(c => c.home.assets[301] = 120))
+            {
+                Tap(new Vector3(32, 0, 24));
+                run.Play("wait-for funItems/升级", "click funItems/升级", "wait-for 建筑升级界面/upgrade", "click 建筑升级界面/upgrade", "wait-for 秒钻界面/sure");
+                int gems = GameTransaction.GetGemForResource(301, 300 - 120);
+                Assert.Equal(gems.ToString(), Shown<RichUI>().costDiamond.text);
+                run.Play("click 秒钻界面/sure", "wait 10");
+                Assert.Null(UIManager.Find("秒钻界面"));
+                Assert.NotNull(player.FindCoolingUpgrade(player.FindSoldierByKind(ESoldierKind.GoldCollector)));
+                Assert.NotEqual(0, run.user.home.buildings.Find(b => b.id == GameServer.Server.GoldCollectorId).cdEnd);
+                Assert.Equal(0, run.user.home.Get(301));
+                Assert.Equal(50 - gems, run.user.home.Get(303));
+                Assert.Equal(50 - gems, player.properties.GetInteger("钻石数量"));
+            }
+        }
+
         // A tap on the ground at wrap2d, as the controller gets it from a tap on the screen (on screen the HUD's resource
         // panel sits over these points: see the report); then the frames it takes.
         static void Tap(Vector3 wrap2d)
@@ -305,11 +328,14 @@ namespace Game.Tests
             var server = new GameServer.Server();
             GameServer.Character c = server.AddCharacter("rules", "rules", Sex.enmSex_Male, Profession.enmProfession_Warrior);
             var conn = new GameServer.Connection(null) { character = c };
+            // 499 gold: the missing one is paid in gems (2), refused while the gems are short too
             c.home.assets[301] = 499;
+            c.home.assets[303] = 1;
             var refused = (MessageResponse)server.Handle(conn, new pelvavio.game.MessageOpenNewStarReq { starid = 1002 })[0];
             Assert.Equal(2u, refused.error_code);
             Assert.False(c.home.stars.ContainsKey(1002));
             c.home.assets[301] = 1000;
+            c.home.assets[303] = 50;
             server.Handle(conn, new pelvavio.game.MessageOpenNewStarReq { starid = 1002 });
             Assert.Equal(500, c.home.Get(301));
             Assert.Equal(1, c.home.stars[1002].sciences[80010001]);

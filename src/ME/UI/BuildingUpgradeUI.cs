@@ -163,6 +163,16 @@ namespace ME.UI
             if (item != null)
             {
                 item.SetLackSourceInfo(source);
+                // Paying the gems sends the upgrade; the server takes the missing gold's gems.
+                item.ConfirmHandle += ConfirmUpgrade;
+            }
+        }
+
+        void ConfirmUpgrade(object ob, EventArgs ar)
+        {
+            if (soldier.prototype.TryBeginUpgrade())
+            {
+                Close();
             }
         }
     }
