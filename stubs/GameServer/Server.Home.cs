@@ -53,6 +53,8 @@ namespace GameServer
         public List<ClientKeyValue> capsule = new List<ClientKeyValue>();
         public Dictionary<int, HomeStar> stars = new Dictionary<int, HomeStar>();
         public List<int> openedFunc = new List<int>();
+        // The star terrains opened (star_scenes ids).
+        public List<int> openScenes = new List<int>();
 
         public long Get(int type)
         {
@@ -344,6 +346,31 @@ namespace GameServer
                         return new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_Diamonds, -gems) };
                     }
                 return _Refuse<MessageAccScienceUpdateReq>(1, "no science upgrading");
+            });
+            // A star terrain (副星地形界面): the cost row of its kind for the count opened + 1, in its item (ck) from the bag and
+            // what is short in gems; the character holds it open from now on.
+            On<MessageUnlockStarSceneReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                var scenes = Table<ME.Scene.StarSceneData>(GameData.StarScenePath);
+                ME.Scene.StarSceneData row = scenes.GetValue(req.sceneid);
+                if (row == null || c.home.openScenes.Contains(row.id))
+                    return _Refuse<MessageUnlockStarSceneReq>(1, "no such scene to open");
+                int owned = c.home.openScenes.FindAll(id => scenes.GetValue(id).kind == row.kind).Count;
+                ME.Scene.StarSceneCostData cost = null;
+                Table<ME.Scene.StarSceneCostData>(GameData.StarSceneCostPath).ForEach((ME.Scene.StarSceneCostData d) => { if (d.kind == (int)row.kind && d.count == owned + 1) cost = d; });
+                if (cost == null)
+                    return _Refuse<MessageUnlockStarSceneReq>(3, "no cost for it");
+                ClientItemInfo item = c.pack.Find(i => i.item_id == row.costType);
+                int held = item == null ? 0 : Math.Min(item.count, cost.cost);
+                int gems = held < cost.cost ? GemsFor(row.costType, cost.cost - held) : 0;
+                if (gems > c.home.Get((int)AttrType.enmAttrType_Diamonds))
+                    return _Refuse<MessageUnlockStarSceneReq>(2, "not enough");
+                c.home.openScenes.Add(row.id);
+                var replies = new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_Diamonds, -gems) };
+                if (held > 0)
+                    replies.Add(RemoveFromPack(c, item, held));
+                return replies;
             });
             // A system the client found unlocked (its stepwise unlock row): the character holds it from now on.
             On<MessageReqOpenFunc>((conn, req) =>

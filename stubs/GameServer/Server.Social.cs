@@ -395,6 +395,7 @@ namespace GameServer
         public static MessageGetStarMapInfoNoti StarMap(Character c)
         {
             var noti = new MessageGetStarMapInfoNoti { mainstar = new ClientMainStarInfo() };
+            noti.mainstar.unlockscene.AddRange(c.home.openScenes);
             foreach (HomeStar star in c.home.stars.Values)
             {
                 var info = new ClientChildStarInfo { startype = (uint)star.id, unlocked = 1, scence = (uint)Math.Max(0, star.scene), level = 1 };

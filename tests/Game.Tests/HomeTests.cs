@@ -320,8 +320,9 @@ namespace Game.Tests
                 Assert.True(GameObject.Find("逐步解锁").transform.Find("逐步解锁/dialog").gameObject.activeSelf);
             }
         }
-        // Stars and sciences on the server: a star opens only with its row's materials; one science upgrades at a
-        // time, at its next row's cost, and a speed-up gives the level for the gems of the time left.
+        // Stars and sciences on the server: a star opens only with its row's materials (what is short paid in gems); one
+        // science upgrades at a time, at its next row's cost, and a speed-up gives the level for the gems of the time
+        // left; a star terrain costs its kind's row.
         [Fact]
         public void StarAndScienceRules()
         {
@@ -347,6 +348,12 @@ namespace Game.Tests
             server.Handle(conn, new pelvavio.game.MessageAccScienceUpdateReq());
             Assert.Equal(2, c.home.stars[1002].sciences[80010001]);
             Assert.Equal(50 - GameTime.TimeToGem(60), c.home.Get(303));
+
+            // a terrain: its kind's first cost row (5 iron), the 3 in the bag and the other 2 in gems (an item row: 2)
+            server.Handle(conn, new pelvavio.game.MessageUnlockStarSceneReq { sceneid = 1101 });
+            Assert.Contains(1101, c.home.openScenes);
+            Assert.DoesNotContain(c.pack, i => i.item_id == 5301);
+            Assert.Equal(50 - GameTime.TimeToGem(60) - 2, c.home.Get(303));
         }
     }
 }
