@@ -1,0 +1,230 @@
+using ME;
+using ME.Entity;
+using ME.Scene;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The battle jobs from the start, then the rules they rest on.
+    [Collection("Lua")]
+    public class BattleTests
+    {
+        // Steps the battle's frames without the wall clock (nothing waits on a socket meanwhile).
+        static void StepUntil(System.Func<bool> done, int frames)
+        {
+            for (int i = 0; i < frames && !done(); i++)
+                EngineLoop.Step(Start.Play.FrameTime);
+        }
+
+        [Fact]
+        public void StoryBattleIsWonByItsTasksAndPassedOnTheServer()
+        {
+            GameRun.Fresh(typeof(BattleTests), nameof(StoryBattle));
+        }
+
+        static void StoryBattle()
+        {
+            using (var run = new GameRun())
+            {
+                Start.Play.Run(new[] {
+                    "wait-for 主界面/buttons/pve", "click 主界面/buttons/pve", "wait-for 战斗选择界面/PVE", "click 战斗选择界面/PVE",
+                    "wait-for PVE界面/Attack", "click PVE界面/Attack", "wait-for battle_prepare(Clone)/Start", "wait 30",
+                    "click battle_prepare(Clone)/Start", "wait-for battle_run(Clone)/skills/skill0", "wait 150",
+                    "click battle_run(Clone)/skills/skill0" });
+                PlanetScene scene = GameStory.GetScene();
+                PlanetSoldier hero = scene.FindSoldierById(101);
+                // The skill button's spell is cast once the hero reaches a target: it costs energy and cools down.
+                StepUntil(() => hero.energy < 100f, 30 * 10);
+                Assert.Equal(80f, hero.energy);
+                Assert.True(hero.shapes.GetSpell(0).isCooling);
+
+                StepUntil(() => scene.state == EBattleState.End, 30 * 90);
+                Assert.Equal(EBattleResult.Win, scene.result);
+                Assert.Equal(3, scene.stars);
+
+                Start.Play.Run(new[] { "wait-for battle_settlement(Clone)/Exit", "click battle_settlement(Clone)/Exit", "wait-for 主界面/buttons/pve" });
+                Assert.Equal(3, run.user.copyStars[3001]);
+                Assert.True(PlayerManager.mainStory.IsPassed(0, 0));
+                Assert.NotNull(GameStory.GetSession<HomeSession>());
+            }
+        }
+        // Skirmish: the nebula's rival planet → its base → attack → the battle's tasks end it → the server moves the
+        // cups by its answer and both keep the report; then its replay from the mailbox.
+        [Fact]
+        public void SkirmishMovesCupsAndItsReportReplays()
+        {
+            GameRun.Fresh(typeof(BattleTests), nameof(Skirmish));
+        }
+
+        static void Skirmish()
+        {
+            using (var run = new GameRun())
+            {
+                GameServer.Character rival = run.server.GetAllCharacters().Find(c => c != run.user && !run.user.friends.Contains(c.charid));
+                Start.Play.Run(new[] {
+                    "wait-for 主界面/buttons/battle", "click 主界面/buttons/battle", "wait 150", "tap galaxy/fengwo1_1/pvp" + rival.charid,
+                    "wait-for battle_prepare(Clone)/Start", "wait 30", "click battle_prepare(Clone)/Start", "wait-for battle_run(Clone)" });
+                PlanetScene scene = GameStory.GetScene();
+                StepUntil(() => scene.state == EBattleState.End, 30 * 100);
+                Assert.Equal(EBattleResult.Win, scene.result);
+
+                Start.Play.Run(new[] { "wait-for battle_settlement(Clone)/Exit" });
+                // 100 cups against 40: the win is worth 16 (the expected score 0.59), the loss costs 17.
+                Assert.Equal(116, run.user.cup);
+                Assert.Equal(23, rival.cup);
+                Assert.Single(run.user.reports);
+                Assert.Same(run.user.reports[0], rival.reports[0]);
+                Assert.Equal(16, GameStory.GetSession<SkirmishSession>().changeCups);
+
+                // Replay: the mailbox's attack report → 战报回放界面 plays its events, sped up → 战报结果界面 → home.
+                Start.Play.Run(new[] { "click battle_settlement(Clone)/Exit", "wait 120", "click 主界面/buttons/mail",
+                    "wait-for 邮箱界面/tabs/attack", "click 邮箱界面/tabs/attack", "wait 30", "click reportItem(Clone)/replay",
+                    "wait-for 战报回放界面/speed", "click 战报回放界面/speed" });
+                var replay = GameStory.GetSession<SkirmishPlaySession>();
+                Assert.NotNull(replay);
+                Assert.Equal(2f, Time.timeScale);
+                Start.Play.Run(new[] { "wait-for 战报结果界面/Quit" });
+                Assert.Equal(0f, Time.timeScale);
+                Start.Play.Run(new[] { "click 战报结果界面/Quit", "wait 60" });
+                Assert.Equal(1f, Time.timeScale);
+                Assert.NotNull(GameStory.GetSession<HomeSession>());
+            }
+        }
+
+        // A strike's damage is reduced by the receiver's armor; the hero's death is counted by the episode's HeroDie
+        // task, whose result ends the battle as lost; the lost copy stays unpassed on the server.
+        [Fact]
+        public void ArmorTakesItsShareAndHeroDeathLosesTheBattle()
+        {
+            GameRun.Fresh(typeof(BattleTests), nameof(HeroDeath));
+        }
+
+        static void HeroDeath()
+        {
+            using (var run = new GameRun())
+            {
+                Start.Play.Run(new[] { "wait-for 主界面/buttons/pve" });
+                GameStory.StartStoryBattle(0, 0);
+                Start.Play.Run(new[] { "wait-for battle_prepare(Clone)/Start", "wait 30" });
+                PlanetScene scene = GameStory.GetScene();
+                scene.Ready();
+                StepUntil(() => scene.state == EBattleState.Run, 30 * 3);
+                PlanetSoldier hero = scene.FindSoldierById(101);
+
+                // A scout's strike: (power 1 + strength 12) less the hero's armor share, 4 / (4 + 100 x level 1).
+                Skill strike = scene.FindSoldierById(3001).shapes.GetAttack(0);
+                float before = hero.hitPoint;
+                Damage.CreateBySkill(strike, hero, strike.data, strike.data.GetLevelData(0), EEquipPart.Count, 1f, 1f, 1f, false);
+                Assert.Equal(13f * (1f - 4f / 104f), before - hero.hitPoint, 3);
+
+                hero.ApplyHitPoint(-hero.hitPoint);
+                hero.OnDie();
+                StepUntil(() => scene.state == EBattleState.End, 30 * 5);
+                Assert.Equal(EBattleResult.Lose, scene.result);
+                Assert.Equal(0, scene.stars);
+                Start.Play.Run(new[] { "wait 30" });
+                Assert.False(run.user.copyStars.ContainsKey(3001));
+                Assert.False(PlayerManager.mainStory.IsPassed(0, 0));
+            }
+        }
+
+        // A task counts only while enabled; it is achieved once at its objective, or on every count past
+        // it when it repeats.
+        [Fact]
+        public void TaskIsAchievedAtItsObjective()
+        {
+            var once = new PlanetTask(ETaskType.EnemyDie, EBattleResult.AddStar, ETaskHint.None, 3001, 0, 2);
+            var repeat = new PlanetTask(ETaskType.EnemyBossDie, EBattleResult.AddStar, ETaskHint.Repeat);
+            int onceAchieved = 0, repeatAchieved = 0;
+            once.Achieved += (s, e) => onceAchieved++;
+            repeat.Achieved += (s, e) => repeatAchieved++;
+
+            once.Commit();
+            Assert.Equal(0, once.achieved);
+            once.Start();
+            repeat.Start();
+            for (int i = 0; i < 3; i++)
+            {
+                once.Commit();
+                repeat.Commit();
+            }
+            Assert.Equal(2, once.achieved);
+            Assert.Equal(1, onceAchieved);
+            Assert.Equal(3, repeatAchieved);
+        }
+
+        // The server opens an episode once the one before it is passed, keeps a copy's best stars, and moves cups.
+        [Fact]
+        public void ServerRulesOfCopiesAndCups()
+        {
+            var server = new GameServer.Server();
+            var conn = new GameServer.Connection(null) { character = server.AddCharacter("a", "a", pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior) };
+
+            var refused = (pelvavio.MessageResponse)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3002 })[0];
+            Assert.Equal(1u, refused.error_code);
+            var award = (pelvavio.game.MessageStarCopyRet)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3001 })[0];
+            Assert.Equal(2, award.award.Count);
+
+            server.Handle(conn, new pelvavio.game.MessageDoneCopyReq { copyid = 3001, star = 2, result = 1 });
+            server.Handle(conn, new pelvavio.game.MessageDoneCopyReq { copyid = 3001, star = 1, result = 1 });
+            Assert.Equal(2, conn.character.copyStars[3001]);
+            Assert.IsType<pelvavio.game.MessageStarCopyRet>(server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3002 })[0]);
+            // Cups move by the Elo rule (K 40): an even fight is worth 20, beating a rival 400 cups above 36.
+            int a, d;
+            GameServer.Server.CupsChange(100, 100, true, out a, out d);
+            Assert.Equal((20, -20), (a, d));
+            GameServer.Server.CupsChange(100, 500, true, out a, out d);
+            Assert.Equal((36, -37), (a, d));
+            GameServer.Server.CupsChange(100, 100, false, out a, out d);
+            Assert.Equal((-20, 20), (a, d));
+            // A passed copy gives no first-clear award again.
+            Assert.Empty(((pelvavio.game.MessageStarCopyRet)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3001 })[0]).award);
+        }
+        // The level editor opens a scene file; a change made there, written by the game's writer (v30), is read
+        // back by the game's reader when the editor opens the scene again.
+        [Fact]
+        public void EditorChangeIsWrittenAndReadBack()
+        {
+            GameRun.Fresh(typeof(BattleTests), nameof(EditorRoundTrip));
+        }
+
+        static void EditorRoundTrip()
+        {
+            string file = System.IO.Path.Combine(Resources.RootPath, "data", "scenes", "data_3001.bytes");
+            byte[] original = System.IO.File.ReadAllBytes(file);
+            using (new GameRun())
+            {
+                Start.Play.Run(new[] { "wait-for 主界面/buttons/pve" });
+                GameStory.StartEditor(3001);
+                Start.Play.Run(new[] { "wait 60" });
+                PlanetScene scene = GameStory.GetScene();
+                Assert.Equal(3, scene.soldiersCount);
+                Assert.Equal(1, scene.decoratorsCount);
+                var editor = GameStory.GetController<EditorController>();
+                editor.SelectEntity(scene.FindSoldierById(21));
+                editor.ScaleUpSelected();
+                editor.ScaleUpSelected();
+                try
+                {
+                    System.IO.File.WriteAllBytes(file, new PlanetSceneWriter(scene).Write());
+                    Resources.RootPath = Resources.RootPath;
+                    GameStory.StartEditor(3001);
+                    Start.Play.Run(new[] { "wait 60" });
+
+                    scene = GameStory.GetScene();
+                    Assert.Equal(30, scene.version);
+                    Assert.Equal(3, scene.soldiersCount);
+                    Assert.Equal(1.2f, scene.FindSoldierById(21).scale, 3);
+                    Assert.Equal(1f, scene.FindSoldierById(3001).scale, 3);
+                    Assert.Equal(1, scene.decoratorsCount);
+                }
+                finally
+                {
+                    System.IO.File.WriteAllBytes(file, original);
+                    Resources.RootPath = Resources.RootPath;
+                }
+            }
+        }
+    }
+}
