@@ -1,6 +1,7 @@
 // Stand-in for the game server's home base part: each character's assets, level and exp, buildings with their
-// cooling, guards and capsule queue, stars and sciences; amounts and times come from the same table rows the client
-// reads (resources/json/data/config/soldier.json, data/config/star*.xml).
+// cooling, guards and capsule queue, stars, sciences and star terrains; what a cost lacks is paid in gems (the
+// 秒钻界面's offer); amounts and times come from the same table rows the client reads
+// (resources/json/data/config/soldier.json, data/config/star*.xml, diamond.xml).
 using System;
 using System.Collections.Generic;
 using System.IO;
