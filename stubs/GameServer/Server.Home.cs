@@ -1,6 +1,7 @@
 // Stand-in for the game server's home base part: each character's assets, level and exp, buildings with their
-// cooling, guards and capsule queue, stars and sciences; amounts and times come from the same table rows the client
-// reads (resources/json/data/config/soldier.json, data/config/star*.xml).
+// cooling, guards and capsule queue, stars, sciences and star terrains; what a cost lacks is paid in gems (the
+// 秒钻界面's offer); amounts and times come from the same table rows the client reads
+// (resources/json/data/config/soldier.json, data/config/star*.xml, diamond.xml).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,6 +54,8 @@ namespace GameServer
         public List<ClientKeyValue> capsule = new List<ClientKeyValue>();
         public Dictionary<int, HomeStar> stars = new Dictionary<int, HomeStar>();
         public List<int> openedFunc = new List<int>();
+        // The star terrains opened (star_scenes ids).
+        public List<int> openScenes = new List<int>();
 
         public long Get(int type)
         {
@@ -144,9 +147,7 @@ namespace GameServer
                 return new List<IExtensible> { noti, _CdQueue(c) };
             });
 
-            // The hero's profession with an empty special slot, and the roster's monsters (fallbacks: the
-            // character and equipment, and the battle handlers answer these when they register them).
-            On<MessageGetProfessionInfoReq>((conn, req) => new List<IExtensible> { new MessageProfessionInfoNoti { info = { new ClientProfessionInfo { profession = conn.character.profession, exskillid = -1 } } } });
+            // The roster's monsters.
             On<MessageGetMonsterInfoReq>((conn, req) =>
             {
                 var noti = new MessageGetMonsterInfoNoti();
@@ -184,13 +185,14 @@ namespace GameServer
                 SoldierData row = SoldierRow(b.id);
                 if (b.cdEnd != 0 || !row.HasLevel(b.level + 1))
                     return _Refuse<MessageLevelUpBuildReq>(3, "cannot upgrade");
-                // The next level's row: what the upgrade screen shows.
+                // The next level's row: what the upgrade screen shows; gold short of it is paid in gems (秒钻界面).
                 SoldierLevelData ld = row.levels[b.level + 1];
-                if (c.home.Get((int)AttrType.enmAttrType_GoldCoin) < ld.upPrice)
+                KeyValuePair<int, long>[] changes = Pay(c, new KeyValuePair<int, long>((int)AttrType.enmAttrType_GoldCoin, ld.upPrice));
+                if (changes == null)
                     return _Refuse<MessageLevelUpBuildReq>(2, "not enough gold");
                 b.cdEnd = Now() + ld.upTime;
-                b.paid = ld.upPrice;
-                return new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_GoldCoin, -ld.upPrice), _CdQueue(c) };
+                b.paid = (int)-changes[0].Value;
+                return new List<IExtensible> { ChangeAssets(c, changes), _CdQueue(c) };
             });
 
             // Cancelling gives the cost of the running upgrade back.
@@ -288,18 +290,18 @@ namespace GameServer
                 ME.Scene.StarData row = Table<ME.Scene.StarData>(GameData.StarPath).GetValue((int)req.starid);
                 if (row == null || row.isMainPlanet || c.home.stars.ContainsKey(row.id))
                     return _Refuse<MessageOpenNewStarReq>(1, "no such star to open");
+                var costs = new List<KeyValuePair<int, long>>();
                 foreach (var m in row.openMaterial)
-                    if (c.home.Get(m.Key) < m.Value)
-                        return _Refuse<MessageOpenNewStarReq>(2, "not enough materials");
-                var changes = new List<KeyValuePair<int, long>>();
-                foreach (var m in row.openMaterial)
-                    changes.Add(new KeyValuePair<int, long>(m.Key, -m.Value));
+                    costs.Add(new KeyValuePair<int, long>(m.Key, m.Value));
+                KeyValuePair<int, long>[] changes = Pay(c, costs.ToArray());
+                if (changes == null)
+                    return _Refuse<MessageOpenNewStarReq>(2, "not enough materials");
                 var star = c.home.stars[row.id] = new HomeStar { id = row.id, scene = row.sceneID };
                 // Its sciences start at level 1.
                 if (row.techList != null)
                     foreach (int science in row.techList)
                         star.sciences[science] = 1;
-                return new List<IExtensible> { ChangeAssets(c, changes.ToArray()), StarMap(c) };
+                return new List<IExtensible> { ChangeAssets(c, changes), StarMap(c) };
             });
             // A science's next level: its row's cost (luc) and time (lut); one upgrade at a time over all stars.
             On<MessageUpgradeScienceLvReq>((conn, req) =>
@@ -316,19 +318,18 @@ namespace GameServer
                 if (row == null || level >= row.levels.Length)
                     return _Refuse<MessageUpgradeScienceLvReq>(4, "at the top level");
                 ME.Scene.StarScienceLevelData next = row.GetStarScienceLevelData(level);
-                var changes = new List<KeyValuePair<int, long>>();
+                var costs = new List<KeyValuePair<int, long>>();
                 if (next.levelUpCostDic != null)
                     foreach (var cost in next.levelUpCostDic)
-                    {
-                        if (c.home.Get(cost.Key) < cost.Value)
-                            return _Refuse<MessageUpgradeScienceLvReq>(2, "not enough");
-                        changes.Add(new KeyValuePair<int, long>(cost.Key, -cost.Value));
-                    }
+                        costs.Add(new KeyValuePair<int, long>(cost.Key, cost.Value));
+                KeyValuePair<int, long>[] changes = Pay(c, costs.ToArray());
+                if (changes == null)
+                    return _Refuse<MessageUpgradeScienceLvReq>(2, "not enough");
                 long end = Now() + next.levelUpTime;
                 star.scienceEnd[(int)req.scienceid] = end;
                 var info = new MessageScienceUpgradeInfoNoti();
                 info.upgradeinfo.Add(new ClientScienceUpgradeInfo { starid = (uint)star.id, scienceid = req.scienceid, endtime = (uint)end });
-                return new List<IExtensible> { ChangeAssets(c, changes.ToArray()), StarMap(c), info };
+                return new List<IExtensible> { ChangeAssets(c, changes), StarMap(c), info };
             });
 
             // Speeding up the running science costs the gems of its time left (GameTime.TimeToGem) and gives its level.
@@ -347,6 +348,31 @@ namespace GameServer
                     }
                 return _Refuse<MessageAccScienceUpdateReq>(1, "no science upgrading");
             });
+            // A star terrain (副星地形界面): the cost row of its kind for the count opened + 1, in its item (ck) from the bag and
+            // what is short in gems; the character holds it open from now on.
+            On<MessageUnlockStarSceneReq>((conn, req) =>
+            {
+                Character c = conn.character;
+                var scenes = Table<ME.Scene.StarSceneData>(GameData.StarScenePath);
+                ME.Scene.StarSceneData row = scenes.GetValue(req.sceneid);
+                if (row == null || c.home.openScenes.Contains(row.id))
+                    return _Refuse<MessageUnlockStarSceneReq>(1, "no such scene to open");
+                int owned = c.home.openScenes.FindAll(id => scenes.GetValue(id).kind == row.kind).Count;
+                ME.Scene.StarSceneCostData cost = null;
+                Table<ME.Scene.StarSceneCostData>(GameData.StarSceneCostPath).ForEach((ME.Scene.StarSceneCostData d) => { if (d.kind == (int)row.kind && d.count == owned + 1) cost = d; });
+                if (cost == null)
+                    return _Refuse<MessageUnlockStarSceneReq>(3, "no cost for it");
+                ClientItemInfo item = c.pack.Find(i => i.item_id == row.costType);
+                int held = item == null ? 0 : Math.Min(item.count, cost.cost);
+                int gems = held < cost.cost ? GemsFor(row.costType, cost.cost - held) : 0;
+                if (gems > c.home.Get((int)AttrType.enmAttrType_Diamonds))
+                    return _Refuse<MessageUnlockStarSceneReq>(2, "not enough");
+                c.home.openScenes.Add(row.id);
+                var replies = new List<IExtensible> { _ChangeAssets(c, (int)AttrType.enmAttrType_Diamonds, -gems) };
+                if (held > 0)
+                    replies.Add(RemoveFromPack(c, item, held));
+                return replies;
+            });
             // A system the client found unlocked (its stepwise unlock row): the character holds it from now on.
             On<MessageReqOpenFunc>((conn, req) =>
             {
@@ -356,6 +382,49 @@ namespace GameServer
                     conn.character.home.openedFunc.Add(req.funcID);
                 return new List<IExtensible>();
             });
+        }
+
+        /// <summary>
+        /// The changes that pay the costs: what the character holds of each, and the rest in gems (the 秒钻界面's offer,
+        /// GemsFor); null when the gems are short too.
+        /// </summary>
+        public static KeyValuePair<int, long>[] Pay(Character c, params KeyValuePair<int, long>[] costs)
+        {
+            var changes = new List<KeyValuePair<int, long>>();
+            long gems = 0;
+            foreach (var cost in costs)
+            {
+                long held = Math.Min(c.home.Get(cost.Key), cost.Value);
+                changes.Add(new KeyValuePair<int, long>(cost.Key, -held));
+                if (held < cost.Value)
+                    gems += GemsFor(cost.Key, cost.Value - held);
+            }
+            if (gems > c.home.Get((int)AttrType.enmAttrType_Diamonds))
+                return null;
+            if (gems > 0)
+                changes.Add(new KeyValuePair<int, long>((int)AttrType.enmAttrType_Diamonds, -gems));
+            return changes.ToArray();
+        }
+
+        /// <summary>
+        /// The gems that stand for an amount of a resource, as GameTransaction.GetGemForResource reckons them from the
+        /// diamond rows of the resource's kind: the first row's price up to its amount, then linear between the rows.
+        /// </summary>
+        public static int GemsFor(int type, long amount)
+        {
+            if (type == (int)AttrType.enmAttrType_Snorch)
+                return IntPref("蛇兰价格");
+            int kind = type == 301 ? 2 : type == 305 ? 3 : type >= 4101 && type <= 4106 ? 4 : 5;
+            var rows = new List<DiamondData>();
+            Table<DiamondData>(GameData.DiamondPath).ForEach((DiamondData d) => { if (d.type == kind) rows.Add(d); });
+            if (rows.Count == 0)
+                return int.MaxValue;
+            if (amount <= rows[0].time)
+                return rows[0].price;
+            int i = 1;
+            while (i < rows.Count - 1 && amount > rows[i].time)
+                i++;
+            return (int)Math.Ceiling((float)(amount - rows[i - 1].time) / (float)(rows[i].time - rows[i - 1].time) * (rows[i].price - rows[i - 1].price) + rows[i - 1].price);
         }
 
         /// <summary>
