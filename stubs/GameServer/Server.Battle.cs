@@ -47,6 +47,7 @@ namespace GameServer
 
         partial void _RegisterBattle()
         {
+            _RegisterEvp();
             OnLogin((conn, replies) =>
             {
                 // The main soldier's level comes with the login's private attributes.
