@@ -2,6 +2,7 @@ using ME;
 using ME.Entity;
 using ME.Scene;
 using pelvavio.battle;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -10,10 +11,17 @@ namespace Game.Tests
     [Collection("Lua")]
     public class BossTests
     {
-        // EVP: the nebula's EVP planet → the co-op boss scene with its leader turned into the enemy's boss → start:
-        // the server opens the event with the player fighting in it, and the battle gets ready.
+        static void StepUntil(System.Func<bool> done, int frames)
+        {
+            for (int i = 0; i < frames && !done(); i++)
+                UnityEngine.EngineLoop.Step(Start.Play.FrameTime);
+        }
+
+        // EVP: the nebula's EVP planet → the co-op boss scene, its leader turned into the enemy's boss → start (the
+        // server opens the event) → the hero fights until the battle's clock ends it → the boss's health taken is the
+        // player's share on the server → settlement → home, 发起者界面 → 邀请好友界面 → a friend invited.
         [Fact]
-        public void EvpPlanetStartsTheCoopBossBattle()
+        public void EvpBattleTakesItsShareAndInvitesAFriend()
         {
             GameRun.Fresh(typeof(BossTests), nameof(Evp));
         }
@@ -23,16 +31,24 @@ namespace Game.Tests
             using (var run = new GameRun())
             {
                 run.Play("wait-for 主界面/buttons/battle", "click 主界面/buttons/battle", "wait 150", "tap galaxy/fengwo1_3/evp1",
-                    "wait-for evp_battle(Clone)/Start", "click evp_battle(Clone)/Start", "wait 30");
+                    "wait-for evp_battle(Clone)/Start", "wait 30", "click evp_battle(Clone)/Start", "wait 30");
                 PlanetScene scene = GameStory.GetScene();
-                Assert.NotNull(GameStory.GetSession<InsaneSession>());
-                Assert.Equal(EBattleState.Ready, scene.state);
-                Assert.NotNull(scene.FindTaskByType(ETaskType.Time));
-
                 BasicEVPInfo evp = Assert.Single(run.user.evps);
-                Assert.Equal(1, evp.EVP_type);
-                Assert.Equal(-1, evp.result);
                 Assert.Equal((int)run.user.profession, Assert.Single(evp.players).profession);
+                PlanetSoldier boss = scene.FindSoldiersByCat(ESoldierCat.LegendaryLeader).Find(s => s.isAlive);
+                StepUntil(() => scene.state == EBattleState.End, 30 * 70);
+                Assert.Equal(60, (int)scene.now);
+                Assert.True(boss.hitPoint < boss.hitPointMax);
+
+                run.Play("wait-for evp_settlement(Clone)/Exit", "wait 10");
+                Assert.Equal(Mathf.CeilToInt((1f - boss.hitPoint / boss.hitPointMax) * 10000), evp.players[0].percent);
+                Assert.Equal(-1, evp.result);
+                int friend = run.user.friends[0];
+                run.Play("click evp_settlement(Clone)/Exit", "wait-for EVP发起者界面/participants/p1", "wait 60", "click EVP发起者界面/participants/p1",
+                    "wait-for EVP邀请好友界面/Invite", "click friendItem(Clone)", "click EVP邀请好友界面/Invite", "wait 10");
+                Assert.NotNull(GameStory.GetSession<HomeSession>());
+                Assert.Equal(friend, evp.players[1].id);
+                Assert.Equal(-1, evp.players[1].profession);
             }
         }
 

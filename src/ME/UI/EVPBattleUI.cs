@@ -101,6 +101,7 @@ namespace ME.UI
             PlayerManager.EVPRefreshEvent += OnEVPInfoRefresh;
 
             _insaneController = GameStory.GetController<ME.Entity.InsaneController>();
+            skillItems = skillGo.GetComponentsInChildren<BattleUISkillItem>(true);
 
             // Assumes PlayerManager.mainSoldier and mainPlayer are already set when the screen is
             // enabled.
