@@ -63,6 +63,7 @@ namespace GameServer
                 c.bosses.Add(new ClientEnemyBoss());
                 c.bosses.Add(new ClientEnemyBoss());
             });
+            _RegisterAssign();
 
             // The rivals are the other characters with a base who are not friends; each takes a star slot of the
             // first nebulae area (0-4) until the client places it elsewhere.

@@ -77,6 +77,7 @@ namespace GameServer
                 Character friend = AddCharacter("friend", "Alice", Sex.enmSex_Female, Profession.enmProfession_Warrior);
                 friend.cup = 120;
                 friend.level = 3;
+                PlaceBoss(friend, 4002, 0, friend.ownBosses[0].id); // on the star a visit lands on
                 MakeFriends(user, friend);
                 Character stranger = AddCharacter("stranger", "Bob", Sex.enmSex_Male, Profession.enmProfession_Warrior);
                 stranger.cup = 40;
@@ -324,7 +325,7 @@ namespace GameServer
                 var ret = new MessageFriendStarRet();
                 Table<StarData>(GameData.StarPath).ForEach((StarData s) =>
                 {
-                    ret.infos.Add(new FriendStarInfo { starid = s.id, unlocked = s.isMainPlanet || s.openMaterial.Count == 0 ? 1 : 0, scence = s.sceneID });
+                    ret.infos.Add(new FriendStarInfo { starid = s.id, unlocked = s.isMainPlanet || s.openMaterial.Count == 0 ? 1 : 0, scence = s.sceneID, boss = FriendBosses(c, s.id) });
                 });
                 return new List<IExtensible> { ret };
             });
@@ -405,6 +406,7 @@ namespace GameServer
                         info.safestore.Add(new ClientKeyValue { key = a.Key, value = a.Value });
                 noti.childstar.Add(info);
             }
+            AssignStarMap(c, noti);
             return noti;
         }
 

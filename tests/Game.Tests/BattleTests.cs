@@ -226,5 +226,54 @@ namespace Game.Tests
                 }
             }
         }
+
+        // Boss assignment: colony → the galaxy's 布置Boss界面 → edit → an owned star's first slot takes the pool's boss →
+        // leaving edit, the server holds the layout; then the friend's galaxy shows her boss on her star.
+        [Fact]
+        public void BossPlacedOnAStarIsHeldAndAFriendsBossesShow()
+        {
+            GameRun.Fresh(typeof(BattleTests), nameof(AssignBoss));
+        }
+
+        static void AssignBoss()
+        {
+            using (var run = new GameRun())
+            {
+                run.user.home.stars[1002] = new GameServer.HomeStar { id = 1002, scene = 1002 };
+                run.Play("wait-for 主界面/buttons/colony", "wait 30", "click buttons/colony", "wait-for 布置Boss界面/panel/edit",
+                    "click 布置Boss界面/panel/edit", "click planetTemplate_1/bossItem_0", "click pool/bossItem(Clone)",
+                    "click 布置Boss界面/panel/edit", "wait 10");
+                Assert.Equal(new[] { 3101, 0, 0 }, run.user.starBosses[1002]);
+                Assert.Equal(3101, PlayerManager.mainPlayer.GetStar(1002).GetBossID(0));
+
+                run.Play("click 布置Boss界面/panel/home", "wait 60", "click buttons/friends", "wait-for 好友界面", "wait 10",
+                    "click grid/friendItem(Clone)", "wait 5", "click buttons/buttonTemplate(Clone)", "wait-for 好友领地Boss界面", "wait 10");
+                var slots = System.Array.FindAll(UnityEngine.Object.FindObjectsOfType<ME.UI.AssignBossItem>(), i => i.isSlot);
+                Assert.Equal(new[] { 3101, -1, -1 }, System.Array.ConvertAll(slots, i => i.bossId));
+            }
+        }
+
+        // A layout is kept only with stars held and their rows' slot counts, bosses owned and each placed once,
+        // locked slots untouched.
+        [Fact]
+        public void StarBossLayoutRules()
+        {
+            var server = new GameServer.Server();
+            GameServer.Character c = server.AddCharacter("a", "a", pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior);
+            c.home.stars[1002] = new GameServer.HomeStar { id = 1002 };
+            System.Func<int, int[], int[], uint> error = (star, slots, order) => GameServer.Server.EditStarBossError(c, new pelvavio.game.MessageEditeStarBossReq
+            {
+                changeboss = { new pelvavio.game.ClientEditBossInfo { startype = (uint)star, boss = new System.Collections.Generic.List<int>(slots) } },
+                order = new System.Collections.Generic.List<int>(order),
+            });
+            Assert.Equal(0u, error(1002, new[] { 0, 3101, 0 }, new[] { 3101 }));
+            Assert.Equal(1u, error(1001, new[] { 3101 }, new int[0]));        // not held
+            Assert.Equal(1u, error(1002, new[] { 3101, 0 }, new int[0]));     // two slots of three
+            Assert.Equal(2u, error(1002, new[] { 3102, 0, 0 }, new int[0]));  // not owned
+            Assert.Equal(3u, error(1002, new[] { 3101, 3101, 0 }, new int[0]));
+            Assert.Equal(4u, error(1002, new[] { -1, 0, 0 }, new int[0]));
+            GameServer.Server.PlaceBoss(c, 4002, 0, 3101);
+            Assert.Equal(3u, error(1002, new[] { 3101, 0, 0 }, new int[0]));  // already on another star
+        }
     }
 }
