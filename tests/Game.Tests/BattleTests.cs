@@ -129,6 +129,42 @@ namespace Game.Tests
             }
         }
 
+        // The harvest's buff on the hero (19, as the sessions give it when the enemies are down): while it lasts the
+        // hero is invincible, a strike takes nothing; once it ends strikes hurt again.
+        [Fact]
+        public void HarvestBuffMakesTheHeroInvincible()
+        {
+            GameRun.Fresh(typeof(BattleTests), nameof(HarvestBuff));
+        }
+
+        static void HarvestBuff()
+        {
+            using (new GameRun())
+            {
+                Start.Play.Run(new[] { "wait-for 主界面/buttons/pve" });
+                GameStory.StartStoryBattle(0, 0);
+                Start.Play.Run(new[] { "wait-for battle_prepare(Clone)/Start", "wait 30" });
+                PlanetScene scene = GameStory.GetScene();
+                scene.Ready();
+                StepUntil(() => scene.state == EBattleState.Run, 30 * 3);
+                PlanetSoldier hero = scene.FindSoldierById(101);
+                Skill strike = scene.FindSoldierById(3001).shapes.GetAttack(0);
+                System.Func<float> hurt = () =>
+                {
+                    float before = hero.hitPoint;
+                    Damage.CreateBySkill(strike, hero, strike.data, strike.data.GetLevelData(0), EEquipPart.Count, 1f, 1f, 1f, false);
+                    return before - hero.hitPoint;
+                };
+
+                Buff buff = hero.CreateBuff(19, hero);
+                Assert.True(hero.isInvicible);
+                Assert.Equal(0f, hurt());
+                buff.End();
+                Assert.False(hero.isInvicible);
+                Assert.True(hurt() > 0f);
+            }
+        }
+
         // A task counts only while enabled; it is achieved once at its objective, or on every count past
         // it when it repeats.
         [Fact]
