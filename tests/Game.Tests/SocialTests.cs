@@ -128,13 +128,11 @@ namespace Game.Tests
             }
         }
 
-        // What the hero's arrival at a creature does for the NPC (HomeController.OnReachSoldier): 交互界面 with it.
+        // A tap on the NPC: the hero walks to it, and its arrival (HomeController.OnReachSoldier) opens 交互界面 with it.
         static void ReachNpc(GameRun run, int id)
         {
             PlanetSoldier npc = Array.Find(UnityEngine.Object.FindObjectsOfType<PlanetSoldier>(), s => s.id == id);
-            UIProxy proxy = UIManager.LoadProxy("交互界面");
-            run.Play("wait-for 交互界面");
-            proxy.GetComponentInChildren<NPCInteractUI>().Init(npc);
+            run.Play("tap soldiers/" + npc.name, "wait-for 交互界面");
         }
 
         [Fact] public void Catalogues() { GameRun.Fresh(typeof(SocialTests), nameof(CataloguesBody)); }
