@@ -282,7 +282,10 @@ namespace Game.Tests
                 Assert.Equal(new[] { 3101, 0, 0 }, run.user.starBosses[1002]);
                 Assert.Equal(3101, PlayerManager.mainPlayer.GetStar(1002).GetBossID(0));
 
-                run.Play("click 布置Boss界面/panel/home", "wait 60", "click buttons/friends", "wait-for 好友界面", "wait 10",
+                // Home from the galaxy, then the friend's.
+                run.Play("click 布置Boss界面/panel/home", "wait 60");
+                Assert.Equal(SwitchBase.EState.OnPlanet, Controller.galaxySwitch.state);
+                run.Play("click buttons/friends", "wait-for 好友界面", "wait 10",
                     "click grid/friendItem(Clone)", "wait 5", "click buttons/buttonTemplate(Clone)", "wait-for 好友领地Boss界面", "wait 10");
                 var slots = System.Array.FindAll(UnityEngine.Object.FindObjectsOfType<ME.UI.AssignBossItem>(), i => i.isSlot);
                 Assert.Equal(new[] { 3101, -1, -1 }, System.Array.ConvertAll(slots, i => i.bossId));

@@ -26,6 +26,10 @@ namespace Game.Tests
                 Assert.Equal("Alice", run.server.FindCharacter(PlayerManager.nowVisitingFriendID).name);
                 Assert.Equal("Alice", PlayerManager.friendBattleDetail.name);
                 Assert.Equal(4002, GameStory.GetSession<VisitSession>().StarID);
+                // Back: the prepare screen's close → the friend's galaxy → its home star → home.
+                run.Play("wait-for battle_prepare(Clone)/Close", "click battle_prepare(Clone)/Close", "wait-for 好友领地Boss界面/panel/home",
+                    "wait 30", "click 好友领地Boss界面/panel/home", "wait-for 主界面/buttons/friends");
+                Assert.NotNull(GameStory.GetSession<HomeSession>());
             }
         }
 

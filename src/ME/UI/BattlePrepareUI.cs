@@ -657,6 +657,8 @@ namespace ME.UI
 			{
 				GameStory.GetController().GotoNebulae();
 			}
+			// As the settlement does: the scene left behind no longer blocks the next start.
+			_scene.Unload();
 		}
 	}
 }
