@@ -26,6 +26,10 @@ namespace Game.Tests
                 Assert.Equal("Alice", run.server.FindCharacter(PlayerManager.nowVisitingFriendID).name);
                 Assert.Equal("Alice", PlayerManager.friendBattleDetail.name);
                 Assert.Equal(4002, GameStory.GetSession<VisitSession>().StarID);
+                // Back: the prepare screen's close → the friend's galaxy → its home star → home.
+                run.Play("wait-for battle_prepare(Clone)/Close", "click battle_prepare(Clone)/Close", "wait-for 好友领地Boss界面/panel/home",
+                    "wait 30", "click 好友领地Boss界面/panel/home", "wait-for 主界面/buttons/friends");
+                Assert.NotNull(GameStory.GetSession<HomeSession>());
             }
         }
 
@@ -128,13 +132,11 @@ namespace Game.Tests
             }
         }
 
-        // What the hero's arrival at a creature does for the NPC (HomeController.OnReachSoldier): 交互界面 with it.
+        // A tap on the NPC: the hero walks to it, and its arrival (HomeController.OnReachSoldier) opens 交互界面 with it.
         static void ReachNpc(GameRun run, int id)
         {
             PlanetSoldier npc = Array.Find(UnityEngine.Object.FindObjectsOfType<PlanetSoldier>(), s => s.id == id);
-            UIProxy proxy = UIManager.LoadProxy("交互界面");
-            run.Play("wait-for 交互界面");
-            proxy.GetComponentInChildren<NPCInteractUI>().Init(npc);
+            run.Play("tap soldiers/" + npc.name, "wait-for 交互界面");
         }
 
         [Fact] public void Catalogues() { GameRun.Fresh(typeof(SocialTests), nameof(CataloguesBody)); }
