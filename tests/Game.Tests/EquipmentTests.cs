@@ -428,7 +428,29 @@ namespace Game.Tests
                 Assert.Contains(Shown<StrongRoomUI>().GetComponentsInChildren<ResourceItem>(), r => r.resourceValue.text.Contains(run.user.equipMaterial.ToString()));
             }
         }
-    
+
+        // 仓库界面: the hero reaches the storekeeper (soldier 4004 in home scene 1), whose bubble opens the bag on a
+        // frame of its own, listing the server's bag (the 全部 tab: equipment and statues, not the rune 5201).
+        [Fact]
+        public void StorekeeperShowsTheBag()
+        {
+            GameRun.Fresh(typeof(EquipmentTests), nameof(Storekeeper));
+        }
+
+        static void Storekeeper()
+        {
+            using (var run = FromStart())
+            {
+                var npc = UnityEngine.Object.FindObjectsOfType<PlanetSoldier>().First(s => s.id == 4004);
+                run.Play("wait 10", "tap soldiers/" + npc.name, "wait-for 仓库界面");
+                var pack = run.user.pack.Where(i => i.item_id != 5201).Select(i => i.unique_id).OrderBy(u => u);
+                Until(() => Shown<BagUI>() != null && Shown<BagUI>().grid.GetComponentsInChildren<UIItemTemplate>().Length == pack.Count());
+                Assert.Equal(pack, Shown<BagUI>().grid.GetComponentsInChildren<UIItemTemplate>().Select(i => i.item.guid).OrderBy(u => u));
+                run.Play("click 仓库界面/关闭", "wait 20");
+                Assert.Null(Shown<BagUI>());
+            }
+        }
+
         // 装备增强界面 (the furnace's menu): a piece put in the furnace leaves the server's bag and its material waits
         // to be collected; the compose tab's weapon drawing makes a sword from two iron, after which one is left.
         [Fact]

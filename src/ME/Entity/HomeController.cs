@@ -711,7 +711,13 @@ namespace ME.Entity
             // Only the first service (index 0) decides what reaching the creature does.
             var service = _reachBuilding.GetService(0);
             if (service == null)
+            {
+                // A creature without services acts through its bubble (the storekeeper's opens 仓库界面).
+                var bubble = _reachBuilding.GetBubble();
+                if (bubble != null)
+                    bubble.DoAction();
                 return;
+            }
 
             switch (service.data.serviceType)
             {
