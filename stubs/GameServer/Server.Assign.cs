@@ -29,9 +29,6 @@ namespace GameServer
                 c.bossOrder.Add(c.bosses[0].boss);
             });
 
-            // No boss is on a mission here (the roster's tasks are not held yet): the slots' clicks ask the roster so.
-            On<MessageGetBossMissionInfoReq>((conn, req) => new List<IExtensible> { new MessageBossMissionInfoNoti() });
-
             // The galaxy's layout, kept as sent once every star is held with its slots and every boss is owned
             // and placed once.
             On<MessageEditeStarBossReq>((conn, req) =>

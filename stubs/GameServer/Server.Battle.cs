@@ -48,6 +48,7 @@ namespace GameServer
         partial void _RegisterBattle()
         {
             _RegisterEvp();
+            _RegisterBoss();
             OnLogin((conn, replies) =>
             {
                 // The main soldier's level comes with the login's private attributes.

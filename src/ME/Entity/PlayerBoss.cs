@@ -117,10 +117,29 @@ namespace ME.Entity
 
         public void Upgrade()
         {
+            // The server finishes a boss still upgrading (for gems) before it starts this one.
+            int sessionId = GameConnection.Send<MessageMonsterLevelUpReq>(new MessageMonsterLevelUpReq { monsterid = id });
+            GameConnection.RegisterWithSessionID<MessageResponse>(sessionId, delegate(object msg) {
+                MessageResponse rsp = msg as MessageResponse;
+                if (rsp != null && rsp.error_code == 0) {
+                    _player.FindBossCoolingUpgrades().ForEach(c => c.End());
+                    new PlayerBossCoolingUpgrade(this, 0, 0).Begin(_levelData.upTime);
+                }
+            }, true);
         }
 
         public void ClearCD()
         {
+            var cooling = _player.FindBossCoolingUpgrade(this);
+            if (cooling == null)
+                return;
+            int sessionId = GameConnection.Send<MessageAccBossMissionReq>(new MessageAccBossMissionReq { missionid = (uint)cooling.taskId });
+            GameConnection.RegisterWithSessionID<MessageResponse>(sessionId, delegate(object msg) {
+                MessageResponse rsp = msg as MessageResponse;
+                if (rsp != null && rsp.error_code == 0) {
+                    cooling.End();
+                }
+            }, true);
         }
 
         #endregion
