@@ -1,3 +1,4 @@
+using System.Linq;
 using ME;
 using ME.Entity;
 using ME.Scene;
@@ -50,6 +51,101 @@ namespace Game.Tests
                 Assert.Equal(friend, evp.players[1].id);
                 Assert.Equal(-1, evp.players[1].profession);
             }
+        }
+
+        // Boss roster: the lair's menu → 养成Boss界面: 霸主 opened for its row's materials; the hero at Lv.2, its upgrade
+        // (the materials short paid in gems on 秒钻界面) cools, cleared for gems → Lv.2; 任务Boss界面: 督军's task started,
+        // sped up: its exp given.
+        [Fact]
+        public void BossOpenedUpgradedAndSentOnATask()
+        {
+            GameRun.Fresh(typeof(BossTests), nameof(Roster));
+        }
+
+        static void Roster()
+        {
+            using (var run = new GameRun())
+            {
+                run.Play("wait-for 主界面", "wait 30", "tap 760 445", "wait-for funItems/养成Boss", "click funItems/养成Boss",
+                    "wait-for 养成Boss界面/open", "click 养成Boss界面/open", "wait 10");
+                Player player = PlayerManager.mainPlayer;
+                PlayerBoss boss = player.roster.GetBoss(3102);
+                Assert.Equal(1, boss.level);
+                Assert.Contains(run.user.ownBosses, b => b.id == 3102 && b.level == 1);
+                Assert.Equal(40, player.GetResource(4102));
+                Assert.Equal(40, run.user.home.Get(4102));
+
+                run.server.Push(run.user, run.server.GainExp(run.user, 200));
+                run.Play("wait 5", "click 养成Boss界面/upgrade", "wait-for 秒钻界面/sure", "click 秒钻界面/sure", "wait 10");
+                Assert.NotNull(player.FindBossCoolingUpgrade(boss));
+                Assert.Equal(3102, run.user.upgradingBoss);
+                Assert.Equal(0, player.GetResource(4102));
+                Assert.Equal(50 - 5, run.user.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds));
+                run.Play("wait 40", "click 养成Boss界面/rich", "wait 10");
+                Assert.Equal(2, boss.level);
+                Assert.Null(player.FindBossCoolingUpgrade(boss));
+                Assert.Equal(2, run.user.ownBosses.Find(b => b.id == 3102).level);
+                Assert.Equal(0, run.user.upgradingBoss);
+
+                run.Play("click 养成Boss界面/close", "wait 5", "tap 760 445", "wait-for funItems/任务Boss", "click funItems/任务Boss",
+                    "wait-for 任务Boss界面/tasks/t0", "click 任务Boss界面/tasks/t0", "click 任务Boss界面/detail/start", "wait 10");
+                Assert.Equal(3101u, Assert.Single(run.user.bossMissions).monstierid);
+                Assert.True(player.roster.IsBossOnTask(3101));
+                run.Play("tap 760 445", "wait-for funItems/任务Boss", "click funItems/任务Boss", "wait-for 任务Boss界面/slots/s0/opened/busy/clear",
+                    "wait 40", "click 任务Boss界面/slots/s0/opened/busy/clear", "wait 10");
+                Assert.Empty(run.user.bossMissions);
+                Assert.False(player.roster.IsBossOnTask(3101));
+                Assert.Equal(60, player.roster.GetBoss(3101).exp);
+                Assert.Equal(60, run.user.ownBosses.Find(b => b.id == 3101).exp);
+            }
+        }
+
+        // The roster's rules on the server: an upgrade costs its level's row and stops at the hero's level; a mission
+        // takes a free slot for its row's time, is refused before its time is over, and speeding it up costs the gems
+        // of the time left; the exp it gives raises the boss a level at the row's exp; done at once costs everything in gems.
+        [Fact]
+        public void BossServerRules()
+        {
+            var server = new GameServer.Server();
+            var conn = new GameServer.Connection(null) { character = server.AddCharacter("a", "a", pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior) };
+            var c = conn.character;
+            System.Func<ProtoBuf.IExtensible, uint> code = req => server.Handle(conn, req).OfType<pelvavio.MessageResponse>().Select(r => r.error_code).FirstOrDefault();
+            long now = GameServer.Server.Now();
+
+            Assert.Equal(1u, code(new pelvavio.game.MessageMonsterLevelUpReq { monsterid = 3101 }));
+            c.level = 3;
+            Assert.Equal(0u, code(new pelvavio.game.MessageMonsterLevelUpReq { monsterid = 3101 }));
+            Assert.Equal(200 - 80, c.home.Get(4101));
+            Assert.InRange(c.bossUpgradeEnd - now, 60, 61);
+            // Accelerating the upgrade: the gems of the time left, the boss a level up; at the row's last level no more.
+            Assert.Equal(0u, code(new pelvavio.game.MessageAccBossMissionReq { missionid = 0 }));
+            Assert.Equal(50 - GameTime.TimeToGem(60), c.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds));
+            Assert.Equal(2, c.ownBosses[0].level);
+            Assert.Equal(1u, code(new pelvavio.game.MessageMonsterLevelUpReq { monsterid = 3101 }));
+
+            Assert.Equal(0u, code(new pelvavio.game.MessageStartBossMission { missionid = 3303 }));
+            var mission = Assert.Single(c.bossMissions);
+            Assert.InRange(mission.endtime - now, 600, 601);
+            Assert.Equal(3u, code(new pelvavio.game.MessageStartBossMission { missionid = 3302 }));
+            Assert.Equal(1u, code(new pelvavio.game.MessageFinishBossMission { MissionID = 3303 }));
+            long gems = c.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds);
+            Assert.Equal(0u, code(new pelvavio.game.MessageAccBossMissionReq { missionid = 3303 }));
+            Assert.Equal(gems - GameTime.TimeToGem(600), c.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds));
+            Assert.Equal(150, c.ownBosses[0].exp);
+            Assert.Contains(3303u, c.finishedBossTasks);
+
+            c.ownBosses[0].level = 1;
+            c.ownBosses[0].exp = 50;
+            GameServer.Server.GainBossExp(c.ownBosses[0], 60);
+            Assert.Equal(2, c.ownBosses[0].level);
+            Assert.Equal(10, c.ownBosses[0].exp);
+
+            // 霸主's own task brings it: 30 of 4102 (at the diamond rows' price) and 5 minutes, in gems.
+            gems = c.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds);
+            Assert.Equal(0u, code(new pelvavio.game.MessageTuhaoFinishBossMission { missionid = 3302 }));
+            Assert.Equal(gems - 5 - GameTime.TimeToGem(300), c.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds));
+            Assert.Contains(c.ownBosses, b => b.id == 3102 && b.level == 1);
+            Assert.Equal(2u, code(new pelvavio.game.MessageTuhaoFinishBossMission { missionid = 3302 }));
         }
 
         // The event's rules on the server: one turn a fighter, shares of the boss's health up to the whole of it
