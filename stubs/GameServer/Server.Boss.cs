@@ -69,6 +69,7 @@ namespace GameServer
                     return new List<IExtensible> { Response<MessageMonsterLevelUpReq>(1) };
                 int gems = c.upgradingBoss != 0 ? GameTime.TimeToGem((int)(c.bossUpgradeEnd - Now())) : 0;
                 var changes = Pay(c, _Costs(SoldierRow(boss.id).GetLevelData(level).upMaterialList));
+                // The time's gems on top of those Pay takes for the materials short.
                 if (changes == null || gems - Array.Find(changes, kv => kv.Key == (int)AttrType.enmAttrType_Diamonds).Value > c.home.Get((int)AttrType.enmAttrType_Diamonds))
                     return new List<IExtensible> { Response<MessageMonsterLevelUpReq>(2) };
                 if (gems > 0)
