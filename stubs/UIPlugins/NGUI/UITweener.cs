@@ -31,9 +31,9 @@ public abstract class UITweener : MonoBehaviour
 
     [HideInInspector] public Method method = Method.Linear;
     /// <summary>
-    /// When set, maps the shaped factor before the value is applied.
+    /// Maps the shaped factor before the value is applied; a straight line unless set.
     /// </summary>
-    [HideInInspector] public AnimationCurve animationCurve;
+    [HideInInspector] public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
     [HideInInspector] public Style style = Style.Once;
     [HideInInspector] public bool ignoreTimeScale = true;
     [HideInInspector] public float delay = 0f;

@@ -115,10 +115,10 @@ namespace UnityEngine
             Transform old = _transform;
             var t = (Transform)Activator.CreateInstance(type, true);
             t._gameObject = this;
-            t._localPosition = old._localPosition;
             t._localRotation = old._localRotation;
             t._localScale = old._localScale;
             t._parent = old._parent;
+            t.SetLocalPosition(old._localPosition);
             t._children.AddRange(old._children);
             foreach (Transform child in t._children) child._parent = t;
             if (old._parent != null)

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.RectTransform: anchors, pivot and size over a Transform, with the rect they make.
+// Stand-in for Unity's UnityEngine.RectTransform: anchors, pivot and size over a Transform, with the rect they make;
+// its place follows from its parent's rect, as Unity lays it out.
 using System;
 
 namespace UnityEngine
@@ -21,6 +22,7 @@ namespace UnityEngine
 
         [SerializeField] private Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
         [SerializeField] private Vector2 _anchorMax = new Vector2(0.5f, 0.5f);
+        [SerializeField] private Vector2 _anchoredPosition;
         [SerializeField] private Vector2 _sizeDelta = new Vector2(100f, 100f);
         [SerializeField] private Vector2 _pivot = new Vector2(0.5f, 0.5f);
 
@@ -47,27 +49,30 @@ namespace UnityEngine
             }
         }
 
+        // The position is kept as anchoredPosition (and z), so it follows the parent's rect and the anchors; a
+        // screen-space canvas at the root is the screen, its lower left corner at the origin.
+        internal override Vector3 LocalPosition()
+        {
+            Vector2 p = ScreenCanvas != null ? Vector2.Scale(sizeDelta, _pivot) : _anchoredPosition + AnchorReference;
+            return new Vector3(p.x, p.y, _localPosition.z);
+        }
+
+        internal override void SetLocalPosition(Vector3 value)
+        {
+            Vector2 r = AnchorReference;
+            _anchoredPosition = new Vector2(value.x - r.x, value.y - r.y);
+            _localPosition = new Vector3(0f, 0f, value.z);
+        }
+
         public Vector2 anchoredPosition
         {
-            get
-            {
-                Vector2 r = AnchorReference;
-                return new Vector2(_localPosition.x - r.x, _localPosition.y - r.y);
-            }
-            set
-            {
-                Vector2 r = AnchorReference;
-                localPosition = new Vector3(value.x + r.x, value.y + r.y, _localPosition.z);
-            }
+            get { return _anchoredPosition; }
+            set { _anchoredPosition = value; hasChanged = true; }
         }
 
         public Vector3 anchoredPosition3D
         {
-            get
-            {
-                Vector2 a = anchoredPosition;
-                return new Vector3(a.x, a.y, _localPosition.z);
-            }
+            get { return new Vector3(_anchoredPosition.x, _anchoredPosition.y, _localPosition.z); }
             set
             {
                 anchoredPosition = new Vector2(value.x, value.y);
@@ -78,19 +83,19 @@ namespace UnityEngine
         public Vector2 anchorMin
         {
             get { return _anchorMin; }
-            set { Vector2 a = anchoredPosition; _anchorMin = value; anchoredPosition = a; }
+            set { _anchorMin = value; hasChanged = true; }
         }
 
         public Vector2 anchorMax
         {
             get { return _anchorMax; }
-            set { Vector2 a = anchoredPosition; _anchorMax = value; anchoredPosition = a; }
+            set { _anchorMax = value; hasChanged = true; }
         }
 
         public Vector2 pivot
         {
             get { return _pivot; }
-            set { Vector2 a = anchoredPosition; _pivot = value; anchoredPosition = a; }
+            set { _pivot = value; hasChanged = true; }
         }
 
         // A screen-space canvas at the root is as big as the screen (in canvas units).

@@ -124,9 +124,13 @@ namespace UnityEngine
 
         public Vector3 localPosition
         {
-            get { return _localPosition; }
-            set { _localPosition = value; hasChanged = true; }
+            get { return LocalPosition(); }
+            set { SetLocalPosition(value); hasChanged = true; }
         }
+
+        // A RectTransform's local position follows from its parent's rect.
+        internal virtual Vector3 LocalPosition() { return _localPosition; }
+        internal virtual void SetLocalPosition(Vector3 value) { _localPosition = value; }
 
         public Quaternion localRotation
         {
@@ -148,7 +152,7 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return _parent == null ? _localPosition : _parent.localToWorldMatrix.MultiplyPoint3x4(_localPosition); }
+            get { return _parent == null ? localPosition : _parent.localToWorldMatrix.MultiplyPoint3x4(localPosition); }
             set { localPosition = _parent == null ? value : _parent.worldToLocalMatrix.MultiplyPoint3x4(value); }
         }
 
@@ -173,7 +177,7 @@ namespace UnityEngine
         {
             get
             {
-                Matrix4x4 local = Matrix4x4.TRS(_localPosition, _localRotation, _localScale);
+                Matrix4x4 local = Matrix4x4.TRS(localPosition, _localRotation, _localScale);
                 return _parent == null ? local : _parent.localToWorldMatrix * local;
             }
         }

@@ -2,6 +2,7 @@
 //   { "name": "Root", "active": true, "layer": 0 (or a layer name), "tag": "Untagged", "rect": false,
 //     "position": [0,0,0], "rotation": [0,0,0], "scale": [1,1,1],
 //     "anchorMin": [0.5,0.5], "anchorMax": [0.5,0.5], "pivot": [0.5,0.5], "sizeDelta": [100,100], "anchoredPosition": [0,0],
+//     (sizeDelta is 0 along an axis the anchors stretch unless given: the node fills its parent there)
 //     "components": [ { "type": "ME.UI.BagUI", "enabled": true, "fields": { "count": 3, "title": "Panel/Title" } } ],
 //     "children": [ { "name": "Panel", ... } ] }
 // Field values: numbers, strings, enums by name, vectors/colours as arrays, references to objects of the prefab
@@ -82,7 +83,7 @@ namespace UnityEngine
                 parent._children.Add(t);
             }
             JsonElement v;
-            if (e.TryGetProperty("position", out v)) t._localPosition = (Vector3)ToValue(v, typeof(Vector3), null, null, refs);
+            if (e.TryGetProperty("position", out v)) t.SetLocalPosition((Vector3)ToValue(v, typeof(Vector3), null, null, refs));
             if (e.TryGetProperty("rotation", out v)) t._localRotation = Quaternion.Euler((Vector3)ToValue(v, typeof(Vector3), null, null, refs));
             if (e.TryGetProperty("scale", out v)) t._localScale = (Vector3)ToValue(v, typeof(Vector3), null, null, refs);
             var rt = t as RectTransform;
@@ -92,6 +93,7 @@ namespace UnityEngine
                 if (e.TryGetProperty("anchorMax", out v)) rt.anchorMax = (Vector2)ToValue(v, typeof(Vector2), null, null, refs);
                 if (e.TryGetProperty("pivot", out v)) rt.pivot = (Vector2)ToValue(v, typeof(Vector2), null, null, refs);
                 if (e.TryGetProperty("sizeDelta", out v)) rt.sizeDelta = (Vector2)ToValue(v, typeof(Vector2), null, null, refs);
+                else rt.sizeDelta = new Vector2(rt.anchorMin.x != rt.anchorMax.x ? 0f : 100f, rt.anchorMin.y != rt.anchorMax.y ? 0f : 100f);
                 if (e.TryGetProperty("anchoredPosition", out v)) rt.anchoredPosition = (Vector2)ToValue(v, typeof(Vector2), null, null, refs);
             }
             if (e.TryGetProperty("components", out v))
