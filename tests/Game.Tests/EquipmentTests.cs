@@ -229,11 +229,8 @@ namespace Game.Tests
         // service (the item calls LoadProxy(service.uiPath)).
         static T OpenService<T>(string service) where T : Component
         {
-            typeof(HomeController).GetMethod("OnPlayerClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(GameStory.GetController<HomeController>(), new object[] { null, new Vector3(32, 0, 32), Vector3.zero });
-            Func<BuildingFunItem> item = () => UnityEngine.Object.FindObjectsOfType<BuildingFunItem>().FirstOrDefault(i => i.name == service);
-            Until(() => item() != null);
-            item().OnClickButton();
+            HomeTests.Tap(new Vector3(32, 0, 32));
+            Start.Play.Run(new[] { "wait-for funItems/" + service, "click funItems/" + service });
             Until(() => Shown<T>() != null);
             return Shown<T>();
         }

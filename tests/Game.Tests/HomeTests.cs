@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using ME;
 using ME.Entity;
 using ME.UI;
@@ -99,13 +98,17 @@ namespace Game.Tests
             }
         }
 
-        // A tap on the ground at wrap2d, as the controller gets it from a tap on the screen (on screen the HUD's resource
-        // panel sits over these points: see the report); then the frames it takes.
-        static void Tap(Vector3 wrap2d)
+        // A tap on the screen where the map cell at wrap2d shows (its middle: a tap finds the cell under it) through the
+        // main camera, once the camera is at rest (it eases in on the home and on a bought building); then the frames it takes.
+        internal static void Tap(Vector3 wrap2d)
         {
-            typeof(HomeController).GetMethod("OnPlayerClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(GameStory.GetController<HomeController>(), new object[] { null, wrap2d, Vector3.zero });
-            Start.Host.Run(5, 1f / 30f, null);
+            Transform camera = Camera.main.transform;
+            Vector3 last = Vector3.zero;
+            Start.Host.Run(90, 1f / 30f, () => { bool still = camera.position == last; last = camera.position; return still; });
+            Vector3 ground = Vector3.zero, normal = Vector3.zero;
+            GameStory.GetScene().represent.TranslatePosition(wrap2d + new Vector3(0.5f, 0f, 0.5f), ref ground, ref normal);
+            Vector3 p = Camera.main.WorldToScreenPoint(ground);
+            Start.Play.Run(new[] { string.Format("tap {0} {1}", (int)p.x, (int)p.y), "wait 10" });
         }
 
         static T Shown<T>() where T : UnityEngine.Object
