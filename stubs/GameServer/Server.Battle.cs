@@ -47,6 +47,7 @@ namespace GameServer
 
         partial void _RegisterBattle()
         {
+            _RegisterEvp();
             OnLogin((conn, replies) =>
             {
                 // The main soldier's level comes with the login's private attributes.
@@ -63,6 +64,7 @@ namespace GameServer
                 c.bosses.Add(new ClientEnemyBoss());
                 c.bosses.Add(new ClientEnemyBoss());
             });
+            _RegisterAssign();
 
             // The rivals are the other characters with a base who are not friends; each takes a star slot of the
             // first nebulae area (0-4) until the client places it elsewhere.
