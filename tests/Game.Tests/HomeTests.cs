@@ -243,8 +243,8 @@ namespace Game.Tests
                 Assert.Null(UIManager.Find("升级界面"));
             }
         }
-        // Job 3: a building's 摆放 → the home editor (副星地形界面) → pick the building and drag it: let go, it is put down
-        // and the server holds its new place; back to the planet.
+        // Job 3: a building's 摆放 → the home editor (副星地形界面) → pick the building and drag it; a click on the screen's
+        // UI (its kind toggle, already on) puts it down and the server holds its new place; back to the planet.
         [Fact]
         public void EditorMovesABuilding() { GameRun.Fresh(typeof(HomeTests), nameof(Editor)); }
 
@@ -260,7 +260,8 @@ namespace Game.Tests
                 Tap(collector.position2d);
                 Assert.Same(collector, GameStory.GetScene().picker.target);
                 Vector3 from = Camera.main.WorldToScreenPoint(collector.transform.position);
-                run.Play(string.Format("swipe {0} {1} {2} {3}", (int)from.x, (int)from.y, (int)from.x + 80, (int)from.y), "wait 30");
+                run.Play(string.Format("swipe {0} {1} {2} {3}", (int)from.x, (int)from.y, (int)from.x + 80, (int)from.y), "wait 30",
+                    "click 副星地形界面/toggles/kind1", "wait 10");
                 GameServer.HomeBuilding b = run.user.home.buildings.Find(x => x.id == GameServer.Server.GoldCollectorId);
                 Assert.NotEqual(new Vector2(32, 24), new Vector2(b.x, b.z));
                 Assert.Equal(new Vector2(b.x, b.z), new Vector2(player.FindSoldierByKind(ESoldierKind.GoldCollector).position2d.x, player.FindSoldierByKind(ESoldierKind.GoldCollector).position2d.z));

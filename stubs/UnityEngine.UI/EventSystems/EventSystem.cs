@@ -9,6 +9,9 @@ using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
 {
+    // Runs before the scripts, so a frame's clicks and drag ends are handled before a script reads that frame's
+    // release (EventFallback sends a release nothing handled on to the scene as ClickUI).
+    [DefaultExecutionOrder(-1000)]
     public class EventSystem : UIBehaviour
     {
         private static readonly List<EventSystem> _systems = new List<EventSystem>();

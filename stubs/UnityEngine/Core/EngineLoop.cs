@@ -126,10 +126,19 @@ namespace UnityEngine
             if (c.gameObject.activeInHierarchy) Activate(mb);
         }
 
+        // Scripts are called in the order they were added, after those of a lower DefaultExecutionOrder.
         private static void Track(MonoBehaviour mb)
         {
             mb._registered = true;
-            _behaviours.Add(mb);
+            int i = _behaviours.Count, order = Order(mb);
+            while (i > 0 && Order(_behaviours[i - 1]) > order) i--;
+            _behaviours.Insert(i, mb);
+        }
+
+        private static int Order(MonoBehaviour mb)
+        {
+            var a = (DefaultExecutionOrder)Attribute.GetCustomAttribute(mb.GetType(), typeof(DefaultExecutionOrder));
+            return a == null ? 0 : a.order;
         }
 
         private static void Activate(MonoBehaviour mb)
