@@ -29,9 +29,11 @@ namespace Game.Tests
             {
                 Start.Play.Run(new[] {
                     "wait-for 主界面/buttons/pve", "click 主界面/buttons/pve", "wait-for 战斗选择界面/PVE", "click 战斗选择界面/PVE",
-                    "wait-for PVE界面/Attack", "click PVE界面/Attack", "wait-for battle_prepare(Clone)/Start", "wait 30",
+                    "wait-for PVE界面/Attack", "click stage1", "click PVE界面/Attack", "wait-for battle_prepare(Clone)/Start", "wait 30",
                     "click battle_prepare(Clone)/Start", "wait-for battle_run(Clone)/skills/skill0", "wait 150",
                     "click battle_run(Clone)/skills/skill0" });
+                // The second episode is locked until the first is passed: its item refuses the click, the first is attacked.
+                Assert.Equal(0, GameStory.GetSession<StorySession>().episode);
                 PlanetScene scene = GameStory.GetScene();
                 PlanetSoldier hero = scene.FindSoldierById(101);
                 // The skill button's spell is cast once the hero reaches a target: it costs energy and cools down.
@@ -46,6 +48,7 @@ namespace Game.Tests
                 Start.Play.Run(new[] { "wait-for battle_settlement(Clone)/Exit", "click battle_settlement(Clone)/Exit", "wait-for 主界面/buttons/pve" });
                 Assert.Equal(3, run.user.copyStars[3001]);
                 Assert.True(PlayerManager.mainStory.IsPassed(0, 0));
+                Assert.True(PlayerManager.mainStory.IsAvailable(0, 1));
                 Assert.NotNull(GameStory.GetSession<HomeSession>());
             }
         }
@@ -126,6 +129,54 @@ namespace Game.Tests
                 Start.Play.Run(new[] { "wait 30" });
                 Assert.False(run.user.copyStars.ContainsKey(3001));
                 Assert.False(PlayerManager.mainStory.IsPassed(0, 0));
+            }
+        }
+
+        // The spell (skill 3004: energy 20, cooldown 6 s) takes its cost and cools down; a use while cooling or short
+        // of energy is refused, one after is cast. The episode's tasks give stars: two scouts down one (EnemyDie 3001,
+        // objective 2), a first star within 60 s another (StarTime), the boss's death one more and the win.
+        [Fact]
+        public void SkillCooldownAndCostAndStarsFromTasks()
+        {
+            GameRun.Fresh(typeof(BattleTests), nameof(SkillAndStars));
+        }
+
+        static void SkillAndStars()
+        {
+            using (new GameRun())
+            {
+                Start.Play.Run(new[] { "wait-for 主界面/buttons/pve" });
+                GameStory.StartStoryBattle(0, 0);
+                Start.Play.Run(new[] { "wait-for battle_prepare(Clone)/Start", "wait 30" });
+                PlanetScene scene = GameStory.GetScene();
+                scene.Ready();
+                StepUntil(() => scene.state == EBattleState.Run, 30 * 3);
+                PlanetSoldier hero = scene.FindSoldierById(101);
+                var scouts = scene.FindSoldiersByCat(ESoldierCat.Monster);
+                System.Action<PlanetSoldier> kill = s => { if (s.isAlive) { s.ApplyHitPoint(-s.hitPoint); s.OnDie(); } EngineLoop.Step(Start.Play.FrameTime); };
+                kill(scouts[0]);
+                Assert.Equal(0, scene.stars);
+
+                Skill spell = hero.shapes.GetSpell(0);
+                Assert.Equal(ESkillUseResult.Pass, hero.UseSpellWithUsage(0));
+                StepUntil(() => spell.isCooling, 30 * 20);
+                Assert.Equal(80f, hero.energy);
+                StepUntil(() => !spell.isCasting, 30);
+                Assert.Equal(ESkillUseResult.NotReady, hero.UseSpellWithUsage(0));
+                StepUntil(() => !spell.isCooling, 30 * 7);
+                hero.SetEnergy(19f);
+                Assert.Equal(ESkillUseResult.NoEnergy, hero.UseSpellWithUsage(0));
+                hero.SetEnergy(20f);
+                Assert.Equal(ESkillUseResult.Pass, hero.UseSpellWithUsage(0));
+                StepUntil(() => spell.isCooling, 30 * 20);
+                Assert.Equal(0f, hero.energy);
+
+                kill(scouts[1]);
+                Assert.Equal(2, scene.stars);
+                kill(scene.FindSoldiersByCat(ESoldierCat.LegendaryLeader)[0]);
+                StepUntil(() => scene.state == EBattleState.End, 30 * 5);
+                Assert.Equal(EBattleResult.Win, scene.result);
+                Assert.Equal(3, scene.stars);
             }
         }
 
