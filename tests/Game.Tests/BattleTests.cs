@@ -173,8 +173,10 @@ namespace Game.Tests
 
                 kill(scouts[1]);
                 Assert.Equal(2, scene.stars);
+                // A scene whose object is inactive runs no coroutine: its end comes at once.
+                scene.gameObject.SetActive(false);
                 kill(scene.FindSoldiersByCat(ESoldierCat.LegendaryLeader)[0]);
-                StepUntil(() => scene.state == EBattleState.End, 30 * 5);
+                Assert.Equal(EBattleState.End, scene.state);
                 Assert.Equal(EBattleResult.Win, scene.result);
                 Assert.Equal(3, scene.stars);
             }

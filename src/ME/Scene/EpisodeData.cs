@@ -48,11 +48,11 @@ namespace ME.Scene
 
 		/// <summary>
 		/// Key order follows the dictionary's enumeration, so index maps to a boss only by that
-		/// order. Throws if _bosses is null; an out-of-range index gives id 0 and level 0.
+		/// order. An episode without bosses or an out-of-range index gives id 0 and level 0.
 		/// </summary>
 		public void GetBossByIndex( int index, out int id, out int level )
 		{
-			var keysList = new List<int>( _bosses.Keys );
+			var keysList = _bosses != null ? new List<int>( _bosses.Keys ) : new List<int>();
 			if( index < 0 || index >= keysList.Count )
 			{
 				id = 0;

@@ -1286,7 +1286,7 @@ namespace ME.Scene
                 //---------------------------------------------//
                 if (_isDisposed || base.gameObject == null || !base.gameObject.activeInHierarchy)
                 {
-                    _DelayEnd(0f);
+                    _DelayEnd(0f).MoveNext();
                 }
                 else
                 {
