@@ -342,6 +342,11 @@ namespace Game.Tests
                     "click grid/friendItem(Clone)", "wait 5", "click buttons/buttonTemplate(Clone)", "wait-for 好友领地Boss界面", "wait 10");
                 var slots = System.Array.FindAll(UnityEngine.Object.FindObjectsOfType<ME.UI.AssignBossItem>(), i => i.isSlot);
                 Assert.Equal(new[] { 3101, -1, -1 }, System.Array.ConvertAll(slots, i => i.bossId));
+
+                // Home from the friend's galaxy once its flight in is done.
+                run.Play("wait 20", "click 好友领地Boss界面/panel/home", "wait 60");
+                Assert.Null(ME.UI.UIManager.Find("好友领地Boss界面"));
+                Assert.Equal(SwitchBase.EState.OnPlanet, Controller.friendGalaxySwitch.state);
             }
         }
 
