@@ -17,6 +17,18 @@ namespace Game.Tests
                 EngineLoop.Step(Start.Play.FrameTime);
         }
 
+        // The first episode's scene from home, past its prepare screen, running.
+        static PlanetScene RunningStoryScene()
+        {
+            Start.Play.Run(new[] { "wait-for 主界面/buttons/pve" });
+            GameStory.StartStoryBattle(0, 0);
+            Start.Play.Run(new[] { "wait-for battle_prepare(Clone)/Start", "wait 30" });
+            PlanetScene scene = GameStory.GetScene();
+            scene.Ready();
+            StepUntil(() => scene.state == EBattleState.Run, 30 * 3);
+            return scene;
+        }
+
         [Fact]
         public void StoryBattleIsWonByItsTasksAndPassedOnTheServer()
         {
@@ -107,12 +119,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
-                Start.Play.Run(new[] { "wait-for 主界面/buttons/pve" });
-                GameStory.StartStoryBattle(0, 0);
-                Start.Play.Run(new[] { "wait-for battle_prepare(Clone)/Start", "wait 30" });
-                PlanetScene scene = GameStory.GetScene();
-                scene.Ready();
-                StepUntil(() => scene.state == EBattleState.Run, 30 * 3);
+                PlanetScene scene = RunningStoryScene();
                 PlanetSoldier hero = scene.FindSoldierById(101);
 
                 // A scout's strike: (power 1 + strength 12) less the hero's armor share, 4 / (4 + 100 x level 1).
@@ -145,12 +152,7 @@ namespace Game.Tests
         {
             using (new GameRun())
             {
-                Start.Play.Run(new[] { "wait-for 主界面/buttons/pve" });
-                GameStory.StartStoryBattle(0, 0);
-                Start.Play.Run(new[] { "wait-for battle_prepare(Clone)/Start", "wait 30" });
-                PlanetScene scene = GameStory.GetScene();
-                scene.Ready();
-                StepUntil(() => scene.state == EBattleState.Run, 30 * 3);
+                PlanetScene scene = RunningStoryScene();
                 PlanetSoldier hero = scene.FindSoldierById(101);
                 var scouts = scene.FindSoldiersByCat(ESoldierCat.Monster);
                 System.Action<PlanetSoldier> kill = s => { if (s.isAlive) { s.ApplyHitPoint(-s.hitPoint); s.OnDie(); } EngineLoop.Step(Start.Play.FrameTime); };
@@ -194,12 +196,7 @@ namespace Game.Tests
         {
             using (new GameRun())
             {
-                Start.Play.Run(new[] { "wait-for 主界面/buttons/pve" });
-                GameStory.StartStoryBattle(0, 0);
-                Start.Play.Run(new[] { "wait-for battle_prepare(Clone)/Start", "wait 30" });
-                PlanetScene scene = GameStory.GetScene();
-                scene.Ready();
-                StepUntil(() => scene.state == EBattleState.Run, 30 * 3);
+                PlanetScene scene = RunningStoryScene();
                 PlanetSoldier hero = scene.FindSoldierById(101);
                 Skill strike = scene.FindSoldierById(3001).shapes.GetAttack(0);
                 System.Func<float> hurt = () =>
