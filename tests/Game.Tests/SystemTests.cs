@@ -207,13 +207,19 @@ namespace Game.Tests
         [Fact]
         public void LocalSaveOutlivesTheStart()
         {
-            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "system-save-" + Guid.NewGuid().ToString("N"));
+            TwoStartsOnOneDevice(nameof(FirstStart), nameof(NextStart));
+        }
+
+        // Two starts, each in a fresh load of the game, sharing one device folder (UNITY_STUB_ROOT) of their own.
+        static void TwoStartsOnOneDevice(string first, string second)
+        {
+            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "system-device-" + Guid.NewGuid().ToString("N"));
             string before = Environment.GetEnvironmentVariable("UNITY_STUB_ROOT");
             Environment.SetEnvironmentVariable("UNITY_STUB_ROOT", root);
             try
             {
-                GameRun.Fresh(typeof(SystemTests), nameof(FirstStart));
-                GameRun.Fresh(typeof(SystemTests), nameof(NextStart));
+                GameRun.Fresh(typeof(SystemTests), first);
+                GameRun.Fresh(typeof(SystemTests), second);
             }
             finally
             {
@@ -271,19 +277,7 @@ namespace Game.Tests
         [Fact]
         public void PackagesDownloadOnceIntoTheCache()
         {
-            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "system-pkg-" + Guid.NewGuid().ToString("N"));
-            string before = Environment.GetEnvironmentVariable("UNITY_STUB_ROOT");
-            Environment.SetEnvironmentVariable("UNITY_STUB_ROOT", root);
-            try
-            {
-                GameRun.Fresh(typeof(SystemTests), nameof(FirstDownload));
-                GameRun.Fresh(typeof(SystemTests), nameof(CachedStart));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("UNITY_STUB_ROOT", before);
-                System.IO.Directory.Delete(root, true);
-            }
+            TwoStartsOnOneDevice(nameof(FirstDownload), nameof(CachedStart));
         }
 
         static GameServer.PackageServer Downloading(GameRun run)
