@@ -1860,7 +1860,7 @@ namespace ME
 
         private static List<string> InitForbiddenList(string strs)
         {
-            string[] strList = strs.Split(new string[]{"\r\n"},StringSplitOptions.RemoveEmptyEntries);
+            string[] strList = strs.Split(new string[]{"\r\n"},StringSplitOptions.None);
             List<string> strResult = new List<string>();
             for(int i = 0,max = strList.Length;i<max;i++){
                 strResult.Add(strList[i]);
