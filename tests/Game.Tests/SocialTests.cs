@@ -178,6 +178,17 @@ namespace Game.Tests
                 Assert.Contains(4001, run.user.questsDone);
                 Assert.Equal(gold + 300, run.user.home.Get(301));
                 Assert.Equal(4002, PlayerManager.curEpicTask.ID);
+
+                // The second quest's item, the stele fragment, is reached in the home scene.
+                long gems = run.user.home.Get(303);
+                ReachNpc(run, 4001);
+                run.Play("click taskButton", "wait-for 任务界面", "click 任务界面/dialog", "click 任务界面/dialog", "click info/accept", "wait 20");
+                PlanetSoldier fragment = Array.Find(UnityEngine.Object.FindObjectsOfType<PlanetSoldier>(), s => s.id == 4005);
+                run.Play("tap soldiers/" + fragment.name, "wait 150");
+                ReachNpc(run, 4001);
+                run.Play("click taskButton", "wait-for 任务界面", "click info/complete", "wait 20");
+                Assert.Contains(4002, run.user.questsDone);
+                Assert.Equal(gems + GameData.LoadTaskData(4002).rewardDic[303], run.user.home.Get(303));
             }
         }
 
