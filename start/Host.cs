@@ -57,6 +57,9 @@ namespace Start
             game.AddComponent<GameConnection>();
             game.AddComponent<RequestActivity>().requestMode = ERequestMode.Null;
             game.AddComponent<GameInstance>();
+            // With the console's option, GameTrace hands the log to the console the bootstrap adds.
+            if ((options & EGameOptions.UseConsole) != 0)
+                game.AddComponent<GameTrace>();
             var bootstrap = game.AddComponent<GameBootstrap>();
             bootstrap.socialType = socialType;
             bootstrap.userId = userId;

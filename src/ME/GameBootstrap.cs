@@ -64,8 +64,6 @@ namespace ME
             if((this.options & EGameOptions.UseConsole) != 0)
             {
                 this.gameObject.AddComponent<UI.Console>();
-                // The console shows what GameTrace hands it from the log.
-                this.gameObject.AddComponent<GameTrace>();
             }
 
             DebugEx.Profile("GameBootstrap.Start");

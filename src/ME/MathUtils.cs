@@ -5,6 +5,9 @@ namespace ME
 {
     public static class MathUtils
     {
+        // Degrees to radians, as the skills' angle checks name it.
+        public const float TO_RAD = Mathf.Deg2Rad;
+
         public static Vector3 Rotate(Vector3 dir, Quaternion rot)
         {
             return Vector3.Normalize(rot * dir);

@@ -48,11 +48,6 @@ namespace ME.Entity
             }
         }
 
-        public bool isEditor
-        {
-            get { return _isEditor; }
-        }
-
         protected override void Start()
         {
             base.Start();

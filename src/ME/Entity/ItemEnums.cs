@@ -182,13 +182,14 @@ namespace ME.Entity
     }
 
     /// <summary>
-    /// The equipment slots; Count (the size of a soldier's slot table) also stands for any part.
+    /// The equipment slots, Head first (the soldier's loops run from Head, UIUtils lists the parts in this
+    /// order); Count (the size of a soldier's slot table) also stands for any part.
     /// </summary>
     public enum EEquipPart
     {
-        Hand,
-        Body,
         Head,
+        Body,
+        Hand,
         Neck,
         Ring,
         Accessory,

@@ -24,11 +24,6 @@ namespace ME.Entity
         public int process { get { return _process; } }
 
         /// <summary>
-        /// Server time of the last progress change, in seconds.
-        /// </summary>
-        public int lastUpdateTime { get { return _lastUpdateTime; } }
-
-        /// <summary>
         /// Called once the quest is known to be taken.
         /// </summary>
         public virtual void Init()

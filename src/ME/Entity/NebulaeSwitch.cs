@@ -414,7 +414,7 @@ namespace ME.Entity
                         var openLevel = this._pvePlanet.GetPvePlanetOpenLevel();
                         if (PlayerManager.mainPlayer.level < openLevel)
                         {
-                            UI.Messages.Show(string.Format(StringProvider.LoadString("ui", "@需要英雄多少级"), openLevel));
+                            Messages.Show(string.Format(StringProvider.LoadString("ui", "@需要英雄多少级"), openLevel));
                             GameAudio.PlayByName("负面反馈");
                             return;
                         }
@@ -526,7 +526,7 @@ namespace ME.Entity
                         }
                         else
                         {
-                            UI.Messages.Show("星球未解锁！（测试用，未加多语言）");
+                            Messages.Show("星球未解锁！（测试用，未加多语言）");
                             GameAudio.PlayByName("负面反馈");
                             return;
                         }
@@ -1064,7 +1064,7 @@ namespace ME.Entity
 
             if (!PlayerManager.mainPlayer.HaveStar())
             {
-                UI.Messages.Show(StringProvider.LoadString("ui", "大星云界面", "@请开启副星"));
+                Messages.Show(StringProvider.LoadString("ui", "大星云界面", "@请开启副星"));
                 GameAudio.PlayByName("负面反馈");
                 return;
             }
@@ -1075,7 +1075,7 @@ namespace ME.Entity
 
             if (!PlayerManager.mainPlayer.CheckAraeOpen(data.condition))
             {
-                UI.Messages.Show(StringProvider.LoadString("ui", "大星云界面", "@区域不符合开放条件"));
+                Messages.Show(StringProvider.LoadString("ui", "大星云界面", "@区域不符合开放条件"));
                 GameAudio.PlayByName("负面反馈");
                 return;
             }
@@ -1085,7 +1085,7 @@ namespace ME.Entity
 
             if (PlayerManager.mainPlayer.level < data.level)
             {
-                UI.Messages.Show(String.Format(StringProvider.LoadString("ui", "@需要英雄多少级"), data.level));
+                Messages.Show(String.Format(StringProvider.LoadString("ui", "@需要英雄多少级"), data.level));
                 GameAudio.PlayByName("负面反馈");
                 return;
             }
@@ -1112,7 +1112,7 @@ namespace ME.Entity
 
             if (isCapOverflow)
             {
-                UI.Messages.Show(StringProvider.LoadString("ui", "@秒资源容量超限"));
+                Messages.Show(StringProvider.LoadString("ui", "@秒资源容量超限"));
                 GameAudio.PlayByName("负面反馈");
                 return;
             }

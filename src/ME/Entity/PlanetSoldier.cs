@@ -81,7 +81,7 @@ namespace ME.Entity
 
 		private SoldierLevelData _levelData;
 
-		private ActorStackEntry _dieActor;
+		private Actor.ActorStackEntry _dieActor;
 
 		private EffectHandle _breakFx;
 
@@ -3297,7 +3297,7 @@ namespace ME.Entity
 			{
 				_weaponType = equipInst.weaponType;
 			}
-			else if (_actorProxy != null && ((_actorProxy.mode & EActorMode.TwoHands) != 0))
+			else if (_actorProxy != null && ((_actorProxy.mode & Actor.EActorMode.TwoHands) != 0))
 			{
 				_weaponType = EWeaponType.Hand;
 			}
@@ -5579,12 +5579,12 @@ namespace ME.Entity
 		}
 		#endregion       
 		#region IRuleActor implementations
-		ActorStackEntry IRuleActor.PushActorStack(ActorData data)
+		Actor.ActorStackEntry IRuleActor.PushActorStack(Actor.ActorData data)
 		{
 			return PushActorStack(data);
 		}
 
-		void IRuleActor.PopActorStack(ActorStackEntry entry)
+		void IRuleActor.PopActorStack(Actor.ActorStackEntry entry)
 		{
 			PopActorStack(entry);
 		}
@@ -5610,7 +5610,7 @@ namespace ME.Entity
 			}
 		}
 
-		ActorProxy IRuleActor.actorProxy
+		Actor.ActorProxy IRuleActor.actorProxy
 		{
 			get
 			{

@@ -17,11 +17,6 @@ namespace ME.Entity
             get { return _color; }
         }
 
-        public bool isShowing
-        {
-            get { return _delay <= 0f && _time > 0f; }
-        }
-
         public static PlanetSoldierCloudFx Setup(PlanetSoldier who, Color color, float time, float delay)
         {
             if (who == null || who.gameObject == null)

@@ -386,10 +386,8 @@ namespace ME.Entity
 				}
 
 				// Runs once when the equip info notification arrives; it rebuilds every property
-				// rule of that equipment from the server data. Tied to the request's session, so a
-				// refusal (a response with no notification) frees it.
-				int session = GameConnection.Send(new MessageMountEquipReq { equipuid = equip.guid, mountuid = rune.guid, count = 1 });
-				GameConnection.RegisterWithSessionID<MessageEquipInfoNoti>(session, (msg) => {
+				// rule of that equipment from the server data.
+				GameConnection.Register<MessageEquipInfoNoti>((msg) => {
 					var noti = msg as MessageEquipInfoNoti;
 					if (noti == null)
 						return;
@@ -407,6 +405,7 @@ namespace ME.Entity
 					e.RefreshPropertyRule(rules);
 					Dispatch("Inlay");
 				}, true);
+				GameConnection.Send(new MessageMountEquipReq { equipuid = equip.guid, mountuid = rune.guid, count = 1 });
 				return true;
 			}
 			return false;
@@ -746,9 +745,7 @@ namespace ME.Entity
                     return false;
                 }
 
-                // Tied to the request's session, so a refusal (a response with no notification) frees it.
-                int session = GameConnection.Send(new MessageEnhanceEquipmentReq { equipmentuid = equip.guid });
-                GameConnection.RegisterWithSessionID<MessageEquipInfoNoti>(session, (msg) => {
+                GameConnection.Register<MessageEquipInfoNoti>((msg) => {
                 	var rsp = msg as MessageEquipInfoNoti;
                 	if (rsp == null)
                 		return;
@@ -769,6 +766,7 @@ namespace ME.Entity
                     e.RefreshPropertyRule(rules);
                     Dispatch("Strong");
                 }, true);
+                GameConnection.Send(new MessageEnhanceEquipmentReq { equipmentuid = equip.guid });
 				return true;
             }
             return false;

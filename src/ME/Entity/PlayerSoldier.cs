@@ -1085,7 +1085,7 @@ namespace ME.Entity
             }
 
             // Take off
-            for (EEquipPart part = EEquipPart.Hand; (int)part < 11; ++part)
+            for (EEquipPart part = EEquipPart.Head; (int)part < 11; ++part)
             {
                 SC_RemoveEquip(part);
             }
@@ -1095,7 +1095,7 @@ namespace ME.Entity
             SetBaseProperty();
             
             // Put on
-            for (EEquipPart part = EEquipPart.Hand; (int)part < 11; ++part)
+            for (EEquipPart part = EEquipPart.Head; (int)part < 11; ++part)
             {
                 // The new profession's gear is put back on. Slots it leaves empty stay empty.
                 SC_ReplaceEquip(part, this.player.profession.GetEquipByPart(part));

@@ -1568,7 +1568,7 @@ namespace ME.Entity
                 var hits = this._scene.FindInSphere(pos_at, range, (int)apply_fi.soldierType, (PlanetSoldier every) =>
                 {
                     return apply_fi.ValidateFilters(every, this._caster.localId, this._caster.forceId) && (every.DistanceToPoint(pos_at, 0) <= radius_limit)
-                    && (this._caster.DeltaXZAngleRadToPointAbs(every.position2d) <= (angle * Mathf.Deg2Rad));
+                    && (this._caster.DeltaXZAngleRadToPointAbs(every.position2d) <= (angle * MathUtils.TO_RAD));
                 });
                 var hit_limit = this._levelData.castLimit;
                 var hit_count = hit_limit > 0 ? Mathf.Min(hit_limit, hits.Count) : hits.Count;
@@ -1588,7 +1588,7 @@ namespace ME.Entity
                         (PlanetDecorator every) =>
                         {
                             return (every.data.mode & EDecoratorMode.HitKillable) > 0 && (every.DistanceToPoint(pos_at, 0) <= radius_limit)
-                            && (this._caster.DeltaXZAngleRadToPointAbs(every.position2d) <= (angle * Mathf.Deg2Rad));
+                            && (this._caster.DeltaXZAngleRadToPointAbs(every.position2d) <= (angle * MathUtils.TO_RAD));
                         });
 
                     var deco_every = 0;
@@ -2282,7 +2282,7 @@ namespace ME.Entity
                 var a_angle = MathUtils.DeltaXZAngleRad(new_forward, old_forward);
                 if (a_angle != 0)
                 {
-                    const float TEN_DEG_TO_RAD = 10f * Mathf.Deg2Rad;
+                    const float TEN_DEG_TO_RAD = 10f * MathUtils.TO_RAD;
                     var t = TEN_DEG_TO_RAD * deltaTime / a_angle;
                     _caster.SetForward(Vector3.Slerp(old_forward, new_forward, t / a_angle), true);
                 }

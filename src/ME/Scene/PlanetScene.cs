@@ -2506,7 +2506,10 @@ namespace ME.Scene
         {
             _dispatcher.Dispatch("OnTaskAchieved", this, sender);
             InvokeScript("OnTaskAchieved", sender);
-            DelayedEnd(((PlanetTask)sender).result);
+            // A hidden task stays out of the final win or loss: it may add a star or start the harvest, not end.
+            PlanetTask task = (PlanetTask)sender;
+            if ((task.hint & ETaskHint.Hidden) == 0 || task.result == EBattleResult.AddStar || task.result == EBattleResult.ToHarvest)
+                DelayedEnd(task.result);
         }
 
         /// <summary>

@@ -17,8 +17,6 @@ namespace ME.Media.Fx
         private float _delay;
         private bool _running;
 
-        public bool isRunning { get { return _running; } }
-
         /// <summary>
         /// One freeze per host: a new call restarts it from full speed.
         /// </summary>
