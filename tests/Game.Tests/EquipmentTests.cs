@@ -241,8 +241,8 @@ namespace Game.Tests
         }
 
         // 装备分解界面 (quick mode): two pieces decomposed give the material their rows give; 装备强化界面: the worn sword's
-        // random property rises to its cap for the strong row's material, past the cap is refused, and the
-        // refusal does not hold up the next piece's enhance.
+        // random property rises to its cap for the strong row's material, at the cap 已满 takes the price and its button's
+        // place (nothing is sent), and the next piece enhances.
         [Fact]
         public void DecomposesAndEnhances()
         {
@@ -272,24 +272,23 @@ namespace Game.Tests
                 while (power.x < 20)
                 {
                     int before = power.x;
-                    Click(strong.transform.Find("强化"));
+                    Click(strong.transform.Find("价格/强化"));
                     Until(() => (power = sword.GetRuleByType(EPropertyRuleType.WeaponPhysicalPowerValue)).x > before);
                 }
                 int material = run.user.equipMaterial;
                 Assert.True(material < 430 && (430 - material) % 50 == 0);
-                Click(strong.transform.Find("强化"));
-                Start.Host.Run(15, 1f / 30f, null);
+                Assert.False(strong.priceGo.activeSelf);
+                Assert.True(strong.maxGo.activeSelf);
                 Assert.Equal(20, run.server.WornGear(run.user)[0].equipattr.First(a => a.attr.attrid == 5001).attr.value);
-                Assert.Equal(material, run.user.equipMaterial);
                 Assert.Equal(material, PlayerManager.mainPlayer.GetResource(305));
 
-                // after the refusal the helmet still enhances
+                // the helmet enhances next
                 var helmet = PlayerManager.mainSoldier.GetEquip(EEquipPart.Head);
                 var armour = helmet.GetRuleByType(EPropertyRuleType.ArmorAbs).x;
                 Assert.True(armour < 40);
                 Click(strong.GetComponentsInChildren<UIItemTemplate>().First(i => i.item == helmet));
                 Until(() => strong.equipTips.equip == helmet);
-                Click(strong.transform.Find("强化"));
+                Click(strong.transform.Find("价格/强化"));
                 Until(() => helmet.GetRuleByType(EPropertyRuleType.ArmorAbs).x > armour);
             }
         }
@@ -479,7 +478,7 @@ namespace Game.Tests
                 Click(decompose.transform.parent.Find("页签/合成页"));
                 var compose = Shown<ComposeUI>();
                 int swords = run.user.pack.Count(i => i.item_id == 5001);
-                compose.drawings[0].toggle.isOn = true;
+                compose.drawings[(int)EEquipPart.Hand].toggle.isOn = true;
                 Assert.Equal("3/2", compose.costCount[0].text);
                 Click(compose.composeButton);
                 Until(() => run.user.pack.Count(i => i.item_id == 5001) == swords + 1 && PlayerManager.mainPlayer.GetItemCount(5301) == 1);
