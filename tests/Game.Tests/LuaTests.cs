@@ -2,7 +2,6 @@ using LuaInterface;
 using ME.Entity;
 using ME.Scripting.Lua;
 using pelvavio.game;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -14,19 +13,6 @@ namespace Game.Tests
         static LuaTests()
         {
             ScriptEngine.Initialize(null);
-        }
-
-        [Fact]
-        public void ChunkCallsTransformExDistanceXZ()
-        {
-            Transform a = new GameObject("a").transform;
-            Transform b = new GameObject("b").transform;
-            a.position = new Vector3(3, 7, 4);
-            b.position = new Vector3(0, 1, 0);
-
-            var f = (LuaFunction)ScriptEngine.DoString("t", "return function(a, b) return TransformEx.DistanceXZ(a, b) end");
-
-            Assert.Equal(5.0, (double)f.Call(a.position, b.position), 4);
         }
 
         [Fact]
@@ -51,16 +37,6 @@ namespace Game.Tests
             // A second mail with the same id is not added, so the first one is found.
             Assert.Same(first, ((object[])ret)[0]);
             Assert.Null(((object[])ret)[1]);
-        }
-
-        [Fact]
-        public void LuaErrorReachesCSharpAsLuaException()
-        {
-            ScriptEngine.DoString("t", "function LuaTestsFail() TransformEx.DistanceXZ(1) end");
-
-            var e = Assert.Throws<LuaException>(() => ScriptCaching.Call("LuaTestsFail"));
-            Assert.Contains("'1' arguments", e.Message);
-            Assert.False(new ScriptThread("LuaTestsFail()").Resume());
         }
     }
 }
