@@ -86,7 +86,7 @@ namespace UnityEngine.UI
         protected abstract Vector2 GetVector(float value);
 
         /// <summary>
-        /// Takes the spacing and the cells per row from the content's layout group.
+        /// Takes the spacing and the cells per row from the content's layout group, which places no cells.
         /// </summary>
         protected override void Awake()
         {
@@ -106,6 +106,10 @@ namespace UnityEngine.UI
                 if (layout != null)
                     contentSpacing = layout.spacing;
             }
+            // The cells are placed here (PlaceCell): the content's layout group only lends its spacing.
+            LayoutGroup group = content.GetComponent<LayoutGroup>();
+            if (group != null)
+                group.enabled = false;
         }
 
         private int constraint

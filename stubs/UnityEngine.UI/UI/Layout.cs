@@ -1,5 +1,6 @@
 // Stands in for the layout components of UnityEngine.UI (Unity UI): LayoutGroup and its
-// horizontal, vertical and grid kinds place their active children from the top left,
+// horizontal, vertical and grid kinds place their active children from the top left (again
+// whenever the active children change),
 // LayoutElement carries a child's sizes, ContentSizeFitter and CanvasScaler hold their settings.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -40,6 +41,7 @@ namespace UnityEngine.UI
         [SerializeField] protected TextAnchor m_ChildAlignment = TextAnchor.UpperLeft;
 
         private readonly List<RectTransform> _rectChildren = new List<RectTransform>();
+        private readonly List<RectTransform> _laidOut = new List<RectTransform>();
 
         public RectOffset padding
         {
@@ -98,12 +100,28 @@ namespace UnityEngine.UI
             CalculateLayoutInputVertical();
             SetLayoutHorizontal();
             SetLayoutVertical();
+            _laidOut.Clear();
+            _laidOut.AddRange(_rectChildren);
         }
 
         protected override void OnEnable()
         {
             base.OnEnable();
             SetDirty();
+        }
+
+        /// <summary>
+        /// Lays the children out again once one was added, removed, shown or hidden, as the engine rebuilds a
+        /// layout marked by such a change before the frame is drawn.
+        /// </summary>
+        protected virtual void LateUpdate()
+        {
+            CalculateLayoutInputHorizontal();
+            bool same = _rectChildren.Count == _laidOut.Count;
+            for (int i = 0; same && i < _rectChildren.Count; i++)
+                same = _rectChildren[i] == _laidOut[i];
+            if (!same)
+                SetDirty();
         }
 
         /// <summary>
