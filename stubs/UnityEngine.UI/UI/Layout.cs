@@ -1,7 +1,8 @@
 // Stands in for the layout components of UnityEngine.UI (Unity UI): LayoutGroup and its
 // horizontal, vertical and grid kinds place their active children from the top left (again
 // whenever the active children change),
-// LayoutElement carries a child's sizes, ContentSizeFitter and CanvasScaler hold their settings.
+// LayoutElement carries a child's sizes, ContentSizeFitter sizes a layout group to its children,
+// CanvasScaler holds its settings.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -102,6 +103,9 @@ namespace UnityEngine.UI
             SetLayoutVertical();
             _laidOut.Clear();
             _laidOut.AddRange(_rectChildren);
+            ContentSizeFitter fitter = GetComponent<ContentSizeFitter>();
+            if (fitter != null)
+                fitter.Fit(rectTransform, _rectChildren, padding);
         }
 
         protected override void OnEnable()
@@ -305,6 +309,26 @@ namespace UnityEngine.UI
 
         public FitMode horizontalFit { get { return m_HorizontalFit; } set { m_HorizontalFit = value; } }
         public FitMode verticalFit { get { return m_VerticalFit; } set { m_VerticalFit = value; } }
+
+        /// <summary>
+        /// Sizes a layout group along each axis fitted to its preferred size: to its laid out children's far
+        /// edge and the padding.
+        /// </summary>
+        internal void Fit(RectTransform rect, List<RectTransform> children, RectOffset padding)
+        {
+            Vector2 size = rect.sizeDelta;
+            float right = 0f, bottom = 0f;
+            foreach (RectTransform child in children)
+            {
+                right = Mathf.Max(right, child.anchoredPosition.x + child.sizeDelta.x * (1f - child.pivot.x));
+                bottom = Mathf.Max(bottom, -child.anchoredPosition.y + child.sizeDelta.y * child.pivot.y);
+            }
+            if (m_HorizontalFit == FitMode.PreferredSize)
+                size.x = right + padding.right;
+            if (m_VerticalFit == FitMode.PreferredSize)
+                size.y = bottom + padding.bottom;
+            rect.sizeDelta = size;
+        }
     }
 
     [RequireComponent(typeof(Canvas))]
