@@ -797,12 +797,16 @@ namespace ME.UI
                 SetScienceInfo();
             }
 
-            // If the tab's star is not owned, the selection goes back to the previous tab.
+            // If the tab's star is not owned, the selection goes back to the previous tab (none
+            // yet when the screen opened with no star).
             if (_star == null)
             {
                 Messages.Show(StringProvider.LoadString("ui", "副星科技界面", "@解锁星球提示"));
-                _toggle.isOn = true;
-                _toggle.onValueChanged.Invoke(true);
+                if (_toggle != null)
+                {
+                    _toggle.isOn = true;
+                    _toggle.onValueChanged.Invoke(true);
+                }
             }
             else
             {
