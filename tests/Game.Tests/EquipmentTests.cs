@@ -189,7 +189,7 @@ namespace Game.Tests
         }
     
         // Tips: the leather armour's tip lists its fixed and random properties and its suite (one of two worn,
-        // the bonus grey); its equip button wears it: two of two, the bonus green.
+        // the bonus grey); its equip button wears it: two of two, the bonus green; a piece of no suite shows none.
         [Fact]
         public void TipShowsPropertiesAndSuite()
         {
@@ -222,6 +222,11 @@ namespace Game.Tests
                 float armourValue = run.server.WornGear(run.user).SelectMany(e => e.equipattr).Where(a => a.attr.attrtype == 7).Sum(a => a.attr.value);
                 Assert.Equal(Mathf.RoundToInt(100f / (1f - armourValue / (armourValue + 100f)) * 0.05f).ToString(), ui.defentText.text);
                 Assert.Equal(new Color32(132, 223, 3, 255), (Color32)Tip(5003).opensetattrcontentArray[0].color);
+
+                // the dragon scale armour is of no suite: its tip shows none
+                Click(ui.bag.GetComponentsInChildren<UIItemTemplate>().First(i => i.item != null && i.item.id == 5006));
+                Until(() => Tip(5006) != null);
+                Assert.False(Tip(5006).closesetName.gameObject.activeInHierarchy);
             }
         }
     
@@ -242,7 +247,7 @@ namespace Game.Tests
 
         // 装备分解界面 (quick mode): two pieces decomposed give the material their rows give; 装备强化界面: the worn sword's
         // random property rises to its cap for the strong row's material, past the cap is refused, and the
-        // refusal does not hold up the next piece's enhance.
+        // refusal does not hold up the next piece's enhance; the tip's 下一件 selects the piece after it.
         [Fact]
         public void DecomposesAndEnhances()
         {
@@ -291,6 +296,10 @@ namespace Game.Tests
                 Until(() => strong.equipTips.equip == helmet);
                 Click(strong.transform.Find("强化"));
                 Until(() => helmet.GetRuleByType(EPropertyRuleType.ArmorAbs).x > armour);
+                // the tip's 下一件 selects the next piece of the list
+                var cells = strong.GetComponentsInChildren<UIItemTemplate>().Where(i => i.item is PlayerEquip).ToList();
+                Click(strong.equipTips.NextEquipmentButton);
+                Until(() => strong.equipTips.equip == cells[cells.FindIndex(i => i.item == helmet) + 1].item);
             }
         }
     
@@ -360,7 +369,8 @@ namespace Game.Tests
             }
         }
     
-        // 时装界面: buy the knight's panoply for gems (billing stays unpaid), wear it, take it off.
+        // 时装界面: buy the knight's panoply for gems (billing stays unpaid), wear it, take it off; the dragon's is
+        // refused for gems.
         [Fact]
         public void WardrobeBuysAndWearsAPanoply()
         {
@@ -394,6 +404,14 @@ namespace Game.Tests
                 Click(Shown<PanoplyTipUI>().equipedRoot.transform.Find("脱下"));
                 Until(() => !PlayerManager.IsPanoplyEquiped(5001));
                 Assert.Empty(run.user.wornPanoplies);
+
+                // the dragon's 500 gems are more than are left: refused, nothing paid
+                Click(wardrobe.panoplysRoot.GetComponentsInChildren<PanoplyItem>().First(i => i.image.sprite != null && i.image.sprite.name == "时装_龙王"));
+                Until(() => Shown<PanoplyTipUI>() != null);
+                Click(Shown<PanoplyTipUI>().buyBtn.transform);
+                Start.Host.Run(15, 1f / 30f, null);
+                Assert.False(PlayerManager.HasPanoply(5002));
+                Assert.Equal(gems - 20, run.user.home.Get((int)AttrType.enmAttrType_Diamonds));
                 Click(wardrobe.transform.Find("关闭"));
                 Until(() => Shown<PanoplyUI>() == null);
             }

@@ -206,6 +206,11 @@ namespace Game.Tests
                 Assert.Equal(2, Array.FindAll(book.GetComponentsInChildren<WalkerBookChapterItem>(), i => i.name.EndsWith("(Clone)")).Length);
                 run.Play("click chapterItem(Clone)", "wait 5");
                 Assert.StartsWith("沙虫从沙丘下探出头来", book.contentSecondText.text);
+                // closed, the book is gone and the NPC is reached again
+                run.Play("click 行者之书界面/close", "wait 5");
+                Assert.Null(UnityEngine.Object.FindObjectOfType<WalkerBookUI>());
+                ReachNpc(run, 4001);
+                Assert.NotNull(Start.Play.FindShown("交互界面"));
             }
         }
 
