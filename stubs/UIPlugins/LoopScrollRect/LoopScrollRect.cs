@@ -86,7 +86,7 @@ namespace UnityEngine.UI
         protected abstract Vector2 GetVector(float value);
 
         /// <summary>
-        /// Takes the spacing and the cells per row from the content's layout group, which places no cells.
+        /// Takes the spacing and the cells per row from the content's layout group.
         /// </summary>
         protected override void Awake()
         {
