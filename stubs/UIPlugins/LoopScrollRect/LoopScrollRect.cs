@@ -106,6 +106,10 @@ namespace UnityEngine.UI
                 if (layout != null)
                     contentSpacing = layout.spacing;
             }
+            // The cells are placed here (PlaceCell): the content's layout group only lends its spacing.
+            LayoutGroup group = content.GetComponent<LayoutGroup>();
+            if (group != null)
+                group.enabled = false;
         }
 
         private int constraint

@@ -1,6 +1,8 @@
 // Stands in for the layout components of UnityEngine.UI (Unity UI): LayoutGroup and its
-// horizontal, vertical and grid kinds place their active children from the top left,
-// LayoutElement carries a child's sizes, ContentSizeFitter and CanvasScaler hold their settings.
+// horizontal, vertical and grid kinds place their active children from the top left (again
+// whenever the active children change),
+// LayoutElement carries a child's sizes, ContentSizeFitter sizes a layout group to its children,
+// CanvasScaler holds its settings.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -40,6 +42,7 @@ namespace UnityEngine.UI
         [SerializeField] protected TextAnchor m_ChildAlignment = TextAnchor.UpperLeft;
 
         private readonly List<RectTransform> _rectChildren = new List<RectTransform>();
+        private readonly List<RectTransform> _laidOut = new List<RectTransform>();
 
         public RectOffset padding
         {
@@ -98,12 +101,31 @@ namespace UnityEngine.UI
             CalculateLayoutInputVertical();
             SetLayoutHorizontal();
             SetLayoutVertical();
+            _laidOut.Clear();
+            _laidOut.AddRange(_rectChildren);
+            ContentSizeFitter fitter = GetComponent<ContentSizeFitter>();
+            if (fitter != null)
+                fitter.Fit(rectTransform, _rectChildren, padding);
         }
 
         protected override void OnEnable()
         {
             base.OnEnable();
             SetDirty();
+        }
+
+        /// <summary>
+        /// Lays the children out again once one was added, removed, shown or hidden, as the engine rebuilds a
+        /// layout marked by such a change before the frame is drawn.
+        /// </summary>
+        protected virtual void LateUpdate()
+        {
+            CalculateLayoutInputHorizontal();
+            bool same = _rectChildren.Count == _laidOut.Count;
+            for (int i = 0; same && i < _rectChildren.Count; i++)
+                same = _rectChildren[i] == _laidOut[i];
+            if (!same)
+                SetDirty();
         }
 
         /// <summary>
@@ -287,6 +309,26 @@ namespace UnityEngine.UI
 
         public FitMode horizontalFit { get { return m_HorizontalFit; } set { m_HorizontalFit = value; } }
         public FitMode verticalFit { get { return m_VerticalFit; } set { m_VerticalFit = value; } }
+
+        /// <summary>
+        /// Sizes a layout group along each axis fitted to its preferred size: to its laid out children's far
+        /// edge and the padding.
+        /// </summary>
+        internal void Fit(RectTransform rect, List<RectTransform> children, RectOffset padding)
+        {
+            Vector2 size = rect.sizeDelta;
+            float right = 0f, bottom = 0f;
+            foreach (RectTransform child in children)
+            {
+                right = Mathf.Max(right, child.anchoredPosition.x + child.sizeDelta.x * (1f - child.pivot.x));
+                bottom = Mathf.Max(bottom, -child.anchoredPosition.y + child.sizeDelta.y * child.pivot.y);
+            }
+            if (m_HorizontalFit == FitMode.PreferredSize)
+                size.x = right + padding.right;
+            if (m_VerticalFit == FitMode.PreferredSize)
+                size.y = bottom + padding.bottom;
+            rect.sizeDelta = size;
+        }
     }
 
     [RequireComponent(typeof(Canvas))]
