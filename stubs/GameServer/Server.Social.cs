@@ -341,7 +341,18 @@ namespace GameServer
                     charid = c.charid, name = c.name, cups = c.cup, sceneid = star.sceneID,
                     hero = new ClientBattleHero { level = c.level, profession = (int)c.profession, gender = (int)c.sex },
                 };
+                // The bosses on the star's slots guard it, as the friend's galaxy shows them.
+                foreach (FriendBossInfo b in FriendBosses(c, star.id))
+                    detail.bosses.Add(new ClientEnemyBoss { boss = b.bossid, level = b.bosslevel });
                 return new List<IExtensible> { new MessageNonPVPSendEnemyDetailNoti { enemyDetail = detail } };
+            });
+            // The visit's fight starts on a friend's star: a battle id for its digest.
+            On<MessageNonPVPAttackEnemyReq>((conn, req) =>
+            {
+                Character c = FindCharacter(req.charid);
+                if (c == null || Table<StarData>(GameData.StarPath).GetValue(req.starid) == null || !c.friends.Contains(conn.character.charid))
+                    return new List<IExtensible> { Response<MessageNonPVPAttackEnemyReq>(1) };
+                return new List<IExtensible> { new MessageNonPVPAttackEnemyNoti { battleid = _nextBattleId++ } };
             });
             On<MessageNonPVPAttackEndReq>((conn, req) => new List<IExtensible>());
         }

@@ -211,6 +211,15 @@ namespace ME.UI
 			{
 				visitVisibleGos[i].SetActive(true);
 			}
+
+			// The friend whose star is visited, shown as the rival is.
+			var friend = session.GetEnemyPlayer();
+			if (friend == null || friend.template == null)
+				return;
+			enemyInfoGo.SetActive(true);
+			enemyNameText.text = friend.name;
+			enemyLevelText.text = UIUtils.FormatLevel(friend.template.hero.level);
+			enemyProfessionImage.sprite = UIUtils.GetProfessionSprite((Profession)friend.template.hero.profession);
 		}
 
 		private void SetEVPInfo(InsaneSession instanceSession)
@@ -657,8 +666,9 @@ namespace ME.UI
 			{
 				GameStory.GetController().GotoNebulae();
 			}
-			// As the settlement does: the scene left behind no longer blocks the next start.
+			// As the settlement does: the scene left behind no longer blocks the next start, nor the panel the view.
 			_scene.Unload();
+			gameObject.SetActive(false);
 		}
 	}
 }
