@@ -78,6 +78,7 @@ namespace GameServer
                 friend.cup = 120;
                 friend.level = 3;
                 PlaceBoss(friend, 4002, 0, friend.ownBosses[0].id); // on the star a visit lands on
+                WornGear(friend).Add(NewItem(5003, 1)); // her leather armour, whose health her defence shows
                 MakeFriends(user, friend);
                 Character stranger = AddCharacter("stranger", "Bob", Sex.enmSex_Male, Profession.enmProfession_Warrior);
                 stranger.cup = 40;
@@ -313,7 +314,12 @@ namespace GameServer
                 Character c = FindCharacter(req.CharID);
                 if (c == null)
                     return new List<IExtensible> { Response<MessageReqOtherPlayerInfo>(1) };
-                return new List<IExtensible> { new MessagePushOtherPlayerInfo { info = new OtherPlayerInfo { charid = c.charid, name = c.name, sex = c.sex, profession = c.profession, level = c.level } } };
+                // Her worn gear and the outfit she shows: the screen computes her attack and defence from them.
+                var info = new OtherPlayerInfo { charid = c.charid, name = c.name, sex = c.sex, profession = c.profession, level = c.level };
+                info.equip.AddRange(WornGear(c));
+                if (c.showPanoply)
+                    info.avatar.AddRange(c.wornPanoplies);
+                return new List<IExtensible> { new MessagePushOtherPlayerInfo { info = info } };
             });
 
             // A friend's stars: the star table's rows, the main star and those without an opening cost unlocked.
