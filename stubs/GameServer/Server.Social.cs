@@ -210,6 +210,9 @@ namespace GameServer
             {
                 var noti = new MessageGetRankListNoti();
                 List<Character> ranked = Ranking();
+                // World (0): every player; local (1): the asker's own circle, himself and his friends.
+                if (req.ranktype == 1)
+                    ranked = ranked.FindAll(c => c == conn.character || conn.character.friends.Contains(c.charid));
                 for (int i = Math.Max(0, req.start_time); i < ranked.Count && noti.list.Count < req.listlen; i++)
                     noti.list.Add(new BattleRankSingle { charid = ranked[i].charid, name = ranked[i].name, level = ranked[i].level, cup = ranked[i].cup, rank = i + 1 });
                 return new List<IExtensible> { noti };

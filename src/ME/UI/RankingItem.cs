@@ -70,6 +70,8 @@ namespace ME.UI
             curIndex = index;
             pelvavio.BattleRankSingle rk = PlayerManager.GetRankingByIndex(index);
 
+            // A row past the rows held shows nothing: a recycled cell would keep its last player.
+            gameObject.SetActive(rk != null);
             if (rk == null)
             {
                 return;
