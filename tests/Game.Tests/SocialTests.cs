@@ -26,9 +26,17 @@ namespace Game.Tests
                 Assert.Equal("Alice", run.server.FindCharacter(PlayerManager.nowVisitingFriendID).name);
                 Assert.Equal("Alice", PlayerManager.friendBattleDetail.name);
                 Assert.Equal(4002, GameStory.GetSession<VisitSession>().StarID);
-                // Back: the prepare screen's close → the friend's galaxy → its home star → home.
-                run.Play("wait-for battle_prepare(Clone)/Close", "click battle_prepare(Clone)/Close", "wait-for 好友领地Boss界面/panel/home",
-                    "wait 30", "click 好友领地Boss界面/panel/home", "wait-for 主界面/buttons/friends");
+                Assert.Equal("Alice", UnityEngine.Object.FindObjectOfType<BattlePrepareUI>().enemyNameText.text);
+                // The prepare screen's close: the friend's galaxy, the prepare screen gone.
+                run.Play("wait-for battle_prepare(Clone)/Close", "click battle_prepare(Clone)/Close", "wait-for 好友领地Boss界面/panel/home", "wait 30");
+                Assert.Null(UnityEngine.Object.FindObjectOfType<BattlePrepareUI>());
+                // The fight: Start → her boss on the star's first seat → the settlement → the friend's galaxy → home.
+                run.Play("tap galaxy/friend_star1", "wait-for battle_prepare(Clone)/Start", "wait 30", "click battle_prepare(Clone)/Start",
+                    "wait-for battle_run(Clone)/skills/skill0", "wait-for battle_settlement(Clone)", "wait-for battle_settlement(Clone)/Exit");
+                Assert.Equal(3101, GameStory.GetSession<VisitSession>().GetEnemyPlayer().template.bosses[0].boss);
+                Assert.Equal(ME.Scene.EBattleResult.Win, GameStory.GetScene().result);
+                run.Play("click battle_settlement(Clone)/Exit", "wait-for 好友领地Boss界面/panel/home", "wait 30",
+                    "click 好友领地Boss界面/panel/home", "wait-for 主界面/buttons/friends");
                 Assert.NotNull(GameStory.GetSession<HomeSession>());
             }
         }
@@ -77,7 +85,12 @@ namespace Game.Tests
                 run.Play("wait-for 主界面", "click buttons/friends", "wait-for 好友界面", "wait 10", "click grid/friendItem(Clone)", "wait 5",
                     "click /UI/Canvas/Normal/好友界面/好友界面/friendPage/scroll/grid/friendItem(Clone)/interact/popFriendList(Clone)/buttons/buttonTemplate(Clone)",
                     "wait-for 其他角色信息界面", "wait 5");
-                Assert.Equal("Alice", UnityEngine.Object.FindObjectOfType<RoleInfoUI>().nameText.text);
+                var role = UnityEngine.Object.FindObjectOfType<RoleInfoUI>();
+                Assert.Equal("Alice", role.nameText.text);
+                // Her worn gear came with her info: the screen computes her attack and defence from it.
+                Assert.Equal(3, PlayerManager.inspectedOtherPlayer.profession.GetEquipCount());
+                Assert.NotEqual("0", role.attactText.text);
+                Assert.NotEqual("0", role.defentText.text);
                 run.Play("click board/close", "wait 5", "click tabs/addTab",
                     "type addPage/searchName Bob", "click addPage/search", "wait 20", "click addButtons/add", "wait 20");
                 Character bob = run.server.GetCharacters("stranger")[0];
@@ -99,6 +112,9 @@ namespace Game.Tests
                 long gold = run.user.home.Get(301);
                 run.Play("wait-for 主界面", "click buttons/ranking", "wait-for 排行界面", "wait 20");
                 Assert.Equal(new[] { "Alice", "tester", "Bob" }, PlayerManager.TestGetRanking().ConvertAll(r => r.name));
+                // The local list: the user and his friend.
+                run.Play("click ranking/local", "wait 20");
+                Assert.Equal(new[] { "Alice", "tester" }, PlayerManager.TestGetRanking().ConvertAll(r => r.name));
                 run.Play("click tabs/rewardTab", "wait 5", "click rewardItem(Clone)/claim", "wait 20");
                 Assert.Equal(new List<int> { 4001 }, run.user.cupRewards);
                 Assert.Contains(4001, RankReward.claimedRewards);
