@@ -78,6 +78,7 @@ namespace GameServer
                 friend.cup = 120;
                 friend.level = 3;
                 PlaceBoss(friend, 4002, 0, friend.ownBosses[0].id); // on the star a visit lands on
+                WornGear(friend).Add(NewItem(5003, 1)); // her leather armour, whose health her defence shows
                 MakeFriends(user, friend);
                 Character stranger = AddCharacter("stranger", "Bob", Sex.enmSex_Male, Profession.enmProfession_Warrior);
                 stranger.cup = 40;
@@ -209,6 +210,9 @@ namespace GameServer
             {
                 var noti = new MessageGetRankListNoti();
                 List<Character> ranked = Ranking();
+                // World (0): every player; local (1): the asker's own circle, himself and his friends.
+                if (req.ranktype == 1)
+                    ranked = ranked.FindAll(c => c == conn.character || conn.character.friends.Contains(c.charid));
                 for (int i = Math.Max(0, req.start_time); i < ranked.Count && noti.list.Count < req.listlen; i++)
                     noti.list.Add(new BattleRankSingle { charid = ranked[i].charid, name = ranked[i].name, level = ranked[i].level, cup = ranked[i].cup, rank = i + 1 });
                 return new List<IExtensible> { noti };
@@ -313,7 +317,12 @@ namespace GameServer
                 Character c = FindCharacter(req.CharID);
                 if (c == null)
                     return new List<IExtensible> { Response<MessageReqOtherPlayerInfo>(1) };
-                return new List<IExtensible> { new MessagePushOtherPlayerInfo { info = new OtherPlayerInfo { charid = c.charid, name = c.name, sex = c.sex, profession = c.profession, level = c.level } } };
+                // Her worn gear and the outfit she shows: the screen computes her attack and defence from them.
+                var info = new OtherPlayerInfo { charid = c.charid, name = c.name, sex = c.sex, profession = c.profession, level = c.level };
+                info.equip.AddRange(WornGear(c));
+                if (c.showPanoply)
+                    info.avatar.AddRange(c.wornPanoplies);
+                return new List<IExtensible> { new MessagePushOtherPlayerInfo { info = info } };
             });
 
             // A friend's stars: the star table's rows, the main star and those without an opening cost unlocked.
@@ -341,7 +350,18 @@ namespace GameServer
                     charid = c.charid, name = c.name, cups = c.cup, sceneid = star.sceneID,
                     hero = new ClientBattleHero { level = c.level, profession = (int)c.profession, gender = (int)c.sex },
                 };
+                // The bosses on the star's slots guard it, as the friend's galaxy shows them.
+                foreach (FriendBossInfo b in FriendBosses(c, star.id))
+                    detail.bosses.Add(new ClientEnemyBoss { boss = b.bossid, level = b.bosslevel });
                 return new List<IExtensible> { new MessageNonPVPSendEnemyDetailNoti { enemyDetail = detail } };
+            });
+            // The visit's fight starts on a friend's star: a battle id for its digest.
+            On<MessageNonPVPAttackEnemyReq>((conn, req) =>
+            {
+                Character c = FindCharacter(req.charid);
+                if (c == null || Table<StarData>(GameData.StarPath).GetValue(req.starid) == null || !c.friends.Contains(conn.character.charid))
+                    return new List<IExtensible> { Response<MessageNonPVPAttackEnemyReq>(1) };
+                return new List<IExtensible> { new MessageNonPVPAttackEnemyNoti { battleid = _nextBattleId++ } };
             });
             On<MessageNonPVPAttackEndReq>((conn, req) => new List<IExtensible>());
         }
