@@ -27,6 +27,7 @@ public static class LuaBinder
         ME_Entity_PropertyAliasWrap.Register(L);
         ME_Entity_SkillEventsWrap.Register(L);
         ME_GameGuideWrap.Register(L);
+        ME_GameTraceWrap.Register(L);
         ME_Scene_ENebulaePlanetTypeWrap.Register(L);
         ME_Scene_ESceneKindWrap.Register(L);
         ME_Scene_ETaskTypeWrap.Register(L);

@@ -5,6 +5,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using ProtoBuf;
+using ME;
+using ME.Data;
+using ME.Entity;
 using pelvavio;
 using pelvavio.account;
 using pelvavio.battle;
@@ -72,11 +75,10 @@ namespace GameServer
             On<MessageGetEnemyListReq>((conn, req) =>
             {
                 var noti = new MessageSendEnemyListNoti();
-                foreach (Character c in GetAllCharacters())
+                foreach (Character c in Rivals(conn.character))
                 {
                     int pos;
-                    if (c != conn.character && c.baseScene > 0 && !conn.character.friends.Contains(c.charid))
-                        noti.enemies.Add(new ClientEnemyBrief { charid = c.charid, name = c.name, level = c.level, starid = BaseStar, position = conn.character.enemyPositions.TryGetValue(c.charid, out pos) ? pos : noti.enemies.Count % 5 });
+                    noti.enemies.Add(new ClientEnemyBrief { charid = c.charid, name = c.name, level = c.level, starid = BaseStar, position = conn.character.enemyPositions.TryGetValue(c.charid, out pos) ? pos : noti.enemies.Count % 5 });
                 }
                 return new List<IExtensible> { noti };
             });
@@ -107,10 +109,14 @@ namespace GameServer
                 Character c = FindCharacter(req.charid);
                 if (c == null || c.baseScene == 0)
                     return _Refuse<MessageAttackEnemyReq>("no such rival");
-                return new List<IExtensible> { new MessageAttackEnemyNoti { battleid = _nextBattleId++ } };
+                // An attack spends a 蛇兰; with none left the client's 秒钻界面 has offered it for gems.
+                KeyValuePair<int, long>[] changes = Pay(conn.character, new KeyValuePair<int, long>((int)AttrType.enmAttrType_Snorch, 1));
+                if (changes == null)
+                    return _Refuse<MessageAttackEnemyReq>("not enough gems");
+                return new List<IExtensible> { ChangeAssets(conn.character, changes), new MessageAttackEnemyNoti { battleid = _nextBattleId++ } };
             });
-            // The end of an attack: cups move between the two by the Elo rule (K 40) on the result, and
-            // both keep the report with its timeline.
+            // The end of an attack: cups move between the two by the Elo rule (K 40) on the result, what the
+            // attacker picked up (harry) moves from the defender to him, and both keep the report with its timeline.
             On<MessageAttackEndReq>((conn, req) =>
             {
                 ClientBattleDigest digest = req.digest;
@@ -124,10 +130,18 @@ namespace GameServer
                 enemy.cup = System.Math.Max(0, enemy.cup + enemyCups);
                 digest.self.changecups = selfCups;
                 digest.enemy.changecups = enemyCups;
+                var loot = new List<KeyValuePair<int, long>>();
+                foreach (ClientKeyValue kv in req.harry)
+                    loot.Add(new KeyValuePair<int, long>((int)kv.key, System.Math.Min(kv.value, enemy.home.Get((int)kv.key))));
+                digest.harry = digest.lost = loot.ConvertAll(kv => new ClientKeyValue { key = kv.Key, value = kv.Value });
+                MessageAssetChangeNoti gained = ChangeAssets(self, loot.ToArray());
+                Push(enemy, ChangeAssets(enemy, loot.ConvertAll(kv => new KeyValuePair<int, long>(kv.Key, -kv.Value)).ToArray()));
                 self.reports.Add(digest);
                 enemy.reports.Add(digest);
                 _timelines[digest.battleid] = req.content;
-                return new List<IExtensible> { new MessageAttackEndNoti { battleid = digest.battleid, changecups = selfCups } };
+                var end = new MessageAttackEndNoti { battleid = digest.battleid, changecups = selfCups };
+                end.harry.AddRange(digest.harry);
+                return new List<IExtensible> { gained, end };
             });
             On<MessageGetBattleDigestsReq>((conn, req) =>
             {
@@ -163,16 +177,19 @@ namespace GameServer
                 return new List<IExtensible> { ret };
             });
 
-            // The result of a copy: a win passes it and keeps the best stars.
+            // The result of a copy: a win passes it and keeps the best stars; the first clear pays its award.
             On<MessageDoneCopyReq>((conn, req) =>
             {
                 Episode ep = _FindEpisode(req.copyid);
                 if (ep == null || !_IsCopyOpen(conn.character, ep))
                     return _Refuse<MessageDoneCopyReq>(ep == null ? "no such copy" : "copy locked");
                 int stars;
+                var replies = new List<IExtensible>();
+                if (req.result == 1 && !conn.character.copyStars.ContainsKey(ep.id))
+                    replies.Add(ChangeAssets(conn.character, ep.award.ConvertAll(kv => new KeyValuePair<int, long>((int)kv.key, kv.value)).ToArray()));
                 if (req.result == 1)
                     conn.character.copyStars[ep.id] = conn.character.copyStars.TryGetValue(ep.id, out stars) ? System.Math.Max(stars, req.star) : req.star;
-                return new List<IExtensible>();
+                return replies;
             });
         }
 
@@ -193,7 +210,36 @@ namespace GameServer
             };
             p.bosses.AddRange(c.bosses);
             p.groupid.AddRange(c.soldierGroups);
+            p.resources.AddRange(Lootable(c));
             return p;
+        }
+
+        // The other characters with a base who are not the user's friends.
+        public List<Character> Rivals(Character user)
+        {
+            return GetAllCharacters().FindAll(c => c != user && c.baseScene > 0 && !user.friends.Contains(c.charid));
+        }
+
+        // What an attack on the character can loot, by the pvp row of his home's level (PVPDropData, as the client
+        // reads it): the storages' share of what he holds, and the collectors' share of what they made, each to its max.
+        public static List<ClientKeyValue> Lootable(Character c)
+        {
+            HomeBuilding home = c.home.buildings.Find(b => b.id == HomeId);
+            PVPDropData row = null;
+            Table<PVPDropData>(GameData.PVPPath).ForEach((PVPDropData d) => { if (d.baseLevel == (home == null ? 0 : home.level) + 1) row = d; });
+            var loot = new List<ClientKeyValue>();
+            if (row == null)
+                return loot;
+            foreach (int type in new[] { (int)AttrType.enmAttrType_GoldCoin, (int)AttrType.enmAttrType_Elixir })
+            {
+                long made = 0;
+                foreach (HomeBuilding b in c.home.buildings)
+                    if (SoldierRow(b.id).kind == (type == (int)AttrType.enmAttrType_GoldCoin ? ESoldierKind.GoldCollector : ESoldierKind.ElixirCollector))
+                        made += CollectAmount(c, b, Now());
+                long amount = System.Math.Min((long)(c.home.Get(type) * row.storagePercent), row.storageMax) + System.Math.Min((long)(made * row.collectorPercent), row.collectorMax);
+                loot.Add(new ClientKeyValue { key = type, value = amount });
+            }
+            return loot;
         }
 
         private static List<IExtensible> _Refuse<T>(string why)

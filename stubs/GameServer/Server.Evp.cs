@@ -110,13 +110,13 @@ namespace GameServer
             return award;
         }
 
-        // A character's events, each ended as lost once its time is over with the boss alive.
+        // A character's events, each ended as lost once its row's activityTime is over with the boss alive.
         private List<BasicEVPInfo> _Evps(Character c)
         {
             foreach (BasicEVPInfo evp in c.evps)
             {
                 EVPMissionData row = Table<EVPMissionData>(GameData.EVPMissionPath).GetValue(evp.EVP_type);
-                if (evp.result < 0 && Now() >= evp.start_time + row.battleTime)
+                if (evp.result < 0 && Now() >= evp.start_time + row.activityTime)
                     evp.result = 0;
             }
             return c.evps;

@@ -487,6 +487,12 @@ namespace GameServer
             var noti = new MessageAssetChangeNoti();
             foreach (var kv in changes)
             {
+                // Exp (a reward's 401) goes to the hero's levels.
+                if (kv.Key == (int)AttrType.enmAttrType_Exp)
+                {
+                    noti.kvs.AddRange(GainExp(c, (int)kv.Value).kvs);
+                    continue;
+                }
                 long now = c.home.Get(kv.Key) + kv.Value;
                 c.home.assets[kv.Key] = now;
                 noti.kvs.Add(new ClientKeyValue { key = kv.Key, value = now });

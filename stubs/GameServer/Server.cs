@@ -72,6 +72,7 @@ namespace GameServer
             _RegisterEquipment();
             _RegisterSocial();
             _RegisterSystem();
+            _RegisterProgress();
         }
 
         // Each group of jobs registers its handlers and hooks in its own file.
@@ -80,6 +81,7 @@ namespace GameServer
         partial void _RegisterEquipment();
         partial void _RegisterSocial();
         partial void _RegisterSystem();
+        partial void _RegisterProgress();
 
         /// <summary>
         /// The replies to a request of type T on a connection; null when the server does not answer it.

@@ -1,4 +1,4 @@
--- Property rules, buffs, services and wave spawns: run in the global environment at start-up,
+-- Property rules, buffs, services, wave spawns and the dev panel's cheats: run in the global environment at start-up,
 -- so C# finds these functions by name (ScriptCaching). A hook left empty keeps the C# defaults.
 
 -- A rule is made: its phase stays the default until a rule type asks for another.
@@ -49,4 +49,27 @@ end
 
 -- The spawner keeps its own cap and slots unless this hook changes them.
 function OnPlanetSoldierWaveSpawnSetup(spawn)
+end
+
+-- The dev panel's one-key (GameTrace.BatchCommand): the profession's part, then the common one, through the
+-- GM requests (GameTrace). Each profession is raised to the top level of the hero rows (2).
+function cheat_levelup_warrior()
+    GameTrace.SetLevel(2)
+end
+
+function cheat_levelup_mage()
+    GameTrace.SetLevel(2)
+end
+
+function cheat_levelup_thieves()
+    GameTrace.SetLevel(2)
+end
+
+-- Every profession: the assets to try the upper levels' costs with.
+function cheat_levelup()
+    GameTrace.AddGold(10000)
+    GameTrace.AddElixir(10000)
+    GameTrace.AddGem(1000)
+    GameTrace.AddSnorch(5)
+    GameTrace.AddEquipMater(1000)
 end

@@ -385,8 +385,8 @@ namespace ME.UI
 		}
 
 		/// <summary>
-		/// A pending LevelUp message takes priority: the level-up screen opens and navigation is
-		/// skipped, so the scene is not unloaded on that path.
+		/// A pending LevelUp message takes priority: the level-up screen opens and navigation waits
+		/// until it is closed.
 		/// </summary>
 		public void Close()
 		{
@@ -397,6 +397,15 @@ namespace ME.UI
 			if (levelUp != null) {
 				UIManager.LoadProxy("升级界面");
 				levelUp.Discard();
+				// Once the level-up screen is closed, the navigation below follows.
+				System.Action<object, object> onClose = null;
+				onClose = (name, frame) => {
+					if (Equals(name, "升级界面")) {
+						UIManager.UnregisterEvt("OnClose", onClose);
+						Close();
+					}
+				};
+				UIManager.RegisterEvt("OnClose", onClose);
 				return;
 			}
 
