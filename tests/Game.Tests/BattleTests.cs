@@ -1,3 +1,4 @@
+using System.Linq;
 using ME;
 using ME.Entity;
 using ME.Scene;
@@ -59,13 +60,18 @@ namespace Game.Tests
 
                 Start.Play.Run(new[] { "wait-for battle_settlement(Clone)/Exit", "click battle_settlement(Clone)/Exit", "wait-for 主界面/buttons/pve" });
                 Assert.Equal(3, run.user.copyStars[3001]);
+                // The first clear pays the award the settlement showed: 60 gems, 120 exp (30 before, 200 passes Lv.1).
+                Assert.Equal(50 + 60, run.user.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds));
+                Assert.Equal(50 + 60, PlayerManager.mainPlayer.properties.GetInteger(PropertyAlias.Gem));
+                Assert.Equal(30 + 120, PlayerManager.mainSoldier.GetInteger("经验"));
                 Assert.True(PlayerManager.mainStory.IsPassed(0, 0));
                 Assert.True(PlayerManager.mainStory.IsAvailable(0, 1));
                 Assert.NotNull(GameStory.GetSession<HomeSession>());
             }
         }
-        // Skirmish: the nebula's rival planet → its base → attack → the battle's tasks end it → the server moves the
-        // cups by its answer and both keep the report; then its replay from the mailbox.
+        // Skirmish: the nebula's rival planet → its base → attack (no 蛇兰 left: 秒钻界面 pays it in gems) → the battle's
+        // tasks end it → the server moves the cups and the loot by its answer and both keep the report; then its replay
+        // from the mailbox.
         [Fact]
         public void SkirmishMovesCupsAndItsReportReplays()
         {
@@ -77,9 +83,12 @@ namespace Game.Tests
             using (var run = new GameRun())
             {
                 GameServer.Character rival = run.server.GetAllCharacters().Find(c => c != run.user && !run.user.friends.Contains(c.charid));
+                run.user.home.assets[(int)pelvavio.AttrType.enmAttrType_Snorch] = 0;
                 Start.Play.Run(new[] {
                     "wait-for 主界面/buttons/battle", "click 主界面/buttons/battle", "wait 150", "tap galaxy/fengwo1_1/pvp" + rival.charid,
-                    "wait-for battle_prepare(Clone)/Start", "wait 30", "click battle_prepare(Clone)/Start", "wait-for battle_run(Clone)" });
+                    "wait-for battle_prepare(Clone)/Start", "wait 30", "click battle_prepare(Clone)/Start", "wait-for 秒钻界面/sure",
+                    "click 秒钻界面/sure", "wait-for battle_run(Clone)" });
+                Assert.Equal(50 - GameServer.Server.IntPref("蛇兰价格"), run.user.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds));
                 PlanetScene scene = GameStory.GetScene();
                 StepUntil(() => scene.state == EBattleState.End, 30 * 100);
                 Assert.Equal(EBattleResult.Win, scene.result);
@@ -91,6 +100,9 @@ namespace Game.Tests
                 Assert.Single(run.user.reports);
                 Assert.Same(run.user.reports[0], rival.reports[0]);
                 Assert.Equal(16, GameStory.GetSession<SkirmishSession>().changeCups);
+                long taken = run.user.reports[0].harry.FindAll(kv => kv.key == 301).ConvertAll(kv => kv.value).Sum();
+                Assert.Equal(1000 + taken, run.user.home.Get(301));
+                Assert.Equal(1000 - taken, rival.home.Get(301));
 
                 // Replay: the mailbox's attack report → 战报回放界面 plays its events, sped up → 战报结果界面 → home.
                 Start.Play.Run(new[] { "click battle_settlement(Clone)/Exit", "wait 120", "click 主界面/buttons/mail",

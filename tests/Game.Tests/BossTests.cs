@@ -45,6 +45,8 @@ namespace Game.Tests
                 Assert.Equal(Mathf.CeilToInt((1f - boss.hitPoint / boss.hitPointMax) * 10000), evp.players[0].percent);
                 Assert.Equal(-1, evp.result);
                 int friend = run.user.friends[0];
+                // The fight's minute is over on the clock: the event lasts its row's activityTime, inviting goes on.
+                evp.start_time -= 61;
                 run.Play("click evp_settlement(Clone)/Exit", "wait-for EVP发起者界面/participants/p1", "wait 60", "click EVP发起者界面/participants/p1",
                     "wait-for EVP邀请好友界面/Invite", "click friendItem(Clone)", "click EVP邀请好友界面/Invite", "wait 10");
                 Assert.NotNull(GameStory.GetSession<HomeSession>());

@@ -243,6 +243,24 @@ namespace Game.Tests
                 Assert.Null(UIManager.Find("升级界面"));
             }
         }
+        // The exp rule: each level of the profession's hero row holds the exp that passes it (the warrior's Lv.1 200,
+        // Lv.2 the top); a reward's exp (401) takes the same way, not held as an asset.
+        [Fact]
+        public void ExpPassesLevelsByTheHeroRow()
+        {
+            var server = new GameServer.Server();
+            GameServer.Character c = server.AddCharacter("rules", "rules", Sex.enmSex_Male, Profession.enmProfession_Warrior);
+            server.GainExp(c, 169);
+            Assert.Equal(1, c.level);
+            Assert.Equal(199, c.home.exp);
+            server.ChangeAssets(c, new KeyValuePair<int, long>((int)AttrType.enmAttrType_Exp, 1));
+            Assert.Equal(2, c.level);
+            Assert.Equal(0, c.home.exp);
+            Assert.Equal(0, c.home.Get((int)AttrType.enmAttrType_Exp));
+            server.GainExp(c, 1000);
+            Assert.Equal(2, c.level);
+            Assert.Equal(1000, c.home.exp);
+        }
         // Job 3: a building's 摆放 → the home editor (副星地形界面) → pick the building and drag it; a click on the screen's
         // UI (its kind toggle, already on) puts it down and the server holds its new place; back to the planet.
         [Fact]

@@ -147,13 +147,14 @@ namespace Game.Tests
         }
 
         // UseConsole with the Unity log category: the console's button shows the log, NEXT pages on; a Lua line
-        // sent through GameTrace runs in the game's Lua state, and gmhelp writes the GM list to the console.
+        // sent through GameTrace runs in the game's Lua state, and gmhelp writes the GM list to the console. The dev
+        // panel's OneKey calls the cheat Lua functions: their GM requests raise the hero's level and the assets.
         [Fact]
         public void ConsolePagesTheLogAndRunsLua() { GameRun.Fresh(typeof(SystemTests), nameof(LuaConsole)); }
 
         static void LuaConsole()
         {
-            using (var run = new GameRun("tester", EGameOptions.UseConsole))
+            using (var run = new GameRun("tester", EGameOptions.UseConsole | EGameOptions.UseDevButtons))
             {
                 Object.FindObjectOfType<DORRELIO.GameLog>().logCat = ELogCat.Unity;
                 run.Play("wait-for 主界面", "gui CONSOLE", "wait 1");
@@ -167,6 +168,10 @@ namespace Game.Tests
                 for (int i = 0; i < 150 && GUI.drawn.Contains("Button: NEXT"); i++)
                     run.Play("gui NEXT", "wait 1");
                 Assert.Contains(GUI.drawn, d => d.Contains("gmhelp"));
+                run.Play("click dev/OneKey", "wait-for 升级界面/close");
+                Assert.Equal(2, run.user.level);
+                Assert.Equal(1000 + 10000, run.user.home.Get(301));
+                Assert.Equal(1000 + 10000, PlayerManager.mainPlayer.properties.GetInteger(PropertyAlias.Gold));
             }
         }
 
