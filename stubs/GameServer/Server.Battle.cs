@@ -1,6 +1,6 @@
 // Stand-in for the game server's battle jobs: story copies (passes, stars, first-clear awards), and skirmish
-// (the rivals' list and bases, attacks, cups and battle reports).
-// Replies are computed from the request, the character's state and the client's own story table.
+// (the rivals' list and bases with what they can lose, attacks for a 蛇兰, cups, loot and battle reports).
+// Replies are computed from the request, the character's state and the client's own story and pvp tables.
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;

@@ -480,7 +480,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Changes the character's assets and gives the noti that tells the client; Push it to send it unasked.
+        /// Changes the character's assets (exp through GainExp) and gives the noti that tells the client; Push it to send
+        /// it unasked.
         /// </summary>
         public MessageAssetChangeNoti ChangeAssets(Character c, params KeyValuePair<int, long>[] changes)
         {

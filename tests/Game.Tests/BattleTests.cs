@@ -252,7 +252,8 @@ namespace Game.Tests
             Assert.Equal(3, repeatAchieved);
         }
 
-        // The server opens an episode once the one before it is passed, keeps a copy's best stars, and moves cups.
+        // The server opens an episode once the one before it is passed, keeps a copy's best stars, pays its award on the
+        // first clear only, and moves cups.
         [Fact]
         public void ServerRulesOfCopiesAndCups()
         {
@@ -262,11 +263,12 @@ namespace Game.Tests
             var refused = (pelvavio.MessageResponse)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3002 })[0];
             Assert.Equal(1u, refused.error_code);
             var award = (pelvavio.game.MessageStarCopyRet)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3001 })[0];
-            Assert.Equal(2, award.award.Count);
+            Assert.Equal(3, award.award.Count);
 
             server.Handle(conn, new pelvavio.game.MessageDoneCopyReq { copyid = 3001, star = 2, result = 1 });
             server.Handle(conn, new pelvavio.game.MessageDoneCopyReq { copyid = 3001, star = 1, result = 1 });
             Assert.Equal(2, conn.character.copyStars[3001]);
+            Assert.Equal(50 + 60, conn.character.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds));
             Assert.IsType<pelvavio.game.MessageStarCopyRet>(server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3002 })[0]);
             // Cups move by the Elo rule (K 40): an even fight is worth 20, beating a rival 400 cups above 36.
             int a, d;
