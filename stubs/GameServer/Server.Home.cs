@@ -480,13 +480,20 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Changes the character's assets and gives the noti that tells the client; Push it to send it unasked.
+        /// Changes the character's assets (exp through GainExp) and gives the noti that tells the client; Push it to send
+        /// it unasked.
         /// </summary>
         public MessageAssetChangeNoti ChangeAssets(Character c, params KeyValuePair<int, long>[] changes)
         {
             var noti = new MessageAssetChangeNoti();
             foreach (var kv in changes)
             {
+                // Exp (a reward's 401) goes to the hero's levels.
+                if (kv.Key == (int)AttrType.enmAttrType_Exp)
+                {
+                    noti.kvs.AddRange(GainExp(c, (int)kv.Value).kvs);
+                    continue;
+                }
                 long now = c.home.Get(kv.Key) + kv.Value;
                 c.home.assets[kv.Key] = now;
                 noti.kvs.Add(new ClientKeyValue { key = kv.Key, value = now });
