@@ -394,6 +394,8 @@ namespace UnityEngine
                 {
                     if (!IsSerialized(f) || f.GetValue(c) != null) continue;
                     Type ft = f.FieldType;
+                    // A toggle's group is none unless the prefab names one: a group of its own would keep it on.
+                    if (ft.FullName == "UnityEngine.UI.ToggleGroup") continue;
                     if (ft == typeof(string)) f.SetValue(c, "");
                     else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
