@@ -92,12 +92,17 @@ namespace Game.Tests
                 Assert.Same(run.user.reports[0], rival.reports[0]);
                 Assert.Equal(16, GameStory.GetSession<SkirmishSession>().changeCups);
 
-                // Replay: the mailbox's attack report → 战报回放界面 plays its events, sped up → 战报结果界面 → home.
+                // Replay: the mailbox's attack report → 战报回放界面 plays its events, sped up, paused and resumed → 战报结果界面 → home.
                 Start.Play.Run(new[] { "click battle_settlement(Clone)/Exit", "wait 120", "click 主界面/buttons/mail",
                     "wait-for 邮箱界面/tabs/attack", "click 邮箱界面/tabs/attack", "wait 30", "click reportItem(Clone)/replay",
                     "wait-for 战报回放界面/speed", "click 战报回放界面/speed" });
                 var replay = GameStory.GetSession<SkirmishPlaySession>();
                 Assert.NotNull(replay);
+                Assert.Equal(2f, Time.timeScale);
+                // Paused, the clock stands; resumed, it runs at the chosen speed.
+                Start.Play.Run(new[] { "click 战报回放界面/pause" });
+                Assert.Equal(0f, Time.timeScale);
+                Start.Play.Run(new[] { "click 战报回放界面/pause" });
                 Assert.Equal(2f, Time.timeScale);
                 Start.Play.Run(new[] { "wait-for 战报结果界面/Quit" });
                 Assert.Equal(0f, Time.timeScale);

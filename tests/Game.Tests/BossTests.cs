@@ -40,6 +40,8 @@ namespace Game.Tests
                 StepUntil(() => scene.state == EBattleState.End, 30 * 70);
                 Assert.Equal(60, (int)scene.now);
                 Assert.True(boss.hitPoint < boss.hitPointMax);
+                // The screen's boss panel and share follow its health.
+                Assert.Equal(boss.hitPoint / boss.hitPointMax, boss.properties.GetFloatRef("HitPointProgress").value, 3);
 
                 run.Play("wait-for evp_settlement(Clone)/Exit", "wait 10");
                 Assert.Equal(Mathf.CeilToInt((1f - boss.hitPoint / boss.hitPointMax) * 10000), evp.players[0].percent);
