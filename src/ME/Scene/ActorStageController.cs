@@ -227,6 +227,8 @@ namespace ME.Scene {
 		public void Send (string name, Action<int, string> callback) {
 			if (GameConnection.IsOffline ()) {
 				Debug.LogError ("offline mode is not supported.");
+				// The refusal reaches the caller, which unlocks its input and shows the message.
+				if (callback != null) callback (-1, "offline mode is not supported.");
 				return;
 			}
 			// A second request is ignored while a creation reply is still pending.
@@ -241,8 +243,7 @@ namespace ME.Scene {
 				name = name
 			};
 			int sessionId = GameConnection.Send (message);
-			// On the reply the new character is selected at once; the callback argument is never
-			// used.
+			// On the reply the new character is selected at once.
 			GameConnection.RegisterWithSessionID<pelvavio.account.MessageCreateCharNoti> (sessionId, (object msg) => {
 				pelvavio.account.MessageCreateCharNoti noti = msg as pelvavio.account.MessageCreateCharNoti;
 				GameConnection.Select (noti.charid, true);
