@@ -25,7 +25,7 @@ namespace Game.Tests
         }
 
         // Server 0: the actor stage offline with its actors; a tap on the right half picks the woman (a name from
-        // her list); creating a character is refused offline.
+        // her list); creating a character is refused offline, and the input unlocks.
         [Fact]
         public void OfflineStartShowsTheActorStage() { GameRun.Fresh(typeof(SystemTests), nameof(Offline)); }
 
@@ -38,6 +38,9 @@ namespace Game.Tests
                 Assert.True(GameConnection.IsOffline());
                 Assert.Contains(Shown<LoginUI>().input.text, Resources.Load<TextAsset>("data/config/name_female").text);
                 Assert.False(GameConnection.IsPending<pelvavio.account.MessageCreateCharNoti>());
+                // The refusal unlocks the input for another try.
+                Assert.True(Shown<LoginUI>().input.interactable);
+                Assert.True(Shown<LoginUI>().button.interactable);
             }
             finally
             {
