@@ -238,12 +238,14 @@ namespace ME.UI
                 costIcon[index].gameObject.SetActive(true);
                 costCount[index].gameObject.SetActive(true);
 
-                costIcon[index].sprite = AtlasFinder.LoadSprite(GameData.LoadItemBaseData(kv.Key).icon);
+                // A material with no item row is a resource, as the equipment material 305.
+                var itemData = GameData.LoadItemBaseData(kv.Key);
+                costIcon[index].sprite = itemData != null ? AtlasFinder.LoadSprite(itemData.icon) : UIUtils.GetResourceSprite(kv.Key);
                 // materialIcon index 0 is not used for materials, so material n goes into slot
                 // n+1.
                 materialIcon[index + 1].overrideSprite = costIcon[index].sprite;
 
-                var count = PlayerManager.mainPlayer.GetItemCount(kv.Key);
+                var count = itemData != null ? PlayerManager.mainPlayer.GetItemCount(kv.Key) : PlayerManager.mainPlayer.GetResource(kv.Key);
                 if (count < kv.Value)
                 {
                     if (!needResourceOverflow)
@@ -310,7 +312,8 @@ namespace ME.UI
         private void OnItemAdd(object item)
         {
             var eq = item as PlayerEquip;
-            if (eq == null)
+            // A drawing of several pieces shows its first; the others go to the bag with it.
+            if (eq == null || nowComposeEquip != null)
             {
                 return;
             }
