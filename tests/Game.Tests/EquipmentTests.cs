@@ -91,7 +91,7 @@ namespace Game.Tests
             }
         }
     
-        // The skills tab: a spell goes to the first empty slot, then is taken out; each answer changes its
+        // The skills tab: a spell goes to the first empty slot, then is taken out (its card no longer equipped); each answer changes its
         // slot once (an earlier request's handler does not run again); the extra skill tab fills the extra slot.
         [Fact]
         public void CharacterPanelEquipsASkill()
@@ -123,6 +123,7 @@ namespace Game.Tests
                 Start.Host.Run(30, 1f / 30f, null);
                 Assert.Equal(new[] { 5111, -1, -1 }, slots);
                 Assert.Equal(1, changes);
+                Assert.False(item().stateGo.activeSelf);
 
                 // the extra skill tab: the berserk skill goes to the extra slot
                 Click(Shown<CharacterUI>().transform.Find("页签/特技"));
@@ -449,7 +450,8 @@ namespace Game.Tests
         }
 
         // 装备增强界面 (the furnace's menu): a piece put in the furnace leaves the server's bag and its material waits
-        // to be collected; the compose tab's weapon drawing makes a sword from two iron, after which one is left.
+        // to be collected; the compose tab's weapon drawing makes a sword from two iron, after which one is left; the
+        // leather drawing makes its helmets from the equipment material.
         [Fact]
         public void FurnaceDecomposesAndComposes()
         {
@@ -487,6 +489,15 @@ namespace Game.Tests
                 Until(() => compose.getButton.gameObject.activeSelf);
                 Click(compose.getButton);
                 Assert.Equal("<color=#FF280A>1</color>/2", compose.costCount[0].text);
+
+                // The leather drawing costs the equipment material: its two helmets come, the first shown to collect.
+                compose.drawings[2].toggle.isOn = true;
+                Assert.Equal("230/100", compose.costCount[0].text);
+                int helmets = run.user.pack.Count(i => i.item_id == 5004 || i.item_id == 5007);
+                Click(compose.composeButton);
+                Until(() => compose.getButton.gameObject.activeSelf);
+                Assert.Equal(helmets + 2, run.user.pack.Count(i => i.item_id == 5004 || i.item_id == 5007));
+                Assert.Equal(130, run.user.equipMaterial);
             }
         }
 
