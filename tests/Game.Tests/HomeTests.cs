@@ -296,13 +296,16 @@ namespace Game.Tests
             {
                 Tap(new Vector3(16, 0, 32));
                 run.Play("wait-for funItems/科技", "click funItems/科技", "wait-for 科技界面/toggles/gold", "click 科技界面/toggles/gold",
-                    "wait-for item(Clone)/upgrade", "wait 10", "click item(Clone)/upgrade", "wait 10");
+                    "wait-for item(Clone)/normal/upgrade", "wait 10", "click item(Clone)/normal/upgrade", "wait 10");
                 Assert.Equal(700, run.user.home.Get(301));
                 Assert.NotNull(player.FindStarScienceCoolingUpgrade(player.GetStar(1002), 80010004));
                 run.Play("wait-for 科技界面/upgrading/clear", "wait 35", "click 科技界面/upgrading/clear", "wait 10");
                 Assert.Equal(2, player.GetStar(1002).GetScienceLevel(80010004));
                 Assert.Equal(2, run.user.home.stars[1002].sciences[80010004]);
                 Assert.Equal(49, run.user.home.Get(303));
+                // The science at its top level shows no clear and no timer; the screen's gems follow the HUD's.
+                Until(() => Shown<DeputyStarScienceUI>().gemText.text == "49");
+                Assert.DoesNotContain(Shown<DeputyStarScienceUI>().GetComponentsInChildren<DeputyStarScienceItem>(), i => i.clearGo.activeInHierarchy);
             }
         }
         // Job 5 (unlocks): a level that meets a system's open row → the next check (a snorch change here) queues its
