@@ -121,8 +121,8 @@ namespace GameServer
                 AddBuilding(c, CampId, 1, 16, 24);
                 AddBuilding(c, CapsuleId, 1, 24, 16);
                 AddBuilding(c, ScienceId, 1, 16, 32);
-                h.monsters[MonsterA] = 1;
-                h.monsters[MonsterB] = 2;
+                h.monsters[MonsterA] = 0; // levels count from 0, the rows' first
+                h.monsters[MonsterB] = 1;
             });
 
             // The login's key-values: assets, level and exp (Player.SC_Import and PlayerSoldier.SC_Import read them).
