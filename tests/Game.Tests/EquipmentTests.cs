@@ -309,7 +309,9 @@ namespace Game.Tests
             {
                 var forge = OpenService<EquipComposeUI>("装备合成");
                 Until(() => forge.transform.Find("部位/Head") != null);
-                forge.transform.Find("部位/Head").GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+                run.Play("click 部位/Neck", "click 部位/Head", "wait 10");
+                // one part at a time
+                Assert.False(forge.transform.Find("部位/Neck").GetComponent<UnityEngine.UI.Toggle>().isOn);
                 Click(forge.transform.Find("锻造/未锻造/锻造"));
                 Until(() => PlayerManager.mainPlayer.forge.endtime > GameTime.seconds && forge.composingGo.activeInHierarchy);
                 Assert.Equal(100, run.user.equipMaterial);
