@@ -118,6 +118,8 @@ namespace Game.Tests
 
                 int changes = 0;
                 PlayerManager.mainPlayer.SpellSlotChanged += (slot, old) => changes++;
+                // the card shows equipped (after its 0.5 s effect) before the slot is emptied
+                Start.Host.Run(30, 1f / 30f, null);
                 Click(ui.equipedSkillItemArray[1].iconGo.transform);
                 Until(() => PlayerManager.mainPlayer.profession.GetSpellSlot(1).id == -1);
                 Start.Host.Run(30, 1f / 30f, null);
@@ -255,6 +257,7 @@ namespace Game.Tests
             using (var run = FromStart())
             {
                 var decompose = OpenService<EquipDecomposeUI>("装备分解");
+                decompose.quickButton.isOn = true;
                 foreach (int id in new[] { 5003, 5006 })
                 {
                     Until(() => Cell(decompose.transform.Find("全部"), id) != null);
