@@ -1257,6 +1257,8 @@ namespace ME
 		{
 			switch (name)
 			{
+			case "desc":
+				return StringProvider.LoadString("equip", "合成描述", data.id.ToString());
 			default:
 				return UNDEFINED(name);
 			}

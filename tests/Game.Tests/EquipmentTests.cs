@@ -513,8 +513,9 @@ namespace Game.Tests
                 Assert.Equal("<color=#FF280A>1</color>/2", compose.costCount[0].text);
 
                 // The leather drawing costs the equipment material: its two helmets come, the first shown to collect.
-                compose.drawings[2].toggle.isOn = true;
+                compose.drawings[(int)EEquipPart.Head].toggle.isOn = true;
                 Assert.Equal("230/100", compose.costCount[0].text);
+                Assert.Equal(ME.Localization.StringProvider.LoadString("equip", "合成描述", "5001"), compose.composeTips.text);
                 int helmets = run.user.pack.Count(i => i.item_id == 5004 || i.item_id == 5007);
                 Click(compose.composeButton);
                 Until(() => compose.getButton.gameObject.activeSelf);
