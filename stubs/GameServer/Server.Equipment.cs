@@ -452,14 +452,16 @@ namespace GameServer
                 return new List<IExtensible> { _Refusal<MessageEnhanceEquipmentReq>(2, "at the cap") };
             int need;
             cost.needMaterial.TryGetValue(EquipMaterial, out need);
-            if (c.equipMaterial < need)
+            // What the material lacks is paid in gems (the 秒钻界面's offer).
+            var changes = Pay(c, new KeyValuePair<int, long>(EquipMaterial, need));
+            if (changes == null)
                 return new List<IExtensible> { _Refusal<MessageEnhanceEquipmentReq>(3, "too little material") };
             foreach (var a in rising)
             {
                 var proto = _ruleGen.FindPropertyRuleProto(a.attr.attrid);
                 a.attr.value = Math.Min(proto.x2, a.attr.value + Math.Max(1, (proto.x2 - proto.x1 + 1) / 2));
             }
-            return new List<IExtensible> { SetEquipMaterial(c, c.equipMaterial - need), new MessageEquipInfoNoti { equip = Serializer.DeepClone(equip) } };
+            return new List<IExtensible> { ChangeAssets(c, changes), SetEquipMaterial(c, c.equipMaterial), new MessageEquipInfoNoti { equip = Serializer.DeepClone(equip) } };
         }
 
         /// <summary>
@@ -522,7 +524,8 @@ namespace GameServer
                 return new List<IExtensible> { _Refusal<MessageComposeEquipReq>(1, recipe == null ? "no recipe" : "forge busy") };
             int need;
             recipe.needMaterial.TryGetValue(EquipMaterial, out need);
-            if (c.equipMaterial < need)
+            var changes = Pay(c, new KeyValuePair<int, long>(EquipMaterial, need));
+            if (changes == null)
                 return new List<IExtensible> { _Refusal<MessageComposeEquipReq>(2, "too little material") };
             var kinds = new List<int>();
             _equipTable.ForEach((EquipData e) =>
@@ -539,7 +542,7 @@ namespace GameServer
             c.forgeItems.Clear();
             for (int i = 0; i < recipe.num; i++)
                 c.forgeItems.Add(NewItem(kinds[i % kinds.Count], 1));
-            return new List<IExtensible> { SetEquipMaterial(c, c.equipMaterial - need), _ForgeInfo(c) };
+            return new List<IExtensible> { ChangeAssets(c, changes), SetEquipMaterial(c, c.equipMaterial), _ForgeInfo(c) };
         }
 
         /// <summary>

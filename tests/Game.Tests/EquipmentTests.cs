@@ -552,7 +552,8 @@ namespace Game.Tests
             Assert.Equal(200 - 50 * steps + 110, c.equipMaterial);
             Assert.Contains(server.WornGear(c), e => e == sword);
 
-            // forge: the neck's row costs 5000, more than there is; the helmet's 100 makes two pieces
+            // forge: the neck's row costs 5000, more than there is, and no gems pay the rest; the helmet's 100 makes two pieces
+            c.home.assets[(int)AttrType.enmAttrType_Diamonds] = 0;
             Assert.NotEqual(0u, refusal(new MessageComposeEquipReq { profession = 1, pos = (int)EEquipPart.Neck }));
             int before = c.equipMaterial;
             Assert.Equal(0u, refusal(new MessageComposeEquipReq { profession = 1, pos = (int)EEquipPart.Head }));
