@@ -102,6 +102,35 @@ namespace Start
                     GUI.SimulateButton(rest);
                     Host.Run(2, FrameTime, null);
                     break;
+                case "key":
+                {
+                    // The key held from the next frame for FRAMES frames, or while the action after it plays; then released.
+                    KeyCode key;
+                    int frames, skip = 2;
+                    if (args.Length == 0 || !Enum.TryParse(args[0], out key))
+                    {
+                        Console.WriteLine("key {0}: no such key", rest);
+                        break;
+                    }
+                    if (args.Length < 2 || !int.TryParse(args[1], out frames))
+                    {
+                        frames = 1;
+                        skip = 1;
+                    }
+                    Input.SimulateKey(key, true);
+                    if (args.Length > skip)
+                        Do(args[skip], string.Join(" ", args, skip + 1, args.Length - skip - 1));
+                    else
+                        Host.Run(frames, FrameTime, null);
+                    Input.SimulateKey(key, false);
+                    Host.Run(1, FrameTime, null);
+                    break;
+                }
+                case "editor":
+                    if (args.Length > 0)
+                        Editor(args[0], new ArraySegment<string>(args, 1, args.Length - 1).ToArray());
+                    Host.Run(1, FrameTime, null);
+                    break;
                 case "screen":
                     Console.Write(Screen());
                     break;
@@ -109,6 +138,64 @@ namespace Start
                     Console.WriteLine("{0}: no such action", action);
                     break;
             }
+        }
+
+        // The editor window's part, as its inspector and buttons do: sets the editor controller's public field or property
+        // NAME, or calls its public method NAME with plain arguments (an enum by name, a table row by its id).
+        static void Editor(string name, string[] values)
+        {
+            var editor = ME.GameStory.GetController<ME.Entity.EditorController>();
+            if (editor == null)
+            {
+                Console.WriteLine("editor {0}: no editor", name);
+                return;
+            }
+            try
+            {
+                var field = editor.GetType().GetField(name);
+                var property = editor.GetType().GetProperty(name);
+                if (field != null && values.Length == 1)
+                    field.SetValue(editor, Arg(values[0], field.FieldType));
+                else if (property != null && property.CanWrite && values.Length == 1)
+                    property.SetValue(editor, Arg(values[0], property.PropertyType));
+                else
+                {
+                    // Of the methods by that name, the first whose parameters take the values.
+                    foreach (var method in editor.GetType().GetMethods())
+                    {
+                        var parameters = method.GetParameters();
+                        object[] call = method.Name == name && parameters.Length == values.Length ? new object[values.Length] : null;
+                        for (int i = 0; call != null && i < values.Length; i++)
+                            if ((call[i] = Arg(values[i], parameters[i].ParameterType)) == null)
+                                call = null;
+                        if (call != null)
+                        {
+                            method.Invoke(editor, call);
+                            return;
+                        }
+                    }
+                    Console.WriteLine("editor {0}: no such member for {1} value(s)", name, values.Length);
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("editor {0}: {1}", name, (e.InnerException ?? e).Message);
+            }
+        }
+
+        // A plain argument of that type, or null.
+        static object Arg(string s, Type type)
+        {
+            int id;
+            if (type.IsEnum)
+                return Enum.Parse(type, s);
+            if (type == typeof(ME.Entity.SoldierData) && int.TryParse(s, out id))
+                return ME.GameData.LoadSoldierData(id);
+            if (type == typeof(ME.Entity.DecoratorData) && int.TryParse(s, out id))
+                return ME.GameData.LoadDecoratorData(id);
+            if (type.IsPrimitive || type == typeof(string))
+                return Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
+            return null;
         }
 
         // Queues the gesture, then steps the frames it takes and one more for what it set off.
@@ -220,6 +307,14 @@ namespace Start
                         if (shown != null)
                             sb.Append(PathOf(t)).Append(shown).Append('\n');
                     });
+            }
+            // The scene's soldiers by id and point, as the camera shows them.
+            ME.Scene.PlanetScene scene = ME.GameStory.GetScene();
+            if (scene != null)
+            {
+                sb.AppendFormat("scene {0} soldiers:", scene.id);
+                scene.ForEachSoldier_unsafe(s => sb.AppendFormat(CultureInfo.InvariantCulture, " {0} at {1:0.#},{2:0.#}", s.id, s.position2d.x, s.position2d.z));
+                sb.Append('\n');
             }
             foreach (string control in GUI.drawn)
                 sb.Append("gui ").Append(control).Append('\n');

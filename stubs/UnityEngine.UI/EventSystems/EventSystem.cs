@@ -1,8 +1,8 @@
 // Stands in for UnityEngine.EventSystems.EventSystem and its input modules (Unity UI): each frame the
 // current event system reads Input's finger, raycasts the UI graphics under it and sends the pointer,
 // drag and selection events through ExecuteEvents, as the StandaloneInputModule does (the pointer data
-// is the left mouse button's; like a finger, it hovers only while pressed). The host's gestures
-// (SimulateClick, Drag, Tap, Swipe, Type) queue a finger's frames in Input.
+// is the left mouse button's, or the right's while Input reports that one; like a finger, it hovers only
+// while pressed). The host's gestures (SimulateClick, Drag, Tap, Swipe, Type) queue a finger's frames in Input.
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -239,8 +239,9 @@ namespace UnityEngine.EventSystems
                 return;
             if (_currentSelected != null)
                 ExecuteEvents.Execute(_currentSelected, new BaseEventData(this), ExecuteEvents.updateSelectedHandler);
-            bool pressed = Input.GetMouseButtonDown(0), released = Input.GetMouseButtonUp(0);
-            if (!pressed && !released && !Input.GetMouseButton(0))
+            int button = Input.GetMouseButton(1) || Input.GetMouseButtonUp(1) ? 1 : 0;
+            bool pressed = Input.GetMouseButtonDown(button), released = Input.GetMouseButtonUp(button);
+            if (!pressed && !released && !Input.GetMouseButton(button))
                 return;
 
             if (_pointer == null)
@@ -250,7 +251,8 @@ namespace UnityEngine.EventSystems
             Vector2 position = Input.mousePosition;
             data.delta = pressed ? Vector2.zero : position - data.position;
             data.position = position;
-            data.button = PointerEventData.InputButton.Left;
+            data.pointerId = button == 1 ? PointerInputModule.kMouseRightId : PointerInputModule.kMouseLeftId;
+            data.button = (PointerEventData.InputButton)button;
             GameObject routed = Input.routedTarget;
             if (routed != null)
                 data.pointerCurrentRaycast = new RaycastResult { gameObject = routed, screenPosition = position };

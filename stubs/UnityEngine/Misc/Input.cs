@@ -1,5 +1,6 @@
 // Stand-in for Unity's Input: one finger (also reported as the left mouse button) that the host moves with
-// SimulatePointer or the event system's gestures; the frame's state and its edges are fixed at the frame's start.
+// SimulatePointer or the event system's gestures, and the keys it presses with SimulateKey; the frame's state and
+// its edges are fixed at the frame's start.
 using System.Collections.Generic;
 
 // The event system (UnityEngine.UI) reads the routed target of a gesture's step.
@@ -64,12 +65,22 @@ namespace UnityEngine
         private static Step _now;
         private static bool _wasPressed;
         private static Vector2 _delta;
+        private static readonly HashSet<KeyCode> _keysNext = new HashSet<KeyCode>();
+        private static HashSet<KeyCode> _keysNow = new HashSet<KeyCode>();
+        private static HashSet<KeyCode> _keysBefore = new HashSet<KeyCode>();
 
         // The state the next frame reports; it stays until set again, as a finger held still.
         public static void SimulatePointer(Vector2 position, bool pressed)
         {
             _next.Position = position;
             _next.Pressed = pressed;
+        }
+
+        // A key held (or released) from the next frame on, until set again.
+        public static void SimulateKey(KeyCode key, bool pressed)
+        {
+            if (pressed) _keysNext.Add(key);
+            else _keysNext.Remove(key);
         }
 
         // True while a queued gesture still has frames to play.
@@ -99,6 +110,8 @@ namespace UnityEngine
             else
                 _now = new Step { Position = _next.Position, Pressed = _next.Pressed };
             _delta = _now.Position - last;
+            _keysBefore = _keysNow;
+            _keysNow = new HashSet<KeyCode>(_keysNext);
         }
 
         internal static void Reset()
@@ -107,8 +120,13 @@ namespace UnityEngine
             _next = _now = new Step();
             _wasPressed = false;
             _delta = Vector2.zero;
+            _keysNext.Clear();
+            _keysNow = new HashSet<KeyCode>();
+            _keysBefore = new HashSet<KeyCode>();
         }
 
+        // The finger is the left mouse button, or the right one while the host holds Mouse1.
+        private static int fingerButton { get { return _keysNow.Contains(KeyCode.Mouse1) ? 1 : 0; } }
         private static bool down { get { return _now.Pressed && !_wasPressed; } }
         private static bool up { get { return !_now.Pressed && _wasPressed; } }
 
@@ -139,15 +157,15 @@ namespace UnityEngine
             };
         }
 
-        public static bool GetKey(KeyCode key) { return key == KeyCode.Mouse0 && _now.Pressed; }
+        public static bool GetKey(KeyCode key) { return key == KeyCode.Mouse0 ? GetMouseButton(0) : _keysNow.Contains(key); }
         public static bool GetKey(string name) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Mouse0 && down; }
+        public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Mouse0 ? GetMouseButtonDown(0) : _keysNow.Contains(key) && !_keysBefore.Contains(key); }
         public static bool GetKeyDown(string name) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return key == KeyCode.Mouse0 && up; }
+        public static bool GetKeyUp(KeyCode key) { return key == KeyCode.Mouse0 ? GetMouseButtonUp(0) : _keysBefore.Contains(key) && !_keysNow.Contains(key); }
         public static bool GetKeyUp(string name) { return false; }
-        public static bool GetMouseButton(int button) { return button == 0 && _now.Pressed; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
+        public static bool GetMouseButton(int button) { return button == fingerButton && _now.Pressed; }
+        public static bool GetMouseButtonDown(int button) { return button == fingerButton && down; }
+        public static bool GetMouseButtonUp(int button) { return button == fingerButton && up; }
         public static bool GetButton(string buttonName) { return false; }
         public static bool GetButtonDown(string buttonName) { return false; }
         public static bool GetButtonUp(string buttonName) { return false; }
