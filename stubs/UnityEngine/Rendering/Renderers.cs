@@ -26,10 +26,13 @@ namespace UnityEngine
         // Instance materials: the first read gives each renderer its own copies.
         private bool _instanced;
 
+        // The renderer's own instance of its shared material; one with no material (its art missing) has a blank one.
         public Material material
         {
             get
             {
+                if (sharedMaterial == null)
+                    sharedMaterial = new Material((Shader)null);
                 Material[] m = materials;
                 return m.Length > 0 ? m[0] : null;
             }
