@@ -47,13 +47,24 @@ namespace Start
             // The root the scene hangs its soldiers' 3D HUDs on.
             new GameObject("GUI3D");
 
+            // The audio on an object of its own: GameInstance starts its music tracks once the game data is
+            // read (on the bootstrap's object, the bootstrap's SendMessage("_Initialize") would start them again).
+            // Its inspector values: full volume, sound on, music 1 (Awake lowers it to the 0.24 of the settings'
+            // music toggle).
+            var sound = new GameObject("Audio");
+            sound.SetActive(false);
+            var audio = sound.AddComponent<GameAudio>();
+            audio.gVolume_i = 1f;
+            audio.uiVolume_i = audio.efxVolume_i = 1f;
+            audio.bgmVolume_i = 1f;
+            sound.SetActive(true);
+
             // Built inactive so the serialized fields are set before any Awake; activating wakes the
             // components in the order they were added (each looks up the ones before it).
             var game = new GameObject("Game");
             game.SetActive(false);
             game.AddComponent<GameLog>().logCat = logCat;
             game.AddComponent<GameMonitor>();
-            game.AddComponent<GameAudio>();
             game.AddComponent<GameConnection>();
             game.AddComponent<RequestActivity>().requestMode = ERequestMode.Null;
             game.AddComponent<GameInstance>();
