@@ -267,8 +267,10 @@ namespace Game.Tests
             // A passed copy gives no first-clear award again.
             Assert.Empty(((pelvavio.game.MessageStarCopyRet)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3001 })[0]).award);
         }
-        // The level editor opens a scene file; a change made there, written by the game's writer (v30), is read
-        // back by the game's reader when the editor opens the scene again.
+        // The level editor opens a scene file; the user's changes there through the editor's window and keys (a soldier
+        // row placed at a tapped point, another selected and deleted, one scaled, the terrain raised with the brush),
+        // written by the game's writer (v30) into a copy of resources/, are read back by the game's reader when the
+        // editor opens the scene again.
         [Fact]
         public void EditorChangeIsWrittenAndReadBack()
         {
@@ -277,39 +279,53 @@ namespace Game.Tests
 
         static void EditorRoundTrip()
         {
-            string file = System.IO.Path.Combine(Resources.RootPath, "data", "scenes", "data_3001.bytes");
-            byte[] original = System.IO.File.ReadAllBytes(file);
-            using (new GameRun())
+            string copy = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "editor-" + System.Guid.NewGuid().ToString("N"));
+            foreach (string f in System.IO.Directory.GetFiles(Resources.RootPath, "*", System.IO.SearchOption.AllDirectories))
             {
-                Start.Play.Run(new[] { "wait-for 主界面/buttons/pve" });
-                GameStory.StartEditor(3001);
-                Start.Play.Run(new[] { "wait 60" });
-                PlanetScene scene = GameStory.GetScene();
-                Assert.Equal(3, scene.soldiersCount);
-                Assert.Equal(1, scene.decoratorsCount);
-                var editor = GameStory.GetController<EditorController>();
-                editor.SelectEntity(scene.FindSoldierById(21));
-                editor.ScaleUpSelected();
-                editor.ScaleUpSelected();
-                try
+                string to = System.IO.Path.Combine(copy, System.IO.Path.GetRelativePath(Resources.RootPath, f));
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(to));
+                System.IO.File.Copy(f, to);
+            }
+            Resources.RootPath = copy;
+            try
+            {
+                using (new GameRun())
                 {
-                    System.IO.File.WriteAllBytes(file, new PlanetSceneWriter(scene).Write());
-                    Resources.RootPath = Resources.RootPath;
+                    Start.Play.Run(new[] { "wait-for 主界面/buttons/pve" });
+                    GameStory.StartEditor(3001);
+                    // The camera settles, then a right-button drag brings the scene's soldiers into view.
+                    StepUntil(() => false, 200);
+                    Start.Play.Run(new[] { "key Mouse1 swipe 640 650 640 133", "wait 10", "key Mouse1 swipe 640 650 640 133", "wait 60",
+                        "editor editLayer Soldier", "editor SetActivator 2101 2", "swipe 1000 250 1000 150", "wait 10", "tap 1000 150", "wait 10",
+                        "key Mouse1 tap 900 250", "wait 10", "tap 640 165", "key Delete", "wait 10",
+                        "tap 640 165", "key RightShift key Equals 2",
+                        "editor editLayer Terrain", "editor terrainEditMode TerrainHeight", "wait 10", "tap 300 150", "wait 5" });
+                    PlanetScene scene = GameStory.GetScene();
+                    Assert.Null(scene.FindSoldier(new Vector3(100, 0, 100), 1f, null));
+                    Assert.Equal(3, scene.soldiersCount);
+                    Assert.True(scene.grid.ReadHeight(19, 29) > 0f);
+
+                    System.IO.File.WriteAllBytes(System.IO.Path.Combine(copy, "data", "scenes", "data_3001.bytes"), new PlanetSceneWriter(scene).Write());
+                    Resources.RootPath = copy;
                     GameStory.StartEditor(3001);
                     Start.Play.Run(new[] { "wait 60" });
 
                     scene = GameStory.GetScene();
                     Assert.Equal(30, scene.version);
                     Assert.Equal(3, scene.soldiersCount);
-                    Assert.Equal(1.2f, scene.FindSoldierById(21).scale, 3);
-                    Assert.Equal(1f, scene.FindSoldierById(3001).scale, 3);
+                    PlanetSoldier placed = scene.FindSoldierById(2101);
+                    Assert.Equal(new Vector3(122, 0, 79), placed.position2d);
+                    Assert.Equal(2, placed.level);
+                    Assert.Null(scene.FindSoldier(new Vector3(100, 0, 100), 1f, null));
+                    Assert.Equal(1.2f, scene.FindSoldierById(3001).scale, 3);
+                    Assert.Equal(1f, scene.FindSoldierById(21).scale, 3);
+                    Assert.True(scene.grid.ReadHeight(19, 29) > 0f);
                     Assert.Equal(1, scene.decoratorsCount);
                 }
-                finally
-                {
-                    System.IO.File.WriteAllBytes(file, original);
-                    Resources.RootPath = Resources.RootPath;
-                }
+            }
+            finally
+            {
+                System.IO.Directory.Delete(copy, true);
             }
         }
 
