@@ -121,8 +121,8 @@ namespace Game.Tests
         }
 
         // Signed in through Ixnelix: the gem button's 充值界面 lists recharge.xml's rows; buying one ends unpaid
-        // with no gems. Settings: music on, English from the language list (the screen's strings change), and
-        // closing sends the settings the server keeps.
+        // with no gems. Settings: music off (a first start has music and sound on), English from the language list
+        // (the screen's strings change), and closing sends the settings the server keeps.
         [Fact]
         public void RechargeStaysUnpaidAndSettingsAreKept() { GameRun.Fresh(typeof(SystemTests), nameof(RechargeAndSettings)); }
 
@@ -142,7 +142,7 @@ namespace Game.Tests
                 Assert.StartsWith("Star gems", Object.FindObjectOfType<MainUI>().gemTipsObj.GetComponentInChildren<UnityEngine.UI.Text>(true).text);
                 Assert.Equal("gui/充值界面", Strings.GetUIPath("充值界面"));
                 run.Play("click language/close", "wait 10", "click 设置界面/close", "wait 10");
-                Assert.Equal("0.24;0;True;en", run.user.setting);
+                Assert.Equal("0;1;True;en", run.user.setting);
             }
         }
 

@@ -403,6 +403,8 @@ namespace UnityEngine
                         var child = new GameObject(f.Name, (Transform)Activator.CreateInstance(typeof(RectTransform).IsAssignableFrom(ft) || c.transform is RectTransform ? typeof(RectTransform) : typeof(Transform), true), false);
                         child.transform._parent = c.transform;
                         c.transform._children.Add(child.transform);
+                        // Blank: it takes no room on the screen, so it catches no tap meant for what lies under it.
+                        if (child.transform is RectTransform) ((RectTransform)child.transform).sizeDelta = Vector2.zero;
                         if (ft == typeof(GameObject))
                         {
                             f.SetValue(c, child);
