@@ -78,7 +78,7 @@ namespace GameServer
                 foreach (Character c in Rivals(conn.character))
                 {
                     int pos;
-                    noti.enemies.Add(new ClientEnemyBrief { charid = c.charid, name = c.name, level = c.level, starid = BaseStar, position = conn.character.enemyPositions.TryGetValue(c.charid, out pos) ? pos : noti.enemies.Count % 5 });
+                    noti.enemies.Add(EnemyBrief(c, conn.character.enemyPositions.TryGetValue(c.charid, out pos) ? pos : noti.enemies.Count % 5));
                 }
                 return new List<IExtensible> { noti };
             });
@@ -212,6 +212,12 @@ namespace GameServer
             p.groupid.AddRange(c.soldierGroups);
             p.resources.AddRange(Lootable(c));
             return p;
+        }
+
+        // A rival as the nebula lists him, on his slot there.
+        public static ClientEnemyBrief EnemyBrief(Character rival, int position)
+        {
+            return new ClientEnemyBrief { charid = rival.charid, name = rival.name, level = rival.level, starid = BaseStar, position = position };
         }
 
         // The other characters with a base who are not the user's friends.

@@ -27,10 +27,7 @@ namespace GameServer
                 Table<RefreshEnemyData>(GameData.RefreshEnemyPath).ForEach((RefreshEnemyData d) => { if (d.level == c.level) row = d; });
                 if (row == null)
                     return new List<IExtensible> { Response<MessageRefreshEnemyReq>(1) };
-                var costs = new List<KeyValuePair<int, long>>();
-                foreach (var cost in row.openMaterial)
-                    costs.Add(new KeyValuePair<int, long>(cost.Key, cost.Value));
-                KeyValuePair<int, long>[] changes = Pay(c, costs.ToArray());
+                KeyValuePair<int, long>[] changes = Pay(c, _Costs(row.openMaterial));
                 if (changes == null)
                     return new List<IExtensible> { Response<MessageRefreshEnemyReq>(2) };
                 List<Character> rivals = Rivals(c);
@@ -42,7 +39,7 @@ namespace GameServer
                 foreach (Character r in fresh)
                 {
                     c.enemyPositions[r.charid] = _random.Next(5);
-                    noti.newenemies.Add(new ClientEnemyBrief { charid = r.charid, name = r.name, level = r.level, starid = BaseStar, position = c.enemyPositions[r.charid] });
+                    noti.newenemies.Add(EnemyBrief(r, c.enemyPositions[r.charid]));
                 }
                 return new List<IExtensible> { ChangeAssets(c, changes), noti };
             });
