@@ -974,7 +974,7 @@ else if (UnityEngine.Input.GetKey(KeyCode.Equals))
             if (N > 0)
             {
                 // The selection is copied before UnselectEntities clears it. Only entities that
-                // are still there and active get destroyed (an idle entity disables its own Update).
+                // are still active get destroyed.
                 PlanetEntity[] tmp = new PlanetEntity[N];
                 _selEntities.CopyTo(tmp, 0);
                 UnselectEntities();
@@ -982,7 +982,7 @@ else if (UnityEngine.Input.GetKey(KeyCode.Equals))
                 for (Int32 i = 0; i < N; i++)
                 {
                     PlanetEntity e = tmp[i];
-                    if (e != null && e.gameObject.activeInHierarchy)
+                    if (e.IsActived())
                     {
                         UnityEngine.Object.DestroyImmediate(e.gameObject);
                     }

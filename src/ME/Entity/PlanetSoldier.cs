@@ -3342,7 +3342,6 @@ namespace ME.Entity
 			// a max of 100 with energyInit -0.5 gives 50.
 			_hitPointRef.value = _hitPointMaxRef.value;
 			_energyRef.value = (_energyMaxRef.value * (1.0f + _data.energyInit));
-			_RefreshHud();
 			PlayFx(_data.basic_fx);
 			AddServices();
 
@@ -5280,18 +5279,17 @@ namespace ME.Entity
 
 		void _RefreshHud()
 		{
-			if (cat == ESoldierCat.LegendaryLeader || data.showHead)
-			{
-				// A boss's progress feeds the battle screen's panel, which follows it off screen too.
-				_properties.SetFloat("HitPointProgress", Mathf.Min(_hitPointRef.value / _hitPointMaxRef.value, 1f));
-				_properties.SetFloat("SpellProgress", _spell_progress);
-			}
 			if (_finalVisible && _type == ESoldierType.Creature)
 			{
 				// The HUD bar exists only for visible creatures that are hurt or casting. At full
 				// health with no cast it is closed.
 				float value = Mathf.Min(_hitPointRef.value / _hitPointMaxRef.value, 1f);
 
+				if (cat == ESoldierCat.LegendaryLeader || data.showHead)
+				{
+					_properties.SetFloat("HitPointProgress", value);
+					_properties.SetFloat("SpellProgress", _spell_progress);
+				}
 				if (_hud == null)
 				{
 					if ((value < 1.0f && value > 0f) || _spell_progress > 0f)

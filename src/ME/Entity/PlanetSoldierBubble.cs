@@ -149,7 +149,7 @@ namespace ME.Entity
                         return Setup<global::ME.Entity.PlanetSoldierBubbleFurnace>(who);
                 }
             }
-            // Apart from those, only soldiers in NPC flag mode get a bubble here. Other kinds, or null, return null.
+            // Only soldiers in NPC flag mode get a bubble here. Other kinds, or null, return null.
             if (who != null && who.HasMode(ESoldierMode.NPCFlag))
             {
                 switch (who.kind)
