@@ -26,7 +26,6 @@ namespace Game.Tests
                 Assert.Equal("Alice", run.server.FindCharacter(PlayerManager.nowVisitingFriendID).name);
                 Assert.Equal("Alice", PlayerManager.friendBattleDetail.name);
                 Assert.Equal(4002, GameStory.GetSession<VisitSession>().StarID);
-                Assert.Equal("Alice", UnityEngine.Object.FindObjectOfType<BattlePrepareUI>().enemyNameText.text);
                 // The prepare screen's close: the friend's galaxy, the prepare screen gone.
                 run.Play("wait-for battle_prepare(Clone)/Close", "click battle_prepare(Clone)/Close", "wait-for 好友领地Boss界面/panel/home", "wait 30");
                 Assert.Null(UnityEngine.Object.FindObjectOfType<BattlePrepareUI>());

@@ -211,15 +211,6 @@ namespace ME.UI
 			{
 				visitVisibleGos[i].SetActive(true);
 			}
-
-			// The friend whose star is visited, shown as the rival is.
-			var friend = session.GetEnemyPlayer();
-			if (friend == null || friend.template == null)
-				return;
-			enemyInfoGo.SetActive(true);
-			enemyNameText.text = friend.name;
-			enemyLevelText.text = UIUtils.FormatLevel(friend.template.hero.level);
-			enemyProfessionImage.sprite = UIUtils.GetProfessionSprite((Profession)friend.template.hero.profession);
 		}
 
 		private void SetEVPInfo(InsaneSession instanceSession)
