@@ -250,7 +250,7 @@ namespace Game.Tests
 
         // 装备分解界面 (quick mode): two pieces decomposed give the material their rows give; 装备强化界面: the worn sword's
         // random property rises to its cap for the strong row's material, at the cap 已满 takes the price and its button's
-        // place (nothing is sent), and the next piece enhances; the tip's 下一件 selects the piece after it.
+        // place (nothing is sent), and the next piece enhances.
         [Fact]
         public void DecomposesAndEnhances()
         {
@@ -299,10 +299,6 @@ namespace Game.Tests
                 Until(() => strong.equipTips.equip == helmet);
                 Click(strong.transform.Find("价格/强化"));
                 Until(() => helmet.GetRuleByType(EPropertyRuleType.ArmorAbs).x > armour);
-                // the tip's 下一件 selects the next piece of the list
-                var cells = strong.GetComponentsInChildren<UIItemTemplate>().Where(i => i.item is PlayerEquip).ToList();
-                Click(strong.equipTips.NextEquipmentButton);
-                Until(() => strong.equipTips.equip == cells[cells.FindIndex(i => i.item == helmet) + 1].item);
             }
         }
     

@@ -163,30 +163,6 @@ namespace ME.UI
 
 	    }
 
-		/// <summary>
-		/// 切换下一件装备 (the tip's 下一件): the next item's click, as a tap on it.
-		/// </summary>
-		public void NextEquipmentItem()
-		{
-			int index = _allItemList.FindIndex(i => i.item == _equip);
-			if (index >= 0 && index < _allItemList.Count - 1)
-			{
-				_allItemList[index + 1].button.onClick.Invoke();
-			}
-		}
-
-		/// <summary>
-		/// 切换上一件装备 (the tip's 上一件).
-		/// </summary>
-		public void PreviousEquipmentItem()
-		{
-			int index = _allItemList.FindIndex(i => i.item == _equip);
-			if (index > 0)
-			{
-				_allItemList[index - 1].button.onClick.Invoke();
-			}
-		}
-
 	    /// <summary>
 	    /// Rule changes on other items are ignored; only the selected item refreshes and replays
 	    /// the upgrade effect.
