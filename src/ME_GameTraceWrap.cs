@@ -14,18 +14,18 @@ public class ME_GameTraceWrap
 		L.RegFunction("AddGem", AddGem);
 		L.RegFunction("AddSnorch", AddSnorch);
 		L.RegFunction("AddEquipMater", AddEquipMater);
-		L.RegFunction("AddExp", AddExp);
 		L.RegFunction("SetLevel", SetLevel);
 		L.EndStaticLibs();
 	}
 
-	// Checks the one number argument and calls the GM request with it; C# exceptions become Lua errors.
-	private static int CallWithInt(IntPtr L, Action<int> call)
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int AddGold(IntPtr L)
 	{
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			call((int)LuaDLL.luaL_checknumber(L, 1));
+			int count = (int)LuaDLL.luaL_checknumber(L, 1);
+			ME.GameTrace.AddGold(count);
 			return 0;
 		}
 		catch(Exception e)
@@ -35,23 +35,82 @@ public class ME_GameTraceWrap
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
-	private static int AddGold(IntPtr L) { return CallWithInt(L, ME.GameTrace.AddGold); }
+	private static int AddElixir(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 1);
+			int count = (int)LuaDLL.luaL_checknumber(L, 1);
+			ME.GameTrace.AddElixir(count);
+			return 0;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
-	private static int AddElixir(IntPtr L) { return CallWithInt(L, ME.GameTrace.AddElixir); }
+	private static int AddGem(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 1);
+			int count = (int)LuaDLL.luaL_checknumber(L, 1);
+			ME.GameTrace.AddGem(count);
+			return 0;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
-	private static int AddGem(IntPtr L) { return CallWithInt(L, ME.GameTrace.AddGem); }
+	private static int AddSnorch(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 1);
+			int count = (int)LuaDLL.luaL_checknumber(L, 1);
+			ME.GameTrace.AddSnorch(count);
+			return 0;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
-	private static int AddSnorch(IntPtr L) { return CallWithInt(L, ME.GameTrace.AddSnorch); }
+	private static int AddEquipMater(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 1);
+			int count = (int)LuaDLL.luaL_checknumber(L, 1);
+			ME.GameTrace.AddEquipMater(count);
+			return 0;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
-	private static int AddEquipMater(IntPtr L) { return CallWithInt(L, ME.GameTrace.AddEquipMater); }
-
-	[MonoPInvokeCallback(typeof(LuaCSFunction))]
-	private static int AddExp(IntPtr L) { return CallWithInt(L, ME.GameTrace.AddExp); }
-
-	[MonoPInvokeCallback(typeof(LuaCSFunction))]
-	private static int SetLevel(IntPtr L) { return CallWithInt(L, ME.GameTrace.SetLevel); }
+	private static int SetLevel(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 1);
+			int level = (int)LuaDLL.luaL_checknumber(L, 1);
+			ME.GameTrace.SetLevel(level);
+			return 0;
+		}
+		catch(Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
 }
