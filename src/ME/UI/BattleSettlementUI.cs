@@ -398,14 +398,7 @@ namespace ME.UI
 				UIManager.LoadProxy("升级界面");
 				levelUp.Discard();
 				// Once the level-up screen is closed, the navigation below follows.
-				System.Action<object, object> onClose = null;
-				onClose = (name, frame) => {
-					if (Equals(name, "升级界面")) {
-						UIManager.UnregisterEvt("OnClose", onClose);
-						Close();
-					}
-				};
-				UIManager.RegisterEvt("OnClose", onClose);
+				UIManager.RegisterEvt("OnClose", OnUIClose);
 				return;
 			}
 
@@ -428,6 +421,15 @@ namespace ME.UI
 				if (scene != null) {
 					scene.Unload();
 				}
+			}
+		}
+
+		private void OnUIClose(object name, object frame)
+		{
+			var uiname = name as string;
+			if (uiname == "升级界面") {
+				UIManager.UnregisterEvt("OnClose", OnUIClose);
+				Close();
 			}
 		}
 	}
