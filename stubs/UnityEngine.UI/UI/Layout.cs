@@ -1,8 +1,7 @@
 // Stands in for the layout components of UnityEngine.UI (Unity UI): LayoutGroup and its
 // horizontal, vertical and grid kinds place their active children from the top left (again
-// whenever the active children change),
-// LayoutElement carries a child's sizes, ContentSizeFitter sizes a layout group to its children,
-// CanvasScaler holds its settings.
+// whenever the active children change), LayoutElement carries a child's sizes, ContentSizeFitter
+// sizes a layout group to its children, CanvasScaler holds its settings.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
