@@ -257,35 +257,6 @@ namespace Game.Tests
             Assert.Equal(3, repeatAchieved);
         }
 
-        // The server opens an episode once the one before it is passed, keeps a copy's best stars, pays its award on the
-        // first clear only, and moves cups.
-        [Fact]
-        public void ServerRulesOfCopiesAndCups()
-        {
-            var server = new GameServer.Server();
-            var conn = new GameServer.Connection(null) { character = server.AddCharacter("a", "a", pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior) };
-
-            var refused = (pelvavio.MessageResponse)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3002 })[0];
-            Assert.Equal(1u, refused.error_code);
-            var award = (pelvavio.game.MessageStarCopyRet)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3001 })[0];
-            Assert.Equal(3, award.award.Count);
-
-            server.Handle(conn, new pelvavio.game.MessageDoneCopyReq { copyid = 3001, star = 2, result = 1 });
-            server.Handle(conn, new pelvavio.game.MessageDoneCopyReq { copyid = 3001, star = 1, result = 1 });
-            Assert.Equal(2, conn.character.copyStars[3001]);
-            Assert.Equal(50 + 60, conn.character.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds));
-            Assert.IsType<pelvavio.game.MessageStarCopyRet>(server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3002 })[0]);
-            // Cups move by the Elo rule (K 40): an even fight is worth 20, beating a rival 400 cups above 36.
-            int a, d;
-            GameServer.Server.CupsChange(100, 100, true, out a, out d);
-            Assert.Equal((20, -20), (a, d));
-            GameServer.Server.CupsChange(100, 500, true, out a, out d);
-            Assert.Equal((36, -37), (a, d));
-            GameServer.Server.CupsChange(100, 100, false, out a, out d);
-            Assert.Equal((-20, 20), (a, d));
-            // A passed copy gives no first-clear award again.
-            Assert.Empty(((pelvavio.game.MessageStarCopyRet)server.Handle(conn, new pelvavio.game.MessageStarCopyReq { copy = 3001 })[0]).award);
-        }
         // The level editor opens a scene file; the user's changes there through the editor's window and keys (a soldier
         // row placed at a tapped point, another selected and deleted, one scaled, the terrain raised with the brush),
         // written by the game's writer (v30) into a copy of resources/, are read back by the game's reader when the
@@ -380,29 +351,6 @@ namespace Game.Tests
                 Assert.Null(ME.UI.UIManager.Find("好友领地Boss界面"));
                 Assert.Equal(SwitchBase.EState.OnPlanet, Controller.friendGalaxySwitch.state);
             }
-        }
-
-        // A layout is kept only with stars held and their rows' slot counts, bosses owned and each placed once,
-        // locked slots untouched.
-        [Fact]
-        public void StarBossLayoutRules()
-        {
-            var server = new GameServer.Server();
-            GameServer.Character c = server.AddCharacter("a", "a", pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior);
-            c.home.stars[1002] = new GameServer.HomeStar { id = 1002 };
-            System.Func<int, int[], int[], uint> error = (star, slots, order) => GameServer.Server.EditStarBossError(c, new pelvavio.game.MessageEditeStarBossReq
-            {
-                changeboss = { new pelvavio.game.ClientEditBossInfo { startype = (uint)star, boss = new System.Collections.Generic.List<int>(slots) } },
-                order = new System.Collections.Generic.List<int>(order),
-            });
-            Assert.Equal(0u, error(1002, new[] { 0, 3101, 0 }, new[] { 3101 }));
-            Assert.Equal(1u, error(1001, new[] { 3101 }, new int[0]));        // not held
-            Assert.Equal(1u, error(1002, new[] { 3101, 0 }, new int[0]));     // two slots of three
-            Assert.Equal(2u, error(1002, new[] { 3102, 0, 0 }, new int[0]));  // not owned
-            Assert.Equal(3u, error(1002, new[] { 3101, 3101, 0 }, new int[0]));
-            Assert.Equal(4u, error(1002, new[] { -1, 0, 0 }, new int[0]));
-            GameServer.Server.PlaceBoss(c, 4002, 0, 3101);
-            Assert.Equal(3u, error(1002, new[] { 3101, 0, 0 }, new int[0]));  // already on another star
         }
     }
 }

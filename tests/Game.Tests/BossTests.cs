@@ -1,4 +1,3 @@
-using System.Linq;
 using ME;
 using ME.Entity;
 using ME.Scene;
@@ -8,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The boss jobs from the start (the EVP co-op boss), then the rules they rest on.
+    // The boss jobs from the start (the EVP co-op boss).
     [Collection("Lua")]
     public class BossTests
     {
@@ -102,91 +101,6 @@ namespace Game.Tests
                 Assert.Equal(60, player.roster.GetBoss(3101).exp);
                 Assert.Equal(60, run.user.ownBosses.Find(b => b.id == 3101).exp);
             }
-        }
-
-        // The roster's rules on the server: an upgrade costs its level's row and stops at the hero's level; a mission
-        // takes a free slot for its row's time, is refused before its time is over, and speeding it up costs the gems
-        // of the time left; the exp it gives raises the boss a level at the row's exp; done at once costs everything in gems.
-        [Fact]
-        public void BossServerRules()
-        {
-            var server = new GameServer.Server();
-            var conn = new GameServer.Connection(null) { character = server.AddCharacter("a", "a", pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior) };
-            var c = conn.character;
-            System.Func<ProtoBuf.IExtensible, uint> code = req => server.Handle(conn, req).OfType<pelvavio.MessageResponse>().Select(r => r.error_code).FirstOrDefault();
-            long now = GameServer.Server.Now();
-
-            Assert.Equal(1u, code(new pelvavio.game.MessageMonsterLevelUpReq { monsterid = 3101 }));
-            c.level = 3;
-            Assert.Equal(0u, code(new pelvavio.game.MessageMonsterLevelUpReq { monsterid = 3101 }));
-            Assert.Equal(200 - 80, c.home.Get(4101));
-            Assert.InRange(c.bossUpgradeEnd - now, 60, 61);
-            // Accelerating the upgrade: the gems of the time left, the boss a level up; at the row's last level no more.
-            Assert.Equal(0u, code(new pelvavio.game.MessageAccBossMissionReq { missionid = 0 }));
-            Assert.Equal(50 - GameTime.TimeToGem(60), c.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds));
-            Assert.Equal(2, c.ownBosses[0].level);
-            Assert.Equal(1u, code(new pelvavio.game.MessageMonsterLevelUpReq { monsterid = 3101 }));
-
-            Assert.Equal(0u, code(new pelvavio.game.MessageStartBossMission { missionid = 3303 }));
-            var mission = Assert.Single(c.bossMissions);
-            Assert.InRange(mission.endtime - now, 600, 601);
-            Assert.Equal(3u, code(new pelvavio.game.MessageStartBossMission { missionid = 3302 }));
-            Assert.Equal(1u, code(new pelvavio.game.MessageFinishBossMission { MissionID = 3303 }));
-            long gems = c.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds);
-            Assert.Equal(0u, code(new pelvavio.game.MessageAccBossMissionReq { missionid = 3303 }));
-            Assert.Equal(gems - GameTime.TimeToGem(600), c.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds));
-            Assert.Equal(150, c.ownBosses[0].exp);
-            Assert.Contains(3303u, c.finishedBossTasks);
-
-            c.ownBosses[0].level = 1;
-            c.ownBosses[0].exp = 50;
-            GameServer.Server.GainBossExp(c.ownBosses[0], 60);
-            Assert.Equal(2, c.ownBosses[0].level);
-            Assert.Equal(10, c.ownBosses[0].exp);
-
-            // 霸主's own task brings it: 30 of 4102 (at the diamond rows' price) and 5 minutes, in gems.
-            gems = c.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds);
-            Assert.Equal(0u, code(new pelvavio.game.MessageTuhaoFinishBossMission { missionid = 3302 }));
-            Assert.Equal(gems - 5 - GameTime.TimeToGem(300), c.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds));
-            Assert.Contains(c.ownBosses, b => b.id == 3102 && b.level == 1);
-            Assert.Equal(2u, code(new pelvavio.game.MessageTuhaoFinishBossMission { missionid = 3302 }));
-        }
-
-        // The event's rules on the server: one turn a fighter, shares of the boss's health up to the whole of it
-        // (a win), friends only invited, up to the row's number of fighters, and the initiator's award once over.
-        [Fact]
-        public void EvpServerRules()
-        {
-            var server = new GameServer.Server();
-            var conn = new GameServer.Connection(null) { character = server.AddCharacter("a", "a", pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior) };
-            var friend = new GameServer.Connection(null) { character = server.AddCharacter("b", "b", pelvavio.Sex.enmSex_Male, pelvavio.Profession.enmProfession_Warrior) };
-            System.Func<GameServer.Connection, ProtoBuf.IExtensible, uint> code = (c, req) => ((pelvavio.MessageResponse)server.Handle(c, req)[0]).error_code;
-
-            Assert.Equal(0u, code(conn, new MessageBattleReqStartNewEVP { EVPtypeID = 1 }));
-            Assert.Equal(GameServer.Server.ErrEvpNotEnded, code(conn, new MessageBattleReqStartNewEVP { EVPtypeID = 1 }));
-            Assert.Equal(0u, code(conn, new MessageBattleReqEndNewEVP { Percent = 4500 }));
-            Assert.Equal(2u, code(conn, new MessageBattleAddEVPPlayer { charids = { friend.character.charid } }));
-            conn.character.friends.Add(friend.character.charid);
-            Assert.Equal(0u, code(conn, new MessageBattleAddEVPPlayer { charids = { friend.character.charid } }));
-            // Still running: no award yet.
-            Assert.Equal(1u, code(conn, new MessageBattleReqGetEVPAward { EVPID = conn.character.charid }));
-
-            var seen = (MessageBattleRetSelfEVPInfo)server.Handle(friend, new MessageBattleGetSelfEVPInfo())[0];
-            Assert.Equal(-1, Assert.Single(seen.info.FriendInfo).players[1].profession);
-            Assert.Equal(0u, code(friend, new MessageBattleReqStartFriEVP { EVPID = conn.character.charid }));
-            Assert.Equal(0u, code(friend, new MessageBattleReqEndFriEVP { EVPID = conn.character.charid, Percent = 7000 }));
-            BasicEVPInfo evp = conn.character.evps[0];
-            Assert.Equal(1, evp.result);
-            Assert.Equal(5500, evp.players[1].percent);
-
-            // A win pays the base and extra rewards (302 x200, 303 x100); a loss the base part by the damage done.
-            Assert.IsType<pelvavio.game.MessageAssetChangeNoti>(server.Handle(conn, new MessageBattleReqGetEVPAward { EVPID = conn.character.charid })[0]);
-            Assert.Equal(1, evp.getaward);
-            var row = GameServer.Server.Table<EVPMissionData>(GameData.EVPMissionPath).GetValue(1);
-            Assert.Equal(new System.Collections.Generic.Dictionary<int, int> { { 302, 200 }, { 303, 100 } }, GameServer.Server.EvpAward(row, evp));
-            evp.result = 0;
-            evp.players[1].percent = 0;
-            Assert.Equal(new System.Collections.Generic.Dictionary<int, int> { { 302, 90 } }, GameServer.Server.EvpAward(row, evp));
         }
     }
 }

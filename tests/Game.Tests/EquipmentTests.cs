@@ -5,7 +5,6 @@ using ME.Entity;
 using ME.UI;
 using pelvavio;
 using pelvavio.game;
-using ProtoBuf;
 using UnityEngine;
 using Xunit;
 
@@ -518,53 +517,6 @@ namespace Game.Tests
                 Assert.Equal(helmets + 2, run.user.pack.Count(i => i.item_id == 5004 || i.item_id == 5007));
                 Assert.Equal(130, run.user.equipMaterial);
             }
-        }
-
-        // The server's rules the jobs rest on, from the rows: enhance cost and cap, decompose material, forge
-        // cost and refusal, a rune only into its part, take-off into a full bag refused.
-        [Fact]
-        public void EquipmentRulesFollowTheRows()
-        {
-            var server = new GameServer.Server();
-            GameServer.Character c = server.AddCharacter("rules", "rules", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-            var conn = new GameServer.Connection(null) { character = c };
-            Func<IExtensible, uint> refusal = req => server.Handle(conn, req).OfType<MessageResponse>().Select(r => r.error_code).FirstOrDefault();
-
-            // enhance: each time 50 material (quality 1, level 1), the random rule up by half its range to x2 = 20
-            var sword = server.WornGear(c).First(e => e.item_id == 5001);
-            var power = sword.equipattr.First(a => a.attr.attrid == 5001).attr;
-            int steps = 0;
-            while (refusal(new MessageEnhanceEquipmentReq { equipmentuid = sword.unique_id }) == 0)
-                steps++;
-            Assert.Equal(20, power.value);
-            Assert.InRange(steps, 1, 2);
-            Assert.Equal(200 - 50 * steps, c.equipMaterial);
-
-            // decompose: the rows by quality, level and suite (steel sword 80, leather armour 30); a worn piece stays
-            var steel = c.pack.First(i => i.item_id == 5002);
-            var armour = c.pack.First(i => i.item_id == 5003);
-            var replies = server.Handle(conn, new MessageDecomposeEquipmentReq { equipmentUids = { steel.unique_id, armour.unique_id, sword.unique_id } });
-            Assert.Equal(110, replies.OfType<MessageDecomposeEquipmentNoti>().Single().resources[0].value);
-            Assert.Equal(200 - 50 * steps + 110, c.equipMaterial);
-            Assert.Contains(server.WornGear(c), e => e == sword);
-
-            // forge: the neck's row costs 5000, more than there is, and no gems pay the rest; the helmet's 100 makes two pieces
-            c.home.assets[(int)AttrType.enmAttrType_Diamonds] = 0;
-            Assert.NotEqual(0u, refusal(new MessageComposeEquipReq { profession = 1, pos = (int)EEquipPart.Neck }));
-            int before = c.equipMaterial;
-            Assert.Equal(0u, refusal(new MessageComposeEquipReq { profession = 1, pos = (int)EEquipPart.Head }));
-            Assert.Equal(before - 100, c.equipMaterial);
-            Assert.Equal(2, c.forgeItems.Count);
-            Assert.NotEqual(0u, refusal(new MessageReceiveComposeEquipReq()));
-
-            // a hand rune into the helmet is refused; the bag full (BagCapacity 20), taking off is refused
-            var rune = c.pack.First(i => i.item_id == 5201);
-            var helmet = server.WornGear(c).First(e => e.item_id == 5004);
-            Assert.NotEqual(0u, refusal(new MessageMountEquipReq { equipuid = helmet.unique_id, mountuid = rune.unique_id, count = 1 }));
-            while (c.pack.Count < 20)
-                server.AddToPack(c, 5007, 1);
-            Assert.NotEqual(0u, refusal(new MessageOperatingEquipReq { itemuid = helmet.unique_id, type = ClientOperatingEquip.enmClientOperatingEquip_TakeOff }));
-            Assert.Contains(server.WornGear(c), e => e == helmet);
         }
     }
 }

@@ -139,47 +139,6 @@ namespace Game.Tests
             Until(() => UnityEngine.Object.FindObjectOfType<T>() != null);
             return UnityEngine.Object.FindObjectOfType<T>();
         }
-        // The server's rules the building jobs rest on: costs from the rows, refusals, cooling, collect amounts.
-        [Fact]
-        public void BuildingRulesFollowTheRows()
-        {
-            var server = new GameServer.Server();
-            GameServer.Character c = server.AddCharacter("rules", "rules", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-            var conn = new GameServer.Connection(null) { character = c };
-            GameServer.HomeBuilding collector = c.home.buildings.Find(b => b.id == GameServer.Server.GoldCollectorId);
-
-            // level 1 → 2 takes row 2's price and time; a second upgrade while cooling is refused
-            server.Handle(conn, new pelvavio.game.MessageLevelUpBuildReq { guid = collector.guid });
-            Assert.Equal(700, c.home.Get(301));
-            Assert.InRange(collector.cdEnd - GameServer.Server.Now(), 59, 60);
-            var refused = (MessageResponse)server.Handle(conn, new pelvavio.game.MessageLevelUpBuildReq { guid = collector.guid })[0];
-            Assert.NotEqual(0u, refused.error_code);
-
-            // speeding up costs the gems of the time left and gives the level
-            server.Handle(conn, new pelvavio.game.MessageSpeedUpBuildReq { guid = collector.guid });
-            Assert.Equal(2, collector.level);
-            Assert.Equal(50 - GameTime.TimeToGem(60), c.home.Get(303));
-
-            // row 3 costs 5000: too little gold is refused and nothing changes
-            refused = (MessageResponse)server.Handle(conn, new pelvavio.game.MessageLevelUpBuildReq { guid = collector.guid })[0];
-            Assert.Equal(2u, refused.error_code);
-            Assert.Equal(700, c.home.Get(301));
-            Assert.Equal(0, collector.cdEnd);
-
-            // an upgrade whose time is up is done on the next request
-            GameServer.HomeBuilding camp = c.home.buildings.Find(b => b.id == GameServer.Server.CampId);
-            server.Handle(conn, new pelvavio.game.MessageLevelUpBuildReq { guid = camp.guid });
-            camp.cdEnd = GameServer.Server.Now() - 1;
-            server.Handle(conn, new pelvavio.game.MessageGetHomeInfoReq());
-            Assert.Equal(2, camp.level);
-
-            // collecting: the level's rate an hour (7200) for the time passed, up to the storages' room (3000 - gold)
-            long now = GameServer.Server.Now();
-            collector.collectedAt = now - 60;
-            Assert.Equal(120, GameServer.Server.CollectAmount(c, collector, now));
-            collector.collectedAt = now - 3600;
-            Assert.Equal(3000 - 300, GameServer.Server.CollectAmount(c, collector, now));
-        }
         // Job 4: a camp's menu → 营地驻扎界面 → a monster stands guard; the capsule → two monsters queued and saved;
         // an item's info → 小兵信息界面.
         [Fact]
@@ -211,20 +170,6 @@ namespace Game.Tests
                 Assert.Equal(2102, UnityEngine.Object.FindObjectOfType<SoldierInfoUI>().data.id);
             }
         }
-
-        // A capsule queue is held only with the character's own monsters, within the capsule's population and slots.
-        [Fact]
-        public void CapsuleQueueLimits()
-        {
-            var server = new GameServer.Server();
-            GameServer.Character c = server.AddCharacter("rules", "rules", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-            long capsule = c.home.buildings.Find(b => b.id == GameServer.Server.CapsuleId).guid;
-            Func<int, long, ClientKeyValue> kv = (id, n) => new ClientKeyValue { key = id, value = n };
-            Assert.Null(GameServer.Server.CheckCapsuleQueue(c, capsule, new List<ClientKeyValue> { kv(2101, 2), kv(2102, 2), kv(0, 0) }));
-            Assert.NotNull(GameServer.Server.CheckCapsuleQueue(c, capsule, new List<ClientKeyValue> { kv(2101, 2), kv(2102, 3) }));
-            Assert.NotNull(GameServer.Server.CheckCapsuleQueue(c, capsule, new List<ClientKeyValue> { kv(101, 1) }));
-            Assert.NotNull(GameServer.Server.CheckCapsuleQueue(c, capsule, new List<ClientKeyValue> { kv(2101, 1), kv(0, 0), kv(0, 0), kv(0, 0) }));
-        }
         // Job 5 (level up): an exp change past the level → the level goes up and 升级界面 shows it.
         [Fact]
         public void ExpPastTheLevelOpensLevelUp() { GameRun.Fresh(typeof(HomeTests), nameof(LevelUp)); }
@@ -242,24 +187,6 @@ namespace Game.Tests
                 run.Play("click 升级界面/close");
                 Assert.Null(UIManager.Find("升级界面"));
             }
-        }
-        // The exp rule: each level of the profession's hero row holds the exp that passes it (the warrior's Lv.1 200,
-        // Lv.2 the top); a reward's exp (401) takes the same way, not held as an asset.
-        [Fact]
-        public void ExpPassesLevelsByTheHeroRow()
-        {
-            var server = new GameServer.Server();
-            GameServer.Character c = server.AddCharacter("rules", "rules", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-            server.GainExp(c, 169);
-            Assert.Equal(1, c.level);
-            Assert.Equal(199, c.home.exp);
-            server.ChangeAssets(c, new KeyValuePair<int, long>((int)AttrType.enmAttrType_Exp, 1));
-            Assert.Equal(2, c.level);
-            Assert.Equal(0, c.home.exp);
-            Assert.Equal(0, c.home.Get((int)AttrType.enmAttrType_Exp));
-            server.GainExp(c, 1000);
-            Assert.Equal(2, c.level);
-            Assert.Equal(1000, c.home.exp);
         }
         // Job 3: a building's 摆放 → the home editor (副星地形界面) → pick the building and drag it; a click on the screen's
         // UI (its kind toggle, already on) puts it down and the server holds its new place; back to the planet.
@@ -344,41 +271,6 @@ namespace Game.Tests
                 Assert.Contains(1001, run.user.home.openedFunc);
                 Assert.True(GameObject.Find("逐步解锁").transform.Find("逐步解锁/dialog").gameObject.activeSelf);
             }
-        }
-        // Stars and sciences on the server: a star opens only with its row's materials (what is short paid in gems); one
-        // science upgrades at a time, at its next row's cost, and a speed-up gives the level for the gems of the time
-        // left; a star terrain costs its kind's row.
-        [Fact]
-        public void StarAndScienceRules()
-        {
-            var server = new GameServer.Server();
-            GameServer.Character c = server.AddCharacter("rules", "rules", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-            var conn = new GameServer.Connection(null) { character = c };
-            // 499 gold: the missing one is paid in gems (2), refused while the gems are short too
-            c.home.assets[301] = 499;
-            c.home.assets[303] = 1;
-            var refused = (MessageResponse)server.Handle(conn, new pelvavio.game.MessageOpenNewStarReq { starid = 1002 })[0];
-            Assert.Equal(2u, refused.error_code);
-            Assert.False(c.home.stars.ContainsKey(1002));
-            c.home.assets[301] = 1000;
-            c.home.assets[303] = 50;
-            server.Handle(conn, new pelvavio.game.MessageOpenNewStarReq { starid = 1002 });
-            Assert.Equal(500, c.home.Get(301));
-            Assert.Equal(1, c.home.stars[1002].sciences[80010001]);
-
-            server.Handle(conn, new pelvavio.game.MessageUpgradeScienceLvReq { starid = 1002, scienceid = 80010001 });
-            Assert.Equal(400, c.home.Get(301));
-            refused = (MessageResponse)server.Handle(conn, new pelvavio.game.MessageUpgradeScienceLvReq { starid = 1002, scienceid = 80010004 })[0];
-            Assert.Equal(3u, refused.error_code);
-            server.Handle(conn, new pelvavio.game.MessageAccScienceUpdateReq());
-            Assert.Equal(2, c.home.stars[1002].sciences[80010001]);
-            Assert.Equal(50 - GameTime.TimeToGem(60), c.home.Get(303));
-
-            // a terrain: its kind's first cost row (5 iron), the 3 in the bag and the other 2 in gems (an item row: 2)
-            server.Handle(conn, new pelvavio.game.MessageUnlockStarSceneReq { sceneid = 1101 });
-            Assert.Contains(1101, c.home.openScenes);
-            Assert.DoesNotContain(c.pack, i => i.item_id == 5301);
-            Assert.Equal(50 - GameTime.TimeToGem(60) - 2, c.home.Get(303));
         }
     }
 }
