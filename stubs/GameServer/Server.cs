@@ -129,7 +129,8 @@ namespace GameServer
             Connection conn = FindConnection(character);
             if (conn == null)
                 return false;
-            conn.Send(message, 0);
+            foreach (var m in _WithVault(character, new List<IExtensible> { message }))
+                conn.Send(m, 0);
             return true;
         }
 
@@ -357,7 +358,7 @@ namespace GameServer
 
             Func<Connection, object, List<IExtensible>> handler;
             if (_handlers.TryGetValue(request.GetType(), out handler))
-                return handler(conn, request);
+                return _WithVault(conn.character, handler(conn, request));
 
             // The start-up requests the client waits on before the home scene: its scene, its copies, its nebulae areas.
             if (request is MessageGetHomeInfoReq)
@@ -367,6 +368,27 @@ namespace GameServer
             if (request is MessageGetNebulaeAreaListReq)
                 return new List<IExtensible> { new MessageSendNebulaeAreaListNoti() };
             return null;
+        }
+
+        /// <summary>
+        /// Each assets noti goes with the vault's new amounts (the star map's safe store holds the assets), as the
+        /// safe store changing: Player.GetResource reads them.
+        /// </summary>
+        private static List<IExtensible> _WithVault(Character c, List<IExtensible> replies)
+        {
+            for (int i = (replies == null ? 0 : replies.Count) - 1; i >= 0; i--)
+            {
+                var assets = replies[i] as MessageAssetChangeNoti;
+                var info = new ClientStarProduceInfo();
+                if (assets != null)
+                    info.safestore.AddRange(assets.kvs.FindAll(kv => c.home.assets.ContainsKey((int)kv.key)));
+                if (info.safestore.Count == 0)
+                    continue;
+                var vault = new MessageStarProduceChangeInfoNoti();
+                vault.produce.Add(info);
+                replies.Insert(i + 1, vault);
+            }
+            return replies;
         }
 
         public static int ProtocolId(Type type)

@@ -46,6 +46,7 @@ namespace Game.Tests
         {
             using (var run = new GameRun())
             {
+                run.user.home.assets[301] = 230;
                 long gold = run.user.home.Get(301);
                 // The sandworm's trip to the nebulae; the second area opened for its cost; home through the main star.
                 run.Play("wait-for 主界面", "click buttons/battle", "wait 150", "tap galaxy/fengwo2", "wait-for 二级确认界面", "click panel/ok", "wait 40");
@@ -57,6 +58,14 @@ namespace Game.Tests
                 run.Play("click buttons/battle", "wait 150");
                 Assert.Equal(SwitchBase.EState.InGalaxy, Controller.nebulaeSwitch.state);
                 Assert.NotNull(UnityEngine.Object.FindObjectOfType<NebulaeUI>());
+                // The rivals' refresh for 80 gold, then with 50 of its 80: 秒钻界面 offers the 30 short for gems, and sure pays them.
+                run.Play("click 大星空界面/refresh", "wait-for 二级确认界面/panel/ok", "click 二级确认界面/panel/ok", "wait 30",
+                    "click 大星空界面/refresh", "wait-for 二级确认界面/panel/ok", "click 二级确认界面/panel/ok", "wait-for 秒钻界面/sure");
+                Assert.NotNull(UnityEngine.Object.FindObjectOfType<RichUI>());
+                run.Play("click 秒钻界面/sure");
+                Start.Host.Run(60, 1f / 30f, () => run.user.home.Get(301) == 0);
+                Assert.Equal(0, run.user.home.Get(301));
+                Assert.Equal(50 - Server.GemsFor(301, 30), run.user.home.Get(303));
             }
         }
 

@@ -175,6 +175,9 @@ namespace Game.Tests
                 Assert.Equal(2, run.user.level);
                 Assert.Equal(1000 + 10000, run.user.home.Get(301));
                 Assert.Equal(1000 + 10000, PlayerManager.mainPlayer.properties.GetInteger(PropertyAlias.Gold));
+                // Its equipment material reaches the stars' store the client reads (装备合成界面's count).
+                Run(60, () => PlayerManager.mainPlayer.GetResource(305) == 200 + 1000);
+                Assert.Equal(200 + 1000, PlayerManager.mainPlayer.GetResource(305));
             }
         }
 
