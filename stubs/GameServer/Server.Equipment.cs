@@ -663,7 +663,8 @@ namespace GameServer
             return new MessageSendEquipmentShopCDNoti { shopid = shopid, manualrefreshendtime = shop.manualRefreshEnd, autorefreshendtime = shop.autoRefreshEnd };
         }
 
-        // A piece of the list is made for its price; it leaves the list and is ready after its time.
+        // A piece of the list is made for its price (what the material lacks paid in gems, the 秒钻界面's offer); it
+        // leaves the list and is ready after its time.
         private List<IExtensible> _ShopProduce(Character c, MessageProduceEquipmentShopEquipmentReq req)
         {
             var shop = EquipShop(c, req.shopid);
@@ -676,12 +677,13 @@ namespace GameServer
             foreach (var kv in info.price)
                 if (kv.key == EquipMaterial)
                     need += (int)kv.value;
-            if (c.equipMaterial < need)
+            var changes = Pay(c, new KeyValuePair<int, long>(EquipMaterial, need));
+            if (changes == null)
                 return new List<IExtensible> { _Refusal<MessageProduceEquipmentShopEquipmentReq>(3, "too little material") };
             shop.list.Remove(info);
             shop.producing = info;
             shop.produceEnd = (int)Now() + info.time;
-            return new List<IExtensible> { SetEquipMaterial(c, c.equipMaterial - need), _ShopProducing(c, req.shopid) };
+            return new List<IExtensible> { ChangeAssets(c, changes), SetEquipMaterial(c, c.equipMaterial), _ShopProducing(c, req.shopid) };
         }
 
         private List<IExtensible> _ShopClearProduceCD(Character c, MessageClearEquipmentShopProduceCDReq req)
@@ -710,8 +712,8 @@ namespace GameServer
             return new List<IExtensible> { _PackInfo(new List<ClientItemInfo> { item }) };
         }
 
-        // A paid refresh (the equipshop_refresh row of the character's level) brings the next batch; then the
-        // refresh pauses.
+        // A paid refresh (the equipshop_refresh row of the character's level, what the material lacks in gems) brings
+        // the next batch; then the refresh pauses.
         private List<IExtensible> _ShopRefresh(Character c, MessageRefreshEquipmentShopListReq req)
         {
             var shop = EquipShop(c, req.shopid);
@@ -725,11 +727,12 @@ namespace GameServer
                 return new List<IExtensible> { _Refusal<MessageRefreshEquipmentShopListReq>(1, "cannot refresh now") };
             int need;
             row.refreshCostDic.TryGetValue(EquipMaterial, out need);
-            if (c.equipMaterial < need)
+            var changes = Pay(c, new KeyValuePair<int, long>(EquipMaterial, need));
+            if (changes == null)
                 return new List<IExtensible> { _Refusal<MessageRefreshEquipmentShopListReq>(2, "too little material") };
             _NewShopBatch(c, shop);
             shop.manualRefreshEnd = (int)Now() + ShopRefreshCD;
-            return new List<IExtensible> { SetEquipMaterial(c, c.equipMaterial - need), _ShopList(c, req.shopid), _ShopCD(c, req.shopid) };
+            return new List<IExtensible> { ChangeAssets(c, changes), SetEquipMaterial(c, c.equipMaterial), _ShopList(c, req.shopid), _ShopCD(c, req.shopid) };
         }
 
         private List<IExtensible> _ShopClearRefreshCD(Character c, MessageClearEquipmentShopRefreshCDReq req)

@@ -343,7 +343,7 @@ namespace Game.Tests
         }
     
         // 装备商人界面: the list; a helmet made for its price and received into the bag after its time; the list
-        // refreshed for the equipshop_refresh row's material.
+        // refreshed for the equipshop_refresh row's material; the steel sword, short of material, made after 秒钻界面's sure.
         [Fact]
         public void MerchantMakesAHelmet()
         {
@@ -371,6 +371,13 @@ namespace Game.Tests
                 Click(shop.actionBtn.transform);
                 Until(() => item(5007) != null);
                 Assert.Equal(150, PlayerManager.mainPlayer.GetResource(305));
+
+                Click(item(5002));
+                Click(shop.tipsUI.transform.Find("可制作/制作"));
+                run.Play("wait-for 秒钻界面/sure", "click 秒钻界面/sure");
+                Until(() => run.user.equipShops[0].producing != null);
+                Assert.Equal(0, run.user.equipMaterial);
+                Assert.Equal(50 - GameServer.Server.GemsFor(305, 50), run.user.home.Get((int)AttrType.enmAttrType_Diamonds));
             }
         }
     
