@@ -289,12 +289,23 @@ namespace GameServer
         #endregion
 
         #region character
-        // A warrior starts with a sword and a helmet worn, a better sword, a leather armour, a mage's staff,
-        // a dragon armour above its level, a rune and some iron in the bag, and its first spell in a slot.
+        // A character starts with a weapon and a helmet worn (its profession's first of each part for level 1 by the
+        // equip rows: a warrior's sword and helmet), a better sword, a leather armour, a mage's staff, a dragon armour
+        // above its level, a rune and some iron in the bag, and its first spell in a slot.
         private void _NewEquipmentState(Character c)
         {
-            WornGear(c).Add(NewItem(5001, 1));
-            WornGear(c).Add(NewItem(5004, 1));
+            _LoadEquipmentTables();
+            foreach (EEquipPart part in new[] { EEquipPart.Hand, EEquipPart.Head })
+            {
+                EquipData first = null;
+                _equipTable.ForEach((EquipData e) =>
+                {
+                    if (e.part == part && (e.reqClass & c.profession) != 0 && e.reqLevel <= 1 && (first == null || e.quality < first.quality || e.quality == first.quality && e.id < first.id))
+                        first = e;
+                });
+                if (first != null)
+                    WornGear(c).Add(NewItem(first.id, 1));
+            }
             foreach (int id in new[] { 5002, 5003, 5005, 5006, 5201 })
                 c.pack.Add(NewItem(id, 1));
             c.pack.Add(NewItem(5301, 3));

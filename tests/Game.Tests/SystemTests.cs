@@ -48,23 +48,25 @@ namespace Game.Tests
             }
         }
 
-        // A new account online: the class pick screen, an empty name refused, then the typed name makes the
-        // character on the server and the home screen comes with it.
+        // A new account online: the class pick screen, an empty name refused, then 法师 and the typed name make the
+        // character on the server and the home screen comes with it, the mage wearing its profession's staff.
         [Fact]
         public void NewAccountCreatesItsCharacter() { GameRun.Fresh(typeof(SystemTests), nameof(CreateCharacter)); }
 
         static void CreateCharacter()
         {
-            using (var run = new GameRun(null, EGameOptions.Null, ESocialType.Null))
+            using (var run = new GameRun(null, EGameOptions.CreateRoleByClass, ESocialType.Null))
             {
                 // The stage picks the man once loaded, and his name list fills the input.
                 Run(300, () => Shown<LoginUI>() != null && Shown<LoginUI>().input.text != "");
                 Shown<LoginUI>().input.text = " ";
                 run.Play("click button");
                 Assert.Empty(run.server.GetAllCharacters());
-                run.Play("type input 新人甲", "click button", "wait-for 主界面");
+                run.Play("click toggles/1", "type input 新人甲", "click button", "wait-for 主界面");
                 Assert.Equal("新人甲", Assert.Single(run.server.GetAllCharacters()).name);
                 Assert.Equal("新人甲", PlayerManager.mainPlayer.name);
+                Run(60, () => PlayerManager.mainPlayer.profession.GetEquipByPart(EEquipPart.Hand) != null);
+                Assert.Equal(5005, PlayerManager.mainPlayer.profession.GetEquipByPart(EEquipPart.Hand).id);
             }
         }
 
