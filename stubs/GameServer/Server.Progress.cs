@@ -14,12 +14,11 @@ namespace GameServer
 {
     public partial class Server
     {
-        private readonly Random _random = new Random();
-
         partial void _RegisterProgress()
         {
             // A refresh costs the row of the hero's level (what is short paid in gems, as the 秒钻界面 offered); the
-            // rivals not shown take the old ones' places, or the same ones come back on new slots when there are no others.
+            // rivals not shown take the old ones' places, or the same ones come back when there are no others, each on a
+            // slot of its own as the enemy list places them.
             On<MessageRefreshEnemyReq>((conn, req) =>
             {
                 Character c = conn.character;
@@ -38,7 +37,7 @@ namespace GameServer
                 noti.oldcharids.AddRange(req.charids);
                 foreach (Character r in fresh)
                 {
-                    c.enemyPositions[r.charid] = _random.Next(5);
+                    c.enemyPositions[r.charid] = noti.newenemies.Count % 5;
                     noti.newenemies.Add(EnemyBrief(r, c.enemyPositions[r.charid]));
                 }
                 return new List<IExtensible> { ChangeAssets(c, changes), noti };
