@@ -289,12 +289,23 @@ namespace GameServer
         #endregion
 
         #region character
-        // A warrior starts with a sword and a helmet worn, a better sword, a leather armour, a mage's staff,
-        // a dragon armour above its level, a rune and some iron in the bag, and its first spell in a slot.
+        // A character starts with a weapon and a helmet worn (its profession's first of each part for level 1 by the
+        // equip rows: a warrior's sword and helmet), a better sword, a leather armour, a mage's staff, a dragon armour
+        // above its level, a rune and some iron in the bag, and its first spell in a slot.
         private void _NewEquipmentState(Character c)
         {
-            WornGear(c).Add(NewItem(5001, 1));
-            WornGear(c).Add(NewItem(5004, 1));
+            _LoadEquipmentTables();
+            foreach (EEquipPart part in new[] { EEquipPart.Hand, EEquipPart.Head })
+            {
+                EquipData first = null;
+                _equipTable.ForEach((EquipData e) =>
+                {
+                    if (e.part == part && (e.reqClass & c.profession) != 0 && e.reqLevel <= 1 && (first == null || e.quality < first.quality || e.quality == first.quality && e.id < first.id))
+                        first = e;
+                });
+                if (first != null)
+                    WornGear(c).Add(NewItem(first.id, 1));
+            }
             foreach (int id in new[] { 5002, 5003, 5005, 5006, 5201 })
                 c.pack.Add(NewItem(id, 1));
             c.pack.Add(NewItem(5301, 3));
@@ -663,7 +674,8 @@ namespace GameServer
             return new MessageSendEquipmentShopCDNoti { shopid = shopid, manualrefreshendtime = shop.manualRefreshEnd, autorefreshendtime = shop.autoRefreshEnd };
         }
 
-        // A piece of the list is made for its price; it leaves the list and is ready after its time.
+        // A piece of the list is made for its price (what the material lacks paid in gems, the 秒钻界面's offer); it
+        // leaves the list and is ready after its time.
         private List<IExtensible> _ShopProduce(Character c, MessageProduceEquipmentShopEquipmentReq req)
         {
             var shop = EquipShop(c, req.shopid);
@@ -676,12 +688,13 @@ namespace GameServer
             foreach (var kv in info.price)
                 if (kv.key == EquipMaterial)
                     need += (int)kv.value;
-            if (c.equipMaterial < need)
+            var changes = Pay(c, new KeyValuePair<int, long>(EquipMaterial, need));
+            if (changes == null)
                 return new List<IExtensible> { _Refusal<MessageProduceEquipmentShopEquipmentReq>(3, "too little material") };
             shop.list.Remove(info);
             shop.producing = info;
             shop.produceEnd = (int)Now() + info.time;
-            return new List<IExtensible> { SetEquipMaterial(c, c.equipMaterial - need), _ShopProducing(c, req.shopid) };
+            return new List<IExtensible> { ChangeAssets(c, changes), SetEquipMaterial(c, c.equipMaterial), _ShopProducing(c, req.shopid) };
         }
 
         private List<IExtensible> _ShopClearProduceCD(Character c, MessageClearEquipmentShopProduceCDReq req)
@@ -710,8 +723,8 @@ namespace GameServer
             return new List<IExtensible> { _PackInfo(new List<ClientItemInfo> { item }) };
         }
 
-        // A paid refresh (the equipshop_refresh row of the character's level) brings the next batch; then the
-        // refresh pauses.
+        // A paid refresh (the equipshop_refresh row of the character's level, what the material lacks in gems) brings
+        // the next batch; then the refresh pauses.
         private List<IExtensible> _ShopRefresh(Character c, MessageRefreshEquipmentShopListReq req)
         {
             var shop = EquipShop(c, req.shopid);
@@ -725,11 +738,12 @@ namespace GameServer
                 return new List<IExtensible> { _Refusal<MessageRefreshEquipmentShopListReq>(1, "cannot refresh now") };
             int need;
             row.refreshCostDic.TryGetValue(EquipMaterial, out need);
-            if (c.equipMaterial < need)
+            var changes = Pay(c, new KeyValuePair<int, long>(EquipMaterial, need));
+            if (changes == null)
                 return new List<IExtensible> { _Refusal<MessageRefreshEquipmentShopListReq>(2, "too little material") };
             _NewShopBatch(c, shop);
             shop.manualRefreshEnd = (int)Now() + ShopRefreshCD;
-            return new List<IExtensible> { SetEquipMaterial(c, c.equipMaterial - need), _ShopList(c, req.shopid), _ShopCD(c, req.shopid) };
+            return new List<IExtensible> { ChangeAssets(c, changes), SetEquipMaterial(c, c.equipMaterial), _ShopList(c, req.shopid), _ShopCD(c, req.shopid) };
         }
 
         private List<IExtensible> _ShopClearRefreshCD(Character c, MessageClearEquipmentShopRefreshCDReq req)
