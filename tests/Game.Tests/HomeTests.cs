@@ -284,7 +284,8 @@ namespace Game.Tests
                 Assert.NotEqual(new Vector2(32, 24), new Vector2(b.x, b.z));
                 Assert.Equal(new Vector2(b.x, b.z), new Vector2(player.FindSoldierByKind(ESoldierKind.GoldCollector).position2d.x, player.FindSoldierByKind(ESoldierKind.GoldCollector).position2d.z));
                 run.Play("click 副星地形界面/back", "wait-for 主界面", "wait 10");
-                Assert.NotNull(GameStory.GetSession<PlanetSession>());
+                Assert.NotNull(GameStory.GetSession<HomeSession>());
+                Assert.Equal(new Vector2(b.x, b.z), new Vector2(GameStory.GetScene().FindSoldierById(GameServer.Server.GoldCollectorId).position2d.x, GameStory.GetScene().FindSoldierById(GameServer.Server.GoldCollectorId).position2d.z));
             }
         }
         // Job 5 (stars): the colony button → the galaxy → a locked star → 副星解锁界面 → open it: the server takes the

@@ -303,7 +303,12 @@ namespace ME.UI
 
         public void OnBackToPlanetButton()
         {
-            GameStory.StartPlanet();
+            // The home planet (no child star holds its scene, as MainUI reads it) goes back to its home session, a
+            // deputy one to its planet session, as Player.ChangeScene does.
+            if (_star == null || _star.data.isMainPlanet)
+                GameStory.StartHome();
+            else
+                GameStory.StartPlanet();
         }
 
         public void OnOpenStarSceneButton()
