@@ -20,7 +20,8 @@ namespace Game.Tests
 
         // EVP: the nebula's EVP planet → the co-op boss scene, its leader turned into the enemy's boss → start (the
         // server opens the event) → the hero fights until the battle's clock ends it → the boss's health taken is the
-        // player's share on the server → settlement → home, 发起者界面 → 邀请好友界面 → a friend invited.
+        // player's share on the server → settlement → home, 发起者界面 → 邀请好友界面 → a friend invited; both closed, the
+        // galaxy's EVP planet opens 发起者界面 again.
         [Fact]
         public void EvpBattleTakesItsShareAndInvitesAFriend()
         {
@@ -54,6 +55,12 @@ namespace Game.Tests
                 Assert.NotNull(GameStory.GetSession<HomeSession>());
                 Assert.Equal(friend, evp.players[1].id);
                 Assert.Equal(-1, evp.players[1].profession);
+                // Both screens close, and the galaxy takes a tap again: the EVP planet brings back 发起者界面.
+                run.Play("click EVP邀请好友界面/Close", "click EVP发起者界面/Close", "wait 10");
+                Assert.Null(ME.UI.UIManager.Find("EVP邀请好友界面"));
+                Assert.Null(ME.UI.UIManager.Find("EVP发起者界面"));
+                run.Play("click 主界面/buttons/battle", "wait 150", "tap galaxy/fengwo1_3/evp1", "wait-for EVP发起者界面/participants/p1");
+                Assert.NotNull(ME.UI.UIManager.Find("EVP发起者界面"));
             }
         }
 

@@ -485,13 +485,13 @@ namespace ME.Entity
                             // names are always built as "evp" + id in RefreshEVPMission.
                             int evpIndex = int.Parse(evpStr);
                             var evpState = PlayerManager.GetEVPState(evpIndex);
-                            // Missions without a tick state, or not in the Disable state, stop
-                            // here. Only a Disable mission with a tick state falls through to the
-                            // flight after its click handler runs.
+                            // Missions without a tick state, or not in the Enable state, stop
+                            // here. Only an Enable mission, whose click starts the battle's scene,
+                            // falls through to the flight after its click handler runs.
                             if (PlayerManager.evpMissionTickStateDic.ContainsKey(evpIndex))
                             {
                                 _evpPlanets[i].OnClickPlanet();
-                                if (evpState != PlayerManager.EVPState.Disable)
+                                if (evpState != PlayerManager.EVPState.Enable)
                                 {
                                     _currentPlanet = null;
                                     return;
