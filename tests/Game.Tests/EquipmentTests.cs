@@ -472,8 +472,8 @@ namespace Game.Tests
         }
 
         // 装备增强界面 (the furnace's menu): a piece put in the furnace leaves the server's bag and its material waits
-        // to be collected; the compose tab's weapon drawing makes a sword from two iron, after which one is left; the
-        // leather drawing makes its helmets from the equipment material.
+        // to be collected; the compose tab's weapon drawing makes a sword from two iron and 100 of the equipment material,
+        // after which one iron is left; the leather drawing makes its helmets from the equipment material.
         [Fact]
         public void FurnaceDecomposesAndComposes()
         {
@@ -514,13 +514,13 @@ namespace Game.Tests
 
                 // The leather drawing costs the equipment material: its two helmets come, the first shown to collect.
                 compose.drawings[(int)EEquipPart.Head].toggle.isOn = true;
-                Assert.Equal("230/100", compose.costCount[0].text);
+                Assert.Equal("130/100", compose.costCount[0].text);
                 Assert.Equal(ME.Localization.StringProvider.LoadString("equip", "合成描述", "5001"), compose.composeTips.text);
                 int helmets = run.user.pack.Count(i => i.item_id == 5004 || i.item_id == 5007);
                 Click(compose.composeButton);
                 Until(() => compose.getButton.gameObject.activeSelf);
                 Assert.Equal(helmets + 2, run.user.pack.Count(i => i.item_id == 5004 || i.item_id == 5007));
-                Assert.Equal(130, run.user.equipMaterial);
+                Assert.Equal(30, run.user.equipMaterial);
             }
         }
 
