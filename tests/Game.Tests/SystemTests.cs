@@ -257,8 +257,9 @@ namespace Game.Tests
             }
         }
 
-        // Home's music: of the five looping tracks GameAudio starts, the home track is the one turned up. A button
-        // carrying PlaySound plays sound.xml's row 3 (the code's default) by its path; an effect.xml row its sound.
+        // Home's music: of the five looping tracks GameAudio starts, the home track is the one turned up, and the settings'
+        // music toggle turns the tracks off and on again. A button carrying PlaySound plays sound.xml's row 3 (the
+        // code's default) by its path; an effect.xml row its sound.
         [Fact]
         public void HomePicksItsMusicAndButtonsTheirSound() { GameRun.Fresh(typeof(SystemTests), nameof(Audio)); }
 
@@ -271,6 +272,12 @@ namespace Game.Tests
                 Assert.Contains(tracks, t => t.path == "sound/threaded/家园" && t.volume == 1f);
                 Assert.DoesNotContain(tracks, t => t.path == "sound/threaded/开始战斗" && t.volume > 0f);
                 run.Play("click buttons/settings", "wait-for 设置界面");
+                // The music toggle: the tracks play at their layer's volume, 0 when off and the home track's 0.24 when on.
+                var sources = Array.Find(tracks, t => t.path == "sound/threaded/家园").GetComponents<AudioSource>();
+                run.Play("click music", "wait 2");
+                Assert.All(sources, t => Assert.Equal(0f, t.volume));
+                run.Play("click music", "wait 2");
+                Assert.Contains(sources, t => t.volume == 0.24f);
                 GameObject.Find("设置界面/languageButton").GetComponent<PlaySound>().Play();
                 Assert.Contains(Object.FindObjectsOfType<ME.Media.Audio.AudioProxy>(), p => p.path == "sound/ui/点击按钮");
                 // An effect row of effect.xml played in the scene: its sound by its path.

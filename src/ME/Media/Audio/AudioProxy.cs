@@ -55,7 +55,7 @@ namespace ME.Media.Audio
                 _volume = value;
                 if (_source != null)
                 {
-                    _source.volume = _volume;
+                    _source.volume = _volume * _LayerVolume();
                 }
             }
         }
@@ -93,6 +93,7 @@ namespace ME.Media.Audio
             proxy._volume = volume;
             proxy._finished = finished;
             proxy._delay = delay;
+            GameAudio.VolumeChanged += proxy._OnVolumeChanged;
             if (parent != null)
             {
                 parent.Add(proxy);
@@ -126,7 +127,7 @@ namespace ME.Media.Audio
             _source = gameObject.AddComponent<AudioSource>();
             _source.clip = _clip;
             _source.loop = _loop;
-            _source.volume = _volume;
+            _source.volume = _volume * _LayerVolume();
             if (_clip != null)
             {
                 if (_type == ESoundType.UIOneShot)
@@ -159,6 +160,18 @@ namespace ME.Media.Audio
             Destroy();
         }
 
+        // A sound plays at its own volume times its layer's: music for a background track, the UI's for a UI
+        // one-shot, the effects' for the rest.
+        private float _LayerVolume()
+        {
+            return _type == ESoundType.Background ? GameAudio.bgmVolume : _type == ESoundType.UIOneShot ? GameAudio.uiVolume : GameAudio.efxVolume;
+        }
+
+        private void _OnVolumeChanged(object sender, EventArgs e)
+        {
+            volume = _volume;
+        }
+
         public void Destroy()
         {
             if (!_isDisposed)
@@ -180,6 +193,7 @@ namespace ME.Media.Audio
                 return;
             }
             _isDisposed = true;
+            GameAudio.VolumeChanged -= _OnVolumeChanged;
             if (_source != null)
             {
                 _source.Stop();
