@@ -114,13 +114,17 @@ namespace ME.Entity
         Water,
     }
 
+    /// <summary>
+    /// One bit a cat: PlanetScene.FindSoldiersByCat and the skill filters test cats with &amp;.
+    /// </summary>
+    [Serializable, Flags]
     public enum ESoldierCat
     {
-        None,
-        Monster,
-        Elite,
-        Hero,
-        LegendaryLeader,
+        None = 0,
+        Monster = 0x01,
+        Elite = 0x02,
+        Hero = 0x04,
+        LegendaryLeader = 0x08,
     }
 
     public enum ESoldierSpec
