@@ -116,7 +116,8 @@ namespace GameServer
                 return new List<IExtensible> { ChangeAssets(conn.character, changes), new MessageAttackEnemyNoti { battleid = _nextBattleId++ } };
             });
             // The end of an attack: cups move between the two by the Elo rule (K 40) on the result, what the
-            // attacker picked up (harry) moves from the defender to him, and both keep the report with its timeline.
+            // attacker picked up (harry) moves from the defender to him, up to what the defender could lose
+            // (Lootable), and both keep the report with its timeline.
             On<MessageAttackEndReq>((conn, req) =>
             {
                 ClientBattleDigest digest = req.digest;
@@ -130,9 +131,16 @@ namespace GameServer
                 enemy.cup = System.Math.Max(0, enemy.cup + enemyCups);
                 digest.self.changecups = selfCups;
                 digest.enemy.changecups = enemyCups;
+                // The piles taken of each kind the rival could lose, summed, to at most what he could lose of it.
                 var loot = new List<KeyValuePair<int, long>>();
-                foreach (ClientKeyValue kv in req.harry)
-                    loot.Add(new KeyValuePair<int, long>((int)kv.key, System.Math.Min(kv.value, enemy.home.Get((int)kv.key))));
+                foreach (ClientKeyValue lootable in Lootable(enemy))
+                {
+                    long taken = 0;
+                    foreach (ClientKeyValue kv in req.harry)
+                        if (kv.key == lootable.key)
+                            taken += kv.value;
+                    loot.Add(new KeyValuePair<int, long>((int)lootable.key, System.Math.Min(taken, lootable.value)));
+                }
                 digest.harry = digest.lost = loot.ConvertAll(kv => new ClientKeyValue { key = kv.Key, value = kv.Value });
                 MessageAssetChangeNoti gained = ChangeAssets(self, loot.ToArray());
                 Push(enemy, ChangeAssets(enemy, loot.ConvertAll(kv => new KeyValuePair<int, long>(kv.Key, -kv.Value)).ToArray()));
