@@ -27,9 +27,9 @@ namespace Game.Tests
                 Assert.Equal("Alice", PlayerManager.friendBattleDetail.name);
                 Assert.Equal(4002, GameStory.GetSession<VisitSession>().StarID);
                 Assert.Equal("Alice", UnityEngine.Object.FindObjectOfType<BattlePrepareUI>().enemyNameText.text);
-                // The prepare screen's close: the friend's galaxy, the prepare screen gone.
+                // The prepare screen's close: the friend's galaxy, the prepare screen shrunk away by its tween.
                 run.Play("wait-for battle_prepare(Clone)/Close", "click battle_prepare(Clone)/Close", "wait-for 好友领地Boss界面/panel/home", "wait 30");
-                Assert.Null(UnityEngine.Object.FindObjectOfType<BattlePrepareUI>());
+                Assert.Equal(0f, UnityEngine.Object.FindObjectOfType<BattlePrepareUI>().transform.localScale.x);
                 // The fight: Start → her boss on the star's first seat → the settlement → the friend's galaxy → home.
                 run.Play("tap galaxy/friend_star1", "wait-for battle_prepare(Clone)/Start", "wait 30", "click battle_prepare(Clone)/Start",
                     "wait-for battle_run(Clone)/skills/skill0", "wait-for battle_settlement(Clone)", "wait-for battle_settlement(Clone)/Exit");

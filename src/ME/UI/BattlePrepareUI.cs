@@ -666,9 +666,8 @@ namespace ME.UI
 			{
 				GameStory.GetController().GotoNebulae();
 			}
-			// As the settlement does: the scene left behind no longer blocks the next start, nor the panel the view.
+			// As the settlement does: the scene left behind no longer blocks the next start.
 			_scene.Unload();
-			gameObject.SetActive(false);
 		}
 	}
 }
