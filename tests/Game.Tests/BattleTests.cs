@@ -70,8 +70,8 @@ namespace Game.Tests
             }
         }
         // Skirmish: the nebula's rival planet → its base → attack (no 蛇兰 left: 秒钻界面 pays it in gems) → the battle's
-        // tasks end it → the server moves the cups and the loot by its answer and both keep the report; then its replay
-        // from the mailbox.
+        // tasks end it → in the harvest the user taps a gold pile, then an elixir one, and the hero takes them → the server
+        // moves the cups and the loot by its answer and both keep the report; then its replay from the mailbox.
         [Fact]
         public void SkirmishMovesCupsAndItsReportReplays()
         {
@@ -90,7 +90,17 @@ namespace Game.Tests
                     "click 秒钻界面/sure", "wait-for battle_run(Clone)" });
                 Assert.Equal(50 - GameServer.Server.IntPref("蛇兰价格"), run.user.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds));
                 PlanetScene scene = GameStory.GetScene();
-                StepUntil(() => scene.state == EBattleState.End, 30 * 100);
+                StepUntil(() => scene.state == EBattleState.Harvest && scene.dropCount >= 30, 30 * 100);
+                // The gold pile nearest the hero, then the elixir one, each tapped until the hero has taken it.
+                PlanetSoldier hero = scene.FindSoldierById(101);
+                foreach (int kind in new[] { 6001, 6002 })
+                {
+                    PlanetSoldier pile = null;
+                    scene.ForEachSoldier_unsafe(s => { if (s.id == kind && s.isAlive && (pile == null || hero.DistanceToPosition(s.position2d) < hero.DistanceToPosition(pile.position2d))) pile = s; });
+                    Start.Play.Run(new[] { "tap objects/" + pile.localId });
+                    StepUntil(() => !pile.isAlive, 30 * 20);
+                }
+                StepUntil(() => scene.state == EBattleState.End, 30 * 60);
                 Assert.Equal(EBattleResult.Win, scene.result);
 
                 Start.Play.Run(new[] { "wait-for battle_settlement(Clone)/Exit" });
@@ -100,9 +110,13 @@ namespace Game.Tests
                 Assert.Single(run.user.reports);
                 Assert.Same(run.user.reports[0], rival.reports[0]);
                 Assert.Equal(16, GameStory.GetSession<SkirmishSession>().changeCups);
-                long taken = run.user.reports[0].harry.FindAll(kv => kv.key == 301).ConvertAll(kv => kv.value).Sum();
-                Assert.Equal(1000 + taken, run.user.home.Get(301));
-                Assert.Equal(1000 - taken, rival.home.Get(301));
+                foreach (int kind in new[] { 301, 302 })
+                {
+                    long taken = run.user.reports[0].harry.FindAll(kv => kv.key == kind).ConvertAll(kv => kv.value).Sum();
+                    Assert.True(taken > 0);
+                    Assert.Equal(1000 + taken, run.user.home.Get(kind));
+                    Assert.Equal(1000 - taken, rival.home.Get(kind));
+                }
 
                 // Replay: the mailbox's attack report → 战报回放界面 plays its events, sped up, paused and resumed → 战报结果界面 → home.
                 Start.Play.Run(new[] { "click battle_settlement(Clone)/Exit", "wait 120", "click 主界面/buttons/mail",
