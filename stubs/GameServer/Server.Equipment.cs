@@ -472,7 +472,7 @@ namespace GameServer
                 var proto = _ruleGen.FindPropertyRuleProto(a.attr.attrid);
                 a.attr.value = Math.Min(proto.x2, a.attr.value + Math.Max(1, (proto.x2 - proto.x1 + 1) / 2));
             }
-            return new List<IExtensible> { ChangeAssets(c, changes), SetEquipMaterial(c, c.equipMaterial), new MessageEquipInfoNoti { equip = Serializer.DeepClone(equip) } };
+            return new List<IExtensible> { ChangeAssets(c, changes), new MessageEquipInfoNoti { equip = Serializer.DeepClone(equip) } };
         }
 
         /// <summary>
@@ -553,7 +553,7 @@ namespace GameServer
             c.forgeItems.Clear();
             for (int i = 0; i < recipe.num; i++)
                 c.forgeItems.Add(NewItem(kinds[i % kinds.Count], 1));
-            return new List<IExtensible> { ChangeAssets(c, changes), SetEquipMaterial(c, c.equipMaterial), _ForgeInfo(c) };
+            return new List<IExtensible> { ChangeAssets(c, changes), _ForgeInfo(c) };
         }
 
         /// <summary>
@@ -694,7 +694,7 @@ namespace GameServer
             shop.list.Remove(info);
             shop.producing = info;
             shop.produceEnd = (int)Now() + info.time;
-            return new List<IExtensible> { ChangeAssets(c, changes), SetEquipMaterial(c, c.equipMaterial), _ShopProducing(c, req.shopid) };
+            return new List<IExtensible> { ChangeAssets(c, changes), _ShopProducing(c, req.shopid) };
         }
 
         private List<IExtensible> _ShopClearProduceCD(Character c, MessageClearEquipmentShopProduceCDReq req)
@@ -743,7 +743,7 @@ namespace GameServer
                 return new List<IExtensible> { _Refusal<MessageRefreshEquipmentShopListReq>(2, "too little material") };
             _NewShopBatch(c, shop);
             shop.manualRefreshEnd = (int)Now() + ShopRefreshCD;
-            return new List<IExtensible> { ChangeAssets(c, changes), SetEquipMaterial(c, c.equipMaterial), _ShopList(c, req.shopid), _ShopCD(c, req.shopid) };
+            return new List<IExtensible> { ChangeAssets(c, changes), _ShopList(c, req.shopid), _ShopCD(c, req.shopid) };
         }
 
         private List<IExtensible> _ShopClearRefreshCD(Character c, MessageClearEquipmentShopRefreshCDReq req)
