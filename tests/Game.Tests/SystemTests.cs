@@ -283,12 +283,26 @@ namespace Game.Tests
                 Assert.All(sources, t => Assert.Equal(0f, t.volume));
                 run.Play("click music", "wait 2");
                 Assert.Contains(sources, t => t.volume == 0.24f);
-                GameObject.Find("设置界面/languageButton").GetComponent<PlaySound>().Play();
+                // The sound toggle: a button's click sound plays at the UI volume, 0 when off and 1 when on; a sound by id at 1.
+                var button = GameObject.Find("设置界面/languageButton").GetComponent<PlaySound>();
+                run.Play("click sound", "wait 2");
+                Assert.Equal(new[] { 0f, 1f }, new[] { Played(button.Play), Played(() => GameAudio.Play(3)) });
+                run.Play("click sound", "wait 2");
+                Assert.Equal(new[] { 1f, 1f }, new[] { Played(button.Play), Played(() => GameAudio.Play(3)) });
+                button.Play();
                 Assert.Contains(Object.FindObjectsOfType<ME.Media.Audio.AudioProxy>(), p => p.path == "sound/ui/点击按钮");
                 // An effect row of effect.xml played in the scene: its sound by its path.
                 Assert.True(GameStory.GetScene().PlayFx(0, 6001).isValid);
                 Assert.Contains(Object.FindObjectsOfType<ME.Media.Audio.AudioProxy>(), p => p.path == "sound/fx/家园欢迎");
             }
+        }
+
+        // The volume of the sound that play starts, on the newest source of GameAudio's object.
+        static float Played(Action play)
+        {
+            play();
+            AudioSource[] sources = GameObject.Find("/Audio").GetComponents<AudioSource>();
+            return sources[sources.Length - 1].volume;
         }
 
         // The downloader's start: the manifest and packages made from resources/ come over HTTP into the cache,

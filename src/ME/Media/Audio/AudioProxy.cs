@@ -160,11 +160,22 @@ namespace ME.Media.Audio
             Destroy();
         }
 
-        // A sound plays at its own volume times its layer's: music for a background track, the UI's for a UI
-        // one-shot, the effects' for the rest.
+        // A sound plays at its own volume times its layer's: music for a background track, the effects' for the
+        // rest; a UI one-shot keeps its own, as its callers pass the volume they mean.
         private float _LayerVolume()
         {
-            return _type == ESoundType.Background ? GameAudio.bgmVolume : _type == ESoundType.UIOneShot ? GameAudio.uiVolume : GameAudio.efxVolume;
+            if (_type == ESoundType.Background)
+            {
+                return GameAudio.bgmVolume;
+            }
+            else if (_type == ESoundType.UIOneShot)
+            {
+                return 1f;
+            }
+            else
+            {
+                return GameAudio.efxVolume;
+            }
         }
 
         private void _OnVolumeChanged(object sender, EventArgs e)
