@@ -107,6 +107,13 @@ namespace Game.Tests
                 Assert.False(player.roster.IsBossOnTask(3101));
                 Assert.Equal(60, player.roster.GetBoss(3101).exp);
                 Assert.Equal(60, run.user.ownBosses.Find(b => b.id == 3101).exp);
+
+                // Its close takes the screen away; opened again, it stands once.
+                run.Play("tap 760 445", "wait-for funItems/任务Boss", "click funItems/任务Boss", "wait-for 任务Boss界面/close", "click 任务Boss界面/close", "wait 5");
+                Assert.Null(ME.UI.UIManager.Find("任务Boss界面"));
+                Assert.Empty(Object.FindObjectsOfType<ME.UI.BossTaskUI>());
+                run.Play("tap 760 445", "wait-for funItems/任务Boss", "click funItems/任务Boss", "wait-for 任务Boss界面/close");
+                Assert.Single(Object.FindObjectsOfType<ME.UI.BossTaskUI>());
             }
         }
     }

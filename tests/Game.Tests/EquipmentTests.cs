@@ -277,6 +277,9 @@ namespace Game.Tests
                 var sword = PlayerManager.mainSoldier.GetEquip(EEquipPart.Hand);
                 var power = sword.GetRuleByType(EPropertyRuleType.WeaponPhysicalPowerValue);
                 Until(() => strong.equipTips.equip == sword);
+                // the tip has no previous and next piece to browse
+                Assert.False(strong.equipTips.PreviousEquipmentButton.gameObject.activeInHierarchy);
+                Assert.False(strong.equipTips.NextEquipmentButton.gameObject.activeInHierarchy);
                 while (power.x < 20)
                 {
                     int before = power.x;
@@ -334,6 +337,13 @@ namespace Game.Tests
                 Until(() => PlayerManager.mainPlayer.GetEquipCount() == before + 2);
                 Assert.Equal(0, run.user.forgeEnd);
                 Assert.Equal(2, run.user.pack.Count(i => i.item_id == 5004 || i.item_id == 5007));
+
+                // 关闭 takes the screen away; opened again, it stands once.
+                Click(forge.transform.Find("关闭"));
+                Assert.Null(UIManager.Find("装备合成界面"));
+                Assert.Null(Shown<EquipComposeUI>());
+                OpenService<EquipComposeUI>("装备合成");
+                Assert.Single(UnityEngine.Object.FindObjectsOfType<EquipComposeUI>());
             }
         }
     
