@@ -131,7 +131,7 @@ namespace GameServer
                 enemy.cup = System.Math.Max(0, enemy.cup + enemyCups);
                 digest.self.changecups = selfCups;
                 digest.enemy.changecups = enemyCups;
-                // The piles taken of each kind the rival could lose, summed, to at most what he could lose of it.
+                // The piles taken of each kind the rival could lose, summed, to at most what he could lose of it and holds.
                 var loot = new List<KeyValuePair<int, long>>();
                 foreach (ClientKeyValue lootable in Lootable(enemy))
                 {
@@ -139,7 +139,7 @@ namespace GameServer
                     foreach (ClientKeyValue kv in req.harry)
                         if (kv.key == lootable.key)
                             taken += kv.value;
-                    loot.Add(new KeyValuePair<int, long>((int)lootable.key, System.Math.Min(taken, lootable.value)));
+                    loot.Add(new KeyValuePair<int, long>((int)lootable.key, System.Math.Min(System.Math.Min(taken, lootable.value), enemy.home.Get((int)lootable.key))));
                 }
                 digest.harry = digest.lost = loot.ConvertAll(kv => new ClientKeyValue { key = kv.Key, value = kv.Value });
                 MessageAssetChangeNoti gained = ChangeAssets(self, loot.ToArray());

@@ -54,7 +54,7 @@ namespace GameServer
                     return new List<IExtensible> { Response<MessageOpenNewBossReq>(2) };
                 c.ownBosses.Add(new MonsterInfo { id = row.id, level = 1 });
                 c.bossOrder.Add(row.id);
-                return _BossAssets(c, changes);
+                return new List<IExtensible> { ChangeAssets(c, changes) };
             });
 
             // A boss's upgrade: below the character's level, its row's materials paid; a boss still upgrading is
@@ -78,7 +78,7 @@ namespace GameServer
                     _OwnedBoss(c, c.upgradingBoss).level++;
                 c.upgradingBoss = boss.id;
                 c.bossUpgradeEnd = Now() + SoldierRow(boss.id).GetLevelData(level).upTime;
-                return _BossAssets(c, changes);
+                return new List<IExtensible> { ChangeAssets(c, changes) };
             });
 
             On<MessageStartBossMission>((conn, req) =>
@@ -95,7 +95,7 @@ namespace GameServer
                 while (c.bossMissions.Exists(m => m.missionslotid == slot))
                     slot++;
                 c.bossMissions.Add(new ClientBossMissionInfo { missionid = (uint)task.id, missionslotid = slot, monstierid = (uint)task.boss, endtime = (uint)(Now() + task.time) });
-                return _BossAssets(c, changes);
+                return new List<IExtensible> { ChangeAssets(c, changes) };
             });
 
             // Speeding up costs the gems of the time left and ends it now: a mission gives its reward and frees its
@@ -166,7 +166,7 @@ namespace GameServer
                 if (changes == null)
                     return new List<IExtensible> { Response<MessageBuyBossMissionSlot>(2) };
                 c.bossSlots++;
-                return _BossAssets(c, changes);
+                return new List<IExtensible> { ChangeAssets(c, changes) };
             });
         }
 
@@ -237,20 +237,6 @@ namespace GameServer
                 foreach (var cost in costs)
                     list.Add(new KeyValuePair<int, long>(cost.Key, cost.Value));
             return list.ToArray();
-        }
-
-        // The paid changes: the assets noti (gems), and the boss materials as the star's safe store.
-        private List<IExtensible> _BossAssets(Character c, KeyValuePair<int, long>[] changes)
-        {
-            var replies = new List<IExtensible> { ChangeAssets(c, changes) };
-            var info = new ClientStarProduceInfo();
-            foreach (var kv in changes)
-                if (kv.Key >= 4101 && kv.Key <= 4106)
-                    info.safestore.Add(new ClientKeyValue { key = kv.Key, value = c.home.Get(kv.Key) });
-            var noti = new MessageStarProduceChangeInfoNoti();
-            noti.produce.Add(info);
-            replies.Add(noti);
-            return replies;
         }
     }
 }

@@ -376,12 +376,13 @@ namespace GameServer
         /// </summary>
         private static List<IExtensible> _WithVault(Character c, List<IExtensible> replies)
         {
-            for (int i = (replies == null ? 0 : replies.Count) - 1; i >= 0; i--)
+            for (int i = replies.Count - 1; i >= 0; i--)
             {
                 var assets = replies[i] as MessageAssetChangeNoti;
+                if (assets == null)
+                    continue;
                 var info = new ClientStarProduceInfo();
-                if (assets != null)
-                    info.safestore.AddRange(assets.kvs.FindAll(kv => c.home.assets.ContainsKey((int)kv.key)));
+                info.safestore.AddRange(assets.kvs.FindAll(kv => c.home.assets.ContainsKey((int)kv.key)));
                 if (info.safestore.Count == 0)
                     continue;
                 var vault = new MessageStarProduceChangeInfoNoti();

@@ -89,6 +89,9 @@ namespace Game.Tests
                     "wait-for battle_prepare(Clone)/Start", "wait 30", "click battle_prepare(Clone)/Start", "wait-for 秒钻界面/sure",
                     "click 秒钻界面/sure", "wait-for battle_run(Clone)" });
                 Assert.Equal(50 - GameServer.Server.IntPref("蛇兰价格"), run.user.home.Get((int)pelvavio.AttrType.enmAttrType_Diamonds));
+                int[] kinds = { 301, 302 };
+                string[] stores = { PropertyAlias.Gold, PropertyAlias.Elixir };
+                int[] before = { PlayerManager.mainPlayer.properties.GetInteger(stores[0]), PlayerManager.mainPlayer.properties.GetInteger(stores[1]) };
                 PlanetScene scene = GameStory.GetScene();
                 StepUntil(() => scene.state == EBattleState.Harvest && scene.dropCount >= 30, 30 * 100);
                 // The gold pile nearest the hero, then the elixir one, each tapped until the hero has taken it.
@@ -110,16 +113,22 @@ namespace Game.Tests
                 Assert.Single(run.user.reports);
                 Assert.Same(run.user.reports[0], rival.reports[0]);
                 Assert.Equal(16, GameStory.GetSession<SkirmishSession>().changeCups);
-                foreach (int kind in new[] { 301, 302 })
+                // What the hero took (the settlement's loot) is on the client's stores after Exit (the HUD's and the safe
+                // store's), is the report's, and is off the rival's.
+                var took = GameStory.GetSession<SkirmishSession>().changeResources.ToList();
+                Start.Play.Run(new[] { "click battle_settlement(Clone)/Exit", "wait 120" });
+                for (int i = 0; i < kinds.Length; i++)
                 {
-                    long taken = run.user.reports[0].harry.FindAll(kv => kv.key == kind).ConvertAll(kv => kv.value).Sum();
+                    long taken = took.Where(kv => kv.key == kinds[i]).Sum(kv => kv.value);
                     Assert.True(taken > 0);
-                    Assert.Equal(1000 + taken, run.user.home.Get(kind));
-                    Assert.Equal(1000 - taken, rival.home.Get(kind));
+                    Assert.Equal(before[i] + taken, PlayerManager.mainPlayer.properties.GetInteger(stores[i]));
+                    Assert.Equal(before[i] + taken, PlayerManager.mainPlayer.GetResource(kinds[i]));
+                    Assert.Equal(taken, run.user.reports[0].harry.Where(kv => kv.key == kinds[i]).Sum(kv => kv.value));
+                    Assert.Equal(1000 - taken, rival.home.Get(kinds[i]));
                 }
 
                 // Replay: the mailbox's attack report → 战报回放界面 plays its events, sped up, paused and resumed → 战报结果界面 → home.
-                Start.Play.Run(new[] { "click battle_settlement(Clone)/Exit", "wait 120", "click 主界面/buttons/mail",
+                Start.Play.Run(new[] { "click 主界面/buttons/mail",
                     "wait-for 邮箱界面/tabs/attack", "click 邮箱界面/tabs/attack", "wait 30", "click reportItem(Clone)/replay",
                     "wait-for 战报回放界面/speed", "click 战报回放界面/speed" });
                 var replay = GameStory.GetSession<SkirmishPlaySession>();

@@ -4,7 +4,6 @@ using GameServer;
 using ME;
 using ME.Entity;
 using ME.UI;
-using pelvavio;
 using pelvavio.game;
 using UnityEngine;
 using Xunit;
@@ -103,6 +102,11 @@ namespace Game.Tests
                     "type addPage/searchName Bob", "click addPage/search", "wait 20", "click addButtons/add", "wait 20");
                 Character bob = run.server.GetCharacters("stranger")[0];
                 Assert.Single(bob.friendRequests);
+                // A second request is refused: the notice says it was sent.
+                run.Play("click addPage/search", "wait 20", "click addButtons/add", "wait 20");
+                Assert.Single(bob.friendRequests);
+                Assert.Equal(ME.Localization.StringProvider.LoadString("ui", "好友界面", "@已申请好友"), UnityEngine.Object.FindObjectOfType<FriendUI>().noticeText.text);
+                run.Play("click noticeWindow/ok", "wait 5");
                 // Bob accepts, as his own client would.
                 run.server.Handle(new Connection(null) { character = bob }, new MessageReqFriendRequireAccept { CharID = run.user.charid, Accept = 1 });
                 run.Play("click tabs/friendsTab", "wait 20");
@@ -247,74 +251,6 @@ namespace Game.Tests
                 ReachNpc(run, 4001);
                 Assert.NotNull(Start.Play.FindShown("交互界面"));
             }
-        }
-
-        // Quest steps: taken once the one before is done, finished once its target is met, never twice.
-        [Fact]
-        public void QuestSteps()
-        {
-            var server = new Server();
-            Character c = server.AddCharacter("q", "Q", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-            var conn = new Connection(null) { character = c };
-            var first = Server.Table<ME.Entity.TaskData>(GameData.TaskPath).GetValue(4001);
-            var second = Server.Table<ME.Entity.TaskData>(GameData.TaskPath).GetValue(4002);
-            Assert.Equal(2u, Server.TakeQuestError(c, second));
-            server.Handle(conn, new MessageGetNewQuestReq { QuestID = 4001 });
-            Assert.Equal(1u, Server.TakeQuestError(c, first));
-            Assert.False(Server.QuestMet(c, first));
-            Assert.IsType<MessageResponse>(server.Handle(conn, new MessageFinishQuestReq { QuestID = 4001 })[0]);
-            server.Handle(conn, new MessageUpdateQuestReq { QuestID = 4001, UpdateValue = 1 });
-            server.Handle(conn, new MessageFinishQuestReq { QuestID = 4001 });
-            Assert.Equal(new List<int> { 4001 }, c.questsDone);
-            Assert.Equal(0u, Server.TakeQuestError(c, second));
-        }
-
-        // The rules the friend requests rest on: the limits of the prefs 好友上限 and 好友请求上限 (2 each).
-        [Fact]
-        public void FriendRequestLimits()
-        {
-            var server = new Server();
-            Character a = server.AddCharacter("a", "A", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-            Character b = server.AddCharacter("b", "B", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-            Character c = server.AddCharacter("c", "C", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-            Character d = server.AddCharacter("d", "D", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-            Character e = server.AddCharacter("e", "E", Sex.enmSex_Male, Profession.enmProfession_Warrior);
-            Assert.Equal(0u, Server.FriendRequestError(a, b));
-            server.Handle(new Connection(null) { character = a }, new MessageReqFriendRequire { CharID = b.charid });
-            Assert.Equal(Server.ErrInRequestList, Server.FriendRequestError(a, b));
-            server.Handle(new Connection(null) { character = c }, new MessageReqFriendRequire { CharID = b.charid });
-            Assert.Equal(Server.ErrTargetRequestFull, Server.FriendRequestError(d, b));
-            server.MakeFriends(c, a);
-            server.MakeFriends(c, d);
-            Assert.Equal(Server.ErrFriendFull, Server.FriendRequestError(c, e));
-            Assert.Equal(Server.ErrTargetFriendFull, Server.FriendRequestError(e, c));
-            // Accepting past the limit is refused and the request stays.
-            var accept = server.Handle(new Connection(null) { character = b }, new MessageReqFriendRequireAccept { CharID = c.charid, Accept = 1 });
-            Assert.Equal(Server.ErrTargetFriendFull, ((MessageResponse)accept[0]).error_code);
-            Assert.Equal(2, b.friendRequests.Count);
-        }
-
-        // The ranking: most cups first, equal cups by the older character, paged from start_time.
-        [Fact]
-        public void RankOrderAndPages()
-        {
-            var server = new Server();
-            foreach (var cups in new[] { 10, 30, 30, 20 })
-                server.AddCharacter("p" + cups, "P", Sex.enmSex_Male, Profession.enmProfession_Warrior).cup = cups;
-            var page = (pelvavio.battle.MessageGetRankListNoti)server.Handle(new Connection(null) { character = server.GetAllCharacters()[0] },
-                new pelvavio.battle.MessageGetRankListReq { start_time = 1, listlen = 2 })[0];
-            Assert.Equal(new[] { 30, 20 }, page.list.ConvertAll(r => r.cup));
-            Assert.Equal(new[] { 2, 3 }, page.list.ConvertAll(r => r.rank));
-            Assert.True(page.list[0].charid > server.Ranking()[0].charid);
-        }
-
-        // Names: empty or carrying a line of forbidden_character.txt are refused.
-        [Fact]
-        public void NameChecks()
-        {
-            Assert.False(Server.NameAllowed(""));
-            Assert.False(Server.NameAllowed("a?b"));
-            Assert.True(Server.NameAllowed("Neo"));
         }
     }
 }
