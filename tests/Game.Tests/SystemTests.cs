@@ -289,7 +289,6 @@ namespace Game.Tests
                 Assert.Equal(new[] { 0f, 1f }, new[] { Played(button.Play), Played(() => GameAudio.Play(3)) });
                 run.Play("click sound", "wait 2");
                 Assert.Equal(new[] { 1f, 1f }, new[] { Played(button.Play), Played(() => GameAudio.Play(3)) });
-                button.Play();
                 Assert.Contains(Object.FindObjectsOfType<ME.Media.Audio.AudioProxy>(), p => p.path == "sound/ui/点击按钮");
                 // An effect row of effect.xml played in the scene: its sound by its path.
                 Assert.True(GameStory.GetScene().PlayFx(0, 6001).isValid);
