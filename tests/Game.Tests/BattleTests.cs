@@ -7,7 +7,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The battle jobs from the start, then the rules they rest on.
+    // The battle jobs from the start (story, skirmish and its replay, the level editor, boss assignment), and the
+    // scene's rules they rest on (armor and the hero's death, a spell's cost and cooldown, the harvest buff, tasks).
     [Collection("Lua")]
     public class BattleTests
     {
@@ -69,9 +70,10 @@ namespace Game.Tests
                 Assert.NotNull(GameStory.GetSession<HomeSession>());
             }
         }
-        // Skirmish: the nebula's rival planet → its base → attack (no 蛇兰 left: 秒钻界面 pays it in gems) → the battle's
-        // tasks end it → in the harvest the user taps a gold pile, then an elixir one, and the hero takes them → the server
-        // moves the cups and the loot by its answer and both keep the report; then its replay from the mailbox.
+        // Skirmish: 战斗选择界面's PVP with no rival picked returns home; the nebula's rival planet → its base → attack
+        // (no 蛇兰 left: 秒钻界面 pays it in gems) → the battle's tasks end it → in the harvest the user taps a gold pile,
+        // then an elixir one, and the hero takes them → the server moves the cups and the loot by its answer and both
+        // keep the report; then its replay from the mailbox.
         [Fact]
         public void SkirmishMovesCupsAndItsReportReplays()
         {
@@ -84,6 +86,10 @@ namespace Game.Tests
             {
                 GameServer.Character rival = run.server.GetAllCharacters().Find(c => c != run.user && !run.user.friends.Contains(c.charid));
                 run.user.home.assets[(int)pelvavio.AttrType.enmAttrType_Snorch] = 0;
+                // 战斗选择界面's PVP with no rival picked yet: the match fails and home returns.
+                Start.Play.Run(new[] { "wait-for 主界面/buttons/pve", "click 主界面/buttons/pve", "wait-for 战斗选择界面/PVP",
+                    "click 战斗选择界面/PVP", "wait 150" });
+                Assert.NotNull(GameStory.GetSession<HomeSession>());
                 Start.Play.Run(new[] {
                     "wait-for 主界面/buttons/battle", "click 主界面/buttons/battle", "wait 150", "tap galaxy/fengwo1_1/pvp" + rival.charid,
                     "wait-for battle_prepare(Clone)/Start", "wait 30", "click battle_prepare(Clone)/Start", "wait-for 秒钻界面/sure",

@@ -75,6 +75,8 @@ namespace ME.Entity
             ClientBattlePlayer _enemy = PlayerManager.mainPlayer.skirmish.detail;
             if (_enemy == null)
             {
+                _stage = ESkirmishStage.Failed;
+                _OnMatched();
                 return;
             }
 

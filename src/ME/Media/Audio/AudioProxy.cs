@@ -132,7 +132,7 @@ namespace ME.Media.Audio
             {
                 if (_type == ESoundType.UIOneShot)
                 {
-                    _source.PlayOneShot(_clip, _volume);
+                    _source.PlayOneShot(_clip);
                 }
                 else
                 {
