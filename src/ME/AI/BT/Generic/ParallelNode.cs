@@ -97,9 +97,10 @@ namespace ME.AI.BT.Generic
                     }
                     else
                     {
-                        // The stopped child has already been left; the other children are dropped
-                        // from the running list here.
-                        _running.Clear();
+                        // The stopped child has already been left; the other children are left
+                        // and dropped from the running list here.
+                        _running.RemoveAt(i);
+                        Leave();
                         return EBehaviourState.Finished;
                     }
                 }
