@@ -13,7 +13,7 @@ namespace ME.AI.PF
         /// Incremented on every search. A cached entry counts only if its version matches, so the
         /// arrays never need clearing.
         /// </summary>
-        private int _version;
+        private static int _version;
 
         private IScene _scene;
 
