@@ -278,6 +278,11 @@ namespace ME.AI.QT
 					child = childs[d] = new QuadNode<T>(this, min, max);
 				}
 
+				if (child.Contains(so.aabb) == false) { // object crosses a midline, keep it in this node
+					this._objects.AddLast(so);
+					return this;
+				}
+
 				return child.Insert(so);
 			} else { // object is too big to insert into a lower tree and is therefore insert into this tree
 				this._objects.AddLast(so);
