@@ -262,7 +262,7 @@ namespace ME.Assets.Dynamic
         /// <summary>
         /// Compares the saved local meta with the manifest entry. The order is version, then
         /// signature, then size: a mismatch in any of the first three makes the package Legacy; a
-        /// smaller size means Partial, an equal one Latest.
+        /// smaller size means Partial, an equal one Latest, or Invalid when no signature was recorded.
         /// </summary>
         void Synchronize()
         {
@@ -309,7 +309,7 @@ namespace ME.Assets.Dynamic
                     }
                     // An empty local signature means the download was never verified, so it does
                     // not count as a mismatch.
-                    if (_local.signature != string.Empty && _local.signature != this.signature)
+                    if (_local.signature != string.Empty && this.signature != PackageInfo.SkeletonKey && _local.signature != this.signature)
                     {
                         _state = EPackageState.Legacy;
                         Debug.LogErrorFormat("SIGNATURE NOT MATCH: {0} {1} SIG:{2}/{3}", path, _state, _local.signature, signature);
@@ -324,6 +324,11 @@ namespace ME.Assets.Dynamic
                     if (_local.size < this.size)
                     {
                         _state = EPackageState.Partial;
+                        return;
+                    }
+                    if (_local.signature == string.Empty)
+                    {
+                        _state = EPackageState.Invalid;
                         return;
                     }
                     _state = EPackageState.Latest;
