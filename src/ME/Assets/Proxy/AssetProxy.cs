@@ -34,11 +34,11 @@ namespace ME.Assets.Proxy
         }
 
         /// <summary>
-        /// Keeps the entry running until the asset is done or this component is destroyed.
+        /// Keeps the entry running while an assigned asset is still loading and this component is alive.
         /// </summary>
         bool ILoadEntry.Update(float deltaTime)
         {
-            return !_isDisposed && !isAssetCompleted;
+            return !_isDisposed && _asset != null && !isAssetCompleted;
         }
 
         void ILoadEntry.End()
