@@ -326,6 +326,7 @@ namespace ME.Assets.Proxy
                 this._instTransform.localRotation = this._localRotation;
 
                 _ApplyScale();
+                this.Retarget(true);
             }
             else if (this.prefab != null)
             {
