@@ -552,7 +552,7 @@ namespace ME.Assets
                                 break;
                             }
                         }
-                        else if (_packageInfo.version >= 0)
+                        else
 						{
                             if(_packageInfo.format == EFileFormat.Encrypted)
                             {
