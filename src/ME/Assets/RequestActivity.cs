@@ -108,7 +108,7 @@ namespace ME.Assets
                 _dl.Close();
                 _dl = null;
             }
-            _g = null;
+            if (_g == this) _g = null;
         }
 
         /// <summary>
@@ -694,8 +694,10 @@ namespace ME.Assets
                     {
                         asset._SetRequest(request, assetInfo);
                         request.RemoveReference();
+                        yield break;
                     }
                 }
+                asset.OnLoaded(null);
             }
             else
             {
