@@ -644,8 +644,6 @@ namespace ME.Entity
 
 		protected IEnumerator _CreateMainSoldierSandworm(PlanetPlayer battlePlayer, Vector3 wrap2d)
 		{
-			battlePlayer.SendMainSoldier();
-
 			PlanetDecorator sandworm = null;
 			_scene.ForEachDecorator(decorator =>
 			{
@@ -656,8 +654,14 @@ namespace ME.Entity
 				}
 				return false;
 			});
-			if (sandworm != null)
+			if (sandworm == null)
 			{
+				CreateMainSoldier(battlePlayer, wrap2d);
+			}
+			else
+			{
+				battlePlayer.SendMainSoldier();
+
 				// Input stays frozen for the whole entrance and is released just before the battle
 				// begins.
 				_touchFrozen = true;
@@ -735,6 +739,11 @@ namespace ME.Entity
 				soldier.Register2("IntentExited", this.OnReachSoldier);
 
 				_scene.Dispatch("MainSoldierChanged", soldier, _bPlayer);
+
+				if (_indeicatorHint == null && _bossSoldier != null)
+				{
+					SetPlanetIndicatorTarget(_bossSoldier);
+				}
 			}
 			else
 			{
@@ -959,7 +968,10 @@ namespace ME.Entity
 				_indeicatorHint.SetNoneTarget();
 			}
 
-			_indeicatorHint.SetTarget(soldier);
+			if (_indeicatorHint != null)
+			{
+				_indeicatorHint.SetTarget(soldier);
+			}
 			if (_bossSoldier != null)
 			{
 				_bossSoldier.Unregister1("OnStateChanged", OnBossStateChanged);
@@ -972,7 +984,10 @@ namespace ME.Entity
 		private void OnBossStateChanged(object soldier)
 		{
 			// The boss indicator is hidden while the boss is invisible.
-			_indeicatorHint.enabled = !_bossSoldier.isInvisible;
+			if (_indeicatorHint != null)
+			{
+				_indeicatorHint.enabled = !_bossSoldier.isInvisible;
+			}
 		}
 
 	}
