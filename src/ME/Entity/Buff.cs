@@ -707,7 +707,7 @@ namespace ME.Entity {
 				Active();
 			}
 			// NotEndReceiverDie
-			if((_data.mode & EBuffMode.NotEndReceiverDie) == 0) {
+			if(!_isDisposed && (_data.mode & EBuffMode.NotEndReceiverDie) == 0) {
 				this._End(false);
 			}
 		}
