@@ -201,7 +201,7 @@ namespace ME.Entity
                 PlanetSoldier ms = _bPlayer.GetMainSoldier();
                 // True for the main unit itself and for any unit whose master is the main unit;
                 // false when there is no player or no main unit match.
-                return ms == who || ms == who.master;
+                return ms != null && (ms == who || ms == who.master);
             }
 
             return false;
