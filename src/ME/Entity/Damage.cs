@@ -978,8 +978,8 @@ namespace ME.Entity
 			dmg._isBackground = isBackground;
 			dmg._skillData = skill_data;
 			dmg._skillLevelData = skill_leveldata;
-			// caster comes from dmg_ops and is used here without a null check.
-			if (skill_data != null && ( skill_data.cmode & ESkillCombatMode.AsRemote ) != 0 )
+			// caster comes from dmg_ops; the ranged bonus only applies when it is present.
+			if (caster != null && skill_data != null && ( skill_data.cmode & ESkillCombatMode.AsRemote ) != 0 )
 			{
 				// apply power scale upgrated value for ranged skill.
 				powerScale += caster.GetFloat( "远程伤害加成(%)" );
