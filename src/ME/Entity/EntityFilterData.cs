@@ -216,9 +216,9 @@ namespace ME.Entity
 
                     case EExpressionType.HitPointRange:
                         float range = target.hitPoint / target.hitPointMax;
-                        // The target is rejected when its ratio falls inside [v1, v2], inclusive
+                        // The target is accepted only when its ratio falls inside [v1, v2], inclusive
                         // at both ends.
-                        if (range >= this.value && range <= this.value2)
+                        if (range < this.value || range > this.value2)
                             return false;
                         break;
 
