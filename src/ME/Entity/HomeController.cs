@@ -87,6 +87,11 @@ namespace ME.Entity
             if (main != null)
             {
                 main.Unregister2("IntentExited", OnReachSoldier);
+                main.Unregister2("IntentChanged", _mainSoldier_IntentChanged);
+            }
+            if (PlayerManager.mainSoldier != null)
+            {
+                PlayerManager.mainSoldier.Unregister0("Levelup", _mainSoldier_LevelUp);
             }
             if(_mouseHint != null)
             {
