@@ -91,6 +91,7 @@ namespace ME.Entity
         private RaycastHit[] _hitInfos;
         private Dictionary<GameObject, PlayerManager.RewardItem> obj2RewardItems = new Dictionary<GameObject, PlayerManager.RewardItem>();
         private Coroutine changeHomeScaleCoroutine;
+        private Coroutine areaBreathCoroutine;
         private Vector3 homeScaleTo;
         /// <summary>
         /// These are the home planet TweenScale's original duration and target, captured in Init.
@@ -172,6 +173,7 @@ namespace ME.Entity
             PlayerManager.EVPRefreshEvent -= RefreshEVPMission;
             PlayerManager.mainSoldier.Unregister0("Levelup", this.RefreshEVPMission);
 
+            PlayerManager.mainPlayer.ResourceChanged -= resource_ValueChanged;
 
             if (this._scene != null)
             {
@@ -241,9 +243,8 @@ namespace ME.Entity
                 if (_cameraTransform.position.y > maxCameraPosition.position.y) return;
             }
             _cameraTransform.position += _cameraTransform.forward * (deltaZoomMag * 0.5f);
-            // watchGalaxy follows the camera so that later transitions start from the zoomed
-            // position.
-            watchGalaxy.position = _cameraTransform.position;
+            // watchGalaxy follows the camera's x and z, and keeps its height as the zoom-in limit.
+            watchGalaxy.position = new Vector3(_cameraTransform.position.x, watchGalaxy.position.y, _cameraTransform.position.z);
         }
 
         public GameObject GetFirstPVPPlant()
@@ -1300,13 +1301,16 @@ namespace ME.Entity
         #region 银河系界面
 
         /// <summary>
-        /// Stops every coroutine on this object first, including reward and home-scale coroutines,
-        /// so only one area breathes. The breath goes to the first area that is unopened, allowed,
-        /// level-reached and affordable.
+        /// Stops the previous area breath coroutine first, so only one area breathes. The breath
+        /// goes to the first area that is unopened, allowed, level-reached and affordable.
         /// </summary>
         private void CheckAreaCanOpen()
         {
-            StopAllCoroutines();
+            if (areaBreathCoroutine != null)
+            {
+                StopCoroutine(areaBreathCoroutine);
+                areaBreathCoroutine = null;
+            }
             for (int i = 0, itemCount = _allAreaTransform.Count; i < itemCount; i++)
             {
                 AreaData data = GameData.LoadAreaDataByName(_allAreaTransform[i].name);
@@ -1346,7 +1350,7 @@ namespace ME.Entity
                     continue;
                 }
 
-                StartCoroutine(PlayAreaBreathEffect(_allAreaTransform[i]));
+                areaBreathCoroutine = StartCoroutine(PlayAreaBreathEffect(_allAreaTransform[i]));
                 break;
             }
         }
