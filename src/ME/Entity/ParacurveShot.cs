@@ -56,7 +56,7 @@ namespace ME.Entity
                 float _distance_lack = _distance - distanceMax;
                 if (_distance_lack >= 0)
                 {
-                    new_position2d = _position2d + moveDir - Vector3.Normalize(speed2d) * (-_distance_lack);
+                    new_position2d = _position2d + moveDir - Vector3.Normalize(speed2d) * _distance_lack;
                     return !_OnSetPosition2d(deltaTime, new_position2d, target_position);
                 }
             }
