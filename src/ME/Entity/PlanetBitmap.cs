@@ -377,6 +377,7 @@ public class PlanetBitmap : MonoBehaviour
                 _fore.mainTextureScale = fore;
                 _back.mainTextureScale = fore;
                 _back.mainTextureOffset   = new Vector2(offset.x + back.x * this._backColor, offset.y);
+                if (!_forePending) _ChangeForegroundImmediate();
     		}
         }
 	}
