@@ -178,9 +178,9 @@ namespace ME.Entity
       int x = (int)pos2d.x;
       int y = (int)pos2d.z;
       PlanetCell cell = _cell;
-      // The grid is only queried when the truncated coordinates change, so moves inside one cell
-      // keep the cached cell.
-      if ((int)_position2d.x != x || (int)_position2d.z != y)
+      // The grid is queried when no cell is cached or the truncated coordinates change, so moves
+      // inside one cell keep the cached cell.
+      if (cell == null || (int)_position2d.x != x || (int)_position2d.z != y)
       {
         cell = _grid.GetPlanetCellWrapped(x, y);
       }
