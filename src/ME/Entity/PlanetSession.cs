@@ -207,11 +207,11 @@ namespace ME.Entity
                     oldguy.template.guard_level = oldguy.prototype.GetGuardLevel();
                     if (oldguy.template.guard_id != 0)
                     {
-                        // Only an existing spawn component is rerun here; adding a missing one is
-                        // left to _InitializeSoldierComponents.
+                        // A missing spawn component is added here, then the spawner is run.
                         var spawn = oldguy.GetComponent<PlanetSoldierSpawn>();
-                        if (spawn != null)
-                            spawn.Run(oldguy, oldguy.template.guard_id, oldguy.template.guard_level, 5.0f);
+                        if (spawn == null)
+                            spawn = oldguy.gameObject.AddComponent<PlanetSoldierSpawn>();
+                        spawn.Run(oldguy, oldguy.template.guard_id, oldguy.template.guard_level, 5.0f);
                     }
                 }
             }
