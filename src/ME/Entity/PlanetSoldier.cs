@@ -5132,6 +5132,7 @@ namespace ME.Entity
 						if ((_vState & EVolatileState.SkipFatalStrike) != 0)
 						{
 							newValue = 1.0f;
+							_hitPointRef.value = newValue;
 						}
 						else
 						{
