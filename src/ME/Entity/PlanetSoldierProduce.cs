@@ -121,6 +121,8 @@ namespace ME.Entity
 
         protected override void OnDestroy()
 		{
+			if (_who != null && _who.actorProxy != null)
+				_who.actorProxy.AssetInstanced -= OnAssetInstanced;
 			base.OnDestroy ();
         }
 
