@@ -184,7 +184,7 @@ namespace ME.Entity
                                     // Cap check per minion: with cap 10, 8 used and food 3, the
                                     // rest of this slot is skipped but the next slot may still
                                     // fit.
-                                    if (_slavesFood + sl_data.food > _spawnMax)
+                                    if (_spawnMax >= 0 && _slavesFood + sl_data.food > _spawnMax)
                                         break;
 
                                     var inst = scene.CreateSoldierById(0, player, slot.id, slot.level);
