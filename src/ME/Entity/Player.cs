@@ -1466,8 +1466,7 @@ namespace ME.Entity
 
         #region 生命周期
         /// <summary>
-        /// Must run before most members are used; the field initializers cover only the bag lists,
-        /// and _cards is not rebuilt here.
+        /// Must run before most members are used; the field initializers cover only the bag lists.
         /// </summary>
         public void Create()
         {
@@ -1480,6 +1479,7 @@ namespace ME.Entity
             _items = new List<PlayerItemBase>();
             _equipments = new List<PlayerEquip>();
             _runes = new List<PlayerRune>();
+            _cards = new List<PlayerCard>();
             _queue = new PlayerQueue();
             _furnace = new PlayerFurnace();
             _sceneList = new List<int>();
@@ -1498,8 +1498,7 @@ namespace ME.Entity
             return _mainSoldier;
         }
         /// <summary>
-        /// Star, area, scene and resource data, the profession map and the cards are not cleared
-        /// here.
+        /// Star, area, scene and resource data and the profession map are not cleared here.
         /// </summary>
         public void Clear()
 		{
@@ -1513,6 +1512,7 @@ namespace ME.Entity
 			if (_items != null) _items.Clear();
 			if (_equipments != null) _equipments.Clear();
 			if (_runes != null) _runes.Clear();
+			if (_cards != null) _cards.Clear();
 			if (_queue != null) _queue.Clear();
 			if (_furnace != null) _furnace.Clear();
 			if (_sceneList != null) _sceneList.Clear();
