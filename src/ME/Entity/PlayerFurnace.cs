@@ -149,6 +149,8 @@ namespace ME.Entity
                     PlayerSoldier soldier = PlayerManager.mainPlayer.FindSoldierByKind(ESoldierKind.Furnace);
                     if (soldier != null)
                         _decomposeList[i].Init(guid, id, GameTime.seconds + (int)(float)(data.decomposeTime * (100 - soldier.levelData.furnaceCD) / 100));
+                    else
+                        _decomposeList[i].Init(guid, id, GameTime.seconds + (int)(float)(data.decomposeTime));
                     if (decomposeItemChange != null)
                         decomposeItemChange(_decomposeList[i], null);
                     return true;
