@@ -1147,9 +1147,9 @@ namespace ME.Entity
                     TickState state = TickState.StartTick;
 
 
-                    DateTime tickTime = now.AddSeconds(loop - delta);
+                    DateTime tickTime = now < start ? start : now.AddSeconds(loop - delta);
                     DateTime endTime = tickTime;
-                    if (delta < duration)
+                    if (now >= start && delta < duration)
                     {
                         state = TickState.EndTick;
                         endTime = now.AddSeconds(duration - delta);
@@ -1289,9 +1289,11 @@ namespace ME.Entity
         public static void AddMission(ProcessingQuest quest)
         {
             Mission mission = CreateMission(quest);
-            _procesingMissions.Add(mission.ID, mission);
             if (mission != null)
+            {
+                _procesingMissions.Add(mission.ID, mission);
                 mission.SetMissionInfo(quest.ProceNum, quest.LastUpdateTime);
+            }
         }
 
         public static Mission CreateMission(ProcessingQuest quest)
@@ -1397,6 +1399,7 @@ namespace ME.Entity
                     // A new quest is added, initialised, and becomes the epic task when its data
                     // type is 1.
                     AddMission(ongoing[i]);
+                    if (!_procesingMissions.ContainsKey(ongoingID)) continue;
                     _procesingMissions[ongoingID].Init();
                     if (GameData.LoadTaskData(ongoingID).type == 1) curEpicTask = _procesingMissions[ongoingID];
                 }
@@ -1471,6 +1474,7 @@ namespace ME.Entity
             if (missionID == -1) return false;
             List<int> missionIDs = GetProcessingTaskIDs();
             int questID = -1;
+            bool matched = false;
             for (int i = 0, count = missionIDs.Count; i < count; i++)
             {
                 questID = missionIDs[i];
@@ -1480,11 +1484,11 @@ namespace ME.Entity
                 var divide = data.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 if (missionID == int.Parse(divide[1]))
                 {
-
+                    matched = true;
                     break;
                 }
             }
-            if (questID != -1)
+            if (matched && questID != -1)
             {
                 TaskData data = GameData.LoadTaskData(questID);
                 if (data != null)
@@ -2078,9 +2082,9 @@ namespace ME.Entity
             List<SkirmishReport> result = new List<SkirmishReport>();
             for (int i = 0, count = _reports.Count; i < count; i++)
             {
-                // GetDigest must be non-null here, or this throws; AddReport requests it when
+                // Reports whose digest has not arrived yet are skipped; AddReport requests it when
                 // missing.
-                if (_reports[i].cat == cat && _reports[i].GetDigest().type == type)
+                if (_reports[i].cat == cat && _reports[i].GetDigest() != null && _reports[i].GetDigest().type == type)
                 {
                     result.Add(_reports[i]);
                 }
