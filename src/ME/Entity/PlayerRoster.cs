@@ -367,7 +367,7 @@ namespace ME.Entity {
                 MessageBossMissionInfoNoti rsp = msg as MessageBossMissionInfoNoti;
                 if (rsp != null) {
                     //UpdataData
-                    List<ClientBossMissionInfo> infos = rsp.bossmission;
+                    List<ClientBossMissionInfo> infos = rsp.bossmission ?? new List<ClientBossMissionInfo>();
 
                     // The index only advances when nothing was removed, so removing during the
                     // scan skips no entry.
@@ -410,7 +410,7 @@ namespace ME.Entity {
                     }
                     //领取的列表有变化
                     _finishedBossTasks.Clear();
-                    _finishedBossTasks = rsp.finished;
+                    _finishedBossTasks = rsp.finished ?? new List<uint>();
                     if (bossFinishedHandler != null) {
                         bossFinishedHandler(_finishedBossTasks, EventArgs.Empty);
                     }
