@@ -459,9 +459,9 @@ namespace ME.Entity
             for ( int i = 0; i < count; i++ )
             {
                 data = _listCache[i];
-                // With sums 3,8,10 the first item takes k 0..3, the second 4..8 and the third only
-                // 9.
-                if ( k <= data.weight_t ) {
+                // With sums 3,8,10 the first item takes k 0..2, the second 3..7 and the third
+                // 8..9.
+                if ( k < data.weight_t ) {
                     _listCache.Clear();
                     return data;
                 }
