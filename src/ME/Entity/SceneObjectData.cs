@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 using ME.Data;
 
@@ -31,12 +32,12 @@ namespace ME.Entity
         public string changeAnimeStr;
         public float changeAnimeTime
         {
-            // If active_time is missing or not a number, this returns 0. Parsing uses the current
+            // If active_time is missing or not a number, this returns 0. Parsing uses the invariant
             // culture.
             get 
             {
                 float time = 0;
-                float.TryParse(changeAnimeStr, out time);
+                float.TryParse(changeAnimeStr, NumberStyles.Float, CultureInfo.InvariantCulture, out time);
                 return time;
             }
         }
