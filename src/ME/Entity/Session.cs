@@ -530,8 +530,12 @@ namespace ME.Entity
                     break;
                 }
                 int idx = UnityEngine.Random.Range(0, pool.Count);
-                groups.Add(pool[idx]);
-                food += GetGroupFood(pool[idx]);
+                int groupFood = GetGroupFood(pool[idx]);
+                if (food + groupFood <= sceneData.foodLimit)
+                {
+                    groups.Add(pool[idx]);
+                    food += groupFood;
+                }
                 pool.RemoveAt(idx);
             }
 
@@ -813,9 +817,9 @@ namespace ME.Entity
                         FloatLabelEmitter.EmitTextStrike(who, Strings.Common("IMMORTAL"));
                     else if (dmg.absorbed != 0.0f)
                         FloatLabelEmitter.EmitTextStrike(who, Strings.Common("ABSORBED"));
-                    else if (_controller.IsMainSoldier(who))
+                    else if (_controller != null && _controller.IsMainSoldier(who))
                         FloatLabelEmitter.EmitTextStrike(who, Strings.Common("DODGED"));
-                    else if (_controller.IsMainSoldier(caster))
+                    else if (_controller != null && _controller.IsMainSoldier(caster))
                         FloatLabelEmitter.EmitTextStrike(who, Strings.Common("MISS"));
                 }
                 else
@@ -856,7 +860,7 @@ namespace ME.Entity
                     // striken
                     if (!dmg.isHidden)
                     {
-                        if (_controller.IsMainSoldier(who))
+                        if (_controller != null && _controller.IsMainSoldier(who))
                         {
                             if (dmg.hitPoint != 0.0f)
                             {
@@ -865,7 +869,7 @@ namespace ME.Entity
                             if (dmg.absorbed != 0.0f)
                                 FloatLabelEmitter.EmitTextStrike(who, Strings.Common("ABSORBED"));
                         }
-                        else if (_controller.IsMainSoldierChain(caster))
+                        else if (_controller != null && _controller.IsMainSoldierChain(caster))
                         {
                             if (dmg.hitPoint != 0.0f)
                             {
