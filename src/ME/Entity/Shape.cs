@@ -119,7 +119,10 @@ namespace ME.Entity
 			for (LinkedListNode<Skill> node = _spells.First; node != null; node = node.Next)
 			{
 				Skill skill = node.Value;
-				skill.StartCoolingForce(time);
+				if (skill != null)
+				{
+					skill.StartCoolingForce(time);
+				}
 			}
 		}
 
@@ -128,7 +131,10 @@ namespace ME.Entity
 			for (LinkedListNode<Skill> node = _spells.First; node != null; node = node.Next)
 			{
 				Skill skill = node.Value;
-				skill.StopCooling();
+				if (skill != null)
+				{
+					skill.StopCooling();
+				}
 			}
 		}
 
@@ -217,9 +223,8 @@ namespace ME.Entity
 			for (LinkedListNode<Skill> node = _spells.First; node != null; node = node.Next)
 			{
 				Skill skill = node.Value;
-				// Unlike the other lookups this does not skip null entries, so a slot added by
-				// AddEmptySpell before the match throws here.
-				if (skill.id == id)
+				// Like the other lookups this skips null entries left by AddEmptySpell.
+				if (skill != null && skill.id == id)
 				{
 					return skill;
 				}
