@@ -712,7 +712,10 @@ namespace ME.Entity
             {
                 // An effect already on this id is destroyed first, so one buff id never holds two
                 // live effects.
-                go_proxy.DestorySelf();
+                if (go_proxy != null)
+                {
+                    go_proxy.DestorySelf();
+                }
                 _buffFxs[id] = _CreateEffect(path);
             }
             else
@@ -732,7 +735,10 @@ namespace ME.Entity
             {
                 // The dictionary entry is kept after the effect is destroyed. A later
                 // CreateBuffEffect with the same id replaces it.
-                go_proxy.DestorySelf();
+                if (go_proxy != null)
+                {
+                    go_proxy.DestorySelf();
+                }
             }
         }
 
