@@ -2247,7 +2247,7 @@ namespace ME.Entity
 
                 if (!string.IsNullOrEmpty(this._data.freeAnim))
                 {
-                    this._caster.PlayAnim(this._animTag, this._speedFinal);
+                    this._caster.PlayAnim(this._data.freeAnim, this._speedFinal);
                 }
             }
 
@@ -2284,7 +2284,7 @@ namespace ME.Entity
                 {
                     const float TEN_DEG_TO_RAD = 10f * MathUtils.TO_RAD;
                     var t = TEN_DEG_TO_RAD * deltaTime / a_angle;
-                    _caster.SetForward(Vector3.Slerp(old_forward, new_forward, t / a_angle), true);
+                    _caster.SetForward(Vector3.Slerp(old_forward, new_forward, t), true);
                 }
             }
         }
