@@ -87,7 +87,7 @@ namespace ME.Entity {
 		public static Type GetEventType(int index) {
 			if(index >= 0 && index < _lreg.Count) {
 				var pool = _lreg[index];
-				return pool.type;
+				return pool == null ? null : pool.type;
 			}
 			return null;
 		}
