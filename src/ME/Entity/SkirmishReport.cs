@@ -175,6 +175,11 @@ namespace ME.Entity {
 			byte[] raw = File.ReadAllBytes(fn);
 			byte[] content = null;
 			ZlibHelper.Inflate(raw, out content);
+			if(content == null) {
+				Debug.LogErrorFormat("can not open report {0} dump: {1}", fn, Converter.Dump("RAW: ", raw, 10));
+				ret._closed = true;
+				return ret;
+			}
 			MemoryStream ms = new MemoryStream(content);
 			try {
 				ret._timeline = new SkirmishTimelineReader(ms, ret._digest.events);
