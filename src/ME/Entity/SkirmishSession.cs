@@ -265,7 +265,7 @@ namespace ME.Entity
 
             // Only entries with a boss id above 0 count. The star goal and the stars task both use
             // this count.
-            for (int i = 0, j = _enemyPlayer.template.bosses.Count; i < j; ++i)
+            for (int i = 0, j = _enemyPlayer.template.bosses == null ? 0 : _enemyPlayer.template.bosses.Count; i < j; ++i)
             {
                 if (_enemyPlayer.template.bosses[i].boss > 0)
                 {
