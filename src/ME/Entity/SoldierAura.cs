@@ -171,11 +171,12 @@ namespace ME.Entity {
 			_addAura();
 		}
 
-		private void _caster_Destroy() { Release(); }
+		private void _caster_Destroy() { _scene.OnSoldierAuraEnded(this); Release(); }
 
 		private void _caster_Die() {
 			// Auras flagged AffectDead outlive their caster's death; others end with it.
 			if ((_data.mode & EAuraMode.AffectDead) == 0) {
+				_scene.OnSoldierAuraEnded(this);
 				Release();
 			}
 		}
@@ -417,6 +418,7 @@ namespace ME.Entity {
 				// A time of 0 or less makes the aura permanent; otherwise it is released once the
 				// remaining time runs out.
 				if ((_runtime -= deltaTime) <= 0) {
+					_scene.OnSoldierAuraEnded(this);
 					Release();
 					return;
 				}
