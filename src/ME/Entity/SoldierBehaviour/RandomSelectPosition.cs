@@ -22,9 +22,14 @@ namespace ME.Entity.SoldierBehaviour
             pos.x = _ctx.position2d.x + this._distance * Mathf.Sin(rad);
             pos.y = _ctx.position2d.y;
             pos.z = _ctx.position2d.z + this._distance * Mathf.Cos(rad);
-            // New random angles are tried until a point without a barrier is found.
+            // New random angles are tried, a limited number of times, until a point without a barrier is found.
+            int attempts = 0;
             while(_ctx.HasBarrier(pos))
             {
+                if (++attempts > 32)
+                {
+                    return false;
+                }
                 rad = UnityEngine.Random.Range(0f, Mathf.PI * 2f);
                 pos.x = _ctx.position2d.x + this._distance * Mathf.Sin(rad);
                 pos.y = _ctx.position2d.y;
