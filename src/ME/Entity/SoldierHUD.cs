@@ -67,9 +67,18 @@ namespace ME.Entity
             {
                 hpSlider.gameObject.SetActive(false);
             }
+            else
+            {
+                hpSlider.gameObject.SetActive(true);
+            }
             if (spell_progress == 0f)
             {
                 spellSlider.gameObject.SetActive(false);
+            }
+            else
+            {
+                spellSlider.gameObject.SetActive(true);
+                spellSlider.value = spell_progress;
             }
             this.enabled = true;
             this.gameObject.SetActive(true);
