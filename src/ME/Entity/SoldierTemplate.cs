@@ -107,6 +107,7 @@ namespace ME.Entity {
 			z = other.z;
 			gold = other.gold;
 			elixir = other.elixir;
+			panoplys = other.panoplys;
 			prototype = other.prototype;
 		}
 
@@ -168,6 +169,8 @@ namespace ME.Entity {
 			x = build.x;
 			z = build.z;
 			prototype = player == null ? null : player.GetSoldierByGuid(build.guid);
+			gold = 0;
+			elixir = 0;
 
 			// build.store counts as gold or elixir only for storage and collector kinds. Other
 			// kinds do not read it.
