@@ -160,10 +160,11 @@ namespace ME.Entity
 
 		public void Submit(int stars, ME.Scene.EBattleResult result)
 		{
+			bool wasPassed = PlayerManager.IsPassed(chapter, episode);
 			PlayerManager.mainStory.Open(chapter, episode, stars, result);
-			// Checked after Open has recorded the result, so this tests the pass state as it
-			// stands once the result is saved.
-			if (!PlayerManager.IsPassed(chapter, episode))
+			// The pass state is compared before and after Open records the result, so this fires
+			// only when this result passes the episode for the first time.
+			if (!wasPassed && PlayerManager.IsPassed(chapter, episode))
 			{
 				GameStory.OnStoryPassed(this);
 			}
@@ -366,6 +367,8 @@ namespace ME.Entity
 					// is left, and the last pile takes the remainder. Example: value 90, num 4:
 					// the first draw is in [1, 45), the second is up to twice a third of the rest,
 					// and so on.
+					if (num > value)
+						num = value;
 					for (int j = 0, jcount = num - 1; j < jcount; ++j)
 					{
 						// Random.Range with int bounds excludes the max, so with a small remainder
