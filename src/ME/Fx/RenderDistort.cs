@@ -15,7 +15,7 @@ namespace ME.Fx {
             this._refCount++;
 
             var rend = GetComponent<Renderer>();
-            var mat = rend.sharedMaterial;
+            var mat = rend.material;
 
             // Falls back to the main camera when none is assigned.
             if (this.pickCamera == null) this.pickCamera = UnityEngine.Camera.main;
@@ -29,7 +29,7 @@ namespace ME.Fx {
                     this._renderTexture.DiscardContents();
                 }
 
-                // Sets the texture on the shared material asset, not on a per-renderer copy.
+                // Sets the texture on this renderer's own material copy, not on the shared asset.
                 mat.SetTexture("_MainTex", this._renderTexture);
 
             }
