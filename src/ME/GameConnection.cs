@@ -204,7 +204,9 @@ namespace ME
             
             ME.UI.Console.SetServer();
 
-            // The placeholder load entry stays in GameLoad until _tcp_Connected removes it.
+            // The placeholder load entry stays in GameLoad until _tcp_Connected or the next Connect removes it.
+            if (_phantom != null)
+                _phantom.Remove();
             GameLoad.AddEntry(_phantom = new Phantom());
 
             // Every listener from an earlier session is dropped before the response handler is
