@@ -490,8 +490,9 @@ namespace ME
                     if (Equals(name, uiName))
                     {
                         action();
+                        return true;
                     }
-                    return true;
+                    return false;
                 });
             }
             return LuaDLL.lua_yield(L, 0);
@@ -503,25 +504,28 @@ namespace ME
             var rootName = GetString(L, top, 1);
             var colliderType = GetString(L, top, 2);
             var tips = GetString(L, top, 3);
-            GameObject target = null;
-            // Only the "pvp" type resolves a target. Before the prompt is shown, the camera is
-            // focused on the first PVP plant. Any other type leaves target null.
-            switch (colliderType)
-            {
-                case "pvp":
-                    GameObject root = GameObject.Find(rootName);
-                    NebulaeSwitch nebulaeSwitch = root.GetComponent<NebulaeSwitch> ();
-                    target = nebulaeSwitch.GetFirstPVPPlant();
-                    if (target != null)
-                    {
-                        nebulaeSwitch.FocusOnGameObject(target);
-                    }
-                    break;
-                default:
-                    break;
-            }
             Action action = () =>
             {
+                GameObject target = null;
+                // Only the "pvp" type resolves a target. Before the prompt is shown, the camera is
+                // focused on the first PVP plant. Any other type leaves target null.
+                switch (colliderType)
+                {
+                    case "pvp":
+                        GameObject root = GameObject.Find(rootName);
+                        if (root != null)
+                        {
+                            NebulaeSwitch nebulaeSwitch = root.GetComponent<NebulaeSwitch> ();
+                            target = nebulaeSwitch.GetFirstPVPPlant();
+                            if (target != null)
+                            {
+                                nebulaeSwitch.FocusOnGameObject(target);
+                            }
+                        }
+                        break;
+                    default:
+                        break;
+                }
                 Program program = Program.GetProgramByState(L);
                 TutorialUI.ShowClickTheCollider(program, target, tips, (sender, args) =>
                 {
@@ -558,8 +562,9 @@ namespace ME
                     if (Equals(name, rootName))
                     {
                         action();
+                        return true;
                     }
-                    return true;
+                    return false;
                 });
             }
             return LuaDLL.lua_yield(L, 0);
@@ -609,8 +614,9 @@ namespace ME
                     if (Equals(name, rootName))
                     {
                         action();
+                        return true;
                     }
-                    return true;
+                    return false;
                 });
             }
             return LuaDLL.lua_yield(L, 0);
@@ -1213,9 +1219,10 @@ namespace ME
             if (msg != null)
             {
                 // Input is unfrozen only while the level-up screen is open, so the player can
-                // dismiss it. When it closes, input is frozen again and the script resumes. If
-                // that screen is already open, only the unfreeze is needed now.
-                if (TutorialUI.blockInputState)
+                // dismiss it. When it closes, input is frozen again if it was frozen, and the
+                // script resumes. If that screen is already open, only the unfreeze is needed now.
+                bool blocked = TutorialUI.blockInputState;
+                if (blocked)
                 {
                     if (UIManager.Find("升级界面") != null)
                     {
@@ -1232,20 +1239,23 @@ namespace ME
                             return false;
                         });
                     }
-                    new GameGuideUIManagerHandler("OnClose", (name, frame) => {
-                        if (Equals(name, "升级界面"))
+                }
+                new GameGuideUIManagerHandler("OnClose", (name, frame) => {
+                    if (Equals(name, "升级界面"))
+                    {
+                        if (blocked)
                         {
                             FreezeTouch(L);
-                            Program prog = Program.GetProgramByState(L);
-                            if (prog != null)
-                            {
-                                prog.Resume();
-                            }
-                            return true;
                         }
-                        return false;
-                    });
-                }
+                        Program prog = Program.GetProgramByState(L);
+                        if (prog != null)
+                        {
+                            prog.Resume();
+                        }
+                        return true;
+                    }
+                    return false;
+                });
                 // The script waits only when a level-up message is pending. With none, it
                 // continues at once.
                 return LuaDLL.lua_yield(L, 0);
