@@ -175,6 +175,10 @@ namespace ME
         /// </summary>
         public IxnelixProduct GetProduct(string productID)
         {
+            if (this._products == null)
+            {
+                return null;
+            }
             var cnt = this._products.Count;
             for (var i = 0; i < cnt; i ++)
             {
