@@ -120,8 +120,12 @@ namespace ME
 				}
 			}
 
-			// Above the last bound, the last segment's slope is extended; with only one row this
-			// indexes -1 and throws.
+			// Above the last bound, the last segment's slope is extended; with only one row the
+			// single price is used.
+			if (list1 < 2)
+			{
+				return unitprice[0];
+			}
 			return Mathf.CeilToInt((float)(resource - interval[list1 - 2]) / (float)(interval[list1 - 1] - interval[list1 - 2]) * (unitprice[list1 - 1] - unitprice[list1 - 2]) + unitprice[list1 - 2]);
 		}
 	}
