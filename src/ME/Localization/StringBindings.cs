@@ -74,7 +74,7 @@ namespace ME.Localization
                         {
                             label.text = StringProvider.LoadString(bundle[j], prefix[j], key);
                         }
-                        if (string.IsNullOrEmpty(label.text))
+                        if (prefix.Length <= j || string.IsNullOrEmpty(label.text))
                         {
                             label.text = StringProvider.LoadString(bundle[j], key);
                         }
