@@ -39,6 +39,7 @@ namespace ME.Localization {
             _rootpath = root_path;
             _langs = langs;
             _langIndex = 0;
+            _lang = (langs != null && langs.Length > 0) ? langs[0] : null;
 
             _parser = parser;
             _tagName = tag;
