@@ -69,7 +69,7 @@ namespace ME
 
         public static int RoundToInt(float val)
         {
-            return (int)(val + .5f);
+            return Mathf.FloorToInt(val + .5f);
         }
 
         public static int Bit2Idx(int val)
@@ -195,6 +195,14 @@ namespace ME
             if (!SolveQuadratic(num3, num4, num5, ref num1, ref num2))
             {
                 return false;
+            }
+            if (num1 < 0f)
+            {
+                num1 = num2;
+                if (num1 < 0f)
+                {
+                    return false;
+                }
             }
             pointRp = ray.origin  + ray.direction * num1;
             return true;
