@@ -632,9 +632,9 @@ namespace ME.Media.Actor
 		/// </summary>
 		public ActorStackEntry Replace(ActorData newData)
 		{
-			// Replaces the data of the first entry, which is the bottom of the stack, yet returns
-			// the last entry. With an empty stack it pushes instead.
-			var node = _actorStack.First;
+			// Replaces the data of the last entry, which is the top of the stack, and returns
+			// that entry. With an empty stack it pushes instead.
+			var node = _actorStack.Last;
 			if (node == null)
 			{
 				return Push(newData);
