@@ -235,10 +235,10 @@ namespace ME.Media.Actor
                     anim.wrapMode = animInfo.wrapMode;
                     anim.layer = animInfo.layer;
                     // Stretches the clip to the requested length: speed 1, clip 2s, length 4 gives
-                    // speed 1 × 4/2 = 2.
+                    // speed 1 × 2/4 = 0.5.
                     if (length != 0 && anim.length != 0)
                     {
-                        anim.speed = Mathf.Max(0, speed * animInfo.speed * (1 + _timeScale)) * length / anim.length;
+                        anim.speed = Mathf.Max(0, speed * animInfo.speed * (1 + _timeScale)) * anim.length / length;
                     }
                     else
                     {
@@ -280,7 +280,7 @@ namespace ME.Media.Actor
                         anim.layer = animInfo.layer;
                         if (length != 0 && anim.length != 0)
                         {
-                            anim.speed = Mathf.Max(0, speed * animInfo.speed * (1 + _timeScale)) * length / anim.length;
+                            anim.speed = Mathf.Max(0, speed * animInfo.speed * (1 + _timeScale)) * anim.length / length;
                         }
                         else
                         {
