@@ -11,7 +11,8 @@ namespace ME.Media.Fx {
         }
 
         public static Billboard Setup(GameObject go) {
-            return go.GetComponent<Billboard>() ?? go.AddComponent<Billboard>();
+            var billboard = go.GetComponent<Billboard>();
+            return billboard != null ? billboard : go.AddComponent<Billboard>();
         }
 
         public void SetCamera(Transform cam) {
