@@ -65,6 +65,7 @@ namespace ME.Media.Fx {
                 StartCoroutine("_Highlight");
             }
             else {
+                StopCoroutine("_Highlight");
                 StartCoroutine("_Highlight");
             }
         }
