@@ -19,6 +19,7 @@ namespace ME.Media.Fx {
             look.enabled = bindRoot != null;
             look.bindRoot = bindRoot;
             look.bindPoint = bindPoint;
+            if (look._transform == null) look._transform = host.transform;
             look.LateUpdate();
             return look;
         }
