@@ -14,6 +14,7 @@ namespace ME.Media.Fx {
             // A null target leaves the component disabled.
             look.enabled = target != null;
             look.target = target;
+            if (look._transform == null) look._transform = host.transform;
             look.LateUpdate();
             return look;
         }
