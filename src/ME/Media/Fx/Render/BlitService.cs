@@ -15,7 +15,7 @@ namespace ME.Media.Fx.Render {
 	    public static BlitService GetInstance() {
 
             var cam = Camera.main;
-            if (cam != null) return cam.GetComponent<BlitService>() ?? cam.gameObject.AddComponent<BlitService>();
+            if (cam != null) { var service = cam.GetComponent<BlitService>(); return service != null ? service : cam.gameObject.AddComponent<BlitService>(); }
 
             return null;
 
