@@ -30,10 +30,12 @@ namespace ME.Media.Fx.Render {
             
 			if (!SystemInfo.supportsImageEffects || !SystemInfo.supportsRenderTextures || !this.shader || !this.shader.isSupported) {
 				this.enabled = false;
-			} else if (_material == null) {
+			} else {
                 _ref++;
-                _material = new Material(this.shader);
-                _material.hideFlags = HideFlags.HideAndDontSave;
+                if (_material == null) {
+                    _material = new Material(this.shader);
+                    _material.hideFlags = HideFlags.HideAndDontSave;
+                }
             }
 
 		}
