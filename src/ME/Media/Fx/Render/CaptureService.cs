@@ -25,7 +25,8 @@ namespace ME.Media.Fx.Render {
         UITexture _uiTexture;
 
         private Blur GetBlur(Camera cam) {
-            Blur blur = cam.GetComponent<Blur>() ?? cam.gameObject.AddComponent<Blur>();
+            Blur blur = cam.GetComponent<Blur>();
+            if (blur == null) blur = cam.gameObject.AddComponent<Blur>();
             blur.blurIterations = blurIterations;
             blur.blurSize = blurSize;
             blur.enabled = true;
