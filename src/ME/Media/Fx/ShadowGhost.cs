@@ -87,14 +87,14 @@ namespace ME.Media.Fx {
                 _represent.Refreshed += _represent_Refreshed;
             }
 
-            // Materials are rebuilt only when the source material changes; the array only grows,
-            // and _usedSize limits how many slots are tinted.
-            if (_matSource != mat_src) {
-                int dstSize = snap.sharedMaterials.Length;
+            // Materials are rebuilt only when the source material or the renderer's material count
+            // changes; the array is resized to that count, and _usedSize limits how many slots are tinted.
+            int dstSize = snap.sharedMaterials.Length;
+            if (_matSource != mat_src || _usedSize != dstSize) {
                 int orgSize = _matInstance != null ? _matInstance.Length : 0;
 
                 _usedSize = dstSize;
-                if (orgSize < dstSize) {
+                if (orgSize != dstSize) {
                     _ReleaseMaterials();
                     _matInstance = new Material[dstSize];
                 }
@@ -112,6 +112,8 @@ namespace ME.Media.Fx {
                             Destroy(mat);
                         }
                         _matInstance[i] = new Material(mat_src);
+                    } else {
+                        mat.CopyPropertiesFromMaterial(mat_src);
                     }
                 }
                 _meshRenderer.sharedMaterials = _matInstance;
