@@ -32,11 +32,12 @@ namespace ME.Media.Helper {
                 s.enabled = true;
             } else {
 
+                Vector3 originalScale = go.transform.localScale;
                 s = go.AddComponent<Spring>();
                 s.motionK = k;
                 s.damp = d;
 
-                s.toScale = go.transform.localScale;
+                s.toScale = originalScale;
             }
 
             return s;
@@ -63,6 +64,8 @@ namespace ME.Media.Helper {
                 s.damp = d;
                 s.fromScale = from;
                 s.toScale = to;
+                if (go.activeInHierarchy)
+                    s.OnEnable();
             }          
 
             return s;
