@@ -32,6 +32,7 @@ namespace ME.Media.Helper {
                 // Restarting by name stops the pending wait, so only the latest call's delay and
                 // value take effect.
                 go.StopCoroutine("Start");
+                go.time = time;
                 go.StartCoroutine("Start");
             }
             go.time = time;
