@@ -28,11 +28,16 @@ namespace ME.Media {
         }
 
         void Update() {
-            if (this.source != null && this.target != null) {
+            if (IsAlive(this.source) && IsAlive(this.target)) {
                 this.target.scale = this.source.scale;
             } else {
                 Destroy(this);
             }
+        }
+
+        private static bool IsAlive(IScalable scalable) {
+            var unityObject = scalable as UnityEngine.Object;
+            return ReferenceEquals(unityObject, null) ? scalable != null : unityObject != null;
         }
     }
 }
