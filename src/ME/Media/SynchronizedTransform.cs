@@ -23,7 +23,8 @@ namespace ME.Media {
         /// disabled when bindRoot is null.
         /// </summary>
         public static SynchronizedTransform Setup(GameObject host, Transform bindRoot, BindPoint bindPoint) {
-            var go = host.GetComponent<SynchronizedTransform>() ?? host.AddComponent<SynchronizedTransform>();
+            var go = host.GetComponent<SynchronizedTransform>();
+            if (go == null) go = host.AddComponent<SynchronizedTransform>();
             go.enabled = bindRoot != null;
             go.bindRoot = bindRoot;
             go.bindPoint = bindPoint;
@@ -45,7 +46,7 @@ namespace ME.Media {
         /// </summary>
         void Update() {
             if (this.bindPoint != null) {
-                var trans = this.bindPoint.transform ?? this.bindRoot;
+                var trans = this.bindPoint.transform != null ? this.bindPoint.transform : this.bindRoot;
                 if (trans != null && this._transform != null) {
                     this._transform.position = trans.position;
                     this._transform.rotation = trans.rotation;
