@@ -238,22 +238,21 @@ namespace ME.Net {
             }
 
             // Only one BeginSend may be pending at a time. Later data is queued and sent in order
-            // by _OnBeginSend. Data sent while not Running stays queued until a send is already in
-            // progress.
-            if (_isSending == false) {
-                if ((_sock != null) && (_state == SocketState.Running)) {
-                    DataBlock block = new DataBlock(data);
-                    _isSending = true;
-                    _sock.BeginSend(block.data, block.offset, block.size, SocketFlags.None, _OnBeginSend, block);
-                }
-                else {
-                    lock (_sendQueue) {
+            // by _OnBeginSend. Data sent while not Running stays queued and goes out, in order,
+            // with the next send made once Running.
+            lock (_sendQueue) {
+                if (_isSending == false) {
+                    if ((_sock != null) && (_state == SocketState.Running)) {
+                        _sendQueue.PushBack(new DataBlock(data));
+                        DataBlock block = _sendQueue.Pop();
+                        _isSending = true;
+                        _sock.BeginSend(block.data, block.offset, block.size, SocketFlags.None, _OnBeginSend, block);
+                    }
+                    else {
                         _sendQueue.PushBack(new DataBlock(data));
                     }
                 }
-            }
-            else {
-                lock (_sendQueue) {
+                else {
                     _sendQueue.PushBack(new DataBlock(data));
                 }
             }
@@ -302,6 +301,12 @@ namespace ME.Net {
                 _sock = null;
             }
 
+            lock (_sendQueue) {
+                while (!_sendQueue.Pop().IsEmpty()) {
+                }
+                _isSending = false;
+            }
+
             if (_logWriter != null) {
                 _logWriter.Dispose();
                 _logWriter = null;
@@ -341,7 +346,7 @@ namespace ME.Net {
                 DataBlock cur = (DataBlock)ar.AsyncState;
                 int send = _sock.EndSend(ar);
                 // Zero bytes sent is treated as the peer closing the connection. _isSending stays
-                // true, so later sends only queue.
+                // true until Close resets it, so later sends only queue.
                 if (send == 0) {
                     _state = SocketState.Closing;
                     _OnInternalWarningThreaded(" !! OnSend: 服务器强行关闭连接");
@@ -358,12 +363,12 @@ namespace ME.Net {
                     DataBlock next;
                     lock (_sendQueue) {
                         next = _sendQueue.Pop();
+                        if (next.IsEmpty()) {
+                            _isSending = false;
+                        }
                     }
                     if (!next.IsEmpty()) {
                         _sock.BeginSend(next.data, next.offset, next.size, SocketFlags.None, _OnBeginSend, next);
-                    }
-                    else {
-                        _isSending = false;
                     }
                 }
             }
