@@ -446,7 +446,7 @@ namespace ME
                                 for (AttrType i = AttrType.enmAttrType_BossAssetKongJu; (int)i <= 4106; ++i)
                                 {
                                     int store   = PlayerManager.mainPlayer.GetStarResource((int)i);
-                                    if (store < scienceStore.bossMaterialStore)
+                                    if (scienceStore == null || store < scienceStore.bossMaterialStore)
                                     {
                                         full    = false;
                                         break;
