@@ -331,9 +331,12 @@ namespace ME
                     GameLog.Warning(ELogCat.Story, "不能跳着开启{0}-{1}>1", ep, last);
                     return false;
                 }
-                // This adds an entry each time, so replaying a passed episode still makes the list
-                // longer.
-                _open.Add(true);        // 设置过关
+                // This adds an entry only for a new episode, so replaying a passed episode keeps
+                // the list length.
+                if (ep >= _open.Count)
+                {
+                    _open.Add(true);        // 设置过关
+                }
                 if (_stars.ContainsKey(ep))
                 {
                     // Local stars only go up, so a worse replay keeps the best result.
