@@ -635,7 +635,7 @@ namespace ME.Scene
 		public void StopTranslate()
 		{
 			// Freezes at the current eased position by making it the new target.
-			this._viewPosition_t = this._viewPosition_c;
+			this._viewPosition_t = new Vector3(this._viewPosition_c.x, this._viewPosition_c.y, this._viewPosition_c.z - this._target_t);
 			this._represent.positionRp = this._viewPosition_c;
 			this._viewPositionChanged = false;
 		}
