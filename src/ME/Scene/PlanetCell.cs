@@ -47,6 +47,8 @@ namespace ME.Scene
 			_agentId = int.MinValue;
 			_layerId = 0;
 			_zoneId = int.MinValue;
+			_nbrushfire = float.MaxValue;
+			_qbrushfire = float.MaxValue;
 			_mask = EBarrierMask.None;
 			_reachfire = new Dictionary<int, int>();
 		}
