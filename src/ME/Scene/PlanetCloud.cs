@@ -141,6 +141,7 @@ namespace ME.Scene
 
 		private void OnDisable()
 		{
+			this._inVision = false;
 			this._HideCloud();
 		}
 
