@@ -40,11 +40,11 @@ namespace ME.Scene
         public float scaleSpeed { 
             get { return _scaleSpeed; } 
             set { 
-                // Setting any animation speed or range to zero disables the component, even if
-                // another animation is still set. Setters that run later can turn Update back off.
+                // Setting the scale speed or range to zero keeps the component enabled while a
+                // rotation speed is still set. Setters that run later can turn Update back off.
                 if (_scaleSpeed != value) {
                     _scaleSpeed = value;
-                    enabled = _scaleSpeed != 0;
+                    enabled = _scaleSpeed != 0 || _rotateSpeed != 0;
                 }
             } 
         }
@@ -75,7 +75,7 @@ namespace ME.Scene
             set {
                 if (_scaleRange != value) {
                     _scaleRange = value;
-                    enabled = _scaleRange != 0;
+                    enabled = _scaleRange != 0 || _rotateSpeed != 0;
                 }
             }
         }
@@ -170,9 +170,9 @@ namespace ME.Scene
         public void Reset(PlanetDecalData data, Color32 color, float size, float height)
         {
             enabled = false;
-            // Updates the size through the property, which skips the work when the value is
-            // unchanged.
-            scale = size;
+            // Always applies the size, since an animation may have changed the transform scale.
+            _scale = size;
+            SetScale(size, size, size);
             _scaleRange = 0f;
             _scaleTime = 0f;
             _scaleSpeed = 0f;
