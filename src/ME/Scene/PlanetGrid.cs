@@ -496,12 +496,16 @@ namespace ME.Scene
         public PlanetTile GetPlanetTile(float fxRp, float fyRp)
         {
             // The fraction is kept until the final cast, so -0.5 becomes tileWidth-0.5 and then
-            // tileWidth-1. An exact negative multiple gives tileWidth, which is one past the end
-            // of the array.
+            // tileWidth-1. An exact negative multiple gives tileWidth, which is folded back to
+            // 0.
             var fx = fxRp - _tileWidth_s * (int)(fxRp / _tileWidth_s);
             var fz = fyRp - _tileHeight_s * (int)(fyRp / _tileHeight_s);
             int x = (int)(fxRp < 0 ? _tileWidth_s + fx : fx);
             int z = (int)(fyRp < 0 ? _tileHeight_s + fz : fz);
+            if (x == _tileWidth_s)
+                x = 0;
+            if (z == _tileHeight_s)
+                z = 0;
             return _tiles_s[x, z];
         }
         /// <summary>
@@ -546,10 +550,16 @@ namespace ME.Scene
         public PlanetCell GetPlanetCell(float fx, float fy)
         {
             // Same float wrap as Wrap2d(Vector3), then truncation to a cell index. A negative
-            // exact multiple indexes one past the end.
+            // exact multiple is folded back to 0.
             var _fx = fx - _width * (int)(fx / _width);
             var _fz = fy - _height * (int)(fy / _height);
-            return _grid_s[(int)(fx < 0 ? _width + _fx : _fx), (int)(fy < 0 ? _height + _fz : _fz)];
+            int ix = (int)(fx < 0 ? _width + _fx : _fx);
+            int iz = (int)(fy < 0 ? _height + _fz : _fz);
+            if (ix == _width)
+                ix = 0;
+            if (iz == _height)
+                iz = 0;
+            return _grid_s[ix, iz];
         }
 
         /// <summary>
