@@ -288,6 +288,7 @@ namespace ME.Scene
         /// </summary>
         void _PutdownImmediate()
         {
+            this.StopCoroutine("_Putdown");
             GameAudio.Play(putSound);
             arrow.SetActive(false);
             _scene.HideDecal(ref _hint);
