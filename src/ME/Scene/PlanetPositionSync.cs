@@ -16,7 +16,7 @@ namespace ME.Scene
         Vector3 _pos2d;
         [SerializeField]
         bool _auto = false;
-        public Quaternion _rot;
+        public Quaternion _rot = Quaternion.identity;
         bool _inVision;
         Transform _transform;
 
