@@ -48,7 +48,7 @@ namespace ME.Scene
             var fx = Mathf.FloorToInt(sx);
             var fy = Mathf.FloorToInt(sy);
 
-            if (sx <= sy)
+            if (sx - fx >= sy - fy)
             {
                 // left top triangle
                 Vector3 result = Vector3.zero;
