@@ -223,7 +223,7 @@ namespace ME.Scripting.Lua
 
                 if(LuaDLL.lua_pcall(_StatePtr,0,LuaDLL.LUA_MULTRET,-2) != 0)
                 {
-                    LuaDLL.lua_pop(_StatePtr,1);
+                    LuaDLL.lua_pop(_StatePtr,2);
                     return false;
                 }
 
@@ -237,7 +237,7 @@ namespace ME.Scripting.Lua
             {                
                 var str = LuaDLL.lua_tostring(_StatePtr,-1);
                 UnityEngine.Debug.LogError(str);
-                LuaDLL.lua_pop(_StatePtr,1);                
+                LuaDLL.lua_pop(_StatePtr,2);                
                 return false;
             }
         }
