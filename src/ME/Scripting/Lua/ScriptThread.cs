@@ -55,7 +55,7 @@ namespace ME.Scripting.Lua
             // The wrapper adds one line before the text, so line numbers in errors are one higher
             // than in text.
             text = "return function(self)\n" + text + "\nend";
-            this._thread.lua_pushstdcallcfunction(this._ErrorReport);
+            this._thread.lua_pushstdcallcfunction(_errorReportFn);
             int num = LuaDLL.lua_gettop(this._thread);
             if (this.LoadScript(text))
             {
@@ -80,6 +80,14 @@ namespace ME.Scripting.Lua
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public int _ErrorReport(System.IntPtr L)
+        {
+            return ErrorReportStatic(L);
+        }
+
+        private static readonly LuaCSFunction _errorReportFn = ErrorReportStatic;
+
+        [MonoPInvokeCallback(typeof(LuaCSFunction))]
+        private static int ErrorReportStatic(System.IntPtr L)
         {
             // 抄的toluaL_exception 中的方法
             LuaDLL.lua_getglobal(L, "debug");
