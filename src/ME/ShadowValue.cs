@@ -71,7 +71,8 @@ namespace ME {
 			// A null shadow means set never ran. The first get records the default's text and
 			// returns without checking.
 			if (shadow == null) {
-				shadow = default(T).ToString();
+				T d = default(T);
+				shadow = d == null ? null : d.ToString();
 			} else {
 
                 // warn: string is alloc memory
