@@ -482,6 +482,11 @@ namespace ME.UI
 		
 		public void OnHomeButton()
 		{
+			// Leaves edit mode first, so the layout is saved and the home planet's tint is
+			// restored before the switch reads it.
+			if (isopen) {
+				OnToggleValueChange();
+			}
 			galaxySwitch.ToPlanet(galaxySwitch.planets[0].transform);
 		}
 
