@@ -105,8 +105,7 @@ namespace ME.UI
             SetTweenPositon(leftTweenPosition,leftRect.anchoredPosition3D,new Vector3(-191,0,0));
             SetTweenPositon(rightTweenPosition,rightRect.anchoredPosition3D,new Vector3(290,0,0));
             InitToggleState();
-            // Started by name so StopAllCoroutines in ClearAllItemList can stop it; the 0.3 s wait
-            // matches the panel tween.
+            // Started by name; the 0.3 s wait matches the panel tween.
             StartCoroutine("_openBagUI", moveEnd);
         }
 
@@ -194,8 +193,12 @@ namespace ME.UI
         /// </summary>
         private void ClearAllItemList()
         {
-            // Stops every coroutine on this component, including a pending open or close callback.
-            StopAllCoroutines();
+            // Stops only the item fill coroutines; a pending open or close callback keeps running.
+            StopCoroutine("InstantiateAllItem");
+            StopCoroutine("InstantiateEquipItem");
+            StopCoroutine("InstantiateStatueItem");
+            StopCoroutine("InstantiateRuneItem");
+            StopCoroutine("InstantiateOthersItem");
             // The check mark is moved out of the grid first, or destroying the selected item would
             // destroy it too.
             checkMark.transform.SetParent(grid.parent);
