@@ -112,8 +112,11 @@ namespace ME.UI
                                 Object.DestroyImmediate(_prepareGo);
                                 _prepareGo = null;
                             }
-                            _battleUIGo = Object.Instantiate<GameObject>(pvpArtUIPrefab);
-                            _battleUIGo.transform.SetParent(this.transform, false);
+                            if (_battleUIGo == null)
+                            {
+                                _battleUIGo = Object.Instantiate<GameObject>(pvpArtUIPrefab);
+                                _battleUIGo.transform.SetParent(this.transform, false);
+                            }
                         }
                         break;
                     case Scene.EBattleState.Harvest:
