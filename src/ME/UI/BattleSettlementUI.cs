@@ -267,6 +267,11 @@ namespace ME.UI
 
 			cupsChanger.ResourceChange(0, session.changeCups, recursive:true);
 
+			if (_items != null) {
+				foreach (UIItemTemplate old in _items) {
+					Destroy(old.gameObject);
+				}
+			}
 			_items = new List<UIItemTemplate>();
             
 			int starts = 0;
