@@ -13,11 +13,16 @@ namespace ME.UI
 		private PlanetScene _scene;
 
 		/// <summary>
-		/// Rebuilds on every enable without removing earlier rows, so re-enabling adds duplicates.
+		/// Removes earlier rows and rebuilds on every enable.
 		/// </summary>
 		private void OnEnable()
 		{
 			_scene = GameStory.GetScene();
+			for (int i = taskParent.childCount - 1; i >= 0; i--) {
+				Transform child = taskParent.GetChild(i);
+				child.SetParent(null, false);
+				Destroy(child.gameObject);
+			}
 			SetTasks();
 		}
 
