@@ -678,6 +678,14 @@ namespace ME.UI
             _ownPlanetSoldier.Unregister2("RemoveBuff", OnSoldierBuffRemove);
             _ownPlanetSoldier.Register2("RemoveBuff", OnSoldierBuffRemove);
 
+            if (_buffs != null)
+            {
+                for (int i = 0, imax = _buffs.Count; i < imax; i++)
+                {
+                    _buffs[i].gameObject.SetActive(false);
+                }
+            }
+
             // Buffs already on the new soldier are replayed through the add handler so the icons
             // match its current state.
             _ownPlanetSoldier.ForEachBuff_unsafe( (Buff buff) => {
