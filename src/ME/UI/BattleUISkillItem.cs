@@ -111,16 +111,13 @@ namespace ME.UI
             skillButton.interactable = (_skill.usage != ESkillUsage.Passive);
             passiveGo.SetActive(_skill.usage == ESkillUsage.Passive);
 
-            // If the skill is already cooling, the countdown starts at once and this call does not
-            // subscribe to CoolingStarted.
+            // If the skill is already cooling, the countdown starts at once. Either way this call
+            // subscribes to CoolingStarted.
             if (_skill.isCooling)
             {
                 StartCooldown(null, null);
             }
-            else
-            {
-                _skill.CoolingStarted += StartCooldown;
-            }
+            _skill.CoolingStarted += StartCooldown;
 
             _skill.Register2("OnBegin", OnSkillBegin);
             _skill.Register2("OnFinish", OnSkillFinish);
@@ -398,7 +395,7 @@ namespace ME.UI
                 return;
             }
 
-            switch (_skill.data.costType)
+            switch (_skillData.costType)
             {
                 case ME.Entity.ESkillCostType.HitPoint:
                     image.color = (_skill.data.costValue <= _soldier.hitPoint ? Color.white : Color.cyan);
