@@ -227,6 +227,8 @@ namespace ME.UI
 
         TweenPosition _tween;
 
+        Vector3 _iconLocalPosition;
+
         public BossAtlasSpell spell_source;
 
         public BossAtlasData data { get; private set; }
@@ -250,6 +252,7 @@ namespace ME.UI
             // in world space.
             _tween = bossIcon.GetComponent<TweenPosition>();
             _tween.worldSpace = true;
+            _iconLocalPosition = bossIcon.transform.localPosition;
             _spells = new BossAtlasSpell[4];
             _spells[0] = _NewSpell();
             _spells[1] = _NewSpell();
@@ -279,9 +282,9 @@ namespace ME.UI
                 this.bossIcon.gameObject.SetActive(true);
                 bossIcon.sprite = AtlasFinder.LoadSprite(_soldier_data.icon);
                 _tween.from = from;
-                // The tween target is read before ResetToBeginning moves the icon to the from
-                // point, so the icon flies back to where it was laid out.
-                _tween.to = bossIcon.transform.position;
+                // The tween target is the icon's laid-out position, kept from Awake, so the icon
+                // flies back to where it was laid out.
+                _tween.to = bossIcon.transform.parent.TransformPoint(_iconLocalPosition);
                 _tween.ResetToBeginning();
                 _tween.PlayForward();
                 int count = _atlas_data.spells != null ? _atlas_data.spells.Length : 0;
