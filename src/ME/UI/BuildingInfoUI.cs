@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using System.Linq;
 using ME.Entity;
 using ME.Localization;
 using ME.Media.Actor;
@@ -52,9 +53,8 @@ namespace ME.UI
                 // per second (36 seconds per turn).
                 _actorProxy.localRotation = Quaternion.Euler(new Vector3(-24, 0, 0)) * Quaternion.Euler(0, Time.realtimeSinceStartup * 10, 0);
                 Vector3 scale = _actorProxy.transform.localScale;
-                // Each frame the z scale is replaced with a random value from 0.9 to 1.1. This
-                // overwrites the 0.5 depth set in SetBuildingBaseInfo.
-                scale.z = Random.Range(0.9f, 1.1f);
+                // Each frame the z scale is held at the 0.5 depth set in SetBuildingBaseInfo.
+                scale.z = 0.5f;
                 _actorProxy.transform.localScale = scale;
             }
         }
@@ -132,9 +132,9 @@ namespace ME.UI
                     {
                         if (desText != null) desText.gameObject.SetActive(false);
                         towerInfoGo.SetActive(true);
-                        // If attacks is non-null, its first entry is used even when the list is
-                        // empty. Spells are used only when attacks is null.
-                        SkillData skill = GameData.LoadSkillData(soldier.data.attacks != null ? soldier.data.attacks[0] : soldier.data.spells[0]);
+                        // If attacks has entries, its first entry is used. Spells are used only
+                        // when attacks is null or empty.
+                        SkillData skill = GameData.LoadSkillData(soldier.data.attacks != null && soldier.data.attacks.Any() ? soldier.data.attacks[0] : soldier.data.spells[0]);
                         // An early return here still leaves the tower info block visible, holding
                         // whatever text it had before.
                         if (skill == null) return;
