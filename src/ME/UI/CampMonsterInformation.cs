@@ -67,6 +67,10 @@ namespace ME.UI
 		/// </summary>
 		public void SetMonsterInfo(int monsterid, bool showNextInfo)
 		{
+			if(this.monsterid != -1 && monster != null && this.showNextInfo)
+			{
+				monster.Changed -= MonsterLvChange;
+			}
 			this.monsterid = monsterid;
 			if(monsterid == -1) 
 			{
@@ -103,8 +107,8 @@ namespace ME.UI
 		}
 
 		/// <summary>
-		/// Only this unsubscribes, so a panel reused for another unit while enabled keeps its
-		/// earlier subscription.
+		/// Removes the level-change subscription when the panel is disabled; SetMonsterInfo also
+		/// removes the earlier one before showing another unit.
 		/// </summary>
 		void OnDisable()
 		{
