@@ -149,6 +149,11 @@ namespace ME.UI
 
         private void SetArrawState()
         {
+            if (upgradeImage == null)
+            {
+                return;
+            }
+
             // A unit at max level hides its arrow, but the sprite is still set below.
             if (monster.level == monster.data.GetMaxLevel())
             {
