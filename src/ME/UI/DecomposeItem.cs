@@ -22,6 +22,8 @@ namespace ME.UI
         private int remain;
         private int size = 87;
 
+        private static DecomposeItem confirmTarget;
+
         public long guid { get; set; }
         public int id { get; set; }
 
@@ -113,9 +115,14 @@ namespace ME.UI
             if (twoConfirm != null)
             {
                 twoConfirm._title = ME.Localization.StringProvider.LoadString("ui", "家园.熔炉", "@取消分解");
-                // Subscribes on every call, so an instance reused across calls can hold more than
-                // one handler.
+                // Replaces the handler left by the previous call, so an instance reused across calls
+                // holds only one handler.
+                if (!ReferenceEquals(confirmTarget, null))
+                {
+                    twoConfirm.ConfirmHandle -= confirmTarget.CancleDecompose;
+                }
                 twoConfirm.ConfirmHandle += CancleDecompose;
+                confirmTarget = this;
             }
         }
 
