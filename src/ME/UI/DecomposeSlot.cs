@@ -154,9 +154,17 @@ namespace ME.UI
                 // sees at the moment the screen opens.
                 source.Add(new ClientKeyValue(){key = 303,value = Convert.ToInt32(genText.text)});
                 twoConfirm.SetLackSourceInfo(source);
+                if (!ReferenceEquals(confirmOwner, null))
+                {
+                    twoConfirm.ConfirmHandle -= confirmOwner.CompleteDecomposeHandle;
+                }
+                twoConfirm.ConfirmHandle -= CompleteDecomposeHandle;
+                confirmOwner = this;
                 twoConfirm.ConfirmHandle += CompleteDecomposeHandle;
             }
         }
+
+        private static DecomposeSlot confirmOwner;
 
         List<ClientKeyValue> source = new List<ClientKeyValue>();
         
