@@ -214,10 +214,10 @@ namespace ME.UI
 
 		void InitMaterialItem()
 		{
-			// The no-material tip is hidden in both branches; only the collect button colours
+			// The no-material tip is shown only when empty; the collect button colours also
 			// change between empty and non-empty.
 			if (furnace.materialList.Count == 0) {
-				nomaterialTipGo.SetActive(false);
+				nomaterialTipGo.SetActive(true);
 				getImage.color			= new Color32(0, 255, 255, 255);
 				getText.effectColor		= new Color32(26, 26, 26, 255);
 			} else { 
@@ -412,8 +412,9 @@ namespace ME.UI
 				// The dialog is given an empty source list.
 				source.Clear();
 				confirmUI.SetLackSourceInfo(source);
-				// The handler is added every time the dialog is set up, so repeat openings of the
-				// same dialog can stack it and open several slots.
+				// The handler is removed before it is added, so repeat openings of the same
+				// dialog keep only one.
+				confirmUI.ConfirmHandle 		-= OpenSlotHandle;
 				confirmUI.ConfirmHandle 		+= OpenSlotHandle;
 			}
 		}
