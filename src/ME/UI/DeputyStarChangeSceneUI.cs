@@ -62,6 +62,8 @@ namespace ME.UI
         int _originalItem;//动画播放前的原始材料数量
         Player _player;
         CanvasGroup _freeze;
+        UIProxy _richProxy;
+        RichUI _rich;
 
         protected override void Awake()
         {
@@ -92,6 +94,10 @@ namespace ME.UI
             _player.changeSceneHandler -= OnChangeSceneHandler;
             _player.properties.GetIntegerRef("钻石数量").ValueChanged -= gem_ValueChanged;
             _player.Unregister1("RemoveItem", itemCost_ValueChanged);
+            if (_richProxy != null)
+                _richProxy.AssetInstanced -= SetRichUIInfo;
+            if (_rich != null)
+                _rich.ConfirmHandle -= ConfirmOpenStarScene;
         }
 
         void gem_ValueChanged(object sender, EventArgs e)
@@ -318,6 +324,7 @@ namespace ME.UI
             if (!_sourceEnough)
             {
                 UIProxy pr = UIManager.LoadProxy("秒钻界面");
+                _richProxy = pr;
                 if(pr.isInstanced)
                 {
                     SetRichUIInfo(pr,EventArgs.Empty);
@@ -325,6 +332,7 @@ namespace ME.UI
                 else
                 {
                     // The dialog may not be instantiated yet, so its info is filled once it is.
+                    pr.AssetInstanced -= SetRichUIInfo;
                     pr.AssetInstanced += SetRichUIInfo;
                 }
                 return;
@@ -337,11 +345,14 @@ namespace ME.UI
             UIProxy pr = ob as UIProxy;
             if (pr == null)
                 return;
+            pr.AssetInstanced -= SetRichUIInfo;
             RichUI rich = pr.gameObject.GetComponentInChildren<RichUI>();
             if (rich != null)
             {
                 rich.SetLackSourceInfo(_source);
                 rich._content = StringProvider.LoadString("ui", "秒钻界面", "@秒合成装备资源");
+                _rich = rich;
+                rich.ConfirmHandle -= ConfirmOpenStarScene;
                 rich.ConfirmHandle += ConfirmOpenStarScene;
             }
         }
