@@ -75,16 +75,14 @@ namespace ME.UI
 
                 if (have >= need)
                 {
-                    canOpen = true;
+                    canOpen = _source.Count == 0;
                 }
                 else
                 {
-                    // A shortfall sets canOpen false, but a later material that is affordable sets
-                    // it back to true, so canOpen ends up following the last material in
+                    // A shortfall sets canOpen false, and it stays false for the rest of
                     // openMaterial.
                     canOpen = false;
-                    _source.Clear();
-                    // Only the most recent shortfall is kept, as the missing amount; having 30
+                    // Every shortfall is kept, as the missing amount; having 30
                     // against a need of 100 stores 70.
                     _source.Add(new ClientKeyValue { key = m.Key, value = need - have });
                 }
