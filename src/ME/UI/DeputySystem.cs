@@ -632,6 +632,7 @@ namespace ME.UI
         bool _canClear;
 
         int _allTime;
+        Coroutine _upgradingCoroutine;
 
         protected override void Awake()
         {
@@ -665,12 +666,13 @@ namespace ME.UI
         }
 
         /// <summary>
-        /// Only the star listeners are removed here. The gem and resource handlers added in Awake
-        /// stay attached.
+        /// The star listeners and the gem and resource handlers added in Awake are removed here.
         /// </summary>
         protected override void OnDestroy()
         {
             base.OnDestroy();
+            PlayerManager.mainPlayer.properties.GetIntegerRef("钻石数量").ValueChanged -= gem_ValueChanged;
+            PlayerManager.mainPlayer.ResourceChanged -= gold_ValueChanged;
             PlayerManager.mainPlayer.Foreach_Star(star =>
             {
                 star.Unregister0("UpgradeBegin", UpdateUI);
@@ -688,7 +690,10 @@ namespace ME.UI
                 {
                     // Each cooling found restarts the banner countdown, so the last science
                     // cooling found owns the banner.
-                    StopAllCoroutines();
+                    if (_upgradingCoroutine != null)
+                    {
+                        StopCoroutine(_upgradingCoroutine);
+                    }
                     haveUpgradingScienceGo.SetActive(true);
                     noUpgradingScienceGo.SetActive(false);
                     _canClear = false;
@@ -708,7 +713,7 @@ namespace ME.UI
                     }
 
 
-                    StartCoroutine(BeginUpgrading(tu.remain));
+                    _upgradingCoroutine = StartCoroutine(BeginUpgrading(tu.remain));
                 }
             });
             if (!haveCooling)
@@ -839,9 +844,9 @@ namespace ME.UI
                 ds.gameObject.SetActive(true);
                 ds.transform.localPosition = Vector3.zero;
                 ds.transform.localScale = Vector3.one;
-                // The scale and position are set before reparenting, and SetParent keeps world
-                // space, so the final local values depend on itemParent's transform.
-                ds.transform.SetParent(itemParent);
+                // The scale and position are set before reparenting, and SetParent keeps them as
+                // local values under itemParent.
+                ds.transform.SetParent(itemParent, false);
                 ds.SetScienceInfo(_star, _star.data.techList[i]);
                 _items.Add(ds);
 
