@@ -124,6 +124,9 @@ namespace ME.UI
 
             UIManager.UnregisterEvt("OnClose", OnUIClose);
 
+            PlayerManager.mainPlayer.properties.GetIntegerRef("钻石数量").ValueChanged -= this.gem_ValueChanged;
+            PlayerManager.mainPlayer.ResourceChanged -= this.boss1_ValueChanged;
+
             if (this.playerRoster != null)
             {
                 this.playerRoster.bossHandler -= this.BossOpen;
@@ -153,8 +156,8 @@ namespace ME.UI
             for (int j = 0; j < count; j++)
             {
                 DevelopBossItem ag = GameObject.Instantiate(developBossItem);
-                ag.transform.localScale = Vector3.one;
                 ag.transform.SetParent(developBossParent);
+                ag.transform.localScale = Vector3.one;
                 ag.gameObject.SetActive(true);
                 ag.SetBossInfo(GameData.GetBossAt(j).id);
                 ag.clickHandle += this.ClickItem;
@@ -291,6 +294,7 @@ namespace ME.UI
                 this.noOpenButtonGo.SetActive(true);
                 this.upgradeButtonGo.SetActive(false);
                 this.richButtonGo.SetActive(false);
+                this.maxLevelGo.SetActive(false);
             }
             this.UpdataBossInfo();
             this._BeginUpgrade();
