@@ -172,8 +172,7 @@ namespace ME.UI
             if (_hpMax != null) _hpMax.ValueChanged -= OnHPChange;
             if (_mp != null) _mp.ValueChanged -= OnMPChange;
             if (_mpMax != null) _mpMax.ValueChanged -= OnMPChange;
-            // Removes one subscription only, while OnSoldierShapeChange adds one per shape change,
-            // so extra copies can remain.
+            // Removes the single subscription that OnSoldierShapeChange keeps on the current SP ref.
             if (_sp != null) _sp.ValueChanged -= spSkillItem.OnSPChange;
 
             if (_bossHp != null) _bossHp.ValueChanged -= OnBossHpChange;
@@ -544,6 +543,7 @@ namespace ME.UI
             if (sp != null)
             {
                 spSkillItem.SetSkill(sp);
+                _sp.ValueChanged -= spSkillItem.OnSPChange;
                 _sp.ValueChanged += spSkillItem.OnSPChange;
                 spSkillItem.OnSPChange(_sp, EventArgs.Empty);
             }
