@@ -126,6 +126,10 @@ namespace ME.UI
                         bonusTexts[index2].text = "x" + Mathf.FloorToInt((float)reward.Value * totalPercent / 1e4f);
                         index2++;
                     }
+                    for (; index2 < bonusImages.Count; index2++)
+                    {
+                        bonusImages[index2].gameObject.SetActive(false);
+                    }
                     break;
                 case 1:
                     hintText.text = StringProvider.LoadString("ui", "EVP发起者界面", "@胜利");
