@@ -113,6 +113,7 @@ namespace ME.UI
                 // null equip.
                 if (!isEmpty)
                 {
+                    equipmennt.gameObject.SetActive(true);
                     equipmennt.SetItem(equip);
                     equipmennt.SetProfessionImage();
                 }
