@@ -212,7 +212,7 @@ namespace ME.UI
             // StopCoroutine by name only stops coroutines that were started by name.
             this.StopCoroutine("updateNextBatchTime");
             this.StopCoroutine("updateRefreshCDTime");
-            StartCoroutine(updateNextBatchTime());
+            StartCoroutine("updateNextBatchTime");
             
             // The refresh is free of gems once the reset time has passed; the cost then comes from
             // the level's refresh table, and only its first key is shown on the button.
@@ -230,7 +230,7 @@ namespace ME.UI
             }
             else
             {
-                StartCoroutine(updateRefreshCDTime());
+                StartCoroutine("updateRefreshCDTime");
             }            
         }
 
@@ -659,6 +659,7 @@ namespace ME.UI
                     List<ClientKeyValue> costs = curShopItem.costs;
 					bool enough = true;
 					bool foreverNotEnough = false;
+					_lackedResource.Clear ();
                     for (int i = 0, max = costs.Count; i < max; i++)
                     {
                         int have = PlayerManager.mainPlayer.GetResource((int)costs[i].key);
@@ -670,11 +671,10 @@ namespace ME.UI
 						}
 
                         // Unlike the refresh path, enough stays false once any cost is lacking.
-                        // The window still receives only the last lacking resource.
+                        // The window receives every lacking resource.
                         if (have < need)
                         {
 							enough = false;
-							_lackedResource.Clear ();
 							_lackedResource.Add (new ClientKeyValue(){key = (int)costs[i].key, value = (need - have)});
                         }
 
