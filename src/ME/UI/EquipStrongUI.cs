@@ -286,17 +286,20 @@ namespace ME.UI
                 maxGo.SetActive(false);
                 _canStrong = false;
 				needResourceOverflow = false;
+				_source.Clear();
 				var strongData = GameData.LoadEquipStrongData(_equip.quality, _equip.data.reqLevel);
 
 				if (strongData != null)
 				{
+					_canStrong = true;
 					foreach (var pair in strongData.needMaterial)
 					{	
 						var own = PlayerManager.mainPlayer.GetResource(pair.Key);
 						var need = pair.Value;
-						// Reassigned on every material, so after the loop it reflects only the
-						// last material checked.
-						_canStrong = own >= need;
+						// Cleared by any lacking material, so after the loop it reflects all
+						// materials checked.
+						var enough = own >= need;
+						_canStrong &= enough;
 
 						if (!needResourceOverflow)
 						{
@@ -305,19 +308,18 @@ namespace ME.UI
 							needResourceOverflow = PlayerManager.mainPlayer.GetResourceToplimit(pair.Key) < need;
 						}
 
-						if (!_canStrong)
+						if (!enough)
                         {
-                            // Cleared per lacking material, so _source holds at most one
-                            // shortfall, the last one found.
-                            _source.Clear();
+                            // Cleared before the loop, so _source holds every shortfall
+                            // found.
                             _source.Add(new ClientKeyValue() { key = pair.Key, value = need - own });
                         }
 
 						// The price label is rewritten for each material and ends up showing the
 						// last one.
 						priceText.text = need.ToString();
-						priceText.color = _canStrong ? UIUtils.EnoughTextColor : UIUtils.LackTextColor;
-						priceOutline.effectColor = _canStrong ? UIUtils.EnoughEffectColor : UIUtils.LackEffectColor;
+						priceText.color = enough ? UIUtils.EnoughTextColor : UIUtils.LackTextColor;
+						priceOutline.effectColor = enough ? UIUtils.EnoughEffectColor : UIUtils.LackEffectColor;
 					}
 				}
 			}
