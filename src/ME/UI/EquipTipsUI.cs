@@ -220,8 +220,7 @@ namespace ME.UI
             }
 
             // For a weapon, row 0 of the fixed stats is taken by the damage line. Fixed rules then
-            // write from row 0 as well, and the clearing loop in SetEquipAttributeInfo skips
-            // weapons.
+            // write from row 1.
             if (equip.part == EEquipPart.Hand)
             {
                 SetTextFixSizeByContent(inherentattrnameArray[0], StringProvider.LoadString("ui", "装备Tip", string.Format("{0} Damage:", equip.damageType.ToString())));
@@ -236,7 +235,7 @@ namespace ME.UI
         /// </summary>
         void SetEquipAttributeInfo()
         {
-            int inherentattrcount = 0;
+            int inherentattrcount = equip.part == EEquipPart.Hand ? 1 : 0;
             int randomattrcount = 0;
             bool haveruneattr = false;
 
@@ -293,13 +292,10 @@ namespace ME.UI
                 }
             });
 
-            if (equip.data.part != EEquipPart.Hand)
+            for (int i = inherentattrcount, count = inherentattrnameArray.Length; i < count; i++)
             {
-                for (int i = inherentattrcount, count = inherentattrnameArray.Length; i < count; i++)
-                {
-                    inherentattrnameArray[i].text = string.Empty;
-                    inherentattrcontentArray[i].text = string.Empty;
-                }
+                inherentattrnameArray[i].text = string.Empty;
+                inherentattrcontentArray[i].text = string.Empty;
             }
             for (int i = randomattrcount, count = randomattrnameArray.Length; i < count; i++)
             {
