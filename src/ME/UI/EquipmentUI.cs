@@ -596,8 +596,12 @@ namespace ME.UI
                 weaponSkill = PlayerManager.mainSoldier.data.GetDefaultSkill();
             }
 
-            // weaponSkill is dereferenced without a check. It stays null when the hand slot holds
-            // an equip whose data is null or whose skill fails to load, and then this line throws.
+            // weaponSkill stays null when the hand slot holds an equip whose data is null or whose
+            // skill fails to load, so the soldier's default skill is used then.
+            if (weaponSkill == null)
+            {
+                weaponSkill = PlayerManager.mainSoldier.data.GetDefaultSkill();
+            }
             var totalAtkTime = weaponSkill.totalTime;
 
             var weaponPoint = GetWeaponPoint(weaponEquip);
@@ -728,7 +732,7 @@ namespace ME.UI
 
             // A skill that fails to load, or has no level 0 data, makes the whole weapon power 0.
             // In that case the rule bonuses in point are dropped too.
-            SkillData skill = GameData.LoadSkillData(equipData.skill);
+            SkillData skill = equipData != null ? GameData.LoadSkillData(equipData.skill) : null;
             if (skill != null)
             {
                 SkillLevelData skillLevelData = skill.GetLevelData(0);
