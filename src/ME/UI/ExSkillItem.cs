@@ -66,6 +66,9 @@ namespace ME.UI
 			}
 			this.skilldata = skilldata;
 			emptyGo.SetActive(false);
+			icon.gameObject.SetActive(true);
+			skillname.gameObject.SetActive(true);
+			easyIntruduction.gameObject.SetActive(true);
 			icon.sprite = AtlasFinder.LoadSprite(skilldata.icon);
 			skillname.text = skilldata.GetTextName();
 			easyIntruduction.text = Strings.GetSkillVars(PlayerManager.mainSoldier, null, 0, skilldata, 0, "desc");
