@@ -198,8 +198,10 @@ namespace ME.UI
 
 		public static void ForEach(System.Action<IFrame> callback)
 		{
-			foreach(var kvp in _reg)
-				callback(kvp.Value);
+			var items = new List<IFrame>(_reg.Values);
+			foreach(var item in items)
+				if (item != null)
+					callback(item);
 		}
 
 		public static void ShowGameUI()
