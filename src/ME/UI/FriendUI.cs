@@ -344,7 +344,7 @@ namespace ME.UI
                         int frienMaxCount = GameData.GetIntPref("好友上限");
                         int friendCount = PlayerManager.friendList.Count;
                         // Tab label shows count against the configured cap, e.g. "(12/50)".
-                        toggles[(int)curToggle].GetComponent<ToggleText>().target.text =
+                        toggles[(int)ToggleType.FriendList].GetComponent<ToggleText>().target.text =
                             StringProvider.LoadString("ui", "好友界面", "@好友列表") +
                             string.Format("({0}/{1})", friendCount, frienMaxCount);
                     });
