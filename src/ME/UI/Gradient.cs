@@ -73,8 +73,8 @@ namespace ME.UI {
         float width = rightX - leftX;
         for (int i = 0; i < length; i++) {
           // Color32.Lerp clamps its fraction to 0 to 1.
-          Color32 left = Color32.Lerp (topLeftColor, bottomLeftColor, (vertices [i].y - bottomY) / height);
-          Color32 right = Color32.Lerp (topRighttColor, bottomRightColor, (vertices [i].y - bottomY) / height);
+          Color32 left = Color32.Lerp (bottomLeftColor, topLeftColor, (vertices [i].y - bottomY) / height);
+          Color32 right = Color32.Lerp (bottomRightColor, topRighttColor, (vertices [i].y - bottomY) / height);
           colors.Add (Color32.Lerp (left, right, (vertices[i].x-leftX)/width ));
         }
         mesh.SetColors (colors);
@@ -115,8 +115,8 @@ namespace ME.UI {
         float height = topY - bottomY;
         float width = rightX - leftX;
         for (int i = 0; i < length; i++) {
-          Color32 left = Color32.Lerp (topLeftColor, bottomLeftColor, (vertices [i].position.y - bottomY) / height);
-          Color32 right = Color32.Lerp (topRighttColor, bottomRightColor, (vertices [i].position.y - bottomY) / height);
+          Color32 left = Color32.Lerp (bottomLeftColor, topLeftColor, (vertices [i].position.y - bottomY) / height);
+          Color32 right = Color32.Lerp (bottomRightColor, topRighttColor, (vertices [i].position.y - bottomY) / height);
           UIVertex v = vertices [i];
           v.color = Color32.Lerp (left, right, (v.position.x - leftX) / width);
           vertices[i] = v;
