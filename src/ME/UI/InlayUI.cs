@@ -213,6 +213,8 @@ namespace ME.UI
         void ClickEquipmentItem(UIItemTemplate equipItem)
         {
             var equip = equipItem.item as PlayerEquip;
+            if (equip == null)
+                return;
             // Relists the same part and hides the currently chosen equipment from the list.
             bag.InitItems (EItemType.Equip, equip.part, _equipmentItem == null ? null : _equipmentItem.item);
         }
