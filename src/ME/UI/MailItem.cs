@@ -28,13 +28,17 @@ namespace ME.UI
 
         public void SetMailInfo(Mail mail)
         {
+            if (_mail != null)
+            {
+                _mail.onChange -= UpdateInfo;
+            }
             _mail = mail;
             mailTime.text = GameTime.FromSeconds(mail.creatTime).ToString();
             sender.text = string.Format(StringProvider.LoadString("ui", "邮箱", "@发件人"), mail.sender);
             content.text = mail.content;
 
             // Unsubscribed in OnDestroy; if SetMailInfo is called again on this item, the earlier
-            // mail keeps its handler.
+            // mail's handler is removed first.
             _mail.onChange += UpdateInfo;
 
             UpdateInfo(mail, null);
@@ -89,8 +93,7 @@ namespace ME.UI
                     rewardsBg[i].sprite = AtlasFinder.LoadSprite("附件栏为空");
                 }
             }
-            // With no attachments and unclaimed mail, the button shows and getState keeps its
-            // earlier text.
+            // With attachments and unclaimed mail, the button shows and getState is cleared.
             if (mail.rewards.Count == 0)
             {
                 getButton.SetActive(false);
@@ -104,6 +107,7 @@ namespace ME.UI
             else
             {
                 getButton.SetActive(true);
+                getState.text = string.Empty;
             }
         }
 
