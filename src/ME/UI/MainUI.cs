@@ -437,12 +437,13 @@ namespace ME.UI
         /// <summary>
         /// The eased value reaches the target after half a second: t = (2·timer)³, so timer 0.25
         /// gives t = 0.125 and timer 0.5 gives t = 1. Mathf.Lerp clamps t, so the slider then
-        /// equals the target and the loop ends.
+        /// holds the target and the loop ends.
         /// </summary>
         IEnumerator SliderValueChange(Slider slider, float from, float to)
         {
             float timer = 0;
-            while (slider.value != to)
+            to = Mathf.Clamp(to, slider.minValue, slider.maxValue);
+            while (timer < 0.5f)
             {
                 timer += Time.deltaTime;
                 slider.value = Mathf.Lerp(from, to, Mathf.Pow(timer * 2, 3));
