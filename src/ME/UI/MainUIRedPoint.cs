@@ -70,17 +70,17 @@ namespace ME.UI
         }
 
         /// <summary>
-        /// Friend-request, mail and report changes all refresh the character badge, not the friend
-        /// or mail badge. Those two are refreshed only on enable or when a UI closes.
+        /// Friend-request and mail changes refresh their own badges, and report changes refresh
+        /// the character badge. All badges are also refreshed on enable or when a UI closes.
         /// </summary>
         private void OnFriendRequestChange()
         {
-            this.RefreshCharacterRedPoint();
+            this.RefreshFriendRequestRedPoint();
         }
 
         private void OnMailChange(object sender, EventArgs args)
         {
-            this.RefreshCharacterRedPoint();
+            this.RefreshMailBoxState();
         }
 
         private void OnReportChange(object sender, EventArgs args)
