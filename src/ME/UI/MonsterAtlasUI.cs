@@ -151,8 +151,8 @@ namespace ME.UI
                     if ((skillData.mode & ESkillMode.Hidden) != 0)
                     { continue; }
 
-                    // Icons for earlier selections with more skills are not switched off here, so
-                    // they can stay visible.
+                    // Icons left over from an earlier selection with more skills are switched off
+                    // after the loop.
                     if (index < skillImage.Length)
                     {
                         skillImage[index].gameObject.SetActive(true);
@@ -160,6 +160,10 @@ namespace ME.UI
                         ++index;
                     }
                 }
+            }
+            for (int i = index; i < skillImage.Length; ++i)
+            {
+                skillImage[i].gameObject.SetActive(false);
             }
         }
 
