@@ -82,6 +82,7 @@ namespace ME.UI
             if (immediate)
             {
                 target.localPosition = inPosition;
+                enabled = false;
             }
             else
             {
@@ -116,6 +117,7 @@ namespace ME.UI
             if (immediate)
             {
                 target.localPosition = outPosition;
+                enabled = false;
             }
             else
             {
