@@ -46,12 +46,15 @@ namespace ME.UI
 
         public void SetNPCID(string npcNameStr, string portrait)
         {
-            // An empty or null portrait hides the panel. A null portrait still reaches IndexOf
-            // below.
+            // An empty or null portrait hides the panel. A null portrait stops here.
             gameObject.SetActive(!string.IsNullOrEmpty(portrait));
             if (npcPortraitAbove != null)
             {
                 npcPortraitAbove.gameObject.SetActive(false);
+            }
+            if (portrait == null)
+            {
+                return;
             }
 
             // The player key is replaced with the main soldier's own portrait. Any whisper
