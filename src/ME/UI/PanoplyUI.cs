@@ -92,6 +92,7 @@ namespace ME.UI
 
         private Vector3 savedScale;
         private Quaternion savedRotation;
+        private ActorProxy _attachedActorProxy;
 
         /// <summary>
         /// The original rotation and both scales are saved before the actor is reparented and
@@ -118,7 +119,7 @@ namespace ME.UI
                 {
                     _actorCloak.gameObject.SetActive(false);
                 }
-                savedRotation = proxy.transform.localRotation;
+                savedRotation = soldier.actorProxy.localRotation;
                 savedScale = soldier.actorProxy.localScale;
                 savedTransformScale = proxy.transform.localScale;
                 proxy.transform.SetParent(actorPositionTransform);
@@ -131,12 +132,13 @@ namespace ME.UI
                 // subscription to work.
                 var actorProxy = proxy as ActorProxy;
                 actorProxy.ApplyFilterAttachmentDone += HandleOnAttachProxy;
+                _attachedActorProxy = actorProxy;
             }
 
             _startRolePosRotation = actorPositionTransform.transform.localEulerAngles;
 
             // Every handler added here has a matching removal in OnDestroy, except
-            // ApplyFilterAttachmentDone and DragEvent.
+            // DragEvent.
             PlayerManager.wardrobeRefreshEvent += HandleOnWardrobeRefreshEvent;
             PlayerManager.equipWardrobeRefreshEvent += HandleOnEquipedPanoplyRefreshEvent;
 
@@ -178,6 +180,11 @@ namespace ME.UI
             PlayerManager.panoplyPreviewEvent -= HandleOnPreviewEvent;
             PlayerManager.panoplyEquipEvent -= HandleOnEquipEvent;
             PlayerManager.panoplyUnEquipEvent -= HandleOnUnEquipEvent;
+            if (_attachedActorProxy != null)
+            {
+                _attachedActorProxy.ApplyFilterAttachmentDone -= HandleOnAttachProxy;
+                _attachedActorProxy = null;
+            }
         }
         #endregion
 
