@@ -87,17 +87,17 @@ namespace ME.UI
 
         /// <summary>
         /// Shared click handler for every stage item in every chapter. Clicking the current
-        /// selection again does nothing, so the tweens are not restarted.
+        /// selection again while it is shown does nothing, so the tweens are not restarted.
         /// </summary>
         void ClickPveButton(object sender, EventArgs e)
         {
             var button = sender as PveItem;
-            if (lastSelect == button)
+            if (lastSelect == button && selectGo.activeSelf)
             {
                 return;
             }
 
-            if (lastSelect != null)
+            if (lastSelect != null && lastSelect != button)
             {
                 lastSelect.SmallStar();
             }
