@@ -315,11 +315,11 @@ namespace ME.UI
 
             float itemY = item.GetComponent<RectTransform>().anchoredPosition.y;
             var wholedis = -(parentY - itemY);
-            float GridLayout_sizeY = grid_layoutGroup.GetComponent<GridLayoutGroup>().cellSize.y;
+            float GridLayout_sizeY = grid_layoutGroup.GetComponent<GridLayoutGroup>().spacing.y;
             float cell_sizeY = grid_layoutGroup.GetComponent<GridLayoutGroup>().cellSize.y;
-            // Both sizes read cellSize.y, so the step per line is twice the cell height. With a
-            // 100-unit cell, a row 450 units below the first one, and the content at 0, the result
-            // is ceil(450/200) = 3.
+            // The step per line is the cell height plus the vertical spacing. With a 100-unit
+            // cell, 20-unit spacing, a row 450 units below the first one, and the content at 0,
+            // the result is ceil(450/120) = 4.
             int line_count = Mathf.CeilToInt(-(wholedis + (int)conentPos_y) / (GridLayout_sizeY + cell_sizeY));
             List<Action> delegateList = UIUtils.CreateActionList(RoleInfoUI.SourceType.Inspect, item.curItemID);
             List<PopInteractList.ButtonType> buttonList = UIUtils.CreateButtonList(RoleInfoUI.SourceType.Inspect, item.curItemID);
@@ -498,6 +498,7 @@ namespace ME.UI
                     claimedEquipName.text = LocalizeName;
                     claimedEquipName.color = UIUtils.GetColorByQuality(ME.Entity.EQuality.Legendary);
                     claimedResourceUI.count.text = rewardCount.ToString();
+                    claimedResourceUI.count.gameObject.SetActive(true);
                     claimedResourceUI.qualityImage.sprite = AtlasFinder.LoadSprite("装备品质_橙");
                     claimedResourceUI.iconImage.sprite = UIUtils.GetResourceSprite(tempID);
                     claimedItem.gameObject.SetActive(false);
@@ -511,8 +512,7 @@ namespace ME.UI
                     claimedEquipName.text = Strings.GetPanoplyName(record.name);
                     claimedEquipName.color = new Color32(255, 105, 15, 255);
 
-                    // The outfit branch hides the count text, and no later branch shows it again,
-                    // so a resource claim after an outfit claim shows no count.
+                    // The outfit branch hides the count text. The resource branch shows it again.
                     claimedResourceUI.count.gameObject.SetActive(false);
                     claimedResourceUI.qualityImage.sprite = AtlasFinder.LoadSprite("时装边框");
                     claimedResourceUI.iconImage.sprite = AtlasFinder.LoadSprite(record.icon);
