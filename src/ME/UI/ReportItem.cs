@@ -56,9 +56,12 @@ namespace ME.UI
 				return;
 			}
 
+			if (_report != null)
+			{
+				_report.timelineChange -= OnTimelineChange;
+			}
 			_report = report;
-			// Adds a handler on every call, so a pooled row reused for the same report subscribes
-			// more than once.
+			// Moves the handler from the previous report, so a pooled row stays subscribed once.
 			_report.timelineChange += OnTimelineChange;
 			drawReportItem();
 
