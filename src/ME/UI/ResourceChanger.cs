@@ -60,10 +60,10 @@ namespace ME.UI {
         return;
       }
       float dt = Time.realtimeSinceStartup - _startTime;
-      if (_sign) {
-        // The text is rebuilt every frame: the optional "+" first, then the number is appended.
+      if (_sign && _changeNumber) {
+        // When the number changes, the text is rebuilt every frame: the optional "+" first, then the number is appended.
         numberText.text = (_from <= _to) ? "+" : string.Empty;
-      } else {
+      } else if (_changeNumber) {
         numberText.text = string.Empty;
       }
       if (dt >= _duration) {
