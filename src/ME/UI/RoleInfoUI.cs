@@ -498,6 +498,10 @@ namespace ME.UI
                 // attack interval, and weapon damage stays 0.
                 skill = PlayerManager.inspectedOtherPlayer.GetMainSoldier().data.GetDefaultSkill();   //默认攻击
             }
+            if (skill == null)
+            {
+                skill = PlayerManager.inspectedOtherPlayer.GetMainSoldier().data.GetDefaultSkill();   //默认攻击
+            }
             float skillTotalTime = (float)skill.totalTime;
             float weaponPoint = GetWeaponPoint(equip);   //武器伤害
             float PhysicalDamageAbs = GetEquipmentRule(EPropertyRuleType.PhysicalDamageAbs); //物理伤害百分比
