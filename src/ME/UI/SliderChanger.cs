@@ -12,6 +12,7 @@ namespace ME.UI {
     float _to;
     float _max;
     float _now;
+    Coroutine _routine;
 
     /// <summary>
     /// Starts from the last value shown, so a new call continues from where the previous animation
@@ -29,8 +30,10 @@ namespace ME.UI {
       _from = from;
       _to = to;
       _max = max;
-      StopCoroutine (_Change());
-      StartCoroutine (_Change());
+      if (_routine != null) {
+        StopCoroutine (_routine);
+      }
+      _routine = StartCoroutine (_Change());
     }
 
     IEnumerator _Change(){
@@ -50,6 +53,10 @@ namespace ME.UI {
         // Uses scaled time, so the animation lasts interval seconds of game time.
         time += Time.deltaTime;
         yield return new WaitForSeconds (Time.deltaTime);
+      }
+      _now = _to;
+      if (slider != null) {
+        slider.value = _max == 0 ? 0 : _now / _max;
       }
       if (text != null) {
         text.text = ((int)_to).ToString ();
