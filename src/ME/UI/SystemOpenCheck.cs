@@ -20,8 +20,8 @@ namespace ME.UI
         void Start()
         {
             _selectable = GetComponent<Selectable>();
-            // The Selectable must also handle clicks, such as a Button, for the forwarded click to
-            // do anything.
+            // The Selectable must also handle clicks, such as a Button, for a click to do
+            // anything.
             _clickable = _selectable as IPointerClickHandler;
 
             if (_selectable == null || _clickable == null)
@@ -64,12 +64,12 @@ namespace ME.UI
             int level = GetOpenLevel();
             if (level > PlayerManager.mainPlayer.level)
             {
-                // Below the required level, the click shows the required level instead of being
-                // forwarded.
+                // Below the required level, the click shows the required level instead.
                 Messages.Show(string.Format(StringProvider.LoadString("ui", "@需要英雄多少级"), level));
                 return;
             }
-            _clickable.OnPointerClick(eventData);
+            // The Selectable sits on this GameObject and already receives the click from the
+            // event system, so it is not forwarded again.
         }
 
         private int GetOpenLevel()
