@@ -177,8 +177,8 @@ namespace ME.UI
                     d = "<color=#8CFF14FF>" + procValue + "</color>";
                 }
             }
-            // The target text gets the coloured current value as {0} and a fixed 1 as {1}.
-            process = string.Format(targetDesc, d, 1);
+            // The target text gets the coloured current value as {0} and the goal as {1}.
+            process = string.Format(targetDesc, d, max);
             taskProcess.text = process;
 
             List<TaskRewardItem> showList = new List<TaskRewardItem>();
