@@ -90,7 +90,7 @@ namespace ME.UI {
 
         /// <summary>
         /// Uses the same filter as OnUIOpen so the count stays balanced. A close with no counted
-        /// open makes the count negative and keeps the hint hidden.
+        /// open leaves the count at zero.
         /// </summary>
         private void OnUIClose(object name, object frame) {
             if(frame is UIProxy) {
@@ -100,7 +100,9 @@ namespace ME.UI {
                 return;
             }
 
-            _uiOpenCount--;
+            if(_uiOpenCount > 0) {
+                _uiOpenCount--;
+            }
             this.UpdateVisible();
         }
         #endregion
