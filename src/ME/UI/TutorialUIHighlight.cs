@@ -34,13 +34,18 @@ namespace ME.UI {
             if (target == null)
                 return;
             _target = target;
+            if(_tweener != null)
+                DestroyImmediate(_tweener);
+            if(_graphic != null)
+                _graphic.color = _originalColor;
+            _graphic = null;
             if(_graphic == null) {
                 _graphic = _target.gameObject.GetComponent<Graphic>();
             }
             if(_graphic != null) {
                 _originalColor = _graphic.color;
             }
-            // Each call adds a new tween; only the latest is kept and removed in OnClick.
+            // Each call replaces the previous tween; the current one is removed in OnClick.
             _tweener = _target.gameObject.AddComponent<UguiTweenColor>();
             _tweener.from = _originalColor;
             _tweener.to = new Color32(1, 1, 1, 255);
