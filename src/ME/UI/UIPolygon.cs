@@ -20,18 +20,18 @@ namespace ME.UI {
 		Color[] _fromColors, _toColors;
 
 		/// <summary>
-		/// Arrays are sized to segments only when null. The from/to buffers start equal to the
+		/// Arrays are sized to segments when null or empty. The from/to buffers start equal to the
 		/// current values, so animating one index leaves the others where they are. CopyTo throws
 		/// if a serialized array is longer than segments.
 		/// </summary>
 		protected override void Awake() {
 			base.Awake();
 
-			if (vertexDistances == null) {
+			if (vertexDistances == null || vertexDistances.Length == 0) {
 				vertexDistances = new float[segments];
 			}
 
-			if (vertexColors == null) {
+			if (vertexColors == null || vertexColors.Length == 0) {
 				vertexColors = new Color[segments];
 			}
 
@@ -236,8 +236,11 @@ namespace ME.UI {
 
 			if (immediate) {
 				vertexDistances[index] = distance;
+				_fromDistances[index] = distance;
+				_toDistances[index] = distance;
 			} else {
-				_fromDistances[index] = vertexDistances[index];
+				vertexDistances.CopyTo(_fromDistances, 0);
+				vertexColors.CopyTo(_fromColors, 0);
 				_toDistances[index] = distance;
 				_isAnimating = true;
 				_startTime = Time.realtimeSinceStartup;
@@ -253,8 +256,11 @@ namespace ME.UI {
 
 			if (immediate) {
 				vertexColors[index] = color;
+				_fromColors[index] = color;
+				_toColors[index] = color;
 			} else {
-				_fromColors[index] = vertexColors[index];
+				vertexDistances.CopyTo(_fromDistances, 0);
+				vertexColors.CopyTo(_fromColors, 0);
 				_toColors[index] = color;
 				_isAnimating = true;
 				_startTime = Time.realtimeSinceStartup;
