@@ -19,9 +19,13 @@ namespace ME.UI {
 		RenderTexture _finalRT = null;
 		static RenderTexture _sceneRT = null;
 		RawImage _sprite;
+		bool _counted = false;
 
 		Blur GetBlur(Camera cam) {
-			var comp = cam.GetComponent<Blur>() ?? cam.gameObject.AddComponent<Blur>();
+			var comp = cam.GetComponent<Blur>();
+			if (comp == null) {
+				comp = cam.gameObject.AddComponent<Blur>();
+			}
 			comp.blurIterations = blurIterations;
 			comp.blurSize = blurSize;
 			comp.enabled = true;
@@ -102,10 +106,11 @@ namespace ME.UI {
 
 				Render();
 
-				_sprite.texture = _sceneRT;
+				_sprite.texture = _finalRT;
 
 				// Incremented after Render, so only the first instance sees zero and captures.
 				_USING++;
+				_counted = true;
 
 				Shader.SetGlobalColor("_ME_UIColor", new Color(1f, 1f, 1f, 1f));
 
@@ -115,7 +120,11 @@ namespace ME.UI {
 		}
 
 		private void OnDisable() {
-			_USING--;
+			StopAllCoroutines();
+			if (_counted) {
+				_counted = false;
+				_USING--;
+			}
 			if (_USING == 0) {
 				if (_sceneRT != null) {
 					DestroyImmediate(_sceneRT);
