@@ -401,13 +401,18 @@ namespace ME.UI
 
 			for(int i = 0;i < content.Length;)
 			{
+				while(content.IndexOf(" ",i) == i || content.IndexOf("\n",i) == i)
+				{
+					i++;
+				}
+
 				var sb = isEnglish ?	//这里区分语言
 					CalculateSpaceText(content,i,len,rect) :
 					CalculateNoneSpaceText(content,i,len,rect);
 
 				pages.Add(sb);
-				// Advances by the page length only; whitespace skipped at the start of a page is
-				// not counted here, so the next call skips it again.
+				// Advances by the page length; whitespace at the start of a page is skipped above
+				// before splitting.
 				i += sb.Length;
 			}
 		}
@@ -456,13 +461,16 @@ namespace ME.UI
 				{
 					// Grows one character past the fit, then steps back one so the page is the
 					// longest that fits.
-					while(cur <= height)
+					while(cur <= height && startIndex + splitLength < content.Length)
 					{
 						sb = content.Substring(startIndex,++splitLength);
 						cur = contentFirstText.cachedTextGeneratorForLayout.GetPreferredHeight(sb,textGenerationSettings) / contentFirstText.pixelsPerUnit;
 					}
 
-					sb = content.Substring(startIndex,--splitLength);
+					if(cur > height)
+					{
+						sb = content.Substring(startIndex,--splitLength);
+					}
 				}//如果当前字符串高度大于文本可用高度，则循环减一
 				else
 				{
@@ -511,6 +519,10 @@ namespace ME.UI
 			{
 				//最接近起始值的空格位置
 				int index = content.IndexOf(" ",startIndex + splitLength);
+				if(index < 0)
+				{
+					index = content.Length - 1;
+				}
 
 				//根据空格位置计算拆分长度
 				splitLength = index - startIndex + 1;
@@ -529,6 +541,10 @@ namespace ME.UI
 					{
 						//计算拆分长度
 						index = content.IndexOf(" ",startIndex + splitLength);
+						if(index < 0)
+						{
+							index = content.Length - 1;
+						}
 						splitLength = index - startIndex + 1;
 
 						//拆分文本
@@ -536,6 +552,11 @@ namespace ME.UI
 
 						//计算拆分出的文本是否超出可用范围
 						cur = contentFirstText.cachedTextGeneratorForLayout.GetPreferredHeight(sb,textGenerationSettings) / contentFirstText.pixelsPerUnit;
+
+						if(cur <= height && startIndex + splitLength >= content.Length)
+						{
+							return sb;
+						}
 					}
 
 					//得到超出可用范围的最后一个空格的位置
