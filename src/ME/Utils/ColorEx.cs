@@ -72,7 +72,7 @@ namespace ME.Utils
             byte r = (byte)((argb >> 16) & 0xFF);
             byte g = (byte)((argb >>  8) & 0xFF);
             byte b = (byte)((argb >>  0) & 0xFF);
-            return new Color32(a, r, g, b);
+            return new Color32(r, g, b, a);
         }
 
         public static uint RGB(Color c)
