@@ -724,7 +724,7 @@ namespace ME.Utils
 
         public static string Vector2ToString(Vector2 v2)
         {
-            return string.Format("{0},{1}", v2.x, v2.y);
+            return string.Format(CultureInfo.InvariantCulture, "{0},{1}", v2.x, v2.y);
         }
 
         public static Vector2 StringToVector2(string v2)
@@ -741,7 +741,13 @@ namespace ME.Utils
             if (string.IsNullOrEmpty(v2)) return defaultValue;
             string[] splits = v2.Split(',');
             if (splits.Length < 2) return defaultValue;
-            return new Vector2(Parse(splits[0], 0.0f), Parse(splits[1], 0.0f));
+            return new Vector2(ParseInvariant(splits[0], 0.0f), ParseInvariant(splits[1], 0.0f));
+        }
+
+        private static float ParseInvariant(string valStr, float defVal)
+        {
+            float val;
+            return float.TryParse(valStr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val) ? val : defVal;
         }
 
         public static string Vector3ToString(this Vector3 v3)
