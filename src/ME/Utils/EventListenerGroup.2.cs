@@ -151,9 +151,9 @@ namespace ME.Utils
                     {
                         IEventListener l1 = _list.First.Value;
                         IEventListener l2 = _list.Last.Value;
-                        // && short-circuits, so when the first listener returns false the second
-                        // is not called this time, though its one-shot removal below still runs.
-                        res = l1.OnEventRaised(sender, args) && l2.OnEventRaised(sender, args);
+                        // & does not short-circuit, so the second listener is called even when
+                        // the first returns false.
+                        res = l1.OnEventRaised(sender, args) & l2.OnEventRaised(sender, args);
                         if (l1.isOneShot)
                         {
                             _list.Remove(l1);
@@ -183,7 +183,7 @@ namespace ME.Utils
                         {
                             IEventListener l = runtimeArray[i];
                             // &= never short-circuits, so here every listener runs even after one
-                            // returns false, unlike the two-listener case.
+                            // returns false, as in the two-listener case.
                             res &= l.OnEventRaised(sender, args);
                             if (l.isOneShot)
                             {
