@@ -54,7 +54,7 @@ namespace ME.Utils.Pooling
             var go = Load(path);
             if (go != null)
             {
-                rs = RecoverySupport.Wrap(this, go, path);
+                rs = RecoverySupport.Wrap(this, Instantiate(go), path);
                 _group.Add(rs);
             }
             return rs;
