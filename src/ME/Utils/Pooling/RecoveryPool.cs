@@ -61,9 +61,9 @@ namespace ME.Utils.Pooling
                         var support = list[i - 1];
                         if (support != null) Destroy(support.gameObject);
                     }
-                    // The whole list is cleared afterwards, so the first SuppressLimitation copies
-                    // are dropped from the pool without being destroyed and stay in the scene.
-                    list.Clear();
+                    // Only the destroyed entries are removed afterwards, so the first
+                    // SuppressLimitation copies stay pooled.
+                    if (list.Count > SuppressLimitation) list.RemoveRange(SuppressLimitation, list.Count - SuppressLimitation);
                 }
             }
         }
