@@ -11,7 +11,7 @@ namespace ME.Utils {
     public class PropertiesWrap {
 
         [XmlIgnore()]
-        public Properties properties;
+        public Properties properties = new Properties();
 
         [XmlArray("props")]
         [XmlArrayItem("prop")]
@@ -22,14 +22,14 @@ namespace ME.Utils {
                 return PropertySave.Convert(this.properties);
             }
             set {
-                // Only local entries survive a round trip, and the parent link is lost. A null
-                // array (from saving an empty store) would throw inside ConvertProperties.
+                // Only local entries survive a round trip, and the parent link is lost. A missing
+                // array (from saving an empty store) leaves the empty store made with the wrapper.
                 this.properties = PropertiesWrap.ConvertProperties(value);
             }
         }
 
         /// <summary>
-        /// Any failure, such as a decrypt error, bad XML or a null array, is logged and turned into
+        /// Any failure, such as a decrypt error or bad XML, is logged and turned into
         /// a null return, so callers must check for null.
         /// </summary>
         public static Properties Open(byte[] data, Boolean encrypted) {
@@ -67,7 +67,7 @@ namespace ME.Utils {
 
         public static Properties ConvertProperties(PropertySave[] value) {
             var p = new Properties();
-            for (var i = 0; i < value.Length; ++i) {
+            for (var i = 0; value != null && i < value.Length; ++i) {
                 var item = value[i];
                 // Unknown type tags are skipped silently. Values that fail to parse become 0
                 // through Converter.Parse's fallback.
