@@ -79,12 +79,12 @@ namespace ME.Utils
         /// 下一执行时间
         /// <para><b>在启用定时器时可以通过改变执行时间</b></para>
         /// </summary>
-        public float next { get { return _next; } set { if (_next != value) { if (_enabled) { _sch.RemoveTimer(this); _next = value; _interval = _next - _start; _sch.AddTimer(this); } } } }
+        public float next { get { return _next; } set { if (_next != value) { if (_enabled) { _sch.RemoveTimer(this); float prev = _next - _interval; _interval = Mathf.Max(value - prev, MinimumInterval); _next = prev + _interval; _sch.AddTimer(this); } } } }
 
         /// <summary>
         /// 定时器执行间隔
         /// </summary>
-        public float interval { get { return _interval; } set { if (_interval != value) { if (_enabled) { _sch.RemoveTimer(this); _interval = Mathf.Max(value, MinimumInterval); _next = _start + _interval; _sch.AddTimer(this); } else _interval = Mathf.Max(value, MinimumInterval); } } }
+        public float interval { get { return _interval; } set { if (_interval != value) { if (_enabled) { _sch.RemoveTimer(this); _next -= _interval; _interval = Mathf.Max(value, MinimumInterval); _next += _interval; _sch.AddTimer(this); } else _interval = Mathf.Max(value, MinimumInterval); } } }
 
         /// <summary>
         /// 定时器启动
@@ -94,7 +94,7 @@ namespace ME.Utils
         /// <summary>
         /// 设定并启动定时器
         /// </summary>
-        public void Reset(float iv, int loops_t) { _loops_t = loops_t; _interval = Mathf.Max(iv, MinimumInterval); enabled = true; }
+        public void Reset(float iv, int loops_t) { _loops_t = loops_t; _interval = Mathf.Max(iv, MinimumInterval); if (_enabled) { _sch.RemoveTimer(this); _start = _sch.now; _next = _start + _interval; _sch.AddTimer(this); OnEnableChanged(); } else enabled = true; }
 
         /// <summary>
         /// 不会减少已执行的循环次数
