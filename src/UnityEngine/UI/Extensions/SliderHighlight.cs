@@ -46,7 +46,9 @@ namespace UnityEngine.UI.Extensions
             _originalSize = new Vector2(highlightImage.textureRect.width, 0);
             _image.rectTransform.sizeDelta = _originalSize;
             // Width the fill would have at value 1: a fill 60 wide at value 0.5 gives 120.
-            _rightPosition = new Vector3(_slider.fillRect.rect.width / _slider.value, 0);
+            _rightPosition = _slider.value != 0f
+                ? new Vector3(_slider.fillRect.rect.width / _slider.value, 0)
+                : new Vector3(((RectTransform)_slider.fillRect.parent).rect.width, 0);
         }
 
         void OnEnable()
