@@ -125,6 +125,8 @@ namespace ME.Entity
 			var soldier = _bPlayer.GetMainSoldier();
             if (soldier != null)
             {
+                soldier.Unregister1("TargetChanged", this._mainSoldier_TargetChanged);
+                soldier.Unregister2("IntentChanged", this._mainSoldier_IntentChanged);
                 soldier.Unregister2("IntentExited", this.OnReachSoldier);
             }
             if (_targetSoldier != null)
@@ -732,8 +734,7 @@ namespace ME.Entity
 			var soldier = _bPlayer.GetMainSoldier();
 			if (soldier != null)
 			{
-				// These registrations are matched by the unregistration of IntentExited in
-				// OnDestroy.
+				// These registrations are matched by the unregistrations in OnDestroy.
 				soldier.Register1("TargetChanged", this._mainSoldier_TargetChanged);
 				soldier.Register2("IntentChanged", this._mainSoldier_IntentChanged);
 				soldier.Register2("IntentExited", this.OnReachSoldier);
