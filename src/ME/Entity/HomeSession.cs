@@ -172,10 +172,11 @@ namespace ME.Entity
                     if (soldier.template.guard_id != 0)
                     {
                         PlanetSoldierSpawn spawn = soldier.GetComponent<PlanetSoldierSpawn>();
-                        if (spawn != null)
-                        {                            
-                            spawn.Run(soldier, soldier.template.guard_id, soldier.template.guard_level, 5.0f);                            
+                        if (spawn == null)
+                        {
+                            spawn = soldier.gameObject.AddComponent<PlanetSoldierSpawn>();
                         }
+                        spawn.Run(soldier, soldier.template.guard_id, soldier.template.guard_level, 5.0f);                            
                     }
                 }
             }
