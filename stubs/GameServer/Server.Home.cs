@@ -419,7 +419,7 @@ namespace GameServer
             Table<DiamondData>(GameData.DiamondPath).ForEach((DiamondData d) => { if (d.type == kind) rows.Add(d); });
             if (rows.Count == 0)
                 return int.MaxValue;
-            if (amount <= rows[0].time)
+            if (amount <= rows[0].time || rows.Count == 1)
                 return rows[0].price;
             int i = 1;
             while (i < rows.Count - 1 && amount > rows[i].time)
