@@ -13,7 +13,8 @@ namespace ME.Media.Fx {
         }
 
         public static LookAtBindPoint Setup(GameObject host, Transform bindRoot, BindPoint bindPoint) {
-            var look = host.GetComponent<LookAtBindPoint>() ?? host.AddComponent<LookAtBindPoint>();
+            var look = host.GetComponent<LookAtBindPoint>();
+            if (look == null) look = host.AddComponent<LookAtBindPoint>();
             // The component stays disabled without a root. The immediate LateUpdate still aims
             // once if the bind point resolves.
             look.enabled = bindRoot != null;
@@ -25,7 +26,8 @@ namespace ME.Media.Fx {
         }
 
         public static LookAtBindPoint Setup(GameObject host, Transform target, Transform bindRoot, BindPoint bindPoint) {
-            var look = host.GetComponent<LookAtBindPoint>() ?? host.AddComponent<LookAtBindPoint>();
+            var look = host.GetComponent<LookAtBindPoint>();
+            if (look == null) look = host.AddComponent<LookAtBindPoint>();
             look.enabled = bindRoot != null;
             look.bindRoot = bindRoot;
             look.bindPoint = bindPoint;
