@@ -207,7 +207,9 @@ namespace ME.Scene
             // other Reset rebuilds the UVs next time.
             string temp = "!!TEMP!!";
             enabled = false;
-            scale = size;
+            // Always applies the size, since an animation may have changed the transform scale.
+            _scale = size;
+            SetScale(size, size, size);
             _scaleRange = 0f;
             _scaleTime = 0f;
             _scaleSpeed = 0f;
