@@ -40,8 +40,8 @@ namespace ME.Scene
         public float scaleSpeed { 
             get { return _scaleSpeed; } 
             set { 
-                // Setting the scale speed or range to zero keeps the component enabled while a
-                // rotation speed is still set. Setters that run later can turn Update back off.
+                // Setting an animation speed or range to zero keeps the component enabled while
+                // another animation is still set. Setters that run later can turn Update back off.
                 if (_scaleSpeed != value) {
                     _scaleSpeed = value;
                     enabled = _scaleSpeed != 0 || _rotateSpeed != 0;
@@ -53,7 +53,7 @@ namespace ME.Scene
             set { 
                 if (_rotateSpeed != value) {
                     _rotateSpeed = value;
-                    enabled = _rotateSpeed != 0;
+                    enabled = _rotateSpeed != 0 || _scaleSpeed != 0;
                 }
             } 
         }
