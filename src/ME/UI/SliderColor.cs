@@ -14,7 +14,8 @@ namespace ME.UI {
 		private Color32 low = new Color32(249, 90, 3, 255);
 
 		private void Awake() {
-			slider = GetComponent<Slider>() ?? gameObject.AddComponent<Slider>();
+			slider = GetComponent<Slider>();
+			if (slider == null) slider = gameObject.AddComponent<Slider>();
 
 			fill = slider.fillRect.GetComponent<Image>();
 			// Start as if full so the colour is right before any value change.
