@@ -1969,7 +1969,8 @@ namespace ME.Scene
             _camera.Load(GameData.LoadPlanetCameraData(_data.camera));
 
             // Reuses an existing picker component, so loading again does not add a second one.
-            _picker = gameObject.GetComponent<PlanetPickerManager>() ?? gameObject.AddComponent<PlanetPickerManager>();
+            _picker = gameObject.GetComponent<PlanetPickerManager>();
+            if (_picker == null) _picker = gameObject.AddComponent<PlanetPickerManager>();
 
             yield return 1;
 
