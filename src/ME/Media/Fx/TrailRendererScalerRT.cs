@@ -39,7 +39,8 @@ namespace ME.Media.Fx {
             TrailRenderer[] trails = go.GetComponentsInChildren<TrailRenderer>();
             for (int i = 0; i < trails.Length; i++) {
                 var host = trails[i].gameObject;
-                var scaler = host.GetComponent<TrailRendererScalerRT>() ?? host.AddComponent<TrailRendererScalerRT>();
+                var scaler = host.GetComponent<TrailRendererScalerRT>();
+                if (scaler == null) scaler = host.AddComponent<TrailRendererScalerRT>();
                 scaler.scale = scale;
             }
         }
