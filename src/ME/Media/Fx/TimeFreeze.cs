@@ -26,7 +26,8 @@ namespace ME.Media.Fx
             {
                 return null;
             }
-            var freeze = host.GetComponent<TimeFreeze>() ?? host.AddComponent<TimeFreeze>();
+            var freeze = host.GetComponent<TimeFreeze>();
+            if (freeze == null) freeze = host.AddComponent<TimeFreeze>();
             freeze._restore = restore;
             freeze._scale = scale;
             freeze._speed = speed;
