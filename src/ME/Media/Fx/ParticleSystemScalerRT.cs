@@ -55,7 +55,8 @@ namespace ME.Media.Fx {
         /// </summary>
         public static ParticleSystemScalerRT Get(GameObject go) {
 
-            return go.GetComponent<ParticleSystemScalerRT>() ?? go.AddComponent<ParticleSystemScalerRT>();
+            var ps = go.GetComponent<ParticleSystemScalerRT>();
+            return ps != null ? ps : go.AddComponent<ParticleSystemScalerRT>();
 
         }
 
@@ -64,7 +65,8 @@ namespace ME.Media.Fx {
             if (ps != null) {
                 var go = ps.gameObject;
                 if (go != null) {
-                    var ps2 = go.GetComponent<ParticleSystemScalerRT>() ?? go.AddComponent<ParticleSystemScalerRT>();
+                    var ps2 = go.GetComponent<ParticleSystemScalerRT>();
+                    if (ps2 == null) ps2 = go.AddComponent<ParticleSystemScalerRT>();
                     ps2.scale = scale;
                 }
             }
