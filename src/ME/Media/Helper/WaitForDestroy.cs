@@ -28,7 +28,8 @@ namespace ME.Media.Helper {
             if (host == null) {
                 return null;
             }
-            var wait = host.GetComponent<WaitForDestroy>() ?? host.AddComponent<WaitForDestroy>();
+            var wait = host.GetComponent<WaitForDestroy>();
+            if (wait == null) wait = host.AddComponent<WaitForDestroy>();
             wait.time = time;
             wait.target = target;
             wait.StopCoroutine("_Wait");
