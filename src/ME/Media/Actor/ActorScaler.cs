@@ -28,7 +28,8 @@ namespace ME.Media.Actor {
             if (actor == null) {
                 return null;
             }
-            var scaler = actor.GetComponent<ActorScaler>() ?? actor.gameObject.AddComponent<ActorScaler>();
+            var scaler = actor.GetComponent<ActorScaler>();
+            if (scaler == null) scaler = actor.gameObject.AddComponent<ActorScaler>();
             scaler._actor = actor;
             scaler.scale = scale;
             return scaler;
