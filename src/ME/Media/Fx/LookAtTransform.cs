@@ -10,7 +10,8 @@ namespace ME.Media.Fx {
         }
 
         public static LookAtTransform Setup(GameObject host, Transform target) {
-            var look = host.GetComponent<LookAtTransform>() ?? host.AddComponent<LookAtTransform>();
+            var look = host.GetComponent<LookAtTransform>();
+            if (look == null) look = host.AddComponent<LookAtTransform>();
             // A null target leaves the component disabled.
             look.enabled = target != null;
             look.target = target;
@@ -20,7 +21,8 @@ namespace ME.Media.Fx {
         }
 
         public static LookAtTransform Setup(GameObject host, Transform who, Transform target) {
-            var look = host.GetComponent<LookAtTransform>() ?? host.AddComponent<LookAtTransform>();
+            var look = host.GetComponent<LookAtTransform>();
+            if (look == null) look = host.AddComponent<LookAtTransform>();
             look.enabled = target != null;
             look.target = target;
             // Rotates "who" in place of the host. Set before Awake runs, this choice survives.
