@@ -68,6 +68,18 @@ namespace Game.Tests
                 Assert.True(PlayerManager.mainStory.IsPassed(0, 0));
                 Assert.True(PlayerManager.mainStory.IsAvailable(0, 1));
                 Assert.NotNull(GameStory.GetSession<HomeSession>());
+
+                // Won again, the passed first episode leaves the second one unpassed.
+                Start.Play.Run(new[] {
+                    "wait 90", "click 主界面/buttons/pve", "wait-for 战斗选择界面/PVE", "click 战斗选择界面/PVE",
+                    "wait-for PVE界面/Attack", "click stage0", "click PVE界面/Attack", "wait-for battle_prepare(Clone)/Start", "wait 30",
+                    "click battle_prepare(Clone)/Start", "wait-for battle_run(Clone)/skills/skill0", "wait 150",
+                    "click battle_run(Clone)/skills/skill0" });
+                Assert.Equal(0, GameStory.GetSession<StorySession>().episode);
+                scene = GameStory.GetScene();
+                StepUntil(() => scene.state == EBattleState.End, 30 * 90);
+                Assert.Equal(EBattleResult.Win, scene.result);
+                Assert.False(PlayerManager.mainStory.IsPassed(0, 1));
             }
         }
         // Skirmish: 战斗选择界面's PVP with no rival picked returns home; the nebula's rival planet → its base → attack
