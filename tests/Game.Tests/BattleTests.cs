@@ -391,6 +391,13 @@ namespace Game.Tests
                 run.Play("wait 20", "click 好友领地Boss界面/panel/home", "wait 60");
                 Assert.Null(ME.UI.UIManager.Find("好友领地Boss界面"));
                 Assert.Equal(SwitchBase.EState.OnPlanet, Controller.friendGalaxySwitch.state);
+
+                // Home while still editing: the slot cleared in edit is saved and the galaxy leaves edit.
+                run.Play("click buttons/colony", "wait-for 布置Boss界面/panel/edit", "click 布置Boss界面/panel/edit",
+                    "click planetTemplate_1/bossItem_0", "click 布置Boss界面/panel/home", "wait 60");
+                Assert.Equal(new[] { 0, 0, 0 }, run.user.starBosses[1002]);
+                Assert.False(Controller.galaxySwitch.isAssignBoss);
+                Assert.Equal(1f, Controller.galaxySwitch.mainPlanet.GetComponent<MeshRenderer>().material.GetColor(ME.Utils.ShaderEx.TintColorID).a);
             }
         }
     }
