@@ -70,8 +70,8 @@ namespace ME.UI
         }
 
         /// <summary>
-        /// Friend-request and mail changes refresh their own badges, and report changes refresh
-        /// the character badge. All badges are also refreshed on enable or when a UI closes.
+        /// Friend-request changes refresh the friend badge, and mail and report changes refresh
+        /// the mail badge. All badges are also refreshed on enable or when a UI closes.
         /// </summary>
         private void OnFriendRequestChange()
         {
@@ -85,7 +85,7 @@ namespace ME.UI
 
         private void OnReportChange(object sender, EventArgs args)
         {
-            this.RefreshCharacterRedPoint();
+            this.RefreshMailBoxState();
         }
 
         /// <summary>
