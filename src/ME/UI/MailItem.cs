@@ -66,8 +66,12 @@ namespace ME.UI
                 rewardsCount[i].gameObject.SetActive(true);
                 if (mail.haveGot)
                 {
-                    // Claimed rewards get a tint; nothing in this loop resets it to white.
+                    // Claimed rewards get a tint; unclaimed ones are reset to white.
                     rewardsIcon[i].color = new Color32(0, 255, 255, 255);
+                }
+                else
+                {
+                    rewardsIcon[i].color = Color.white;
                 }
 
                 // Slots beyond the reward count show the empty-slot background and hide their icon
