@@ -752,14 +752,14 @@ namespace ME.Utils
 
         public static string Vector3ToString(this Vector3 v3)
         {
-            return string.Format("{0},{1},{2}", v3.x, v3.y, v3.z);
+            return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", v3.x, v3.y, v3.z);
         }
         public static Vector3 StringToVector3(this string v3)
         {
             if (string.IsNullOrEmpty(v3)) return Vector3.zero;
             string[] splits = v3.Split(',');
             if (splits.Length < 3) return Vector3.zero;
-            return new Vector3(Parse(splits[0], 0.0f), Parse(splits[1], 0.0f), Parse(splits[2], 0.0f));
+            return new Vector3(ParseInvariant(splits[0], 0.0f), ParseInvariant(splits[1], 0.0f), ParseInvariant(splits[2], 0.0f));
         }
 
         /// <summary>
@@ -771,7 +771,7 @@ namespace ME.Utils
             if (string.IsNullOrEmpty(v3)) return defVal;
             string[] splits = v3.Split(',');
             if (splits.Length < 3) return defVal;
-            return new Vector3(Parse(splits[0], 0.0f), Parse(splits[1], 0.0f), Parse(splits[2], 0.0f));
+            return new Vector3(ParseInvariant(splits[0], 0.0f), ParseInvariant(splits[1], 0.0f), ParseInvariant(splits[2], 0.0f));
         }
 
         /// <summary>
@@ -782,7 +782,7 @@ namespace ME.Utils
             if (string.IsNullOrEmpty(q)) return Quaternion.identity;
             var splits = q.Split(',');
             if (splits.Length < 3) return Quaternion.identity;
-            return Quaternion.Euler(Parse(splits[0], 0.0f), Parse(splits[1], 0.0f), Parse(splits[2], 0.0f));
+            return Quaternion.Euler(ParseInvariant(splits[0], 0.0f), ParseInvariant(splits[1], 0.0f), ParseInvariant(splits[2], 0.0f));
         }
 
         /// <summary>
@@ -791,7 +791,7 @@ namespace ME.Utils
         public static string QuaternionToEulerString(this Quaternion q)
         {
             var v = q.eulerAngles;
-            return string.Format("{0},{1},{2}", v.x, v.y, v.z);
+            return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", v.x, v.y, v.z);
         }
 
         /// <summary>
@@ -802,12 +802,12 @@ namespace ME.Utils
             if (string.IsNullOrEmpty(q)) return Quaternion.identity;
             string[] splits = q.Split(',');
             if (splits.Length < 4) return Quaternion.identity;
-            return new Quaternion(Parse(splits[0], 0.0f), Parse(splits[1], 0.0f), Parse(splits[2], 0.0f), Parse(splits[3], 0.0f));
+            return new Quaternion(ParseInvariant(splits[0], 0.0f), ParseInvariant(splits[1], 0.0f), ParseInvariant(splits[2], 0.0f), ParseInvariant(splits[3], 0.0f));
         }
 
         public static string QuaternionToString(Quaternion q)
         {
-            return string.Format("{0},{1},{2},{3}", q.x, q.y, q.z, q.w);
+            return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}", q.x, q.y, q.z, q.w);
         }
 
         #region Array && List
