@@ -9,7 +9,7 @@ namespace ME.Utils {
     public class RefPropertiesWrap {
 
         [XmlIgnore]
-        public RefProperties properties;
+        public RefProperties properties = new RefProperties();
 
         [XmlArray("props"), XmlArrayItem("prop")]
         public PropertySave[] parametersFake {
