@@ -273,11 +273,9 @@ namespace ME.UI
             float itemPosY = item.GetComponent<RectTransform>().anchoredPosition.y;
             float relativeY = -(topItemPosY - itemPosY);
             float itemHeight = currentGrid.GetComponent<GridLayoutGroup>().cellSize.y;
-            // Row spacing is read from cellSize.y, the same as the height, so the divisor is twice
-            // the cell height.
-            float itemSpace = currentGrid.GetComponent<GridLayoutGroup>().cellSize.y;
-            // Example: grid at y 0, clicked row 200 below the top row, cell height 100: ceil(200 /
-            // 200) = 1.
+            float itemSpace = currentGrid.GetComponent<GridLayoutGroup>().spacing.y;
+            // Example: grid at y 0, clicked row 200 below the top row, cell height 100, spacing
+            // 20: ceil(200 / 120) = 2.
             int itemIndex = Mathf.CeilToInt(-(relativeY + (int)girdPosY) / (itemHeight + itemSpace));
 
             var sourceType = RoleInfoUI.SourceType.Inspect;
