@@ -40,7 +40,8 @@ namespace ME.Scene
         /// </summary>
         public static PlanetPositionSync Setup(GameObject go, Vector3 pos2d, bool no_sync, Action<bool> onVision)
         {
-            PlanetPositionSync pps = go.GetComponent<PlanetPositionSync>() ?? go.AddComponent<PlanetPositionSync>();
+            PlanetPositionSync pps = go.GetComponent<PlanetPositionSync>();
+            if (pps == null) pps = go.AddComponent<PlanetPositionSync>();
             pps.enabled = false;
             pps._represent = GameStory.GetScene().represent;
             pps._pos2d = pos2d;
