@@ -276,7 +276,7 @@ namespace ME.UI
             
 			int starts = 0;
 			var template = player.template;
-			for (int i = 0, cnt = template.bosses.Count; i < cnt; i++) {
+			for (int i = 0, cnt = template.bosses == null ? 0 : template.bosses.Count; i < cnt; i++) {
 				ClientEnemyBoss boss = template.bosses[i];
 				if (boss.boss > 0) {
 					starts++;
@@ -375,7 +375,7 @@ namespace ME.UI
 
 			int stars = 0;
 			var template = player.template;
-			for (int i = 0, cnt = template.bosses.Count; i < cnt; i++) {
+			for (int i = 0, cnt = template.bosses == null ? 0 : template.bosses.Count; i < cnt; i++) {
 				ClientEnemyBoss boss = template.bosses[i];
 				if (boss.boss > 0) {
 					stars++;
