@@ -62,7 +62,7 @@ namespace ME.Scripting.Lua
                 ScriptEngine.PushObject(this._thread, context);                
                 if (LuaDLL.lua_pcall(this._thread, 1, LuaDLL.LUA_MULTRET, -2) != 0)
                 {                    
-                    LuaDLL.lua_pop(this._thread, 1);
+                    LuaDLL.lua_pop(this._thread, 2);
                     UnityEngine.Debug.LogErrorFormat("ScriptThread: fail to pcall: {0}", new object[]{ text });
                     return false;
                 }
