@@ -2,7 +2,7 @@ using LuaInterface;
 
 public partial class ME_Entity_PlanetSoldierWrap
 {
-	// The first commit holds the functions of this wrap but no Register; this part registers them.
+	// ME_Entity_PlanetSoldierWrap.cs holds the functions of this wrap; this part registers them.
 	public static void Register(LuaState L)
 	{
 		L.BeginClass(typeof(ME.Entity.PlanetSoldier), typeof(ME.Entity.PlanetEntity));
