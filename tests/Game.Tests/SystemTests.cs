@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
-    // The account and system jobs from the start (issue 18), each in a fresh load of the game.
+    // The account and system jobs from the start, each in a fresh load of the game.
     [Collection("Lua")]
     public class SystemTests
     {
