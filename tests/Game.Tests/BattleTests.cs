@@ -68,6 +68,18 @@ namespace Game.Tests
                 Assert.True(PlayerManager.mainStory.IsPassed(0, 0));
                 Assert.True(PlayerManager.mainStory.IsAvailable(0, 1));
                 Assert.NotNull(GameStory.GetSession<HomeSession>());
+
+                // Won again, the passed first episode leaves the second one unpassed.
+                Start.Play.Run(new[] {
+                    "wait 90", "click 主界面/buttons/pve", "wait-for 战斗选择界面/PVE", "click 战斗选择界面/PVE",
+                    "wait-for PVE界面/Attack", "click stage0", "click PVE界面/Attack", "wait-for battle_prepare(Clone)/Start", "wait 30",
+                    "click battle_prepare(Clone)/Start", "wait-for battle_run(Clone)/skills/skill0", "wait 150",
+                    "click battle_run(Clone)/skills/skill0" });
+                Assert.Equal(0, GameStory.GetSession<StorySession>().episode);
+                scene = GameStory.GetScene();
+                StepUntil(() => scene.state == EBattleState.End, 30 * 90);
+                Assert.Equal(EBattleResult.Win, scene.result);
+                Assert.False(PlayerManager.mainStory.IsPassed(0, 1));
             }
         }
         // Skirmish: 战斗选择界面's PVP with no rival picked returns home; the nebula's rival planet → its base → attack
@@ -379,6 +391,13 @@ namespace Game.Tests
                 run.Play("wait 20", "click 好友领地Boss界面/panel/home", "wait 60");
                 Assert.Null(ME.UI.UIManager.Find("好友领地Boss界面"));
                 Assert.Equal(SwitchBase.EState.OnPlanet, Controller.friendGalaxySwitch.state);
+
+                // Home while still editing: the slot cleared in edit is saved and the galaxy leaves edit.
+                run.Play("click buttons/colony", "wait-for 布置Boss界面/panel/edit", "click 布置Boss界面/panel/edit",
+                    "click planetTemplate_1/bossItem_0", "click 布置Boss界面/panel/home", "wait 60");
+                Assert.Equal(new[] { 0, 0, 0 }, run.user.starBosses[1002]);
+                Assert.False(Controller.galaxySwitch.isAssignBoss);
+                Assert.Equal(1f, Controller.galaxySwitch.mainPlanet.GetComponent<MeshRenderer>().material.GetColor(ME.Utils.ShaderEx.TintColorID).a);
             }
         }
     }

@@ -125,6 +125,8 @@ namespace ME.Entity
 			var soldier = _bPlayer.GetMainSoldier();
             if (soldier != null)
             {
+                soldier.Unregister1("TargetChanged", this._mainSoldier_TargetChanged);
+                soldier.Unregister2("IntentChanged", this._mainSoldier_IntentChanged);
                 soldier.Unregister2("IntentExited", this.OnReachSoldier);
             }
             if (_targetSoldier != null)
@@ -644,8 +646,6 @@ namespace ME.Entity
 
 		protected IEnumerator _CreateMainSoldierSandworm(PlanetPlayer battlePlayer, Vector3 wrap2d)
 		{
-			battlePlayer.SendMainSoldier();
-
 			PlanetDecorator sandworm = null;
 			_scene.ForEachDecorator(decorator =>
 			{
@@ -656,8 +656,14 @@ namespace ME.Entity
 				}
 				return false;
 			});
-			if (sandworm != null)
+			if (sandworm == null)
 			{
+				CreateMainSoldier(battlePlayer, wrap2d);
+			}
+			else
+			{
+				battlePlayer.SendMainSoldier();
+
 				// Input stays frozen for the whole entrance and is released just before the battle
 				// begins.
 				_touchFrozen = true;
@@ -728,13 +734,17 @@ namespace ME.Entity
 			var soldier = _bPlayer.GetMainSoldier();
 			if (soldier != null)
 			{
-				// These registrations are matched by the unregistration of IntentExited in
-				// OnDestroy.
+				// These registrations are matched by the unregistrations in OnDestroy.
 				soldier.Register1("TargetChanged", this._mainSoldier_TargetChanged);
 				soldier.Register2("IntentChanged", this._mainSoldier_IntentChanged);
 				soldier.Register2("IntentExited", this.OnReachSoldier);
 
 				_scene.Dispatch("MainSoldierChanged", soldier, _bPlayer);
+
+				if (_indeicatorHint == null && _bossSoldier != null)
+				{
+					SetPlanetIndicatorTarget(_bossSoldier);
+				}
 			}
 			else
 			{
@@ -959,7 +969,10 @@ namespace ME.Entity
 				_indeicatorHint.SetNoneTarget();
 			}
 
-			_indeicatorHint.SetTarget(soldier);
+			if (_indeicatorHint != null)
+			{
+				_indeicatorHint.SetTarget(soldier);
+			}
 			if (_bossSoldier != null)
 			{
 				_bossSoldier.Unregister1("OnStateChanged", OnBossStateChanged);
@@ -972,7 +985,10 @@ namespace ME.Entity
 		private void OnBossStateChanged(object soldier)
 		{
 			// The boss indicator is hidden while the boss is invisible.
-			_indeicatorHint.enabled = !_bossSoldier.isInvisible;
+			if (_indeicatorHint != null)
+			{
+				_indeicatorHint.enabled = !_bossSoldier.isInvisible;
+			}
 		}
 
 	}

@@ -16,7 +16,7 @@ namespace ME.Scene
         Vector3 _pos2d;
         [SerializeField]
         bool _auto = false;
-        public Quaternion _rot;
+        public Quaternion _rot = Quaternion.identity;
         bool _inVision;
         Transform _transform;
 
@@ -40,7 +40,8 @@ namespace ME.Scene
         /// </summary>
         public static PlanetPositionSync Setup(GameObject go, Vector3 pos2d, bool no_sync, Action<bool> onVision)
         {
-            PlanetPositionSync pps = go.GetComponent<PlanetPositionSync>() ?? go.AddComponent<PlanetPositionSync>();
+            PlanetPositionSync pps = go.GetComponent<PlanetPositionSync>();
+            if (pps == null) pps = go.AddComponent<PlanetPositionSync>();
             pps.enabled = false;
             pps._represent = GameStory.GetScene().represent;
             pps._pos2d = pos2d;

@@ -10,16 +10,19 @@ namespace ME.Media.Fx {
         }
 
         public static LookAtTransform Setup(GameObject host, Transform target) {
-            var look = host.GetComponent<LookAtTransform>() ?? host.AddComponent<LookAtTransform>();
+            var look = host.GetComponent<LookAtTransform>();
+            if (look == null) look = host.AddComponent<LookAtTransform>();
             // A null target leaves the component disabled.
             look.enabled = target != null;
             look.target = target;
+            if (look._transform == null) look._transform = host.transform;
             look.LateUpdate();
             return look;
         }
 
         public static LookAtTransform Setup(GameObject host, Transform who, Transform target) {
-            var look = host.GetComponent<LookAtTransform>() ?? host.AddComponent<LookAtTransform>();
+            var look = host.GetComponent<LookAtTransform>();
+            if (look == null) look = host.AddComponent<LookAtTransform>();
             look.enabled = target != null;
             look.target = target;
             // Rotates "who" in place of the host. Set before Awake runs, this choice survives.
