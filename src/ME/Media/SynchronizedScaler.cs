@@ -3,7 +3,7 @@ using UnityEngine;
 namespace ME.Media {
     /// <summary>
     /// Copies the source's scale to the target every frame and removes itself once either side is
-    /// null.
+    /// null or disposed.
     /// </summary>
     public class SynchronizedScaler : MonoBehaviour {
 
@@ -28,16 +28,11 @@ namespace ME.Media {
         }
 
         void Update() {
-            if (IsAlive(this.source) && IsAlive(this.target)) {
+            if (this.source != null && !this.source.isDisposed && this.target != null && !this.target.isDisposed) {
                 this.target.scale = this.source.scale;
             } else {
                 Destroy(this);
             }
-        }
-
-        private static bool IsAlive(IScalable scalable) {
-            var unityObject = scalable as UnityEngine.Object;
-            return ReferenceEquals(unityObject, null) ? scalable != null : unityObject != null;
         }
     }
 }
