@@ -591,13 +591,9 @@ namespace ME.UI
                     weaponSkill = GameData.LoadSkillData(equip.skill);
                 }
             }
-            else
-            {
-                weaponSkill = PlayerManager.mainSoldier.data.GetDefaultSkill();
-            }
 
-            // weaponSkill stays null when the hand slot holds an equip whose data is null or whose
-            // skill fails to load, so the soldier's default skill is used then.
+            // weaponSkill stays null when the hand slot is empty, or holds an equip whose data is
+            // null or whose skill fails to load, so the soldier's default skill is used then.
             if (weaponSkill == null)
             {
                 weaponSkill = PlayerManager.mainSoldier.data.GetDefaultSkill();

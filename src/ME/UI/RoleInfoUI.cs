@@ -492,12 +492,8 @@ namespace ME.UI
                     skill = GameData.LoadSkillData(data.skill);
                 }
             }
-            else
-            {
-                // With nothing in the hand slot, the soldier's default attack skill supplies the
-                // attack interval, and weapon damage stays 0.
-                skill = PlayerManager.inspectedOtherPlayer.GetMainSoldier().data.GetDefaultSkill();   //默认攻击
-            }
+            // With nothing in the hand slot, or a weapon skill that fails to load, the soldier's
+            // default attack skill supplies the attack interval; an empty slot's weapon damage stays 0.
             if (skill == null)
             {
                 skill = PlayerManager.inspectedOtherPlayer.GetMainSoldier().data.GetDefaultSkill();   //默认攻击
