@@ -38,10 +38,7 @@ namespace ME.UI {
                 DestroyImmediate(_tweener);
             if(_graphic != null)
                 _graphic.color = _originalColor;
-            _graphic = null;
-            if(_graphic == null) {
-                _graphic = _target.gameObject.GetComponent<Graphic>();
-            }
+            _graphic = _target.gameObject.GetComponent<Graphic>();
             if(_graphic != null) {
                 _originalColor = _graphic.color;
             }
