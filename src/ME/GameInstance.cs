@@ -329,8 +329,8 @@ namespace ME
                 }
             });
 
-            // Requests are awaited in list order. The loop ends only when every request reports
-            // isDone, including failed ones, so a request that never completes blocks startup.
+            // Requests are awaited in list order. The loop ends only when every request is complete,
+            // failed or dead, so a request that never finishes loading blocks startup.
             var node = _req_hold.First;
             while (node != null)
             {
@@ -339,7 +339,7 @@ namespace ME
                 Debug.Info("*** Downloading {0}", req);
 
                 // The coroutine yields one frame per check.
-                while (!req.isDone)
+                while (!req.isDone && req.state != ERequestState.Fail && req.state != ERequestState.Dead)
                     yield return 1;
 
                 node = node.Next;

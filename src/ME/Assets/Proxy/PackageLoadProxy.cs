@@ -34,9 +34,9 @@ namespace ME.Assets.Proxy
             if (_asset == null)
                 return false;
 
-            // Waits until the asset's object exists; a load that never produces an object keeps
-            // this entry running.
-            return _asset.GetObject() == null;
+            // Waits until the asset's load is done; a failed load ends this entry without an
+            // object.
+            return !_asset.isDone;
         }
 
         public void Begin()
@@ -96,8 +96,9 @@ namespace ME.Assets.Proxy
                 return false;
 
             ERequestState rstate = _request.state;
-            // Any state other than Complete, failures included, keeps the entry running.
-            return !(rstate == ERequestState.Complete);
+            // Complete, Fail and Dead end the entry; a request still created, ready or loading keeps
+            // it running.
+            return !(rstate == ERequestState.Complete || rstate == ERequestState.Fail || rstate == ERequestState.Dead);
         }
 
         public void Begin()
