@@ -551,9 +551,8 @@ namespace ME
                             int port = int.Parse(jsonObj.GetValue("port") as String);
                             Debug.LogFormat("Http Response: {0}:{1}", ip, port);
 
-                            // This removes a phantom before the account-server step, which removes
-                            // another when a gateway reply arrives.
-                            GameLoad.RemovePhantom();
+                            // The phantom stays held: the account-server step removes it when a
+                            // gateway reply arrives.
                             _FetchServerAddr_AccountServer(ip, port);
                         }
                         else if(status == "closed")
