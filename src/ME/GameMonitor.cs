@@ -142,17 +142,14 @@ namespace ME
 				_nextTime = now + FPS_INTERVAL;
 				this._frames = 0 ;
 				
-				// A reading equal to the last one does not step the level, so a steady low rate
-				// lowers it only once.
-				if (_fps != fps)
+				// Each reading steps the level, so a steady low rate keeps lowering it down to
+				// minLevel.
+				_fps = fps;
+				
+				if (_automatic_s) 
 				{
-					_fps = fps;
-					
-					if (_automatic_s) 
-					{
-						this._automatic = _automatic_s ;
-						this.CheckPerformance () ;
-					}
+					this._automatic = _automatic_s ;
+					this.CheckPerformance () ;
 				}
 			}
 		}
