@@ -107,8 +107,7 @@ namespace ME.Entity
                 return false;
             }
 
-            // _hitTime also drops again in _OnSetPosition2d, so during a hit cooldown it falls
-            // twice per step.
+            // _hitTime drops here only, once per step; _OnSetPosition2d reads it for the hit check.
             _hitTime -= deltaTime;
             _time -= deltaTime;
 
@@ -143,7 +142,6 @@ namespace ME.Entity
             {
                 if (_hitCount > 0)
                 {
-                    _hitTime -= deltaTime;
                     if (_hitTime > 0f)
                     {
                         return true;
