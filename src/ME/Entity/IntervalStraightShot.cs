@@ -20,8 +20,8 @@ namespace ME.Entity
                 if (this._interval <= 0)
                 {
                     this._interval = this._shot_data.interval;
-                    // Pulled units are skipped, and after a pulse the hit count drops to zero, so
-                    // the shot explodes straight after its first pulse.
+                    // Pulled units are skipped; each unit struck uses one hit, and the shot flies
+                    // on, pulsing, until its hits are spent.
                     if (_hitCount > 0)
                     {
                         ResultsPool<PlanetSoldier>.Results templist = ResultsPool<PlanetSoldier>.Results.New();
@@ -44,8 +44,6 @@ namespace ME.Entity
 
                         // Only cleared, not released to the pool.
                         templist.Clear();
-
-                        _hitCount = 0;
                     }
                 }
 
