@@ -67,8 +67,8 @@ namespace ME.Entity
 
         protected bool _OnSetPosition2d(float deltaTime, Vector3 new_position2d, Vector3 target_position)
         {
-            // ratio is the fraction of distanceMax covered; distanceMax must be non-zero here.
-            float ratio = _distance / distanceMax;
+            // ratio is the fraction of distanceMax covered; an arc of no length counts as covered.
+            float ratio = distanceMax > 0 ? _distance / distanceMax : 1f;
 
             float x = (ratio - 0.5f) * 2;
             // Parabola peaking at height halfway: ratio 0.5 gives height, 0 and 1 give ground
