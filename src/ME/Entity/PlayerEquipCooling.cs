@@ -36,16 +36,14 @@ namespace ME.Entity
             _id = id;
             _endtime = time;
             // An end time of 0 means no timer; a second Init replaces any timer already running.
-            if (_endtime != 0)
+            if (_timer != null)
             {
-                if (_timer != null)
-                {
-                    _timer.enabled = false;
-                    _timer = null;
-                }
-
-                _timer = GameInstance.CreateTimer("_EquipDecomposeCooling", remain, 1, _OnTimerTicked);
+                _timer.enabled = false;
+                _timer = null;
             }
+
+            if (_endtime != 0)
+                _timer = GameInstance.CreateTimer("_EquipDecomposeCooling", remain, 1, _OnTimerTicked);
         }
 
         private void _OnTimerTicked(ME.Utils.Timer timer)
