@@ -111,6 +111,8 @@ namespace Game.Tests
                 string[] stores = { PropertyAlias.Gold, PropertyAlias.Elixir };
                 int[] before = { PlayerManager.mainPlayer.properties.GetInteger(stores[0]), PlayerManager.mainPlayer.properties.GetInteger(stores[1]) };
                 PlanetScene scene = GameStory.GetScene();
+                float fightEnd = 0f;
+                StepUntil(() => { if (scene.state < EBattleState.Harvest) fightEnd = scene.now; return scene.state == EBattleState.Harvest; }, 30 * 100);
                 StepUntil(() => scene.state == EBattleState.Harvest && scene.dropCount >= 30, 30 * 100);
                 // The gold pile nearest the hero, then the elixir one, each tapped until the hero has taken it.
                 PlanetSoldier hero = scene.FindSoldierById(101);
@@ -131,6 +133,14 @@ namespace Game.Tests
                 Assert.Single(run.user.reports);
                 Assert.Same(run.user.reports[0], rival.reports[0]);
                 Assert.Equal(16, GameStory.GetSession<SkirmishSession>().changeCups);
+                // The saved report stamps the fight's events with the scene's time as they happen, not 0 until the harvest.
+                SkirmishReport report = SkirmishReport.CreateReader(run.user.reports[0]);
+                var times = new System.Collections.Generic.List<float>();
+                float time;
+                while (report.ReadEvent(out time, out _, out _))
+                    times.Add(time);
+                report.Close();
+                Assert.Contains(times, t => t > 0f && t < fightEnd);
                 // What the hero took (the settlement's loot) is on the client's stores after Exit (the HUD's and the safe
                 // store's), is the report's, and is off the rival's.
                 var took = GameStory.GetSession<SkirmishSession>().changeResources.ToList();

@@ -458,8 +458,8 @@ namespace ME.Entity
 
         private float _GetSceneTime()
         {
-            // Events before harvest are stamped 0, so replay timing starts at harvest.
-            return ((int)_scene.state >= (int)(ME.Scene.EBattleState.Harvest) ? _scene.now : 0f);
+            // Events before the fight runs are stamped 0, so a replay sets them up at once.
+            return ((int)_scene.state >= (int)(ME.Scene.EBattleState.Run) ? _scene.now : 0f);
         }
 
         public override void AddToDeadList(long build_guid)
