@@ -43,6 +43,8 @@ namespace Game.Tests
                 Assert.Equal("50", main.gemValue.text);
                 Assert.Equal(1, PlayerManager.mainSoldier.level);
                 Assert.Equal(30f / 200f, main.expBar.value, 3);
+                // the loaded home scene, with no decorators queued, has its reach map for the 5 agent types
+                Assert.Equal(5, GameStory.GetScene().grid.GetPlanetCellWrapped(0, 0).reachfire.Count);
 
                 run.server.Push(run.user, run.server.ChangeAssets(run.user, new KeyValuePair<int, long>(301, 234)));
                 Until(() => player.properties.GetInteger("金币数量") == 1234 && !main.goldChanger.isChanging);

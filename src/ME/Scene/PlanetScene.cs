@@ -2156,12 +2156,13 @@ namespace ME.Scene
         }
 
         /// <summary>
-        /// Waits while _deferred_going is false and writes the reach map as soon as it is true. It
-        /// becomes true when the first decorator is queued through AddDeferredDecorator.
+        /// Waits while _deferred_going is true and writes the reach map as soon as it is false. It
+        /// stays false when no decorator is queued, and _CreateDeferredDecorators clears it once
+        /// the queued decorators exist.
         /// </summary>
         private IEnumerator _WriteGridReach()
         {
-            while (!_deferred_going)
+            while (_deferred_going)
             {
                 yield return 1;
             }
