@@ -1754,11 +1754,11 @@ namespace ME.Scene
         {
             for (; _grid_point.Count > 0;)
             {
-                // The packed value is read back as j*width + k, with j the first array index,
+                // The packed value is read back as j*height + k, with j the first array index,
                 // matching how neighbours are pushed. This differs from the IndexOf layout, which
                 // puts x first.
-                int j = _grid_point[0] / _width;
-                int k = _grid_point[0] % _width;
+                int j = _grid_point[0] / _height;
+                int k = _grid_point[0] % _height;
 
                 _grid_s[j, k].WriteReachFire(agent, id);
                 // Removing the first element of a List shifts every remaining entry, so each pop
@@ -1783,12 +1783,12 @@ namespace ME.Scene
 
                     // IndexOf returns 0 for the head entry and -1 when the value is absent. Only
                     // the head is not checked by this duplicate test.
-                    if (_grid_point.IndexOf(i * _width + t) > 0)
+                    if (_grid_point.IndexOf(i * _height + t) > 0)
                         continue;
                     // Only cells already marked passable (0) for this agent are flooded, and each
                     // is re-marked with id when dequeued.
                     if (_grid_s[i, t].reachfire.ContainsKey(agent) && _grid_s[i, t].reachfire[agent] == 0)
-                        _grid_point.Add(i * _width + t);
+                        _grid_point.Add(i * _height + t);
                 }
             }
         }
