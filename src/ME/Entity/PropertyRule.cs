@@ -482,10 +482,10 @@ namespace ME.Entity
         [XmlIgnore]
         public ERuleClass clazz;
         /// <summary>
-        /// Both clazzSave and typeSave use ProtoMember(20).
+        /// clazzSave is proto field 10 and typeSave field 20.
         /// </summary>
         [XmlAttribute("class")]
-        [ProtoMember(20)]
+        [ProtoMember(10)]
         public int clazzSave { get { return (int)clazz; } set { clazz = (ERuleClass)value; } }
         // 规则类型
         [XmlIgnore]
