@@ -34,9 +34,9 @@ namespace ME.Entity
 		public int id;
 
 		/// <summary>
-		/// This shares proto tag 4 with id, so both cannot be serialized through the same contract.
+		/// Proto tag 5, after id's 4.
 		/// </summary>
-		[ProtoMember(4)]
+		[ProtoMember(5)]
 		[XmlIgnore]
 		public ERuleMode mode;
 
