@@ -46,7 +46,6 @@ namespace ME.Media.Actor
             {
                 var name = xml[ "name" ];
                 var asObj = new AnimationSheet(name);
-                _settings[name] = asObj;
                 while (xml.Read())
                 {
                     ParseClip(xml, asObj, "clip");
@@ -56,6 +55,7 @@ namespace ME.Media.Actor
                 // Must run after all clips are added, since lookups by id, ForEach and Apply read
                 // the array built here.
                 asObj.Initialize();
+                _settings[name] = asObj;
             }
         }
 
