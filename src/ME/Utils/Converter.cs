@@ -262,8 +262,8 @@ namespace ME.Utils
         }
 
         /// <summary>
-        /// A single part is read as base-16 by Convert.ToUInt32, which throws on bad hex instead of
-        /// returning defVal. Exactly two parts return defVal.
+        /// A single part is read as base-16 by Convert.ToUInt32; bad hex returns defVal. Exactly two
+        /// parts return defVal.
         /// </summary>
         public static Color32 Parse(string valStr, Color32 defVal)
         {
@@ -275,7 +275,8 @@ namespace ME.Utils
             {
                 if (c == 1)
                 {
-                    return ColorEx.ARGB(Convert.ToUInt32(valStr, 16));
+                    try { return ColorEx.ARGB(Convert.ToUInt32(valStr, 16)); }
+                    catch (Exception) { return defVal; }
                 }
 
                 return defVal;
