@@ -32,7 +32,9 @@ namespace ME.Utils.Pooling
 
         public virtual void Preload(string path, int repeat)
         {
-            RecoveryPool.Push(path, Load(path), repeat);
+            var go = Load(path);
+            if (go != null)
+                RecoveryPool.Push(path, Instantiate(go), repeat);
         }
 
         public virtual void Preload(string id, GameObject go, int repeat)
