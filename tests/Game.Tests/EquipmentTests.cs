@@ -533,6 +533,14 @@ namespace Game.Tests
                 Until(() => compose.getButton.gameObject.activeSelf);
                 Assert.Equal(helmets + 2, run.user.pack.Count(i => i.item_id == 5004 || i.item_id == 5007));
                 Assert.Equal(30, run.user.equipMaterial);
+
+                // Reopened, no drawing is chosen: a sword from elsewhere is no result, and a drawing can be chosen.
+                Click(decompose.transform.parent.Find("页签/熔炼页"));
+                Click(decompose.transform.parent.Find("页签/合成页"));
+                run.server.Push(run.user, run.server.AddToPack(run.user, 5001, 1));
+                run.Play("wait 20");
+                compose.drawings[(int)EEquipPart.Hand].toggle.isOn = true;
+                Assert.True(compose.composeButton.gameObject.activeSelf);
             }
         }
     }

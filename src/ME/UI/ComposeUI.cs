@@ -312,8 +312,9 @@ namespace ME.UI
         private void OnItemAdd(object item)
         {
             var eq = item as PlayerEquip;
-            // A drawing of several pieces shows its first; the others go to the bag with it.
-            if (eq == null || nowComposeEquip != null)
+            // A drawing of several pieces shows its first; the others go to the bag with it. With no
+            // drawing chosen the piece came from elsewhere and is no result.
+            if (eq == null || nowComposeEquip != null || nowSelect == null)
             {
                 return;
             }
