@@ -65,9 +65,9 @@ namespace ME.UI
 
 					BattlePrepareUIBossSkill skillUI = Instantiate(skillTemplate);
 					skillUI.gameObject.SetActive(true);
-					// Scale is set before reparenting; SetParent keeps world position by default.
+					// Scale is set before reparenting; SetParent keeps the local values, not the world ones.
 					skillUI.transform.localScale = Vector3.one;
-					skillUI.transform.SetParent(skillParent);
+					skillUI.transform.SetParent(skillParent, false);
 					skillUI.SetInfo(boss, skill);
 					_skill.Add(skillUI);
 					++skillCount;

@@ -275,7 +275,7 @@ namespace ME.UI
 			var item = Instantiate(decomposeItem);
 			item.gameObject.SetActive(true);
 			item.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-			item.transform.SetParent(readyParent);
+			item.transform.SetParent(readyParent, false);
 			item.SetItemInfo(guid, id, time);
 			return item;
 		}

@@ -88,7 +88,7 @@ namespace ME.UI
         {
             DevelopBossItem item = Instantiate(monsterItem);
             item.transform.localScale = Vector3.one;
-            item.transform.SetParent(monsterParent);
+            item.transform.SetParent(monsterParent, false);
             item.gameObject.SetActive(true);
 
             item.SetBossInfo(id);
