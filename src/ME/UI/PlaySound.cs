@@ -18,11 +18,8 @@ namespace ME.UI
 
         void Awake()
         {
-            if (autoPlay)
-            {
-                GameAudio.Play(soundID, GameAudio.uiVolume);
-            }
-            else
+            // OnEnable, which follows Awake on activation, plays for autoPlay.
+            if (!autoPlay)
             {
                 // The Selectable is only needed for the click path, which autoPlay skips.
                 _selectable = GetComponent<Selectable>();
