@@ -4,10 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 namespace ME.Localization {
-    public interface IParser {
-        void Parse(StringBundle bundle, string text);
-    }
-
     /// <summary>
     /// Shared text lookup. Bundles load lazily per name and are refilled when the language changes.
     /// </summary>
